@@ -1,0 +1,13 @@
+namespace LM.Enums
+{
+    using System;
+
+    [Flags]
+    public enum EditionPackage
+    {
+        NONE = 0,
+        NEAT = 1,
+        EXT = 2,
+        OPEN = 4,
+    }
+}

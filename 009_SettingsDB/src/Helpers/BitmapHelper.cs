@@ -1,0 +1,65 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+
+namespace SettingsDB.Helpers
+{
+    public class BitmapHelper
+    {
+        /// <summary>
+        /// Returns null for a null or empty string; any other input that is not valid Base64 makes
+        /// Convert.FromBase64String throw a FormatException.
+        /// </summary>
+        public static Bitmap Base64ToBitmap(string base64String)
+        {
+            if (string.IsNullOrEmpty(base64String))
+                return null;
+            byte[] imageBytes = Convert.FromBase64String(base64String);
+            MemoryStream ms = new MemoryStream(imageBytes, 0, imageBytes.Length);
+            Bitmap image = new Bitmap(ms);
+            // The GDI+ documentation requires the stream to stay open for the bitmap's lifetime,
+            // so closing it here relies on the image data already being decoded.
+            ms.Close();
+            return image;
+        }
+
+        /// <summary>
+        /// A null image gives an empty string, which Base64ToBitmap turns back into null.
+        /// </summary>
+        public static String BitmapToBase64(Bitmap image)
+        {
+            if(image == null)
+                return "";
+
+            MemoryStream ms = new MemoryStream();
+
+            // JPEG is lossy and has no alpha channel, so a round trip through Base64ToBitmap does
+            // not give back the same pixels or transparency.
+            image.Save(ms, ImageFormat.Jpeg);
+            Byte[] bitmapData = ms.ToArray();
+            string base64 = Convert.ToBase64String(bitmapData);
+            ms.Close();
+            return base64;
+        }
+
+        public static Bitmap InvertBitmapColors(Image bmp)
+        {
+            Bitmap invertedBitmap = new Bitmap(bmp);
+
+            for (int y = 0; y <= invertedBitmap.Height - 1; y++)
+            {
+                for (int x = 0; x <= invertedBitmap.Width - 1; x++)
+                {
+                    System.Drawing.Color inv = invertedBitmap.GetPixel(x, y);
+                    // Alpha is forced to 255, so transparent pixels come out opaque; for example
+                    // (R 10, G 200, B 0) becomes (245, 55, 255).
+                    inv = System.Drawing.Color.FromArgb(255, 255 - inv.R, 255 - inv.G, 255 - inv.B);
+                    invertedBitmap.SetPixel(x, y, inv);
+                }
+            }
+            return invertedBitmap;
+        }
+    }
+}

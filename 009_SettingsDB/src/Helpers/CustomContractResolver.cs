@@ -1,0 +1,34 @@
+using System;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace SettingsDB.Helpers
+{
+    public sealed class CustomContractResolver : DefaultContractResolver
+    {
+        /// <summary>
+        /// A closed generic type such as Foo&lt;int&gt; whose attribute names an open converter
+        /// such as Conv&lt;&gt; gets Conv&lt;int&gt;, built with the attribute's constructor
+        /// parameters.
+        /// </summary>
+        protected override JsonConverter ResolveContractConverter(Type objectType)
+        {
+            TypeInfo typeInfo = objectType.GetTypeInfo();
+
+            if (typeInfo.IsGenericType && !typeInfo.IsGenericTypeDefinition)
+            {
+                JsonConverterAttribute converterAttribute = typeInfo.GetCustomAttribute<JsonConverterAttribute>();
+
+                if (converterAttribute != null && converterAttribute.ConverterType.GetTypeInfo().IsGenericTypeDefinition)
+                {
+                    return (JsonConverter)Activator.CreateInstance(converterAttribute.ConverterType.MakeGenericType(typeInfo.GenericTypeArguments),
+                                                                   converterAttribute.ConverterParameters);
+                }
+            }
+
+            // Everything else falls back to the default Newtonsoft lookup.
+            return base.ResolveContractConverter(objectType);
+        }
+    }
+}

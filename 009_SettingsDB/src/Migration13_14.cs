@@ -1,0 +1,7 @@
+/// <summary>
+/// Step class for schema version 13 to 14; Migration.Up calls its Up when the stored version is
+/// below 14.
+/// </summary>
+internal class Migration13_14
+{
+}

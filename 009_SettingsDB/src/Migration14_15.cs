@@ -1,0 +1,7 @@
+/// <summary>
+/// Step class for schema version 14 to 15; Migration.Up calls its Up when the stored version is
+/// below 15.
+/// </summary>
+internal class Migration14_15
+{
+}

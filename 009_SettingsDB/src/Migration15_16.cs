@@ -1,0 +1,7 @@
+/// <summary>
+/// Step class for schema version 15 to 16; Migration.Up calls its Up when the stored version is
+/// below 16.
+/// </summary>
+internal class Migration15_16
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Step class for schema version 16 to 17; Migration.Up calls its Up when the stored version is
+/// below 17.
+/// </summary>
+internal class Migration16_17
+{
+}

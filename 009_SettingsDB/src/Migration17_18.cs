@@ -1,0 +1,7 @@
+/// <summary>
+/// Step class for schema version 17 to 18; Migration.Up calls its Up when the stored version is
+/// below 18.
+/// </summary>
+internal class Migration17_18
+{
+}

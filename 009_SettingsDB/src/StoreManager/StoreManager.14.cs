@@ -1,0 +1,94 @@
+namespace SettingsDB.StoreManager
+{
+    using Aura.Util.Extensions;
+    using SettingsDB;
+    using SettingsDB.Factory;
+    using SettingsDB.Settings;
+    using SettingsDB.Stores;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Unity.Interception.Utilities;
+
+    public partial class StoreManager
+    {
+        /// <summary>
+        /// This method is used to update old printers in the setting store to the new one.
+        /// </summary>
+        protected virtual void UpdateToNewPrinters(string path)
+        {
+            ISettingsStore<PrinterSettings> settingStore = null;
+            IList<SlotSettings> list2 = null;
+            IList<SlotExtruderMaterialSetting> list3 = null;
+            IList<ExtruderPSettings> list4 = null;
+            IList<ExtruderCSettings> list5 = null;
+            List<SlotSettings> source = null;
+            List<SlotExtruderMaterialSetting> list7 = null;
+            settingStore = this._factory.GetSettingStore<PrinterSettings>();
+            // Materialised once, so the Printer references in the scope groups below are these
+            // same instances. The per-printer lookups compare by reference and depend on that.
+            List<PrinterSettings> toImport = this._factory.ExportImportHelper.Import<PrinterSettings>(path).ToList<PrinterSettings>();
+            this.AssignAPToSettings<PrinterSettings>(settingStore, toImport);
+            list2 = this._factory.ExportImportHelper.Import<SlotSettings>(path);
+            list3 = this._factory.ExportImportHelper.Import<SlotExtruderMaterialSetting>(path);
+            list4 = this._factory.ExportImportHelper.Import<ExtruderPSettings>(path);
+            list5 = this._factory.ExportImportHelper.Import<ExtruderCSettings>(path);
+            // Groups imported slots by parent printer. A group whose parent is not among the
+            // imported printers gets a null Printer and is never matched in the loop.
+            var listOfScopes = list2.GroupBy(x => x.ParentProfile.GUID,
+                (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Slots = g }).ToList();
+            var listOfScopesp = list4.GroupBy(x => x.ParentProfileGUID,
+                (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Extruders = (IEnumerable<ExtruderPSettings>)g }).ToList();
+            var listOfScopesc = list5.GroupBy(x => x.ParentProfileGUID,
+                (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Extruders = (IEnumerable<ExtruderCSettings>)g }).ToList();
+            // Materials carry only their slot GUID. Joining with the imported slots gives each
+            // material its printer. Materials whose slot is not in the import are dropped.
+            var listOfScopesM = list3.Join(list2, m => m.SlotSettingGUID, s => s.GUID, (m, s) => (MatSetting: m, SlotSetting: s))
+                .GroupBy(t => t.SlotSetting.ParentProfile.GUID,
+                    (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Materials = g.Select(t => t.MatSetting) }).ToList();
+            List<PrinterSettings> listA = settingStore.ReadAll().Where<PrinterSettings>(delegate (PrinterSettings x) {
+                return !x.isPlaceHolder;
+            }).ToList<PrinterSettings>();
+            (from x in listA.Except<PrinterSettings>(toImport, x => x.GUID, x => x.GUID)
+             select x).ForEach<PrinterSettings>(new Action<PrinterSettings>(this.LowAP<PrinterSettings>));
+            // Applies the placeholder filter again after LowAP, so any printer whose isPlaceHolder
+            // is now set is left out of the final merge.
+            listA = (from x in listA
+                     where !x.isPlaceHolder
+                     select x).ToList<PrinterSettings>();
+            foreach (PrinterSettings p in toImport)
+            {
+                // A printer with no imported slots gets an empty list, so the merge runs against
+                // an empty import.
+                var slotScope = listOfScopes.SingleOrDefault(g => g.Printer == p);
+                List<SlotSettings> toBeAdded = slotScope != null ? slotScope.Slots.ToList<SlotSettings>() : new List<SlotSettings>();
+                // This is read before the slot merge, so it holds the slots stored before this
+                // import. The material query below joins against that earlier state.
+                source = this._factory.GetSettingStore<SlotSettings>().ReadByParent(p.GUID, false).ToList<SlotSettings>();
+                this.UpdateToNew<SlotSettings>(toBeAdded, source, true);
+                list7 = listOfScopesM.Single(g => g.Printer == p).Materials.ToList<SlotExtruderMaterialSetting>();
+                // Only materials belonging to this printer's stored slots take part in the
+                // material merge.
+                List<SlotExtruderMaterialSetting> leftSettings = (from m in this._factory.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll()
+                                                                  join s in source on m.SlotSettingGUID equals s.GUID
+                                                                  where s.ParentProfile.GUID == p.GUID
+                                                                  select m).ToList<SlotExtruderMaterialSetting>();
+                this.UpdateToNew<SlotExtruderMaterialSetting>(list7, leftSettings, true);
+
+                var exPScope = listOfScopesp.SingleOrDefault(g => g.Printer == p);
+                List<ExtruderPSettings> exPImort = exPScope != null ? exPScope.Extruders.ToList<ExtruderPSettings>() : new List<ExtruderPSettings>();
+                List<ExtruderPSettings> exP = this._factory.GetSettingStore<ExtruderPSettings>().ReadByParent(p.GUID, false).ToList<ExtruderPSettings>();
+                this.UpdateToNew<ExtruderPSettings>(exPImort, exP, true);
+
+                var exCScope = listOfScopesc.SingleOrDefault(g => g.Printer == p);
+                List<ExtruderCSettings> exCImort = exCScope != null ? exCScope.Extruders.ToList<ExtruderCSettings>() : new List<ExtruderCSettings>();
+                List<ExtruderCSettings> exC = this._factory.GetSettingStore<ExtruderCSettings>().ReadByParent(p.GUID, false).ToList<ExtruderCSettings>();
+                this.UpdateToNew<ExtruderCSettings>(exCImort, exC, true);
+            }
+            // Printers are merged last, after every child setting has been merged.
+            this.UpdateToNew<PrinterSettings>(toImport, listA, true);
+        }
+
+        protected virtual IStoreFactory _factory { get; }
+    }
+}

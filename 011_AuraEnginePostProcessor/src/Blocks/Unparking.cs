@@ -1,0 +1,9 @@
+namespace Aura.Engine.PostProcessor.Blocks
+{
+	/// <summary>
+	/// A marker block with no data and a duration of zero.
+	/// </summary>
+	public class Unparking : PPBlock
+	{
+	}
+}

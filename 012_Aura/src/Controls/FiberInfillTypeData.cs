@@ -1,0 +1,13 @@
+using SettingsDB.Enums;
+
+namespace Aura.Controls
+{
+    /// <summary>
+    /// Pairs a fiber infill type with its caption for selection lists.
+    /// </summary>
+    public class FiberInfillTypeData
+    {
+        public FiberInfillType InfillType { get; set; }
+        public string InfillTypeCaption { get; set; }
+    }
+}

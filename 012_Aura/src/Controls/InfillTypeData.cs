@@ -1,0 +1,13 @@
+using SettingsDB.Enums;
+
+namespace Aura.Controls
+{
+    /// <summary>
+    /// Pairs an infill type with its caption for selection lists.
+    /// </summary>
+    public class InfillTypeData
+    {
+        public InfillType InfillType { get; set; }
+        public string InfillTypeCaption { get; set; }
+    }
+}

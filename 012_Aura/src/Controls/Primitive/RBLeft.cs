@@ -1,0 +1,14 @@
+using System.Windows;
+
+namespace Aura.Controls.Primitive
+{
+    /// <summary>
+    /// Declares no members of its own; everything comes from RBText.
+    /// </summary>
+    public class RBLeft : RBText
+    {
+	public RBLeft() : base()
+	{
+	}
+    }
+}

@@ -1,0 +1,173 @@
+using Aura.Util.Extensions;
+using System;
+using System.Linq;
+using Aura.Models.Entities.Project;
+using Aura.Models.Entities.Project.Engine;
+using System.Collections.Generic;
+
+namespace Aura.Models.Entities.Total
+{
+    public class TotalBuilder
+    {
+        /// <summary>
+        /// Returns the one element that matches the predicate, like Enumerable.Single. When there
+        /// is not exactly one match, it writes every candidate and its predicate result to the
+        /// console, then rethrows.
+        /// </summary>
+        public static TSource TrySingle<TSource>(IEnumerable<TSource> source,
+                                              Func<TSource,
+                                              bool> predicate)
+        {
+            try
+            {
+                return Enumerable.Single(source, predicate);
+            }
+            catch (Exception ex)
+            {
+                // Interpolating the collection prints its ToString() result, which for most
+                // collections is just the type name, not its contents.
+                Console.WriteLine($"`{source}` not found → exception:`{ex.Message}`" + Environment.NewLine + $"List of records:");
+                // The source is enumerated a second time, so a lazy sequence is evaluated again
+                // here. If the predicate itself threw, calling it again inside this loop throws
+                // out of the catch block before the rethrow.
+                foreach (var item in source)
+                {
+                    Console.WriteLine($"`{item}` = `{predicate(item)}` <-- FALSE?");
+                }
+                // A bare throw keeps the original exception and stack trace. Callers still get the
+                // InvalidOperationException from Single for zero or several matches.
+                throw;
+            }
+        }
+
+        public static SettingsSetTotal BuildSessionSetTotal(
+            Printer printer,
+            Profile profile,
+            SettingsSet settingsSet,
+            IEnumerable<Slot> slots,
+            IEnumerable<SlotExtruderMaterial> sems,
+            IEnumerable<Plastic> plastics,
+            IEnumerable<Composite> composites,
+            IEnumerable<ExtruderP> extruderPs,
+            IEnumerable<ExtruderC> extruderCs
+            )
+        {
+            #region BuildingAllParts
+
+            var printerTotal = new PrinterTotal(printer);
+
+            // Each role is resolved in two steps: first its slot-extruder-material record by slot,
+            // then the slot whose Number equals that record's Slot. Both steps throw unless
+            // exactly one record matches, so every plastic role here is required.
+            var sem_BSD = TrySingle(sems, e => e.Slot == settingsSet.BSD);
+            var slot_BSD = TrySingle(slots, a => a.Number == sem_BSD.Slot);
+            var sem_KPB = TrySingle(sems, e => e.Slot == settingsSet.KPB);
+            var slot_KPB = TrySingle(slots, a => a.Number == sem_KPB.Slot);
+            var sem_PrimaryInfill = TrySingle(sems, e => e.Slot == settingsSet.FillMaterial);
+            var slot_PrimaryInfill = TrySingle(slots, a => a.Number == sem_PrimaryInfill.Slot);
+            var sem_SecondaryInfill = TrySingle(sems, e => e.Slot == settingsSet.FillMaterial_B);
+            var slot_SecondaryInfill = TrySingle(slots, a => a.Number == sem_SecondaryInfill.Slot);
+            var sem_Support1 = TrySingle(sems, e => e.Slot == settingsSet.SupportMaterial);
+            var slot_Support1 = TrySingle(slots, a => a.Number == sem_Support1.Slot);
+            var sem_Support2 = TrySingle(sems, e => e.Slot == settingsSet.SupportMaterial_B);
+            var slot_Support2 = TrySingle(slots, a => a.Number == sem_Support2.Slot);
+            var sem_scrap = TrySingle(sems, e => e.Slot == settingsSet.ScrapMaterial);
+            var slot_scrap = TrySingle(slots, a => a.Number == sem_scrap.Slot);
+            var sem_Reserve = TrySingle(sems, e => e.Slot == settingsSet.ReserveMaterial);
+            var slot_Reserve = TrySingle(slots, a => a.Number == sem_Reserve.Slot);
+
+            // TrySingle never returns a missing element as null, because it throws instead. These
+            // null checks only take effect when the matched element itself is null.
+            var sem_CompositeInfill = TrySingle(sems, e => e.Slot == settingsSet.FillComposite);
+            var slot_CompositeInfill =
+                sem_CompositeInfill == null ? null :
+                    TrySingle(slots, a => a.Number == sem_CompositeInfill.Slot);
+            var sem_CompositeSupport = TrySingle(sems, e => e.Slot == settingsSet.SupportComposite);
+            var slot_CompositeSupport =
+                sem_CompositeInfill == null ? null :
+                    TrySingle(slots, a => a.Number == sem_CompositeSupport.Slot);
+
+            // SingleOrDefault yields null when no extruder or plastic has the referenced id, so
+            // the wrapper may receive null. Duplicate ids throw from here without going through
+            // the console dump in TrySingle.
+            var semPlastic_BSD = new SEMPlasticTotal(
+                slot_BSD,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_BSD.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_BSD.PlasticId)));
+            var semPlastic_KPB = new SEMPlasticTotal(
+                slot_KPB,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_KPB.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_KPB.PlasticId)));
+            var semPlastic_PrimaryInfill = new SEMPlasticTotal(
+                slot_PrimaryInfill,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_PrimaryInfill.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_PrimaryInfill.PlasticId)));
+            var semPlastic_SecondaryInfill = new SEMPlasticTotal(
+                slot_SecondaryInfill,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_SecondaryInfill.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_SecondaryInfill.PlasticId)));
+            var semPlastic_Support1 = new SEMPlasticTotal(
+                slot_Support1,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_Support1.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_Support1.PlasticId)));
+            var semPlastic_Support2 = new SEMPlasticTotal(
+                slot_Support2,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_Support2.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_Support2.PlasticId)));
+            var semPlastic_scrap = new SEMPlasticTotal(
+                slot_scrap,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_scrap.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_scrap.PlasticId)));
+            var semPlastic_Reserve = new SEMPlasticTotal(
+                slot_Reserve,
+                new ExtruderPTotal(extruderPs.SingleOrDefault(ep => ep.Id == sem_Reserve.ExtruderPId)),
+                new PlasticTotal(plastics.SingleOrDefault(p => p.Id == sem_Reserve.PlasticId)));
+
+            // A composite total is built only when both its slot and its record are non-null.
+            // Otherwise this role is left null, while the plastic roles are always built.
+            var semComposite_PrimaryInfill = slot_CompositeInfill != null && sem_CompositeInfill != null ?
+                    new SEMCompositeTotal(
+                        slot_CompositeInfill,
+                        new ExtruderCTotal(extruderCs.SingleOrDefault(ep => ep.Id == sem_CompositeInfill.ExtruderCId)),
+                        new CompositeTotal(composites.SingleOrDefault(p => p.Id == sem_CompositeInfill.CompositeId)))
+                    : null;
+
+            var semComposite_Support = slot_CompositeSupport != null && sem_CompositeSupport != null ?
+                    new SEMCompositeTotal(
+                        slot_CompositeSupport,
+                        new ExtruderCTotal(extruderCs.SingleOrDefault(ep => ep.Id == sem_CompositeSupport.ExtruderCId)),
+                        new CompositeTotal(composites.SingleOrDefault(p => p.Id == sem_CompositeSupport.CompositeId)))
+                    : null;
+            #endregion
+
+            #region AssemblingTotalProfile
+            // Arguments are positional. Keep this order in step with the ProfileTotal constructor,
+            // because several arguments share a type and a swap would still compile.
+            var profileTotal =
+                new ProfileTotal(
+                    profile, semPlastic_BSD, semPlastic_KPB,
+                    semPlastic_PrimaryInfill, semPlastic_SecondaryInfill,
+                    semPlastic_Support1, semPlastic_Support2,
+                    semPlastic_scrap, semPlastic_Reserve,
+                    semComposite_PrimaryInfill, semComposite_Support
+                    );
+
+            #endregion
+            #region BuildingSettingsSetTotal
+            // The same objects are passed here as to the profile, so both hold references to one
+            // set of per-role totals. Arguments are positional; same-typed ones can be swapped
+            // without a compile error.
+            var sessionSetTotal = new SettingsSetTotal(
+                printerTotal, profileTotal,
+                semPlastic_BSD, semPlastic_KPB,
+                semPlastic_PrimaryInfill, semPlastic_SecondaryInfill,
+                semPlastic_Support1, semPlastic_Support2,
+                semPlastic_scrap, semPlastic_Reserve,
+                semComposite_PrimaryInfill,
+                semComposite_PrimaryInfill);
+            #endregion
+
+            return sessionSetTotal;
+        }
+    }
+}
