@@ -1,0 +1,8 @@
+namespace Aura.Models.Enums
+{
+    public enum CoordinateMode
+    {
+        Absolute,
+        Relative,
+    }
+}

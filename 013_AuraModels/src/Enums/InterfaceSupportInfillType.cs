@@ -1,0 +1,7 @@
+namespace Aura.Models.Enums
+{
+    public enum InterfaceSupportInfillType
+    {
+        ZIGZAG,
+    }
+}
