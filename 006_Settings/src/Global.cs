@@ -8,7 +8,7 @@ namespace Settings
 {
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [DebuggerNonUserCode]
-    internal class Global
+    internal partial class Global
     {
         private static ResourceManager ResourceMan;
 

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
-using Settings.Entities.Core;
 using Settings.Memento;
 
 namespace Settings

@@ -1,10 +1,8 @@
-using Aura.Engine.Models;
 using MSClipperLib;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Voronoi;
 
 namespace Aura.Engine.Util.GeometryBasics
 {

@@ -345,7 +345,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <param name="p11"></param>
         /// <param name="intersectPoint"></param>
         /// <returns></returns>
-        public static bool HasIntersect(IntPoint p00, IntPoint p01, IntPoint p10, IntPoint p11, out IntPoint? intersectPoint)
+        public static bool HasIntersect(this IntPoint p00, IntPoint p01, IntPoint p10, IntPoint p11, out IntPoint? intersectPoint)
         {
             intersectPoint = null;
 

@@ -108,7 +108,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// least 3 points. The closing segment keeps the default correction instead of
         /// ewCorrection.
         /// </summary>
-        public static List<Segment> PointsToSegments(this List<IntPoint> polygon, bool isClosed, double ewCorrection = 1.0)
+        public static List<Segment> PointsToSegments(this List<IntPoint> polygon, bool isClosed = true, double ewCorrection = 1.0)
         {
             var segments = new List<Segment>();
             for (var i = 0; i < polygon.Count - 1; i++)
@@ -257,7 +257,7 @@ namespace Aura.Engine.Util.GeometryBasics
             var closedPolygon = polygon.PointsToSegments(true);
             // A closed loop shorter than four proximity distances is returned whole, because its
             // sides cannot be far enough apart to form a mergeable pair.
-            if (closedPolygon.Sum(x => x.Length) < 4 * maxProximityDistance)
+            if (closedPolygon.Sum(x => x.LengthUM) < 4 * maxProximityDistance)
             {
                 return new List<List<Segment>>() { closedPolygon.Clone() };
             }
@@ -360,7 +360,7 @@ namespace Aura.Engine.Util.GeometryBasics
             {
                 // Polylines no longer than the max proximity distance are discarded as too short
                 // to print.
-                if (p.Sum(x => x.Length) > maxProximityDistance)
+                if (p.Sum(x => x.LengthUM) > maxProximityDistance)
                 {
                     result.Add(p);
                 }

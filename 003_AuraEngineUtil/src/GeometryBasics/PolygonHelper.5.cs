@@ -254,7 +254,7 @@ namespace Aura.Engine.Util.GeometryBasics
                 return 0;
             }
 
-            return polygon.Sum(segment => segment.Length);
+            return polygon.Sum(segment => segment.LengthUM);
         }
 
         /// <summary>

@@ -70,11 +70,11 @@ namespace Aura.Engine.Util.GeometryBasics {
     /// </summary>
     /// <param name="speed">mm/min</param>
     [ExcludeFromCodeCoverage]
-    public static double GetTime(this List<Segment> polygon, int speed) => polygon.Sum(el => el.LengthMM / speed);
+    public static double GetTime(this List<Segment> polygon, int speed) => polygon.Sum(el => el.Length / speed);
 
     #region GetClosestPoint
 
-    public static (IntPoint, long)? GetClosestPoint(List<List<List<IntPoint>>> polygons, IntPoint pointFrom) {
+    public static (IntPoint, long)? GetClosestPoint(this List<List<List<IntPoint>>> polygons, IntPoint pointFrom) {
       if (polygons == null) return null;
       var closestResult = (new IntPoint(), long.MaxValue);
       foreach (var polygon in polygons) {
@@ -87,7 +87,7 @@ namespace Aura.Engine.Util.GeometryBasics {
       return closestResult.Item2 == long.MaxValue ? null : ((IntPoint, long)?)closestResult;
     }
 
-    public static (IntPoint, long)? GetClosestPoint(List<List<IntPoint>> polygons, IntPoint pointFrom) {
+    public static (IntPoint, long)? GetClosestPoint(this List<List<IntPoint>> polygons, IntPoint pointFrom) {
       if (polygons == null) return null;
       var closestResult = (new IntPoint(), long.MaxValue);
       foreach (var polygon in polygons) {
@@ -98,7 +98,7 @@ namespace Aura.Engine.Util.GeometryBasics {
       return closestResult.Item2 == long.MaxValue ? null : ((IntPoint, long)?)closestResult;
     }
 
-    public static (IntPoint, long, int, int)? GetClosestPoint(List<List<Segment>> one, IntPoint pointFrom) {
+    public static (IntPoint closesetPoint, long distance, int idPoly, int idLine)? GetClosestPoint(this List<List<Segment>> one, IntPoint pointFrom) {
       if (one == null) return null;
       var closestResult = (new IntPoint(), long.MaxValue, -1, -1);
       for (var i = 0; i < one.Count; i++) {
@@ -112,7 +112,7 @@ namespace Aura.Engine.Util.GeometryBasics {
       return closestResult.Item2 == long.MaxValue || closestResult.Item3 == -1 ? null : ((IntPoint, long, int, int)?)closestResult;
     }
 
-    public static (IntPoint, long, int)? GetClosestPoint(List<Segment> polygon, IntPoint pointFrom) {
+    public static (IntPoint, long, int)? GetClosestPoint(this List<Segment> polygon, IntPoint pointFrom) {
       if (polygon == null) return null;
       var closestResult = (new IntPoint(), long.MaxValue, -1);
       for (var i = 0; i < polygon.Count; i++) {
@@ -123,7 +123,7 @@ namespace Aura.Engine.Util.GeometryBasics {
       return closestResult.Item3 == -1 ? null : ((IntPoint, long, int)?)closestResult;
     }
 
-    public static (IntPoint, long)? GetClosestPoint(List<IntPoint> closedPolygon, IntPoint pointFrom) {
+    public static (IntPoint, long)? GetClosestPoint(this List<IntPoint> closedPolygon, IntPoint pointFrom) {
       if (closedPolygon == null) return null;
       var closestResult = (new IntPoint(), long.MaxValue);
       for (var i = 0; i < closedPolygon.Count; i++) {

@@ -43,11 +43,11 @@ namespace Aura.Engine.Util.GeometryBasics
                 var wideRegions = new List<PolylineWithWidth>();
                 foreach (var region in mergedPoints)
                 {
-                    // Only regions for which iq returns wide polylines are kept; the others are
+                    // Only regions for which BuildThinLines returns wide polylines are kept; the others are
                     // left to the normal contour difference.
-                    if (iq(region, maxProximityDistance, 0, tryingEWUM).TrueAny())
+                    if (BuildThinLines(region, maxProximityDistance, 0, tryingEWUM).TrueAny())
                     {
-                        wideRegions.AddRange(iq(region, maxProximityDistance, 0, tryingEWUM));
+                        wideRegions.AddRange(BuildThinLines(region, maxProximityDistance, 0, tryingEWUM));
                     }
                 }
                 if (wideRegions.Count > 0)

@@ -2,22 +2,22 @@ using System;
 using MSClipperLib;
 using System.Collections.Generic;
 using System.Linq;
-using Aura.Engine.Util.Extensions;
+using static Aura.Engine.Util.Extensions;
 using Aura.Engine.Util.GeometryBasics.BoostVoronoiLib.Outputs;
 
 namespace Aura.Engine.Util.GeometryBasics
 {
     public static partial class PolygonHelper
     {
-        public static (List<List<Segment>>, List<List<List<List<IntPoint>>>>) FindThinLines(
+        public static (List<List<Segment>>, List<List<List<IntPoint>>>) FindThinLines(
             this List<List<Segment>> islandArea, 
             long maxProximityDistance, long minProximityDistance,long tryingEWUM)
         {
-            return FindThinLines(islandArea.Select(part => part.ToIntPoints()).ToList(),
+            return FindThinLines(islandArea.Select(part => part.SegmentsToPoints()).ToList(),
                 maxProximityDistance, minProximityDistance,tryingEWUM);
         }
 
-        public static (List<List<Segment>>, List<List<List<List<IntPoint>>>>) FindThinLines(
+        public static (List<List<Segment>>, List<List<List<IntPoint>>>) FindThinLines(
             this List<List<IntPoint>> islandArea,
             long maxProximityDistance, long minProximityDistance, long tryingEWUM)
         {
@@ -34,7 +34,7 @@ namespace Aura.Engine.Util.GeometryBasics
             middleLines = Offset(offsetMiddleLines, 15, 10, true);
             // What is left lies between the two widths: too thin for normal walls but not thinner
             // than the minimum.
-            var differences = Difference(shrinked, middleLines,10,emptyCheck:true);
+            var differences = Difference(shrinked, middleLines,10);
             var polylines = MakeAHugeMess(differences.Select(part=>ProcessIntoSeparateIsland(part)));
 
             var points = new List<PolylineWithWidth>();
@@ -44,7 +44,7 @@ namespace Aura.Engine.Util.GeometryBasics
                 points.AddRange(BuildThinLines(part,maxProximityDistance,minProximityDistance,tryingEWUM));
             }
 
-            var areas = points.Select(p=>p.GetPoints()).ToList();
+            var areas = points.Select(p=>p.GetSegmentPolygon()).ToList();
             // Segments shorter than 5 units are dropped after the widths have been recorded.
             ClearSmallSegments(areas,5);
 
@@ -92,8 +92,8 @@ namespace Aura.Engine.Util.GeometryBasics
             var curveLines = ConstructPolylines(curveEdges, tryingEWUM);
 
             lines.RemoveShorterBlockedLines();
-            iy(lines);
-            iz(lines, curveLines);
+            FastRejoinPolylines(lines);
+            RejoinPolylines(lines, curveLines);
             // The threshold passed here is twice tryingEWUM, so a line must be at least two widths
             // long to survive.
             lines.RemoveShortLines(2 * tryingEWUM);

@@ -39,6 +39,13 @@ namespace Aura.Engine.Util.GeometryBasics
 
             public IReadOnlyList<(Segment segment, double width)> Segments => _segments;
 
+            /// <summary>
+            /// The points of the polyline in order: every segment's start and the last end.
+            /// </summary>
+            public List<IntPoint> Points => _segments.Count == 0
+                ? new List<IntPoint>()
+                : _segments.Select(s => s.segment.StartPoint).Append(_segments.Last().segment.EndPoint).ToList();
+
             public bool StartBlock
             {
                 get => _startBlock;
@@ -167,7 +174,7 @@ namespace Aura.Engine.Util.GeometryBasics
                 }
                 // Paths shorter than twice the optimal width are dropped. For example, with an
                 // optimal width of 500, a path of total length 900 returns an empty list.
-                if (GetLength(outputList) < _optimalWidth * 2)
+                if (PolygonHelper.GetLength(outputList) < _optimalWidth * 2)
                     outputList.Clear();
                 return outputList;
             }

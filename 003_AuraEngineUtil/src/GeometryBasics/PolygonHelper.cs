@@ -53,8 +53,8 @@ namespace Aura.Engine.Util.GeometryBasics {
             return result;
         }
         
-        public static List<List<IntPoint>> CleanPolygons( List<List<IntPoint>> polygons, int distanceUM = CLEAR_DISTANCE,
-                bool doNotDeleteSmalls=false, int thresholdPerimeter=8000, int thresholdArea=150000
+        public static List<List<IntPoint>> CleanPolygons( this List<List<IntPoint>> polygons, int distanceUM = CLEAR_DISTANCE,
+                bool doNotDeleteSmallArea=false, int thresholdPerimeter=8000, int thresholdArea=150000
         ) {
             // Zero distance returns the same list instance, not a copy, unlike CleanPolygon.
             if ( distanceUM == 0 ) {
@@ -63,15 +63,15 @@ namespace Aura.Engine.Util.GeometryBasics {
 
             var cleanCopy =
                 polygons.Select( polygon =>
-                                         CleanPolygon( polygon, distanceUM, doNotDeleteSmalls, thresholdPerimeter, thresholdArea )
+                                         CleanPolygon( polygon, distanceUM, doNotDeleteSmallArea, thresholdPerimeter, thresholdArea )
                                )
-                        .Where( polygon => polygon is { Count: > 2 } )
+                        .Where( polygon => polygon is { Count: > 1 } )
                         .ToList();
             return cleanCopy;
         }
 
-        public static List<List<List<IntPoint>>> CleanPolygons( List<List<List<IntPoint>>> islands,
-                int distanceUM = CLEAR_DISTANCE, bool doNotDeleteSmalls=false, int thresholdPerimeter=8000,
+        public static List<List<List<IntPoint>>> CleanPolygons( this List<List<List<IntPoint>>> islands,
+                int distanceUM = CLEAR_DISTANCE, bool doNotDeleteSmallArea=false, int thresholdPerimeter=8000,
                 int thresholdArea=150000
         ) {
             if ( distanceUM == 0 ) {
@@ -83,7 +83,7 @@ namespace Aura.Engine.Util.GeometryBasics {
             for ( int islandCount = islands.Count - 1; islandCount >= 0; islandCount-- ) {
                 List<List<IntPoint>> island = islands[islandCount];
                 List<List<IntPoint>>
-                        cleanIslands = CleanPolygons( island, distanceUM, doNotDeleteSmalls, thresholdPerimeter, thresholdArea );
+                        cleanIslands = CleanPolygons( island, distanceUM, doNotDeleteSmallArea, thresholdPerimeter, thresholdArea );
                 // Islands whose every polygon was dropped are left out.
                 if ( cleanIslands.TrueAny() ) {
                     cleanCopy.Add( cleanIslands );

@@ -40,7 +40,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             var result = new List<List<List<IntPoint>>>();
             var cli = clip.MakeAHugeMess();
-            var diff = subject.Difference(cli, clearDistance, alwaysCloneSubject, true);
+            var diff = subject.Difference(cli, clearDistance, true, alwaysCloneSubject);
             if (diff.Any()) result.AddRange(diff);
             return result;
         }
@@ -57,7 +57,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             var result = new List<List<List<IntPoint>>>();
             var cli = clip.MakeAHugeMess();
-            var diff = subject.Difference(cli, clearDistance, alwaysCloneSubject, true);
+            var diff = subject.Difference(cli, clearDistance, true, alwaysCloneSubject);
             if (diff.Any()) result.AddRange(diff);
             return result;
         }

@@ -107,20 +107,24 @@ namespace Aura.Engine.Util.Services
                         if (mesh.HasVertexNormals == true)
                         {
                             Vector3f normal = mesh.GetVertexNormal(i);
-                            normal.z = -normal.z;
+                            if (mt.Mirror.X == true) normal.x = -normal.x;
+                            if (mt.Mirror.Y == true) normal.y = -normal.y;
+                            if (mt.Mirror.Z == true) normal.z = -normal.z;
                             mesh.SetVertexNormal(i, normal);
                         }
                     }
 
-                    // Mirroring across one plane turns every triangle's winding inside out, so the
-                    // orientation is reversed to keep normals pointing outward. Only DMesh3
-                    // supports this here; any other mesh type throws after its vertices have
-                    // already been changed.
-                    if (mesh is DMesh3)
+                    // Mirroring across one plane (or three) turns every triangle's winding inside
+                    // out, so the orientation is reversed to keep normals pointing outward; two
+                    // mirrored planes make a rotation and keep it. Only DMesh3 supports this
+                    // here; any other mesh type throws after its vertices have already been
+                    // changed.
+                    bool windingFlips = ((mt.Mirror.X ? 1 : 0) + (mt.Mirror.Y ? 1 : 0) + (mt.Mirror.Z ? 1 : 0)) % 2 == 1;
+                    if (windingFlips && mesh is DMesh3)
                     {
                         (mesh as DMesh3).ReverseOrientation(false);
                     }
-                    else
+                    else if (windingFlips)
                         throw new System.Exception("Move model to left and bae exception");
                 }
 

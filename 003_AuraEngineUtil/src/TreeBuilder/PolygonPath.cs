@@ -36,6 +36,12 @@ namespace Aura.Engine.Util.TreeBuilder
             get { return _length; }
             protected set { _length = value; }
         }
+
+        /// <summary>
+        /// The points of the node contours in path order, as one polygon.
+        /// </summary>
+        public List<MSClipperLib.IntPoint> Polygon =>
+            Nodes.Where(n => n.Data.Middle.TrueAny()).SelectMany(n => n.Data.Middle.SegmentsToPoints()).ToList();
         #endregion
 
         /// <summary>

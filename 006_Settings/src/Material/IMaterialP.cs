@@ -1,4 +1,3 @@
-using System.Windows.Media;
 
 namespace Settings.Material {
 	/// <summary>
@@ -8,7 +7,7 @@ namespace Settings.Material {
 	public interface IMaterialP {
 		string Name { get; }
 		string PlasticType { get; }
-		Color Color { get; }
+		string Color { get; }
 
 		double FilamentDiameter { get; }
 		int FilamentDiameterUM { get; }

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Contracts.DTO;
 using Settings.Memento;
 
 namespace Settings.Material

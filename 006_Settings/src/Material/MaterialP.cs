@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using System.Windows.Media;
 
-using Settings.Entities.ConstrainedSettings;
 using Settings.Memento;
 
 namespace Settings.Material
@@ -26,7 +24,7 @@ namespace Settings.Material
         [ExcludeFromCodeCoverage]
         public string PlasticType { get; private set; }
 
-        public System.Windows.Media.Color Color { get; private set; }
+        public string Color { get; private set; }
 
         public double FilamentDiameter { get; private set; }
 

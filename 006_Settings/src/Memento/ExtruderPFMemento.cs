@@ -190,6 +190,33 @@ namespace Settings.Memento
 			_ => Equals((ExtruderPFMemento) obj)
 		};
 
+		/// <summary>
+		/// Values only, as Equals compares them; the memento carries no version and its name and
+		/// approval are not saved.
+		/// </summary>
+		public bool EqualsWithoutNameVersionApproved(ISettingsMemento other) => other is ExtruderPFMemento memento && Equals(memento);
+
+		/// <summary>
+		/// Copies the values of another composite extruder memento through the validating setters;
+		/// another kind of memento is ignored.
+		/// </summary>
+		public void FillFromAnother(ISettingsMemento other)
+		{
+			if (!(other is IExtruderPFMemento memento)) return;
+			ExtruderIndex = memento.ExtruderIndex;
+			OffsetX = memento.OffsetX;
+			OffsetY = memento.OffsetY;
+			OffsetZ = memento.OffsetZ;
+			CutDistance = memento.CutDistance;
+			ExtraLengthF = memento.ExtraLengthF;
+			HeatupSpeed = memento.HeatupSpeed;
+			HasFan = memento.HasFan;
+			FanIndex = memento.FanIndex;
+			CutCode = memento.CutCode;
+			NozzleContactRadius = memento.NozzleContactRadius;
+			NozzleContactRadiusExtended = memento.NozzleContactRadiusExtended;
+		}
+
 		public event PropertyChangedEventHandler PropertyChanged;
 		/// <summary>
 		/// Setters pass the interface member name explicitly; CallerMemberName only fills in when

@@ -397,6 +397,29 @@ namespace Settings.Memento
             return Equals((ExtruderPMemento) obj);
         }
 
+        /// <summary>
+        /// Values only, as Equals compares them; the memento carries no version and its name and
+        /// approval are not saved.
+        /// </summary>
+        public bool EqualsWithoutNameVersionApproved(ISettingsMemento other) => other is ExtruderPMemento memento && Equals(memento);
+
+        /// <summary>
+        /// Copies the values of another plastic extruder memento through the validating setters;
+        /// another kind of memento is ignored.
+        /// </summary>
+        public void FillFromAnother(ISettingsMemento other)
+        {
+            if (!(other is IExtruderPMemento memento)) return;
+            ExtruderIndex = memento.ExtruderIndex;
+            OffsetX = memento.OffsetX;
+            OffsetY = memento.OffsetY;
+            OffsetZ = memento.OffsetZ;
+            HeatupSpeed = memento.HeatupSpeed;
+            NozzleDiameter = memento.NozzleDiameter;
+            HasFan = memento.HasFan;
+            FanIndex = memento.FanIndex;
+        }
+
         #region Notification stuff
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Aura.Models.Enums;
 
 namespace Settings.Memento;
 

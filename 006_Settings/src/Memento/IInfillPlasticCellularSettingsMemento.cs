@@ -1,6 +1,7 @@
 using System.ComponentModel;
 
 using Settings.Entities.Infill;
+using Aura.Models.Enums;
 
 namespace Settings.Memento
 {

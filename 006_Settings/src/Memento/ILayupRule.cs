@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Newtonsoft.Json;
 
 using Settings.Entities.Infill;
+using Aura.Models.Enums;
 
 
 namespace Settings.Memento;

@@ -2,10 +2,10 @@ using Newtonsoft.Json;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using System.Windows;
 using Settings.Entities.Infill;
-using Settings.ValidValues.SInfillPC;
+using static Settings.ValidValues.SInfillPC;
 using System.Diagnostics.CodeAnalysis;
+using Aura.Models.Enums;
 
 namespace Settings.Memento
 {

@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 #nullable enable
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using Settings.ValidValues.SInfillFSolid;
+using static Settings.ValidValues.SInfillFSolid;
 
 
 namespace Settings.Memento

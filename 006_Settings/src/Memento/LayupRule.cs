@@ -177,9 +177,9 @@ namespace Settings.Memento {
 			}
 		}
 		[Newtonsoft.Json.JsonIgnore]
-		public Settings.Entities.Infill.FiberInfillType TrueFiberInfillType { get; private set; }
+		public Aura.Models.Enums.FiberInfillType TrueFiberInfillType { get; private set; }
 		[Newtonsoft.Json.JsonProperty]
-		public Settings.Entities.Infill.FiberInfillType? FiberInfillType {
+		public Aura.Models.Enums.FiberInfillType? FiberInfillType {
 			get => TrueFiberInfillType;
 			set {
 				// Null falls through to the default enum value; as with the booleans, a null input
@@ -392,7 +392,7 @@ namespace Settings.Memento {
 		                 int? insetFOuterCount, 
 		                 int? insetFInnerCount,
 		                 int? infillCPercent, 
-		                 Settings.Entities.Infill.FiberInfillType? fiberInfillType, 
+		                 Aura.Models.Enums.FiberInfillType? fiberInfillType, 
 		                 string angleList,
 		                 int? rombicGridFirstRibAngle, 
 		                 int? rombicGridSecondRibAngle, 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using Settings.ValidValues.SSkirt;
+using static Settings.ValidValues.SSkirt;
 
 namespace Settings.Memento
 {

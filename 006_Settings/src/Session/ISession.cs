@@ -36,7 +36,7 @@ namespace Settings.Session
         /// </summary>
         bool IsFiberPerimetersGenerated(Memento.ILayupRule lr);
         bool IsFiberInfillGenerated(Memento.ILayupRule lr);
-        Entities.Infill.FiberInfillType GetFiberInfillType(Memento.ILayupRule lr);
+        Aura.Models.Enums.FiberInfillType GetFiberInfillType(Memento.ILayupRule lr);
 
         /// <summary>
         /// The region list is passed in rather than taken from the session, so the caller decides

@@ -1,3 +1,4 @@
+using Aura.Models.Enums;
 namespace Settings.Session
 {
     using System;
@@ -98,7 +99,7 @@ namespace Settings.Session
                 // SingleOrDefault yields null when the printer lists no matching extruder and
                 // throws when it lists more than one; a null extruder memento is passed on to the
                 // factory unchanged.
-                var pMemento = this.SessionMemento.Printer.ExtrudersP.SingleOrDefault(x => x.Equals(pMaterialMemento.Extruder));
+                var pMemento = this.SessionMemento.Printer.ExtrudersP.SingleOrDefault(x => x.ExtruderIndex.Equals(pMaterialMemento.Index));
                 // Single throws if no key, or more than one key, equals the requested material, so
                 // every extruder's material must map to exactly one created material.
                 var pMaterial = materials.Single(x => x.Key.Equals(pMaterialMemento.Material));
@@ -125,7 +126,7 @@ namespace Settings.Session
                 foreach (var pfMaterialMemento in memento.ExtrudersPFMaterials)
                 {
                     var pfMemento =
-                        this.SessionMemento.Printer.ExtrudersPF.SingleOrDefault(x => x.Equals(pfMaterialMemento.ExtruderPF));
+                        this.SessionMemento.Printer.ExtrudersPF.SingleOrDefault(x => x.ExtruderIndex.Equals(pfMaterialMemento.Index));
                     var pMaterial = materials.Single(x => x.Key.Equals(pfMaterialMemento.MaterialP));
                     var fMaterial = fibers.Single(x => x.Key.Equals(pfMaterialMemento.MaterialF));
                     var extruder = factory.CreatExtruderPF(pMaterial.Value, fMaterial.Value, pfMemento);
@@ -246,7 +247,7 @@ namespace Settings.Session
             sortedRegionDatas = sortedRegionDatas.Take(sortedRegionDatas.Count - 1).ToList();
             // Height bounds are inclusive at both ends, and the first match by priority wins where
             // ranges overlap; no match gives null.
-            var value = sortedRegionDatas.FirstOrDefault(x => x.MinimumHeightValue <= height && x.MaximumHeightValue >= height);
+            var value = sortedRegionDatas.FirstOrDefault(x => x.StartHeightUM <= height && x.EndHeightUM >= height);
 
             return value;
         }
@@ -256,7 +257,7 @@ namespace Settings.Session
         /// </summary>
         private IExtruderP GetExtruder(int x)
         {
-            return this.ExtruderPs.SingleOrDefault(e => e.Extruder.ExtruderNumber == x);
+            return this.ExtruderPs.SingleOrDefault(e => e.ExtruderIndex == x);
         }
 
         /// <summary>
@@ -270,7 +271,7 @@ namespace Settings.Session
                 return null;
             }
 
-            return this.ExtruderPFs.SingleOrDefault(e => e.Extruder.ExtruderNumber == x);
+            return this.ExtruderPFs.SingleOrDefault(e => e.ExtruderIndex == x);
         }
 
         #endregion

@@ -577,18 +577,18 @@ namespace Settings.ValidValues {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("CELLULAR_ISOGRID")]
-        public global::Settings.Entities.Infill.FiberInfillType FiberInfillType {
+        public global::Aura.Models.Enums.FiberInfillType FiberInfillType {
             get {
-                return ((global::Settings.Entities.Infill.FiberInfillType)(this["FiberInfillType"]));
+                return ((global::Aura.Models.Enums.FiberInfillType)(this["FiberInfillType"]));
             }
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("NEAR_APEX")]
-        public global::Settings.Entities.Infill.AnisogridRibPlacement AnisogridRibPlacement {
+        public global::Aura.Models.Enums.AnisogridRibPlacement AnisogridRibPlacement {
             get {
-                return ((global::Settings.Entities.Infill.AnisogridRibPlacement)(this["AnisogridRibPlacement"]));
+                return ((global::Aura.Models.Enums.AnisogridRibPlacement)(this["AnisogridRibPlacement"]));
             }
         }
         

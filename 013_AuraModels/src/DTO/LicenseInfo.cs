@@ -1,4 +1,5 @@
 using Aura.Models.Enums;
+using Edition = LM.Enums.Edition;
 
 namespace Aura.Models.DTO
 {

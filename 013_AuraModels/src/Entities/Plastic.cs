@@ -4,13 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-using Aura.Engine.Models.Configs.Aura.Models.Configs;
 using Aura.Models.Enums;
+using Edition = LM.Enums.Edition;
 using Aura.Models.Limits;
 
 using Aura.Models.Entities.Project;
-using Aura.Models.Entities.Project.SettingsSet;
-using Aura.Models.Entities.Project.SlicingSet;
 
 namespace Aura.Models.Entities {
 	/// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Aura.Models.Enums;
-using Aura.Models.Extensions;
+using Edition = LM.Enums.Edition;
 using Aura.Models.Limits;
 
 namespace Aura.Models.Entities

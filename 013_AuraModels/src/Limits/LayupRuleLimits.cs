@@ -1,5 +1,6 @@
 using Aura.Models.Attributes;
 using Aura.Models.Enums;
+using Edition = LM.Enums.Edition;
 using System.Xml.Serialization;
 using Aura.Models.i18n;
 using System.ComponentModel.DataAnnotations;

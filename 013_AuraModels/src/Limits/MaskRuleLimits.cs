@@ -1,10 +1,8 @@
 using System.Xml.Serialization;
 using Aura.Models.Enums;
-using Aura.Models.Extensions;
-using Aura.Models.Geom;
-using Aura.Models.Utils;
+using Edition = LM.Enums.Edition;
 using g3;
-using MSClipper = ClipperLib;
+using MSClipper = MSClipperLib;
 using Newtonsoft.Json;
 
 namespace Aura.Models.Limits

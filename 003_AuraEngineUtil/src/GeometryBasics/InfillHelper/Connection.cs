@@ -14,4 +14,8 @@ public class Connection
     /// Has no default list; callers must assign it before use.
     /// </summary>
     public List<Segment> Segments { get; set; } = null!;
+    /// <summary>
+    /// Identity of the link: its two ends (flags and segments) and the target node.
+    /// </summary>
+    public int Hash => System.HashCode.Combine(From.startFlag, From.segment, To.startFlag, To.segment, To.node);
 }

@@ -1385,7 +1385,7 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
                         continue;
                     }
 
-                    if (setDisjointSets.Count(comb => comb.HasCommonNumber(set1)) != 0)
+                    if (setDisjointSets.Count(comb => comb.HasIntersect(set1)) != 0)
                     {
                         continue;
                     }

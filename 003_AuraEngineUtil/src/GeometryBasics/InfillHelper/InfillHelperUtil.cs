@@ -120,11 +120,11 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
 			clPolyClipper.Execute(ClipType.ctIntersection, solutionTree, PolyFillType.pftPositive, PolyFillType.pftEvenOdd);
 			// Cleans the clipped pieces with a tolerance of three quarters of ewum, keeping
 			// corners.
-			return PolygonHelper.CleanPolygons(Clipper.OpenPathsFromPolyTree(solutionTree), (int)(ewum * 0.75), removeCorners: false, maxError: 8 * 1000, splineLimit: 150 * 1000);
+			return PolygonHelper.CleanPolygons(Clipper.OpenPathsFromPolyTree(solutionTree), (int)(ewum * 0.75), doNotDeleteSmallArea: false, thresholdPerimeter: 8 * 1000, thresholdArea: 150 * 1000);
 		}
 
-		public List<List<Segment>> GetLineInfill(List<List<IntPoint>> areaOutlines, long ewum, int infillPercent,
-			double angle, long infillExtendIntoPerimeters)
+		public List<List<Segment>> GetLineInfill(List<List<IntPoint>> areaOutlines, long ewum, int infillPercent = 100,
+			double angle = 0, long infillExtendIntoPerimeters = 0)
 		{
             // Spacing is ewum scaled by 100 / percent. Example: ewum 400 at 20 % gives 2000, so
             // lines sit five widths apart. A zero percent divides by zero.

@@ -3,7 +3,6 @@ using Settings.Memento;
 using Settings.Printer;
 using System.Linq;
 using IExtruderP = Settings.Printer.IExtruderP;
-using ExtruderPM = Settings.Memento.ExtruderPM;
 
 namespace Settings.Entities.Brim
 {
@@ -73,10 +72,10 @@ namespace Settings.Entities.Brim
             // stay at zero.
             if (GenerateBrim)
             {
-                // SingleOrDefault throws if more than one regular extruder matches; with no match
+                // SingleOrDefault throws if more than one extruder has the brim extruder's index; with no match
                 // the memento is null and the EWCoeff setter fails on it.
-                _brimExtruder = session.Printer.ExtrudersP.SingleOrDefault(m => m.ExtruderType == ExtruderTypePM.Regular && m.Type == ExtruderPM.Type.Extruderp);
-                var extru = session.ExtrudersPMaterials.SingleOrDefault(e => e.ExtruderTypePM == ExtruderTypePM.Regular);
+                _brimExtruder = session.Printer.ExtrudersP.SingleOrDefault(m => m.TrueExtruderIndex == extruder.ExtruderIndex);
+                var extru = session.ExtrudersPMaterials.SingleOrDefault(e => e.Index == extruder.ExtruderIndex);
                 _brimMaterial = extru?.Material;
                 _filamentDiameter = session.Profile.GlobalSettingsMemento.TrueFLThickness.ToUM();
                 // EWCoeff is assigned after the extruder, material and filament thickness are set,

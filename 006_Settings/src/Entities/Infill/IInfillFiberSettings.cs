@@ -1,24 +1,7 @@
 using Settings.Printer;
+using Aura.Models.Enums;
 
 namespace Settings.Entities.Infill {
-	/// <summary>
-	/// SOLID is the only non-cellular fibre layout.
-	/// </summary>
-	public enum FiberInfillType {
-		SOLID,
-		CELLULAR_RHOMBIC,
-		CELLULAR_ISOGRID,
-		CELLULAR_ANISOGRID
-	}
-
-	/// <summary>
-	/// Used only with the anisogrid layout.
-	/// </summary>
-	public enum AnisogridRibPlacement {
-		NEAR_APEX,
-		MIDDLE
-	}
-	
 	/// <summary>
 	/// Selects whether fibre infill is printed, its layout, and the composite extruder that prints
 	/// it.

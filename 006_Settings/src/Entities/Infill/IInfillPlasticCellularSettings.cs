@@ -1,4 +1,5 @@
 using Settings.Printer;
+using Aura.Models.Enums;
 
 namespace Settings.Entities.Infill {
 	/// <summary>

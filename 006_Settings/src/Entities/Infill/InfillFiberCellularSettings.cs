@@ -20,9 +20,9 @@ namespace Settings.Entities.Infill
 
             // Both lookups use the same pair, so both materials come from the one entry for the
             // infill fiber extruder.
-            var en = _session.ExtrudersPFMaterials.FirstOrDefault(m => m.ExtruderPF == _session.InfillFiberExtruder);
+            var en = _session.ExtrudersPFMaterials.FirstOrDefault(m => m.Index == _session.InfillFiberExtruder);
             _materialPMemento = en?.MaterialP;
-            var eg = _session.ExtrudersPFMaterials.FirstOrDefault(m => m.ExtruderPF == _session.InfillFiberExtruder);
+            var eg = _session.ExtrudersPFMaterials.FirstOrDefault(m => m.Index == _session.InfillFiberExtruder);
             _materialFMemento = eg?.MaterialF;
 
             // Must run before EWUM is set, since its setter reads both materials.

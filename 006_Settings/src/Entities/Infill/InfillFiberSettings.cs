@@ -1,6 +1,7 @@
 using Settings.Memento;
 using Settings.Printer;
 using Settings.Stores;
+using Aura.Models.Enums;
 
 namespace Settings.Entities.Infill
 {

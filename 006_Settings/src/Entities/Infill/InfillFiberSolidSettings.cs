@@ -105,10 +105,10 @@ namespace Settings.Entities.Infill
             // The plastic material comes from the extruder at Constants.FiberExtruder. The fiber
             // material is looked up separately below, from the extruder the session names for
             // infill fiber.
-            var em = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Extruder == Constants.FiberExtruder);
+            var em = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Index == Constants.FiberExtruder);
             _materialP = em?.MaterialP;
 
-            var ef = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Extruder == (int)_session.InfillFiberExtruder);
+            var ef = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Index == (int)_session.InfillFiberExtruder);
             _materialF = ef?.MaterialF;
 
             // If either material or the infill fiber extruder is missing, the constructor stops

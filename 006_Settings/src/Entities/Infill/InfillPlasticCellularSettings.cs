@@ -3,6 +3,7 @@ using Settings.Memento;
 using Settings.Printer;
 using System;
 using System.Linq;
+using Aura.Models.Enums;
 
 namespace Settings.Entities.Infill
 {
@@ -125,15 +126,15 @@ namespace Settings.Entities.Infill
 
             _infillSettings = infillSettings;
 
-            // SingleOrDefault throws if the printer lists two extruders with this Id. If none
+            // SingleOrDefault throws if the printer lists two extruders with this index. If none
             // matches, it returns null, and ReCalculateEW would then fail on the nozzle lookup.
-            _extruderMemento = _session.Printer.ExtrudersP.SingleOrDefault(m => m.Id == extruder.Id);
+            _extruderMemento = _session.Printer.ExtrudersP.SingleOrDefault(m => m.TrueExtruderIndex == extruder.ExtruderIndex);
 
             _extruder = extruder;
 
             // The material is always taken from Constants.PlasticExtruder, not from the extruder
             // passed in. If no entry matches, _material is null.
-            ExtruderPMaterial em = _session.ExtrudersPMaterials.FirstOrDefault(exm => exm.Extruder == Aura.Engine.Util.Constants.PlasticExtruder);
+            ExtruderPMaterial em = _session.ExtrudersPMaterials.FirstOrDefault(exm => exm.Index == Aura.Engine.Util.Constants.PlasticExtruder);
             _material = em?.Material;
 
             Percent = _session.Profile.LayupRule.TrueInfillCPercent;
@@ -151,7 +152,7 @@ namespace Settings.Entities.Infill
 
         private void ReCalculateEW()
         {
-            // The width depends on the nozzle of this specific extruder, found by Id in the
+            // The width depends on the nozzle of this specific extruder, found by index in the
             // printer settings.
             EWUM = _calculator.GetEWPlasticUM(EWCoeff, _extruderMemento.TrueNozzleDiameter.ToUM());
         }

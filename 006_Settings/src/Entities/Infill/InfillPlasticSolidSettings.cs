@@ -143,15 +143,15 @@ namespace Settings.Entities.Infill
 
             _infillSettings = infillSettings;
 
-            // SingleOrDefault throws if the printer lists two extruders with this Id. If none
+            // SingleOrDefault throws if the printer lists two extruders with this index. If none
             // matches, the nozzle lookup in ReCalculateEW fails.
-            _extruderMemento = _session.Printer.ExtrudersP.SingleOrDefault(m => m.Id == extruder.Id);
+            _extruderMemento = _session.Printer.ExtrudersP.SingleOrDefault(m => m.TrueExtruderIndex == extruder.ExtruderIndex);
 
             _extruder = extruder;
 
             // The material is always taken from Constants.PlasticExtruder, regardless of the
             // extruder passed in.
-            ExtruderPMaterial em = _session.ExtrudersPMaterials.FirstOrDefault(exm => exm.Extruder == Aura.Engine.Util.Constants.PlasticExtruder);
+            ExtruderPMaterial em = _session.ExtrudersPMaterials.FirstOrDefault(exm => exm.Index == Aura.Engine.Util.Constants.PlasticExtruder);
             _material = em?.Material;
 
             ExtendIntoPerimeter = _session.Profile.InfillPlasticSolidSettingsMemento.TrueExtendIntoPerimeter;

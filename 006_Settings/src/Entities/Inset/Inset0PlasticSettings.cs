@@ -122,11 +122,11 @@ namespace Settings.Entities.Inset
             _session = session;
             // SingleOrDefault throws if more than one extruder matches. If none matches, _nozzle
             // is null and CalculateEWUM fails when EWCoeff is assigned.
-            _nozzle = session.Printer.ExtrudersP.SingleOrDefault(x => x.Equals(session.NozzleExtruder));
+            _nozzle = session.Printer.ExtrudersP.SingleOrDefault(x => x.ExtruderIndex.Equals(session.Inset0Extruder));
             Extruder = extruder;
             // A null _material here makes the first feed calculation throw when EWCoeff is set
             // below.
-            var tempMaterial = session.ExtrudersPMaterials.FirstOrDefault(x => x.ExtruderM == extruder.ExtruderM);
+            var tempMaterial = session.ExtrudersPMaterials.FirstOrDefault(x => x.Index == extruder.ExtruderIndex);
             _material = tempMaterial?.Material;
             Speed = session.Profile.Inset0PlasticSettingsMemento.TrueSpeed;
             SpeedFL = session.Profile.GlobalSettingsMemento.TrueFLSpeed;

@@ -142,9 +142,9 @@ namespace Settings.Entities.Inset
             Extruder = extruder;
             // This lookup and the next match on the same key, so both return the same entry or
             // both return null.
-            var tempMaterial = session.ExtrudersPFMaterials.FirstOrDefault(x => x.ExtruderPM == extruder);
+            var tempMaterial = session.ExtrudersPFMaterials.FirstOrDefault(x => x.Index == extruder.ExtruderIndex);
             _material = tempMaterial?.MaterialP;
-            var tempMaterialF = session.ExtrudersPFMaterials.FirstOrDefault(x => x.ExtruderPM == extruder);
+            var tempMaterialF = session.ExtrudersPFMaterials.FirstOrDefault(x => x.Index == extruder.ExtruderIndex);
             _materialFiber = tempMaterialF?.MaterialF;
             // Both heights are taken before the early returns, so they are set even when the
             // object stays otherwise empty.

@@ -21,11 +21,11 @@ namespace Settings.Entities.Inset
             Extruder = extruder;
             // _extruderMemento must be set before EWCoeff is assigned, because that setter starts
             // the chain that reads the nozzle diameter from it.
-            _extruderMemento = _session.Printer.ExtrudersP.SingleOrDefault(p => p.Index == Extruder.Number);
+            _extruderMemento = _session.Printer.ExtrudersP.SingleOrDefault(p => p.TrueExtruderIndex == Extruder.ExtruderIndex);
 
-            // Dereferences _extruderMemento.Index, so a printer with no extruder matching
-            // Extruder.Number throws here.
-            var ew = _session.ExtrudersPMaterials.FirstOrDefault(m => m.ExtruderP == _extruderMemento.Index);
+            // Dereferences _extruderMemento.TrueExtruderIndex, so a printer with no extruder matching
+            // Extruder.ExtruderIndex throws here.
+            var ew = _session.ExtrudersPMaterials.FirstOrDefault(m => m.Index == _extruderMemento.TrueExtruderIndex);
             // Can be null when no material is paired with this extruder; the extrusion
             // computations then throw when EWCoeff is set.
             _materialMemento = ew?.Material;

@@ -1,6 +1,5 @@
 using Settings.Memento;
 using Settings.Printer;
-using Settings.Servers;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using static Aura.Engine.Util.Extensions;
@@ -110,11 +109,11 @@ namespace Settings.Entities.Skirt
 
 			// SingleOrDefault throws if two extruders share the id; no match leaves the memento
 			// null and CalculateEW then throws.
-			var extruderPMemento = _sessionMemento.Printer.ExtrudersP.SingleOrDefault(x => x.TrueId == extruder.Id);
+			var extruderPMemento = _sessionMemento.Printer.ExtrudersP.SingleOrDefault(x => x.TrueExtruderIndex == extruder.ExtruderIndex);
 			_extruderMemento = extruderPMemento;
 			// Takes the first material entry for the extruder; a missing one leaves
 			// _materialMemento null.
-			var extruderPMaterial = _sessionMemento.ExtrudersPMaterials.FirstOrDefault(x => x.TrueId == extruder.Id);
+			var extruderPMaterial = _sessionMemento.ExtrudersPMaterials.FirstOrDefault(x => x.Index == extruder.ExtruderIndex);
 			_materialMemento = extruderPMaterial?.Material;
 
 			// Must be set before CalculateEW, since setting EWUM immediately computes filament use
@@ -139,10 +138,10 @@ namespace Settings.Entities.Skirt
 		{
 			// Material and skirt extrusion multipliers are multiplied, e.g. 1.1 and 0.9 give 0.99.
 			ExtrusionFilamentPerMM = _extrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(
-				extrusionWidthUM: EWUM,
+				ewUM: EWUM,
 				extrusionMultiplier: _materialMemento.TrueExtrusionMultiplierP * _sessionMemento.Profile.SkirtSettingsMemento.TrueExtrusionMultiplierP,
 				filamentDiameterUM: _materialMemento.TrueFilamentDiameter.ToUM(),
-				layerHeightUM: _fLWidth);
+				layerThicknessUM: _fLWidth);
 		}
 
 	}

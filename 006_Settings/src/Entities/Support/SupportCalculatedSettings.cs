@@ -5,7 +5,6 @@ using Settings.Printer;
 using System;
 using System.Linq;
 using IExtruderP = Settings.Printer.IExtruderP;
-using ExtruderPM = Settings.Memento.ExtruderPM;
 namespace Settings.Entities.Support
 {
     public class SupportCalculatedSettings : ISupportCalculatedSettings
@@ -105,13 +104,13 @@ namespace Settings.Entities.Support
             if (!_sessionMemento.Profile.GlobalVariableSettingsMemento.TrueGenerateSupport)
                 return;
 
-            _supportExtruderMemento = _sessionMemento.Printer.ExtrudersP.SingleOrDefault(m => m.ExtruderType == ExtruderTypePM.Regular && m.Type == ExtruderPM.Type.Extruderp);
+            _supportExtruderMemento = _sessionMemento.Printer.ExtrudersP.SingleOrDefault(m => m.TrueExtruderIndex == supportExtruder.ExtruderIndex);
             // Materials use FirstOrDefault, so duplicates are tolerated, while extruders use
             // SingleOrDefault, which throws on duplicates.
-            var supportMaterial = _sessionMemento.ExtrudersPMaterials.FirstOrDefault(e => e.ExtruderTypePM == ExtruderTypePM.Regular);
+            var supportMaterial = _sessionMemento.ExtrudersPMaterials.FirstOrDefault(e => e.Index == supportExtruder.ExtruderIndex);
             _supportMaterial = supportMaterial?.Material;
-            _interfaceExtruderMemento = _sessionMemento.Printer.ExtrudersP.SingleOrDefault(m => m.ExtruderType == ExtruderTypePM.Interface && m.Type == ExtruderPM.Type.Extruderp);
-            var interfaceMaterial = _sessionMemento.ExtrudersPMaterials.FirstOrDefault(e => e.ExtruderTypePM == ExtruderTypePM.Interface);
+            _interfaceExtruderMemento = _sessionMemento.Printer.ExtrudersP.SingleOrDefault(m => m.TrueExtruderIndex == interfaceExtruder.ExtruderIndex);
+            var interfaceMaterial = _sessionMemento.ExtrudersPMaterials.FirstOrDefault(e => e.Index == interfaceExtruder.ExtruderIndex);
             _interfaceMaterial = interfaceMaterial?.Material;
 
             _flEWCoeffToNormal = _sessionMemento.Profile.GlobalSettingsMemento.TrueFLEWCoeffToNormal;

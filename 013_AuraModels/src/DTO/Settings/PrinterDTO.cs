@@ -1,5 +1,6 @@
 using System;
 using Aura.Models.Enums;
+using Edition = LM.Enums.Edition;
 
 namespace Aura.Models.DTO.Settings;
 

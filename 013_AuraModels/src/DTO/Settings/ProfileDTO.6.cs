@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Aura.Models.Enums;
+using Edition = LM.Enums.Edition;
 using Aura.Models.Limits;
 using Newtonsoft.Json;
 
@@ -333,11 +334,11 @@ public partial record ProfileDTO
     [JsonProperty(Required = Required.Always)]
     public Guid? ProjectId { get; set; }
     /// <summary>
-    /// Edition.Core is the value a new instance gets. Deserialising overwrites it, because the key
+    /// Edition.OPEN is the value a new instance gets. Deserialising overwrites it, because the key
     /// must be present.
     /// </summary>
     [JsonProperty(Required = Required.Always)]
-    public Edition Edition { get; set; } = Edition.Core;
+    public Edition Edition { get; set; } = Edition.OPEN;
     /// <summary>
     /// The profile's version number; it has no default, so a new instance starts at zero.
     /// </summary>

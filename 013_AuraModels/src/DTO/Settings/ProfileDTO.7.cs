@@ -1,6 +1,5 @@
-using Aura.Models.DTO.Settings.Validation;
 using Aura.Models.Enums;
-using Aura.Models.Validation;
+using Edition = LM.Enums.Edition;
 using System;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json;
+using Aura.Models.Enums;
 using Aura.Models.DTO.Engine.PrintLayer.ModelPrintLayer.PrintIsland;
 
 namespace Aura.Models.Entities.PrintData

@@ -1,4 +1,3 @@
-using Aura.Models.Entities.Total.Base;
 
 namespace Aura.Models.Entities.Total {
 	/// <summary>

@@ -1,5 +1,4 @@
 using Aura.Models.DTO.Engine.PrintLayer;
-using Aura.Models.DTO.Engine.PrintLayer.PrintIsland.SurfacePath;
 using Aura.Models.DTO.Settings;
 using Aura.Models.Entities.Project;
 using Aura.Util.Extensions;

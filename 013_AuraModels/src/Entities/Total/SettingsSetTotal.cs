@@ -114,7 +114,7 @@ namespace Aura.Models.Entities.Total
         /// Returns one entry per distinct slot number, in the order of the checks below. When two
         /// features use the same slot, the earlier feature's pairing is kept; for example, if
         /// support and brim both use slot 2, only SupportSEM is listed. None of the eight plastic
-        /// pairings may be null, because Exists reads Slot.Number without a null check.
+        /// pairings may be null, because Exists reads Slot.Index without a null check.
         /// </summary>
         public virtual List<SEMPlasticTotal> GetPlasticSEMs()
         {
@@ -245,12 +245,12 @@ namespace Aura.Models.Entities.Total
         }
 
         /// <summary>
-        /// Slots are matched by Number, not by reference, so two distinct pairings on the same slot
+        /// Slots are matched by Index, not by reference, so two distinct pairings on the same slot
         /// number count as duplicates. Both semDTO and every listed item must have a non-null Slot.
         /// </summary>
         private static bool Exists(ISEMTotal semDTO, List<SEMPlasticTotal> plasticSEMs)
         {
-            return plasticSEMs.Count(item => item.Slot.Number == semDTO.Slot.Number) > 0;
+            return plasticSEMs.Count(item => item.Slot.Index == semDTO.Slot.Index) > 0;
         }
         
         /// <summary>
@@ -259,7 +259,7 @@ namespace Aura.Models.Entities.Total
         /// </summary>
         private static bool Exists(SEMCompositeTotal semDTO, List<SEMCompositeTotal> compositeSEMs)
         {
-            return compositeSEMs.Count(item => item.Slot.Number == semDTO.Slot.Number) > 0;
+            return compositeSEMs.Count(item => item.Slot.Index == semDTO.Slot.Index) > 0;
         }
     }
 }

@@ -2,7 +2,6 @@ using Aura.Util.Extensions;
 using System;
 using System.Linq;
 using Aura.Models.Entities.Project;
-using Aura.Models.Entities.Project.Engine;
 using System.Collections.Generic;
 
 namespace Aura.Models.Entities.Total
@@ -56,36 +55,36 @@ namespace Aura.Models.Entities.Total
 
             var printerTotal = new PrinterTotal(printer);
 
-            // Each role is resolved in two steps: first its slot-extruder-material record by slot,
-            // then the slot whose Number equals that record's Slot. Both steps throw unless
+            // Each role is resolved in two steps: first its slot-extruder-material record by the
+            // set's id for that role, then the slot whose Id equals that record's SlotId. Both steps throw unless
             // exactly one record matches, so every plastic role here is required.
-            var sem_BSD = TrySingle(sems, e => e.Slot == settingsSet.BSD);
-            var slot_BSD = TrySingle(slots, a => a.Number == sem_BSD.Slot);
-            var sem_KPB = TrySingle(sems, e => e.Slot == settingsSet.KPB);
-            var slot_KPB = TrySingle(slots, a => a.Number == sem_KPB.Slot);
-            var sem_PrimaryInfill = TrySingle(sems, e => e.Slot == settingsSet.FillMaterial);
-            var slot_PrimaryInfill = TrySingle(slots, a => a.Number == sem_PrimaryInfill.Slot);
-            var sem_SecondaryInfill = TrySingle(sems, e => e.Slot == settingsSet.FillMaterial_B);
-            var slot_SecondaryInfill = TrySingle(slots, a => a.Number == sem_SecondaryInfill.Slot);
-            var sem_Support1 = TrySingle(sems, e => e.Slot == settingsSet.SupportMaterial);
-            var slot_Support1 = TrySingle(slots, a => a.Number == sem_Support1.Slot);
-            var sem_Support2 = TrySingle(sems, e => e.Slot == settingsSet.SupportMaterial_B);
-            var slot_Support2 = TrySingle(slots, a => a.Number == sem_Support2.Slot);
-            var sem_scrap = TrySingle(sems, e => e.Slot == settingsSet.ScrapMaterial);
-            var slot_scrap = TrySingle(slots, a => a.Number == sem_scrap.Slot);
-            var sem_Reserve = TrySingle(sems, e => e.Slot == settingsSet.ReserveMaterial);
-            var slot_Reserve = TrySingle(slots, a => a.Number == sem_Reserve.Slot);
+            var sem_BSD = TrySingle(sems, e => e.Id == settingsSet.Inset0SemId);
+            var slot_BSD = TrySingle(slots, a => a.Id == sem_BSD.SlotId);
+            var sem_KPB = TrySingle(sems, e => e.Id == settingsSet.InsetXpSemId);
+            var slot_KPB = TrySingle(slots, a => a.Id == sem_KPB.SlotId);
+            var sem_PrimaryInfill = TrySingle(sems, e => e.Id == settingsSet.InfillPSemId);
+            var slot_PrimaryInfill = TrySingle(slots, a => a.Id == sem_PrimaryInfill.SlotId);
+            var sem_SecondaryInfill = TrySingle(sems, e => e.Id == settingsSet.InfillPCellularSemId);
+            var slot_SecondaryInfill = TrySingle(slots, a => a.Id == sem_SecondaryInfill.SlotId);
+            var sem_Support1 = TrySingle(sems, e => e.Id == settingsSet.SupportSemId);
+            var slot_Support1 = TrySingle(slots, a => a.Id == sem_Support1.SlotId);
+            var sem_Support2 = TrySingle(sems, e => e.Id == settingsSet.SupportInterfaceSemId);
+            var slot_Support2 = TrySingle(slots, a => a.Id == sem_Support2.SlotId);
+            var sem_scrap = TrySingle(sems, e => e.Id == settingsSet.BrimSemId);
+            var slot_scrap = TrySingle(slots, a => a.Id == sem_scrap.SlotId);
+            var sem_Reserve = TrySingle(sems, e => e.Id == settingsSet.SkirtSemId);
+            var slot_Reserve = TrySingle(slots, a => a.Id == sem_Reserve.SlotId);
 
             // TrySingle never returns a missing element as null, because it throws instead. These
             // null checks only take effect when the matched element itself is null.
-            var sem_CompositeInfill = TrySingle(sems, e => e.Slot == settingsSet.FillComposite);
+            var sem_CompositeInfill = TrySingle(sems, e => e.Id == settingsSet.InsetXfSemId);
             var slot_CompositeInfill =
                 sem_CompositeInfill == null ? null :
-                    TrySingle(slots, a => a.Number == sem_CompositeInfill.Slot);
-            var sem_CompositeSupport = TrySingle(sems, e => e.Slot == settingsSet.SupportComposite);
+                    TrySingle(slots, a => a.Id == sem_CompositeInfill.SlotId);
+            var sem_CompositeSupport = TrySingle(sems, e => e.Id == settingsSet.InfillFSemId);
             var slot_CompositeSupport =
                 sem_CompositeInfill == null ? null :
-                    TrySingle(slots, a => a.Number == sem_CompositeSupport.Slot);
+                    TrySingle(slots, a => a.Id == sem_CompositeSupport.SlotId);
 
             // SingleOrDefault yields null when no extruder or plastic has the referenced id, so
             // the wrapper may receive null. Duplicate ids throw from here without going through
@@ -164,7 +163,7 @@ namespace Aura.Models.Entities.Total
                 semPlastic_Support1, semPlastic_Support2,
                 semPlastic_scrap, semPlastic_Reserve,
                 semComposite_PrimaryInfill,
-                semComposite_PrimaryInfill);
+                semComposite_Support);
             #endregion
 
             return sessionSetTotal;

@@ -6,16 +6,16 @@ namespace Aura.Models.DTO.Settings.Limits
 	/// </summary>
 	public class Editioned
 	{
-		private readonly Enums.Edition _edition;
+		private readonly LM.Enums.Edition _edition;
 		
-		public Enums.Edition Edition => _edition;
+		public LM.Enums.Edition Edition => _edition;
 
 		public Editioned()
 		{
 			
 		}
 
-		public Editioned(Enums.Edition edition)
+		public Editioned(LM.Enums.Edition edition)
 		{
 			_edition = edition;
 		}

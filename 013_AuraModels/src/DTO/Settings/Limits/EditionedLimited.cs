@@ -18,12 +18,12 @@ namespace Aura.Models.DTO.Settings.Limits
 			
 		}
 
-		public EditionedLimited(Enums.Edition edition) : base(edition)
+		public EditionedLimited(LM.Enums.Edition edition) : base(edition)
 		{
 			
 		}
 		
-		public EditionedLimited(Enums.Edition edition, T min, T max) : base(edition)
+		public EditionedLimited(LM.Enums.Edition edition, T min, T max) : base(edition)
 		{
 			_min = min;
 			_max = max;

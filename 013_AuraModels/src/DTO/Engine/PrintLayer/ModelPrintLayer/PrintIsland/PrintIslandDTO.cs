@@ -1,5 +1,3 @@
-using Aura.Models.DTO.Engine.PrintLayer.ModelPrintLayer.Common;
-using Aura.Models.DTO.Engine.PrintLayer.ModelPrintLayer.Common.Infill;
 using System;
 using System.Collections.Generic;
 

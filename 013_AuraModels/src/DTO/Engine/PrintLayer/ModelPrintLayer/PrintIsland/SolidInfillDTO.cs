@@ -1,4 +1,3 @@
-using Aura.Models.DTO.Engine.PrintLayer.ModelPrintLayer.Common;
 using System;
 using System.Collections.Generic;
 

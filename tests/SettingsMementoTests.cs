@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.IO;
+using Settings;
+using Settings.Memento;
+using Settings.Stores;
+using Xunit;
+
+namespace Aura.Tests
+{
+    public class SettingsMementoTests
+    {
+        private static string TempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
+        }
+
+        [Fact]
+        public void ExportedProfileReadsBackAsTheSameMemento()
+        {
+            var profile = new ProfileMemento();
+            profile.SetDefault();
+            profile.Name = "Fine";
+            profile.SkirtSettingsMemento.Loops = 5;
+            profile.LayupRule.InsetFOuterCount = 3;
+            var path = TempFile(".aupr");
+            var serializer = new SettingsFileSerializer();
+
+            serializer.ExportMementos(new[] { profile }, path);
+            var read = new SettingsStore<IProfileMemento>(serializer).GetMementosFromFile(path);
+
+            Assert.IsType<List<IProfileMemento>>(read);
+            Assert.Equal(profile, Assert.Single(read));
+            Assert.Equal(5, read[0].SkirtSettingsMemento.TrueLoops);
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void OutOfRangeOrMissingValueInFileFallsBackToDefault()
+        {
+            var path = TempFile(".aump");
+            File.WriteAllText(path, "{\"Name\":\"PLA\",\"FilamentDiameter\":1000.0,\"TemperaturePrint\":215}\n");
+
+            var read = Assert.Single(new SettingsStore<IMaterialPMemento>(new SettingsFileSerializer()).GetMementosFromFile(path));
+
+            Assert.Equal("PLA", read.Name);
+            Assert.Equal(215, read.TrueTemperaturePrint);
+            Assert.Equal(1.75, read.TrueFilamentDiameter);
+            Assert.Equal(1.0, read.TrueExtrusionMultiplierP);
+            File.Delete(path);
+        }
+    }
+}
