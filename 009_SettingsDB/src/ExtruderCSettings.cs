@@ -47,7 +47,7 @@ SettingsDB.Settings
         [DataName("Name")]
         [DataNameOver("NameOver")]
         [Default("CFC Extruder")]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueSimple<string>
         Name { get;
             protected set; }
@@ -58,7 +58,7 @@ SettingsDB.Settings
         0d)]
         [MinValue(-10000d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         OffsetX
@@ -71,7 +71,7 @@ SettingsDB.Settings
         0d)]
         [MinValue(-10000d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         OffsetY
@@ -87,7 +87,7 @@ SettingsDB.Settings
         0d)]
         [MinValue(-10000d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         OffsetZ
@@ -102,7 +102,7 @@ SettingsDB.Settings
         0.1)]
         [MaxValue(
         4d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         NozzleCDiameter
@@ -119,7 +119,7 @@ SettingsDB.Settings
         [MinValue(
         1d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         CutDistance
@@ -151,7 +151,7 @@ SettingsDB.Settings
         [MinValue(
         0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         FiberRestartLength
@@ -169,7 +169,7 @@ SettingsDB.Settings
         0.1)]
         [MaxValue(
         100d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         HeatupSpeed
@@ -189,7 +189,7 @@ SettingsDB.Settings
         [MinValue(
         0)]
         [MaxValue(255)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         int>
         FanIndex
@@ -200,7 +200,7 @@ SettingsDB.Settings
         [DataNameOver("HasFanOver")]
         [Default(
         true)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueSimple<
         bool>
         HasFan
@@ -215,7 +215,7 @@ SettingsDB.Settings
         [DataName("CutCode")]
         [DataNameOver("CutCodeOver")]
         [Default("M400\nM280 P0 S160\nG4 P200\nM280 P0 S90\nM400\n")]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueSimple<string>
         CutCode
         {
@@ -232,7 +232,7 @@ SettingsDB.Settings
         0d)]
         [MaxValue(
         10d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         NozzleContactRadius
@@ -265,7 +265,7 @@ SettingsDB.Settings
         0d)]
         [MaxValue(
         10d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueMaxMin<
         double>
         NozzleContactRadiusExtended

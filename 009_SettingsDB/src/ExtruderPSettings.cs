@@ -41,7 +41,7 @@ SettingsDB.Settings
         [DataName("Name")]
         [DataNameOver("NameOver")]
         [Default("FFF Extruder")]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueSimple<string>
         Name { get; protected set; }
 
@@ -51,7 +51,7 @@ SettingsDB.Settings
         0d)]
         [MinValue(-10000d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueMaxMin<
         double>
         OffsetX
@@ -63,7 +63,7 @@ SettingsDB.Settings
         0d)]
         [MinValue(-10000d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueMaxMin<
         double>
         OffsetY
@@ -75,7 +75,7 @@ SettingsDB.Settings
         0d)]
         [MinValue(-10000d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueMaxMin<
         double>
         OffsetZ
@@ -89,7 +89,7 @@ SettingsDB.Settings
         0.1)]
         [MaxValue(
         4d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueMaxMin<
         double>
         NozzleDiameter
@@ -121,7 +121,7 @@ SettingsDB.Settings
         0.1)]
         [MaxValue(
         100d)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueMaxMin<
         double>
         HeatupSpeed
@@ -135,7 +135,7 @@ SettingsDB.Settings
         [DataNameOver("HasFanOver")]
         [Default(
         true)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueSimple<
         bool>
         HasFan
@@ -148,7 +148,7 @@ SettingsDB.Settings
         [MinValue(
         0)]
         [MaxValue(255)]
-        [Edition(Edition.Pro)]
+        [Edition(Edition.OPEN)]
         [JsonProperty] public ValueGeneric.ValueMaxMin<
         int>
         FanIndex

@@ -4,4 +4,9 @@
 /// </summary>
 internal class Migration13_14
 {
+    public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
+    {
+        version = 14;
+        return true;
+    }
 }

@@ -4,4 +4,9 @@
 /// </summary>
 internal class Migration14_15
 {
+    public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
+    {
+        version = 15;
+        return true;
+    }
 }

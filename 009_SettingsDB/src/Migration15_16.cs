@@ -4,4 +4,9 @@
 /// </summary>
 internal class Migration15_16
 {
+    public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
+    {
+        version = 16;
+        return true;
+    }
 }

@@ -4,4 +4,9 @@
 /// </summary>
 internal class Migration16_17
 {
+    public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
+    {
+        version = 17;
+        return true;
+    }
 }

@@ -4,4 +4,9 @@
 /// </summary>
 internal class Migration17_18
 {
+    public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
+    {
+        version = 18;
+        return true;
+    }
 }

@@ -39,12 +39,30 @@ namespace Slicer {
             return output;
         }
 
+        /// <summary>
+        /// Cuts every face of the model that crosses the layer's plane into one segment of the
+        /// layer's outline.
+        /// </summary>
+        public static void SliceModelLayer(ITriangleEntity trianglesModel, MeshProcessingLayer layer) {
+            foreach (var face in trianglesModel.Faces) {
+                var p1 = trianglesModel.Vertices[face.vertexIndex[0]].position;
+                var p2 = trianglesModel.Vertices[face.vertexIndex[1]].position;
+                var p3 = trianglesModel.Vertices[face.vertexIndex[2]].position;
+                var start = Math.Min(p1.Z, Math.Min(p2.Z, p3.Z));
+                var end = Math.Max(p1.Z, Math.Max(p2.Z, p3.Z));
+                var segment = GetPerimeterSegment(layer.Z, p1, p2, p3, start, end);
+                if (segment != null) layer.AddSegment(segment);
+            }
+        }
+
         public static List<LayerData> GetLayerDataForModel(ITriangleModel triangleModel, SessionSet sessionSet, int modelMax) {
             Dictionary<LayupRule, SessionSet> layupList = null;
             // One SessionSet is built per layup rule, up front, and reused for every height.
             if (triangleModel.LayupRules != null) layupList = triangleModel.LayupRules.ToDictionary(x => x, y => new SessionSet(sessionSet, y));
             SessionSet CurrentSet(double at) {
-                var layupSmallToBig = layupList == null ? null : triangleModel.LayupRules.OrderBy(x => x.Priority).GetEnumerator();
+                // The rule whose height range holds `at` (micrometres) applies; where several do,
+                // the one with the smallest Priority.
+                var layupSmallToBig = layupList == null ? null : triangleModel.LayupRules.Where(x => x.StartHeightUM <= at && at <= x.EndHeightUM).OrderBy(x => x.Priority).GetEnumerator();
                 if (layupList != null && layupSmallToBig.MoveNext()) return layupList[layupSmallToBig.Current];
 
                 return sessionSet;

@@ -15,33 +15,6 @@ using SettingsDB.Settings;
 
 namespace SettingsJson
 {
-    public class SEMModelJsonConverter : JsonConverter<SEMModel>
-    {
-        public override void WriteJson(JsonWriter writer, SEMModel value, JsonSerializer serializer)
-        {
-            throw new NotSupportedException();
-        }
-
-        public override SEMModel ReadJson(JsonReader reader, Type objectType, SEMModel existingValue,
-            bool hasExistingValue, JsonSerializer serializer)
-        {
-            JObject semObject = JObject.Load(reader);
-            // The Slot and Extruder.CutDistance lookups only make loading fail when those entries
-            // are missing or the wrong shape; their values are discarded and a default SEMModel is
-            // returned.
-            semObject.Value<SlotSettings>("Slot");
-
-            _ = semObject["Extruder"]["CutDistance"];
-
-            return new SEMModel();
-        }
-
-        /// <summary>
-        /// Writing is disabled, so the serializer never calls WriteJson for this type.
-        /// </summary>
-        public override bool CanWrite => false;
-    }
-
     public class SessionContainer
     {
         public ISessionModel Session; 

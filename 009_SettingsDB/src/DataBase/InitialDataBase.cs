@@ -1,4 +1,5 @@
 using SettingsDB.Attributes;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;

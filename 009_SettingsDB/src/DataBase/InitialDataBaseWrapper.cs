@@ -1,4 +1,3 @@
-using SettingsDB.DataBase.Tables;
 using SettingsDB.Settings;
 
 namespace SettingsDB.DataBase

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.Diagnostics.CodeAnalysis;
+using SettingsDB.Properties;
 
 namespace SettingsDB.DataBase
 {

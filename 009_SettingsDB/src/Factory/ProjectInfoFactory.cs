@@ -1,7 +1,7 @@
 using SettingsDB.Settings;
 using System;
 using System.Data;
-using static SettingsDB.Settings.ProjectSettings;
+using SettingsDB.Settings.ProjectSettings;
 
 namespace SettingsDB.Factory
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using SettingsDB.Settings;
-using static SettingsDB.Settings.ProjectSettings;
+using SettingsDB.Settings.ProjectSettings;
 
 namespace SettingsDB.Factory
 {

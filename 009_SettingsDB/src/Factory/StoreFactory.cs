@@ -5,7 +5,7 @@ using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;
 using SettingsDB.Stores;
 using System.Collections.Generic;
-using static SettingsDB.Settings.ProjectSettings;
+using SettingsDB.Settings.ProjectSettings;
 
 namespace SettingsDB.Factory
 {

@@ -1,4 +1,3 @@
-using Aura.Models.Helper;
 using SettingsDB.Helpers;
 using System;
 using System.Data.SQLite;

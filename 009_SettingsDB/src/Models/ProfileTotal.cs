@@ -1,4 +1,5 @@
 using System;
+using Aura.Models.Enums;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.Globalization;
@@ -429,9 +430,9 @@ namespace SettingsDB.Models
             }
 
             // Each fiber infill family's fields are taken only when the rule's own
-            // InfillFType.Total selects that family, even if that type is not enabled. NONE is the
+            // InfillFType.Total selects that family, even if that type is not enabled. SOLID is the
             // case that carries the solid angle list.
-            if (layupRule.InfillFType.Total == FiberInfillType.NONE)
+            if (layupRule.InfillFType.Total == FiberInfillType.SOLID)
             {
                 if (layupRule.InfillFSolidAngleList.IsEnabled)
                 {
@@ -607,7 +608,7 @@ namespace SettingsDB.Models
                 InfillFType = mask.InfillFType.Total;
             }
 
-            if (mask.InfillFType.Total == FiberInfillType.NONE)
+            if (mask.InfillFType.Total == FiberInfillType.SOLID)
             {
                 if (mask.InfillFSolidAngleList.IsEnabled)
                 {

@@ -1,4 +1,5 @@
 using System;
+using Aura.Models.Enums;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;

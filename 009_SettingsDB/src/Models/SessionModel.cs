@@ -1,4 +1,3 @@
-using Aura.Models.Geometry;
 using Newtonsoft.Json;
 using SettingsDB.Helpers;
 using SettingsDB.Settings;

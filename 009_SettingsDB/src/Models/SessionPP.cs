@@ -82,26 +82,26 @@ namespace SettingsDB.Models
             }
             // Single throws if a plastic role points to a slot whose extruder is composite,
             // because that slot only exists in the composite list.
-            if (session.Inset0Slot != null) Inset0Slot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.Inset0Slot.SlotNumber));
+            if (session.Inset0Slot != null) Inset0Slot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.Inset0Slot.Slot.SlotIndex.Total));
 
-            if (session.InsetPlasticSlot != null) InsetPlasticSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.InsetPlasticSlot.SlotNumber));
+            if (session.InsetPlasticSlot != null) InsetPlasticSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.InsetPlasticSlot.Slot.SlotIndex.Total));
 
-            if (session.InfillSolidSlot != null) InfillSolidSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.InfillSolidSlot.SlotNumber));
+            if (session.InfillSolidSlot != null) InfillSolidSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.InfillSolidSlot.Slot.SlotIndex.Total));
 
-            if (session.InfillPlasticCellularSlot != null) InfillPlasticCellularSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.InfillPlasticCellularSlot.SlotNumber));
+            if (session.InfillPlasticCellularSlot != null) InfillPlasticCellularSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.InfillPlasticCellularSlot.Slot.SlotIndex.Total));
 
-            if (session.SupportSlot != null) SupportSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.SupportSlot.SlotNumber));
+            if (session.SupportSlot != null) SupportSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.SupportSlot.Slot.SlotIndex.Total));
 
-            if (session.InterfaceSupportSlot != null) InterfaceSupportSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.InterfaceSupportSlot.SlotNumber));
+            if (session.InterfaceSupportSlot != null) InterfaceSupportSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.InterfaceSupportSlot.Slot.SlotIndex.Total));
 
-            if (session.BrimSlot != null) BrimSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.BrimSlot.SlotNumber));
+            if (session.BrimSlot != null) BrimSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.BrimSlot.Slot.SlotIndex.Total));
 
-            if (session.SkirtSlot != null) SkirtSlot = CurrentSessionPSEMs.Single(s => s.SlotNumber.Equals(session.SkirtSlot.SlotNumber));
+            if (session.SkirtSlot != null) SkirtSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.SkirtSlot.Slot.SlotIndex.Total));
 
             //Casting composite slots
-            if (session.InsetFiberSlot != null) InsetFiberSlot = CurrentSessionCSEMs.Single(s => s.SlotNumber.Equals(session.InsetFiberSlot.SlotNumber));
+            if (session.InsetFiberSlot != null) InsetFiberSlot = CurrentSessionCSEMs.Single(s => s.SlotIndex.Equals(session.InsetFiberSlot.Slot.SlotIndex.Total));
 
-            if (session.InfillFiberSlot != null) InfillFiberSlot = CurrentSessionCSEMs.Single(s => s.SlotNumber.Equals(session.InfillFiberSlot.SlotNumber));
+            if (session.InfillFiberSlot != null) InfillFiberSlot = CurrentSessionCSEMs.Single(s => s.SlotIndex.Equals(session.InfillFiberSlot.Slot.SlotIndex.Total));
         }
 
         protected SessionPP()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using LM.Enums;
 using SettingsDB.Settings;
@@ -94,8 +95,8 @@ namespace SettingsDB.Models
             var sizes = new Dictionary<EntityType, EntityTypeSize>();
 
             //Direct EW (height, width) evaluation.
-            sizes.Add(EntityType.BRIM, new EntityTypeSize(Profile.FLThickness, Profile.BrimEWUM / 1000d));
-            sizes.Add(EntityType.SKIRT, new EntityTypeSize(Profile.FLThickness, Profile.SkirtEWUM / 1000d));
+            sizes.Add(EntityType.BRIM, new EntityTypeSize(Profile.FLThickness, Profile.BrimEWUM / 1000d, 0, 0));
+            sizes.Add(EntityType.SKIRT, new EntityTypeSize(Profile.FLThickness, Profile.SkirtEWUM / 1000d, 0, 0));
             // The regular-layer height is the macro layer height split by a ratio, so a 0.3 macro
             // layer with a ratio of 3 gives 0.1 per pass. A ratio of zero gives infinity rather
             // than an exception, since the division is done in floating point.
@@ -133,11 +134,11 @@ namespace SettingsDB.Models
             {
                 // The priming line height comes from the fiber material itself, not from the
                 // profile's first-layer thickness.
-                sizes.Add(EntityType.FIBER_PREPARATION, new EntityTypeSize(InsetFiberSlot.Composite.PrimingLineHeight.Total, Profile.InsetXFEW));
+                sizes.Add(EntityType.FIBER_PREPARATION, new EntityTypeSize(InsetFiberSlot.Composite.PrimingLineHeight.Total, Profile.InsetXFEW, 0, 0));
             }
             else
             {
-                sizes.Add(EntityType.FIBER_PREPARATION, new EntityTypeSize(0, 0));
+                sizes.Add(EntityType.FIBER_PREPARATION, new EntityTypeSize(0, 0, 0, 0));
             }
             // Fiber infill uses the same InfillFSolidEW width on both the first layer and regular
             // layers.

@@ -5,8 +5,6 @@ using SettingsDB.Factory;
 using SettingsDB.Helpers;
 using SettingsDB.Properties;
 using SettingsDB.ValueGeneric;
-using SettingsDB.ValueGeneric.ComplexEnums;
-using SettingsDB.ValueGeneric.SimplelEnums;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
@@ -148,7 +146,7 @@ namespace SettingsDB.Settings
                 {
                     // Properties without a Default attribute, or with a null default, keep
                     // whatever value their initializer gave them.
-                    PropertyParserHelper.SetValue(property, this, defaultValue);
+                    PropertyParserHelper.SetValue(property, this, defaultValue, null);
                 }
             }
         }
@@ -236,8 +234,8 @@ namespace SettingsDB.Settings
                     else if (value is EditionPackage)
                     {
                         // An EditionPackage is not copied from the source; the copy always gets
-                        // Premium.
-                        property.SetValue(this, EditionPackage.Premium);
+                        // OPEN.
+                        property.SetValue(this, EditionPackage.OPEN);
                     }
                     else if (value is int)
                     {

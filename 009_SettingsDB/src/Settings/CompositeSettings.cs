@@ -1,4 +1,3 @@
-using Aura.Models.Domain.Interfaces;
 using Aura.Util.Extensions;
 using LM.Enums;
 using Newtonsoft.Json;
@@ -11,7 +10,7 @@ using System.Data;
 namespace SettingsDB.Settings
 {
     [TableName("Composite")]
-    public class CompositeSettings : BaseSettings, IMaterial
+    public class CompositeSettings : BaseSettings, IMaterial, ILicensedSettings
     {
         protected EditionPackage _editionPackage;
 
@@ -23,7 +22,7 @@ namespace SettingsDB.Settings
         /// </summary>
         [JsonIgnore]
         [DataName("EditionPackage")]
-        [Default(Edition.V2 | Edition.Premium)]
+        [Default(Edition.OPEN)]
         public EditionPackage EditionPackage
         {
             get => _editionPackage;
@@ -43,7 +42,7 @@ namespace SettingsDB.Settings
         [DataName("Name")]
         [DataNameOver("NameOver")]
         [Default("Composite material")]
-        [Edition(Edition.AuraFleet | Edition.AuraChief)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Name { get; protected set; }
         
@@ -51,14 +50,14 @@ namespace SettingsDB.Settings
         [DataName("FiberName")]
         [DataNameOver("FiberNameOver")]
         [Default("Fiber name")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> FiberName { get; protected set; }
         
         [DataName("FiberType")]
         [DataNameOver("FiberTypeOver")]
         [Default("Carbon")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> FiberType { get; protected set; }
         
@@ -68,7 +67,7 @@ namespace SettingsDB.Settings
         [DataName("FiberManufacturer")]
         [DataNameOver("FiberManufacturerOver")]
         [Default("Belmeto")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> FiberManufacturer { get; protected set; }
         
@@ -76,14 +75,14 @@ namespace SettingsDB.Settings
         [DataName("PlasticName")]
         [DataNameOver("PlasticNameOver")]
         [Default("Plastic name")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> PlasticName { get; protected set; }
         
         [DataName("PlasticType")]
         [DataNameOver("PlasticTypeOver")]
         [Default("PLA")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> PlasticType { get; protected set; }
         
@@ -93,7 +92,7 @@ namespace SettingsDB.Settings
         [DataName("PlasticManufacturer")]
         [DataNameOver("PlasticManufacturerOver")]
         [Default("")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> PlasticManufacturer { get; protected set; }
         
@@ -102,7 +101,7 @@ namespace SettingsDB.Settings
         [DataName("Color")]
         [DataNameOver("ColorOver")]
         [Default("#FFFFFFFF")]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Color { get; protected set; }
         
@@ -114,7 +113,7 @@ namespace SettingsDB.Settings
         [Default(0.35D)]
         [MinValue(0.1D)]
         [MaxValue(2D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberDiameter { get; protected set; }
         
@@ -133,7 +132,7 @@ namespace SettingsDB.Settings
         [Default(1.75)]
         [MinValue(0.1)]
         [MaxValue(10D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> PlasticDiameter { get; protected set; }
         
@@ -142,7 +141,7 @@ namespace SettingsDB.Settings
         [Default(1D)]
         [MinValue(0.1)]
         [MaxValue(10D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ExtrusionMultiplierP { get; protected set; }
         
@@ -151,7 +150,7 @@ namespace SettingsDB.Settings
         [Default(200)]
         [MinValue(50)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperaturePrint { get; protected set; }
         
@@ -159,7 +158,7 @@ namespace SettingsDB.Settings
         [DataName("EnablePreheat")]
         [DataNameOver("EnablePreheatOver")]
         [Default(false)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> EnablePreheat { get; protected set; }
             
@@ -172,7 +171,7 @@ namespace SettingsDB.Settings
         [Default(180)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperaturePreheat { get; protected set; }
         
@@ -181,7 +180,7 @@ namespace SettingsDB.Settings
         [Default(40)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> BedTemperature { get; protected set; }
         
@@ -193,7 +192,7 @@ namespace SettingsDB.Settings
         [Default(25)]
         [MinValue(0)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> ChamberTemperature { get; protected set; }
         
@@ -206,7 +205,7 @@ namespace SettingsDB.Settings
         [Default(150)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperatureWait { get; protected set; }
         
@@ -217,7 +216,7 @@ namespace SettingsDB.Settings
         [Default(0.5D)]
         [MinValue(0D)]
         [MaxValue(10000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FirstLayersHeight { get; protected set; }
         
@@ -233,7 +232,7 @@ namespace SettingsDB.Settings
         [Default(210)]
         [MinValue(50)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperatureOnFLs { get; protected set; }
         
@@ -242,7 +241,7 @@ namespace SettingsDB.Settings
         [Default(40)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> BedTemperatureOnFLs { get; protected set; }
         
@@ -251,7 +250,7 @@ namespace SettingsDB.Settings
         [DataName("EnablePrintCooling")]
         [DataNameOver("EnablePrintCoolingOver")]
         [Default(false)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> EnablePrintCooling { get; protected set; }
         
@@ -263,7 +262,7 @@ namespace SettingsDB.Settings
         [Default(50)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> RegularFanSpeed { get; protected set; }
         
@@ -276,7 +275,7 @@ namespace SettingsDB.Settings
         [Default(0.5)]
         [MinValue(0D)]
         [MaxValue(1E6)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FirstLayersFanHeight { get; protected set; }
         
@@ -285,7 +284,7 @@ namespace SettingsDB.Settings
         [Default(25)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> FirstLayersFanSpeed { get; protected set; }
         
@@ -296,7 +295,7 @@ namespace SettingsDB.Settings
         [Default(4.5)]
         [MinValue(0D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> RetractionLengthOnTravel { get; protected set; }
         
@@ -305,7 +304,7 @@ namespace SettingsDB.Settings
         [Default(15D)]
         [MinValue(0D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> RetractionLengthOnToolChange { get; protected set; }
         
@@ -314,7 +313,7 @@ namespace SettingsDB.Settings
         [Default(6)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> ExtrusionSpeedP { get; protected set; }
         
@@ -327,7 +326,7 @@ namespace SettingsDB.Settings
         [Default(0D)]
         [MinValue(-1000D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ExtraLengthP { get; protected set; }
         
@@ -340,7 +339,7 @@ namespace SettingsDB.Settings
         [Default(0D)]
         [MinValue(-1000D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ExtraLengthPOnToolChange { get; protected set; }
         
@@ -349,7 +348,7 @@ namespace SettingsDB.Settings
         [Default(10)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> RetractionSpeed { get; protected set; }
         
@@ -362,7 +361,7 @@ namespace SettingsDB.Settings
         [Default(10)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> ExtraSpeedF { get; protected set; }
         
@@ -371,7 +370,7 @@ namespace SettingsDB.Settings
         [Default(0.5D)]
         [MinValue(0D)]
         [MaxValue(100D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ZHopF { get; protected set; }
         
@@ -387,7 +386,7 @@ namespace SettingsDB.Settings
         [Default(1D)]
         [MinValue(0D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ZHopFPauseAdhesion { get; protected set; }
         
@@ -396,7 +395,7 @@ namespace SettingsDB.Settings
         [Default(2D)]
         [MinValue(0D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FinishIroningDistance { get; protected set; }
 
@@ -414,7 +413,7 @@ namespace SettingsDB.Settings
         [Default(150D)]
         [MinValue(1D)]
         [MaxValue(1000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> LinearDensity { get; protected set; }
         
@@ -426,7 +425,7 @@ namespace SettingsDB.Settings
         [Default(140D)]
         [MinValue(0D)]
         [MaxValue(1E7)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> CostPerSpool { get; protected set; }
         
@@ -438,7 +437,7 @@ namespace SettingsDB.Settings
         [Default(1000D)]
         [MinValue(0.1)]
         [MaxValue(100000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberSpoolLength { get; protected set; }
         
@@ -450,7 +449,7 @@ namespace SettingsDB.Settings
         [Default(0.175D)]
         [MinValue(0.05)]
         [MaxValue(100D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> PrimingLineHeight { get; protected set; }
         
@@ -462,7 +461,7 @@ namespace SettingsDB.Settings
         [Default(1.23D)]
         [MinValue(0.1)]
         [MaxValue(10D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> PlasticDensity { get; protected set; }
         
@@ -474,7 +473,7 @@ namespace SettingsDB.Settings
         [Default(20D)]
         [MinValue(0D)]
         [MaxValue(1E7)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> PlasticCostPerSpool { get; protected set; }
         
@@ -486,7 +485,7 @@ namespace SettingsDB.Settings
         [Default(1000D)]
         [MinValue(1D)]
         [MaxValue(20000D)]
-        [Edition(Edition.V2 | Edition.Premium)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> PlasticSpoolWeight { get; protected set; }
         
@@ -496,7 +495,7 @@ namespace SettingsDB.Settings
         [DataName("Description")]
         [DataNameOver("DescriptionOver")]
         [Default("")]
-        [Edition(Edition.AuraFleet | Edition.AuraChief)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Description { get; protected set; }
         
@@ -509,7 +508,7 @@ namespace SettingsDB.Settings
         [Default(1)]
         [MinValue(0)]
         [MaxValue(214748364)]
-        [Edition(Edition.AuraFleet | Edition.AuraChief)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Version { get; protected set; }
         

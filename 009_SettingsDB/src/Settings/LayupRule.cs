@@ -1,13 +1,11 @@
 using Newtonsoft.Json;
+using Aura.Models.Enums;
 using SettingsDB.Attributes;
 using SettingsDB.Enums;
 using SettingsDB.Factory;
 using SettingsDB.Helpers;
-using SettingsDB.Reference;
-using SettingsDB.Reference.Listeners;
 using SettingsDB.Settings.Profile;
 using SettingsDB.Settings.ProjectSettings;
-using SettingsDB.Validation;
 using SettingsDB.ValueGeneric;
 using System;
 using System.Collections.Generic;
@@ -25,7 +23,7 @@ namespace SettingsDB.Settings
     /// millimetres to three decimals, and the priority orders this rule against others. It holds
     /// its own copies of the perimeter and infill settings, each with a default and a range.
     /// </summary>
-    [TableName(name: "LayupRule")]
+    [TableName(valueName: "LayupRule")]
     public class LayupRule : BaseSettingsWithParent<EntityWithLayupData>
     {
         #region DataName
@@ -94,7 +92,7 @@ namespace SettingsDB.Settings
         /// <summary>
         /// Unlike the heights and priority, setting this raises no change notification.
         /// </summary>
-        [DataName(name: "LayerIndex")]
+        [DataName(value: "LayerIndex")]
         public int LayerIndex
         {
             get
@@ -107,7 +105,7 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "StartHeightMM")]
+        [DataName(value: "StartHeightMM")]
         public double StartHeightMM
         {
             get
@@ -135,7 +133,7 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "EndHeightMM")]
+        [DataName(value: "EndHeightMM")]
         public double EndHeightMM
         {
             get
@@ -161,7 +159,7 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "Priority")]
+        [DataName(value: "Priority")]
         public int Priority
         {
             get
@@ -181,12 +179,12 @@ namespace SettingsDB.Settings
         /// allowed range. The setters are protected, so they are assigned only from constructors
         /// and reflection.
         /// </summary>
-        [DataName(name: "Inset0Count")]
-        [DataNameOver(name: "Inset0CountOver")]
+        [DataName(value: "Inset0Count")]
+        [DataNameOver(value: "Inset0CountOver")]
         [Default(value: 1)]
         [MinValue(value: 0)]
         [MaxValue(value: 10000)]
-        [Edition(value: LM.Enums.Edition.ONECLIC)]
+        [Edition(valueEdition: LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0Count
         {
@@ -200,12 +198,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InsetXPCount")]
-        [DataNameOver(name: "InsetXPCountOver")]
+        [DataName(value: "InsetXPCount")]
+        [DataNameOver(value: "InsetXPCountOver")]
         [Default(value: 2)]
         [MinValue(value: 0)]
         [MaxValue(value: 10000)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPCount
         {
@@ -219,10 +217,10 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "GenerateFiberPerimeters")]
-        [DataNameOver(name: "GenerateFiberPerimetersOver")]
+        [DataName(value: "GenerateFiberPerimeters")]
+        [DataNameOver(value: "GenerateFiberPerimetersOver")]
         [Default(value: false)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateFiberPerimeters
         {
@@ -236,12 +234,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InsetFOuterCount")]
-        [DataNameOver(name: "InsetFOuterCountOver")]
+        [DataName(value: "InsetFOuterCount")]
+        [DataNameOver(value: "InsetFOuterCountOver")]
         [Default(value: 2)]
         [MinValue(value: 0)]
         [MaxValue(value: 10000)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetFOuterCount
         {
@@ -255,12 +253,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InsetFInnerCount")]
-        [DataNameOver(name: "InsetFInnerCountOver")]
+        [DataName(value: "InsetFInnerCount")]
+        [DataNameOver(value: "InsetFInnerCountOver")]
         [Default(value: 2)]
         [MinValue(value: 0)]
         [MaxValue(value: 10000)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetFInnerCount
         {
@@ -274,12 +272,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InsetXPOuterWithFiberCount")]
-        [DataNameOver(name: "InsetXPOuterWithFiberCountOver")]
+        [DataName(value: "InsetXPOuterWithFiberCount")]
+        [DataNameOver(value: "InsetXPOuterWithFiberCountOver")]
         [Default(value: 1)]
         [MinValue(value: 0)]
         [MaxValue(value: 10000)]
-        [Edition(value: LM.Enums.Edition.GOLD)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPOuterWithFiberCount
         {
@@ -293,12 +291,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InsetXPInnerWithFiberCount")]
-        [DataNameOver(name: "InsetXPInnerWithFiberCountOver")]
+        [DataName(value: "InsetXPInnerWithFiberCount")]
+        [DataNameOver(value: "InsetXPInnerWithFiberCountOver")]
         [Default(value: 1)]
         [MinValue(value: 0)]
         [MaxValue(value: 10000)]
-        [Edition(value: LM.Enums.Edition.GOLD)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPInnerWithFiberCount
         {
@@ -312,10 +310,10 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "GenerateFiberInfill")]
-        [DataNameOver(name: "GenerateFiberInfillOver")]
+        [DataName(value: "GenerateFiberInfill")]
+        [DataNameOver(value: "GenerateFiberInfillOver")]
         [Default(value: false)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateFiberInfill
         {
@@ -329,10 +327,10 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFType")]
-        [DataNameOver(name: "InfillFTypeOver")]
+        [DataName(value: "InfillFType")]
+        [DataNameOver(value: "InfillFTypeOver")]
         [Default(value: FiberInfillType.CELLULAR_ISOGRID)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<FiberInfillType> InfillFType
         {
@@ -350,12 +348,12 @@ namespace SettingsDB.Settings
         /// Fibre infill densities are capped at 80, while the plastic cellular density goes up to
         /// 100.
         /// </summary>
-        [DataName(name: "InfillFRhombicFillDensity")]
-        [DataNameOver(name: "InfillFRhombicFillDensityOver")]
+        [DataName(value: "InfillFRhombicFillDensity")]
+        [DataNameOver(value: "InfillFRhombicFillDensityOver")]
         [Default(value: 30)]
         [MinValue(value: 0)]
         [MaxValue(value: 80)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicFillDensity
         {
@@ -369,12 +367,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFRhombicFirstRibAngle")]
-        [DataNameOver(name: "InfillFRhombicFirstRibAngleOver")]
+        [DataName(value: "InfillFRhombicFirstRibAngle")]
+        [DataNameOver(value: "InfillFRhombicFirstRibAngleOver")]
         [Default(value: 0)]
         [MinValue(value: 0)]
         [MaxValue(value: 180)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicFirstRibAngle
         {
@@ -388,12 +386,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFRhombicSecondRibAngle")]
-        [DataNameOver(name: "InfillFRhombicSecondRibAngleOver")]
+        [DataName(value: "InfillFRhombicSecondRibAngle")]
+        [DataNameOver(value: "InfillFRhombicSecondRibAngleOver")]
         [Default(value: 90)]
         [MinValue(value: 0)]
         [MaxValue(value: 180)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicSecondRibAngle
         {
@@ -407,12 +405,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFAnisogridFillDensity")]
-        [DataNameOver(name: "InfillFAnisogridFillDensityOver")]
+        [DataName(value: "InfillFAnisogridFillDensity")]
+        [DataNameOver(value: "InfillFAnisogridFillDensityOver")]
         [Default(value: 30)]
         [MinValue(value: 0)]
         [MaxValue(value: 80)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridFillDensity
         {
@@ -426,12 +424,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFAnisogridFillAngle")]
-        [DataNameOver(name: "InfillFAnisogridFillAngleOver")]
+        [DataName(value: "InfillFAnisogridFillAngle")]
+        [DataNameOver(value: "InfillFAnisogridFillAngleOver")]
         [Default(value: 0)]
         [MinValue(value: 0)]
         [MaxValue(value: 180)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridFillAngle
         {
@@ -448,12 +446,12 @@ namespace SettingsDB.Settings
         /// <summary>
         /// The ribs angle is limited to 5–170, so it can be neither 0 nor 180.
         /// </summary>
-        [DataName(name: "InfillFAnisogridRibsAngle")]
-        [DataNameOver(name: "InfillFAnisogridRibsAngleOver")]
+        [DataName(value: "InfillFAnisogridRibsAngle")]
+        [DataNameOver(value: "InfillFAnisogridRibsAngleOver")]
         [Default(value: 30)]
         [MinValue(value: 5)]
         [MaxValue(value: 170)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridRibsAngle
         {
@@ -467,12 +465,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFIsogridFillDensity")]
-        [DataNameOver(name: "InfillFIsogridFillDensityOver")]
+        [DataName(value: "InfillFIsogridFillDensity")]
+        [DataNameOver(value: "InfillFIsogridFillDensityOver")]
         [Default(value: 30)]
         [MinValue(value: 0)]
         [MaxValue(value: 80)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFIsogridFillDensity
         {
@@ -486,12 +484,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFIsogridFillAngle")]
-        [DataNameOver(name: "InfillFIsogridFillAngleOver")]
+        [DataName(value: "InfillFIsogridFillAngle")]
+        [DataNameOver(value: "InfillFIsogridFillAngleOver")]
         [Default(value: 0)]
         [MinValue(value: 0)]
         [MaxValue(value: 180)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFIsogridFillAngle
         {
@@ -505,12 +503,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFTetragridFillDensity")]
-        [DataNameOver(name: "InfillFTetragridFillDensityOver")]
+        [DataName(value: "InfillFTetragridFillDensity")]
+        [DataNameOver(value: "InfillFTetragridFillDensityOver")]
         [Default(value: 30)]
         [MinValue(value: 0)]
         [MaxValue(value: 80)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridFillDensity
         {
@@ -524,12 +522,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFTetragridFillAngle")]
-        [DataNameOver(name: "InfillFTetragridFillAngleOver")]
+        [DataName(value: "InfillFTetragridFillAngle")]
+        [DataNameOver(value: "InfillFTetragridFillAngleOver")]
         [Default(value: 0)]
         [MinValue(value: 0)]
         [MaxValue(value: 180)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridFillAngle
         {
@@ -543,12 +541,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillFTetragridRibsAngle")]
-        [DataNameOver(name: "InfillFTetragridRibsAngleOver")]
+        [DataName(value: "InfillFTetragridRibsAngle")]
+        [DataNameOver(value: "InfillFTetragridRibsAngleOver")]
         [Default(value: 30)]
         [MinValue(value: 5)]
         [MaxValue(value: 170)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridRibsAngle
         {
@@ -565,12 +563,12 @@ namespace SettingsDB.Settings
         /// <summary>
         /// The side angle is kept strictly below 90 degrees, between 10 and 89.
         /// </summary>
-        [DataName(name: "InfillFTetragridSideAngle")]
-        [DataNameOver(name: "InfillFTetragridSideAngleOver")]
+        [DataName(value: "InfillFTetragridSideAngle")]
+        [DataNameOver(value: "InfillFTetragridSideAngleOver")]
         [Default(value: 60)]
         [MinValue(value: 10)]
         [MaxValue(value: 89)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridSideAngle
         {
@@ -588,10 +586,10 @@ namespace SettingsDB.Settings
         /// Stored as raw text in slash-separated form. It is not parsed when set; use
         /// CheckAngleList or GetTrueAngles to read it as angles.
         /// </summary>
-        [DataName(name: "InfillFSolidAngleList")]
-        [DataNameOver(name: "InfillFSolidAngleListOver")]
+        [DataName(value: "InfillFSolidAngleList")]
+        [DataNameOver(value: "InfillFSolidAngleListOver")]
         [Default(value: "0/60/-60")]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> InfillFSolidAngleList
         {
@@ -605,12 +603,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillPCellularFillDensity")]
-        [DataNameOver(name: "InfillPCellularFillDensityOver")]
+        [DataName(value: "InfillPCellularFillDensity")]
+        [DataNameOver(value: "InfillPCellularFillDensityOver")]
         [Default(value: 50)]
         [MinValue(value: 0)]
         [MaxValue(value: 100)]
-        [Edition(value: LM.Enums.Edition.PLATINIUM)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillPCellularFillDensity
         {
@@ -624,10 +622,10 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillPCellularFillType")]
-        [DataNameOver(name: "InfillPCellularFillTypeOver")]
+        [DataName(value: "InfillPCellularFillType")]
+        [DataNameOver(value: "InfillPCellularFillTypeOver")]
         [Default(value: InfillType.GRID)]
-        [Edition(value: LM.Enums.Edition.GOLD)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<InfillType> InfillPCellularFillType
         {
@@ -641,12 +639,12 @@ namespace SettingsDB.Settings
             }
         }
 
-        [DataName(name: "InfillPCellularFillAngle")]
-        [DataNameOver(name: "InfillPCellularFillAngleOver")]
+        [DataName(value: "InfillPCellularFillAngle")]
+        [DataNameOver(value: "InfillPCellularFillAngleOver")]
         [Default(value: 0.0)]
         [MinValue(value: 0.0)]
         [MaxValue(value: 360.0)]
-        [Edition(value: LM.Enums.Edition.GOLD)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularFillAngle
         {
@@ -664,12 +662,12 @@ namespace SettingsDB.Settings
         /// This is the only range here that allows negative values: the step may run from -360 to
         /// 360 degrees, while the base angle is limited to 0–360.
         /// </summary>
-        [DataName(name: "InfillPCellularFillAngleStep")]
-        [DataNameOver(name: "InfillPCellularFillAngleStepOver")]
+        [DataName(value: "InfillPCellularFillAngleStep")]
+        [DataNameOver(value: "InfillPCellularFillAngleStepOver")]
         [Default(value: 0.0)]
         [MinValue(value: -360.0)]
         [MaxValue(value: 360.0)]
-        [Edition(value: LM.Enums.Edition.GOLD)]
+        [Edition(valueEdition: LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularFillAngleStep
         {
@@ -688,7 +686,7 @@ namespace SettingsDB.Settings
         /// again after deserialising, for example through SetParentGuid.
         /// </summary>
         [ForeignKey(name: "RegionData")]
-        [DataName(name: "ParentGUID")]
+        [DataName(value: "ParentGUID")]
         [JsonIgnore]
         public override Guid ParentGUID
         {

@@ -1,4 +1,5 @@
 using System;
+using Aura.Models.Enums;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -77,7 +78,7 @@ namespace SettingsDB.Settings {
         [DataName("MaskType")]
         [DataNameOver("MaskTypeOver")]
         [Default(4)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<MaskType> MaskType { get; protected set; }
 
@@ -86,8 +87,8 @@ namespace SettingsDB.Settings {
         [Default(3)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillSTopLayerCount { get; protected set; }
 
@@ -96,8 +97,8 @@ namespace SettingsDB.Settings {
         [Default(3)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillSBottomLayerCount { get; protected set; }
 
@@ -109,8 +110,8 @@ namespace SettingsDB.Settings {
         [Default(1)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.ENTP)]
-        [MaskType(SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0Count { get; protected set; }
 
@@ -119,16 +120,16 @@ namespace SettingsDB.Settings {
         [Default(2)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPCount { get; protected set; }
 
         [DataName("GenerateFiberPerimeters")]
         [DataNameOver("GenerateFiberPerimetersOver")]
         [Default(false)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueSimple<bool> GenerateFiberPerimeters { get; protected set; }
 
@@ -137,8 +138,8 @@ namespace SettingsDB.Settings {
         [Default(2)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InsetFOuterCount { get; protected set; }
 
@@ -147,8 +148,8 @@ namespace SettingsDB.Settings {
         [Default(2)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InsetFInnerCount { get; protected set; }
 
@@ -157,8 +158,8 @@ namespace SettingsDB.Settings {
         [Default(1)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPOuterWithFiberCount { get; protected set; }
 
@@ -167,24 +168,24 @@ namespace SettingsDB.Settings {
         [Default(1)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPInnerWithFiberCount { get; protected set; }
 
         [DataName("GenerateFiberInfill")]
         [DataNameOver("GenerateFiberInfillOver")]
         [Default(false)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueSimple<bool> GenerateFiberInfill { get; protected set; }
 
         [DataName("InfillFType")]
         [DataNameOver("InfillFTypeOver")]
         [Default(FiberInfillType.CELLULAR_ISOGRID)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueSimple<FiberInfillType> InfillFType { get; protected set; }
 
@@ -197,8 +198,8 @@ namespace SettingsDB.Settings {
         [Default(30)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicFillDensity { get; protected set; }
 
@@ -207,8 +208,8 @@ namespace SettingsDB.Settings {
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicFirstRibAngle { get; protected set; }
 
@@ -217,8 +218,8 @@ namespace SettingsDB.Settings {
         [Default(90)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicSecondRibAngle { get; protected set; }
 
@@ -227,8 +228,8 @@ namespace SettingsDB.Settings {
         [Default(30)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridFillDensity { get; protected set; }
 
@@ -237,8 +238,8 @@ namespace SettingsDB.Settings {
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridFillAngle { get; protected set; }
 
@@ -251,8 +252,8 @@ namespace SettingsDB.Settings {
         [Default(30)]
         [MinValue(5)]
         [MaxValue(170)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridRibsAngle { get; protected set; }
 
@@ -261,8 +262,8 @@ namespace SettingsDB.Settings {
         [Default(30)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFIsogridFillDensity { get; protected set; }
 
@@ -271,8 +272,8 @@ namespace SettingsDB.Settings {
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFIsogridFillAngle { get; protected set; }
 
@@ -285,7 +286,7 @@ namespace SettingsDB.Settings {
         [Default(30)]
         [MinValue(0)]
         [MaxValue(80)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridFillDensity { get; protected set; }
 
@@ -294,7 +295,7 @@ namespace SettingsDB.Settings {
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridFillAngle { get; protected set; }
 
@@ -303,7 +304,7 @@ namespace SettingsDB.Settings {
         [Default(30)]
         [MinValue(5)]
         [MaxValue(170)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridRibsAngle { get; protected set; }
 
@@ -315,7 +316,7 @@ namespace SettingsDB.Settings {
         [Default(60)]
         [MinValue(10)]
         [MaxValue(89)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridSideAngle { get; protected set; }
 
@@ -326,8 +327,8 @@ namespace SettingsDB.Settings {
         [DataName("InfillFSolidAngleList")]
         [DataNameOver("InfillFSolidAngleListOver")]
         [Default("0/60/-60")]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueSimple<string> InfillFSolidAngleList { get; protected set; }
 
@@ -336,16 +337,16 @@ namespace SettingsDB.Settings {
         [Default(50)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.PROF | Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<int> InfillPCellularFillDensity { get; protected set; }
 
         [DataName("InfillPCellularFillType")]
         [DataNameOver("InfillPCellularFillTypeOver")]
         [Default(InfillType.GRID)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueSimple<InfillType> InfillPCellularFillType { get; protected set; }
 
@@ -357,8 +358,8 @@ namespace SettingsDB.Settings {
         [Default(0d)]
         [MinValue(0d)]
         [MaxValue(360d)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularFillAngle { get; protected set; }
 
@@ -370,8 +371,8 @@ namespace SettingsDB.Settings {
         [Default(0d)]
         [MinValue(-360d)]
         [MaxValue(360d)]
-        [Edition(Edition.ENTP | Edition.EXPR)]
-        [MaskType(SettingsDB.Enums.MaskType.INTERNAL_MASK | SettingsDB.Enums.MaskType.FULL_MASK)]
+        [Edition(Edition.EXT | Edition.OPEN)]
+        [MaskType(Aura.Models.Enums.MaskType.INTERNAL_MASK | Aura.Models.Enums.MaskType.FULL_MASK)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularFillAngleStep { get; protected set; }
 
@@ -426,7 +427,7 @@ namespace SettingsDB.Settings {
             // A new rule always starts as INTERNAL_MASK, whatever the Default attribute on
             // MaskType says. So settings limited to FULL_MASK, such as the top, bottom and Inset0
             // counts, get their enabled state from that starting mask.
-            MaskType = new ValueSimple<MaskType>(SettingsDB.Enums.MaskType.INTERNAL_MASK, null);
+            MaskType = new ValueSimple<MaskType>(Aura.Models.Enums.MaskType.INTERNAL_MASK, null);
             // Every setting is taken from the profile through Clone instead of by assigning the
             // profile's value object directly.
             InfillSTopLayerCount = (ValueMaxMin<int>)profile.InfillSTopLayerCount.Clone();

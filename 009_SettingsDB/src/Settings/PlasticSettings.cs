@@ -5,13 +5,12 @@ using SettingsDB.ValueGeneric;
 using LM;
 using LM.Enums;
 using Newtonsoft.Json;
-using SettingsDB.Stores.Json;
 using Aura.Util;
 
 namespace SettingsDB.Settings
 {
     [TableName("Plastic")]
-    public class PlasticSettings : BaseSettings, IMaterial
+    public class PlasticSettings : BaseSettings, IMaterial, ILicensedSettings
     {
         /// <summary>
         /// The edition package is stored in the database but left out of JSON by JsonIgnore, so
@@ -21,7 +20,7 @@ namespace SettingsDB.Settings
         protected EditionPackage _editionPackage;
         [JsonIgnore]
         [DataName("EditionPackage")]
-        [Default(Edition.Free2)]
+        [Default(Edition.OPEN)]
         public EditionPackage EditionPackage
         {
             get => _editionPackage;
@@ -44,7 +43,7 @@ namespace SettingsDB.Settings
         [DataName("Name")]
         [DataNameOver("NameOver")]
         [Default("Plastic material")]
-        [Edition(LM.Enums.Edition.Free5)]
+        [Edition(LM.Enums.Edition.NEAT | LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Name
         {
@@ -55,7 +54,7 @@ namespace SettingsDB.Settings
         [DataName("PlasticType")]
         [DataNameOver("PlasticTypeOver")]
         [Default("PLA")]
-        [Edition(Edition.Free5)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> PlasticType
         {
@@ -66,7 +65,7 @@ namespace SettingsDB.Settings
         [DataName("Manufacturer")]
         [DataNameOver("ManufacturerOver")]
         [Default("")]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Manufacturer
         {
@@ -77,7 +76,7 @@ namespace SettingsDB.Settings
         [DataName("Color")]
         [DataNameOver("ColorOver")]
         [Default("#FFFFFFFF")]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Color
         {
@@ -90,7 +89,7 @@ namespace SettingsDB.Settings
         [Default(1.75)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FilamentDiameter
         {
@@ -103,7 +102,7 @@ namespace SettingsDB.Settings
         [Default(1d)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ExtrusionMultiplierP
         {
@@ -116,7 +115,7 @@ namespace SettingsDB.Settings
         [Default(200)]
         [MinValue(50)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperaturePrint
         {
@@ -133,7 +132,7 @@ namespace SettingsDB.Settings
         [Default(210)]
         [MinValue(50)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperatureOnFLs
         {
@@ -149,7 +148,7 @@ namespace SettingsDB.Settings
         [Default(150)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperatureWait
         {
@@ -160,7 +159,7 @@ namespace SettingsDB.Settings
         [DataName("EnablePreheat")]
         [DataNameOver("EnablePreheatOver")]
         [Default(false)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> EnablePreheat
         {
@@ -176,7 +175,7 @@ namespace SettingsDB.Settings
         [Default(180)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TemperaturePreheat
         {
@@ -189,7 +188,7 @@ namespace SettingsDB.Settings
         [Default(40)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> BedTemperature
         {
@@ -205,7 +204,7 @@ namespace SettingsDB.Settings
         [Default(25)]
         [MinValue(0)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> ChamberTemperature
         {
@@ -218,7 +217,7 @@ namespace SettingsDB.Settings
         [Default(40)]
         [MinValue(20)]
         [MaxValue(500)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> BedTemperatureOnFLs
         {
@@ -231,7 +230,7 @@ namespace SettingsDB.Settings
         [Default(0.5)]
         [MinValue(0d)]
         [MaxValue(10000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FirstLayersHeight
         {
@@ -249,7 +248,7 @@ namespace SettingsDB.Settings
         [Default(10)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> RetractionSpeed
         {
@@ -262,7 +261,7 @@ namespace SettingsDB.Settings
         [Default(4.5)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> RetractionLengthOnTravel
         {
@@ -275,7 +274,7 @@ namespace SettingsDB.Settings
         [Default(15d)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> RetractionLengthOnToolChange
         {
@@ -288,7 +287,7 @@ namespace SettingsDB.Settings
         [Default(20d)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> RetractMinimumTravelNoCrossing
         {
@@ -301,7 +300,7 @@ namespace SettingsDB.Settings
         [Default(3d)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> RetractMinimumTravelOnCrossing
         {
@@ -314,7 +313,7 @@ namespace SettingsDB.Settings
         [Default(0.2)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> CoastAtEndLength
         {
@@ -333,7 +332,7 @@ namespace SettingsDB.Settings
         [Default(4d)]
         [MinValue(0d)]
         [MaxValue(20d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> WipeNozzleLength
         {
@@ -351,7 +350,7 @@ namespace SettingsDB.Settings
         [Default(6)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> ExtrusionSpeedP
         {
@@ -368,7 +367,7 @@ namespace SettingsDB.Settings
         [Default(0d)]
         [MinValue(-1000d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ExtraLengthP
         {
@@ -381,7 +380,7 @@ namespace SettingsDB.Settings
         [Default(0d)]
         [MinValue(-1000d)]
         [MaxValue(1000d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ExtraLengthPOnToolChange
         {
@@ -394,7 +393,7 @@ namespace SettingsDB.Settings
         [Default(0.5)]
         [MinValue(0d)]
         [MaxValue(100d)]
-        [Edition(Edition.Free4)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ZhopP
         {
@@ -411,7 +410,7 @@ namespace SettingsDB.Settings
         [DataName("EnablePrintCooling")]
         [DataNameOver("EnablePrintCoolingOver")]
         [Default(true)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> EnablePrintCooling
         {
@@ -424,7 +423,7 @@ namespace SettingsDB.Settings
         [Default(0.5)]
         [MinValue(0d)]
         [MaxValue(1000000d)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FirstLayersFanHeight
         {
@@ -447,7 +446,7 @@ namespace SettingsDB.Settings
         [Default(25)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> FirstLayersFanSpeed
         {
@@ -460,7 +459,7 @@ namespace SettingsDB.Settings
         [Default(50)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> RegularFanSpeed
         {
@@ -473,7 +472,7 @@ namespace SettingsDB.Settings
         [Default(100)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> MaximumFanSpeed
         {
@@ -486,7 +485,7 @@ namespace SettingsDB.Settings
         [Default(50)]
         [MinValue(0)]
         [MaxValue(1000000)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> LayerTimeForMaxCooling
         {
@@ -499,7 +498,7 @@ namespace SettingsDB.Settings
         [Default(1.23)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> Density
         {
@@ -512,7 +511,7 @@ namespace SettingsDB.Settings
         [Default(20d)]
         [MinValue(0d)]
         [MaxValue(10000000d)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> CostPerSpool
         {
@@ -529,7 +528,7 @@ namespace SettingsDB.Settings
         [Default(1000d)]
         [MinValue(1d)]
         [MaxValue(20000d)]
-        [Edition(Edition.Free2)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SpoolWeight
         {
@@ -540,7 +539,7 @@ namespace SettingsDB.Settings
         [DataName("Description")]
         [DataNameOver("DescriptionOver")]
         [Default("")]
-        [Edition(Edition.Free5)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Description
         {
@@ -553,7 +552,7 @@ namespace SettingsDB.Settings
         [Default(1)]
         [MinValue(0)]
         [MaxValue(int.MaxValue / 10)]
-        [Edition(Edition.Free5)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Version
         {

@@ -24,7 +24,7 @@ namespace SettingsDB.Settings
         /// </summary>
         [JsonIgnore]
         [DataName("EditionPackage")]
-        [Default(Edition.Aura)]
+        [Default(Edition.OPEN)]
         public EditionPackage EditionPackage
         {
             get { return _editionPackage; }
@@ -44,7 +44,7 @@ namespace SettingsDB.Settings
         [DataName("Name")]
         [DataNameOver("NameOver")]
         [Default("3D Printer")]
-        [Edition(Edition.All)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Name { get; protected set; }
 
@@ -53,7 +53,7 @@ namespace SettingsDB.Settings
         [Default(100)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TravelSpeedXY { get; protected set; }
 
@@ -62,7 +62,7 @@ namespace SettingsDB.Settings
         [Default(20)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TravelSpeedZ { get; protected set; }
 
@@ -74,7 +74,7 @@ namespace SettingsDB.Settings
         [Default(200.0)]
         [MinValue(10.0)]
         [MaxValue(1000000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> AreaSizeX { get; protected set; }
 
@@ -83,7 +83,7 @@ namespace SettingsDB.Settings
         [Default(200.0)]
         [MinValue(10.0)]
         [MaxValue(1000000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> AreaSizeY { get; protected set; }
 
@@ -92,7 +92,7 @@ namespace SettingsDB.Settings
         [Default(200.0)]
         [MinValue(10.0)]
         [MaxValue(1000000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> AreaSizeZ { get; protected set; }
 
@@ -105,7 +105,7 @@ namespace SettingsDB.Settings
         [Default(0.0)]
         [MinValue(-1000.0)]
         [MaxValue(1000000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> HomeXPosition { get; protected set; }
 
@@ -114,7 +114,7 @@ namespace SettingsDB.Settings
         [Default(0.0)]
         [MinValue(-1000.0)]
         [MaxValue(1000000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> HomeYPosition { get; protected set; }
 
@@ -123,14 +123,14 @@ namespace SettingsDB.Settings
         [Default(0.0)]
         [MinValue(-1000.0)]
         [MaxValue(1000000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> HomeZPosition { get; protected set; }
 
         [DataName("HasHeatedChamber")]
         [DataNameOver("HasHeatedChamberOver")]
         [Default(false)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> HasHeatedChamber { get; protected set; }
 
@@ -143,7 +143,7 @@ namespace SettingsDB.Settings
         [Default(0)]
         [MinValue(0)]
         [MaxValue(999)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> HeatedChamberIndex { get; protected set; }
 
@@ -152,14 +152,14 @@ namespace SettingsDB.Settings
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(100.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ChamberHeatupSpeed { get; protected set; }
 
         [DataName("HasHeatedTable")]
         [DataNameOver("HasHeatedTableOver")]
         [Default(false)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> HasHeatedTable { get; protected set; }
 
@@ -172,7 +172,7 @@ namespace SettingsDB.Settings
         [Default(0.68)]
         [MinValue(0.1)]
         [MaxValue(100.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> TableHeatupSpeed { get; protected set; }
 
@@ -181,14 +181,14 @@ namespace SettingsDB.Settings
         [Default(0.0)]
         [MinValue(0.0)]
         [MaxValue(1000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> AdditionalRetract { get; protected set; }
 
         [DataName("DoUnretractBeforeToolChange")]
         [DataNameOver("DoUnretractBeforeToolChangeOver")]
         [Default(false)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoUnretractBeforeToolChange { get; protected set; }
 
@@ -197,14 +197,14 @@ namespace SettingsDB.Settings
         [Default(10.0)]
         [MinValue(0.0)]
         [MaxValue(1000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> ZLiftOnToolchange { get; protected set; }
 
         [DataName("UseAccelerations")]
         [DataNameOver("UseAccelerationsOver")]
         [Default(true)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> UseAccelerations { get; protected set; }
 
@@ -217,7 +217,7 @@ namespace SettingsDB.Settings
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0Acceleration { get; protected set; }
 
@@ -226,14 +226,14 @@ namespace SettingsDB.Settings
         [Default(3000)]
         [MinValue(50)]
         [MaxValue(100000)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> RegularAcceleration { get; protected set; }
 
         [DataName("UseJerks")]
         [DataNameOver("UseJerksOver")]
         [Default(false)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> UseJerks { get; protected set; }
 
@@ -246,7 +246,7 @@ namespace SettingsDB.Settings
         [Default(5)]
         [MinValue(1)]
         [MaxValue(100)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0Jerk { get; protected set; }
 
@@ -255,14 +255,14 @@ namespace SettingsDB.Settings
         [Default(20)]
         [MinValue(1)]
         [MaxValue(100)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> RegularJerk { get; protected set; }
 
         [DataName("KinematicsType")]
         [DataNameOver("KinematicsTypeOver")]
-        [Default(KinematicsType.CoreXY)]
-        [Edition(Edition.Aura)]
+        [Default(Aura.Models.Enums.KinematicsType.CoreXY)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<KinematicsType> KinematicsType { get; protected set; }
 
@@ -271,7 +271,7 @@ namespace SettingsDB.Settings
         [Default(16)]
         [MinValue(1)]
         [MaxValue(50000)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> BlocksBufferSize { get; protected set; }
 
@@ -280,7 +280,7 @@ namespace SettingsDB.Settings
         [Default(10000.0)]
         [MinValue(1.0)]
         [MaxValue(500000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultAccelerationRetract { get; protected set; }
 
@@ -289,7 +289,7 @@ namespace SettingsDB.Settings
         [Default(1000.0)]
         [MinValue(1.0)]
         [MaxValue(500000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultAccelerationX { get; protected set; }
 
@@ -298,7 +298,7 @@ namespace SettingsDB.Settings
         [Default(1000.0)]
         [MinValue(1.0)]
         [MaxValue(500000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultAccelerationY { get; protected set; }
 
@@ -307,7 +307,7 @@ namespace SettingsDB.Settings
         [Default(45.0)]
         [MinValue(1.0)]
         [MaxValue(500000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultAccelerationZ { get; protected set; }
 
@@ -316,7 +316,7 @@ namespace SettingsDB.Settings
         [Default(800.0)]
         [MinValue(1.0)]
         [MaxValue(500000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultAccelerationE { get; protected set; }
 
@@ -328,7 +328,7 @@ namespace SettingsDB.Settings
         [Default(10.0)]
         [MinValue(0.01)]
         [MaxValue(5000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultJerkX { get; protected set; }
 
@@ -337,7 +337,7 @@ namespace SettingsDB.Settings
         [Default(10.0)]
         [MinValue(0.01)]
         [MaxValue(5000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultJerkY { get; protected set; }
 
@@ -346,7 +346,7 @@ namespace SettingsDB.Settings
         [Default(0.4)]
         [MinValue(0.01)]
         [MaxValue(5000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultJerkZ { get; protected set; }
 
@@ -355,21 +355,21 @@ namespace SettingsDB.Settings
         [Default(5.0)]
         [MinValue(1.0)]
         [MaxValue(5000.0)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> DefaultJerkE { get; protected set; }
 
         [DataName("PostprocessorType")]
         [DataNameOver("PostprocessorTypeOver")]
-        [Default(PostprocessorType.FFF)]
-        [Edition(Edition.Aura)]
+        [Default(Aura.Models.Enums.PostprocessorType.MARLIN)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<PostprocessorType> PostprocessorType { get; protected set; }
 
         [DataName("UseRelativeExtrusionDistances")]
         [DataNameOver("UseRelativeExtrusionDistancesOver")]
         [Default(false)]
-        [Edition(Edition.Aura)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> UseRelativeExtrusionDistances { get; protected set; }
 
@@ -380,7 +380,7 @@ namespace SettingsDB.Settings
         [DataName("StartGCode")]
         [DataNameOver("StartGCodeOver")]
         [Default("G1 Z10 F900\n")]
-        [Edition(Edition.AuraSolvent)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> StartGCode { get; protected set; }
 
@@ -391,14 +391,14 @@ namespace SettingsDB.Settings
         [DataName("EndGCode")]
         [DataNameOver("EndGCodeOver")]
         [Default("G91\nG1 Z10 F900\nG90\nG28\n")]
-        [Edition(Edition.AuraSolvent)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> EndGCode { get; protected set; }
 
         [DataName("Description")]
         [DataNameOver("DescriptionOver")]
         [Default("")]
-        [Edition(Edition.All)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Description { get; protected set; }
 
@@ -422,7 +422,7 @@ namespace SettingsDB.Settings
         [Default(1)]
         [MinValue(0)]
         [MaxValue(214748364)]
-        [Edition(Edition.All)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Version { get; protected set; }
 
@@ -442,14 +442,14 @@ namespace SettingsDB.Settings
         [DataName("GCodeBeforeExtruderChange")]
         [DataNameOver("GCodeBeforeExtruderChangeOver")]
         [Default("")]
-        [Edition(Edition.AuraSolvent)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> GCodeBeforeExtruderChange { get; protected set; }
 
         [DataName("GCodeAfterExtruderChange")]
         [DataNameOver("GCodeAfterExtruderChangeOver")]
         [Default("")]
-        [Edition(Edition.AuraSolvent)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> GCodeAfterExtruderChange { get; protected set; }
 

@@ -113,6 +113,17 @@ namespace SettingsDB.Settings
         { }
 
         /// <summary>
+        /// Drops the links to extruders and materials.
+        /// </summary>
+        public void Clear()
+        {
+            ExtruderPGuid = null;
+            ExtruderCGuid = null;
+            PlasticGuid = null;
+            CompositeGuid = null;
+        }
+
+        /// <summary>
         /// A match needs both the same GUID and the same temp flag, so a temp copy and a saved
         /// record with one GUID are never treated as the same.
         /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using Aura.Models.Enums;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data;
 
@@ -41,7 +42,7 @@ namespace SettingsDB.Settings
 
         [DataName("SlotType"), DataNameOver("SlotTypeOver")]
         [Default(0)]
-        [Edition(LM.Enums.Edition.Y)]
+        [Edition(LM.Enums.Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<SlotType> SlotType { get; protected set; }
 

@@ -1,10 +1,7 @@
 using Aura.Util.Extensions;
 
-using SettingsDB.Common;
-using SettingsDB.Conflict;
 using SettingsDB.Enums;
 using SettingsDB.Factory;
-using SettingsDB.Security.Verifications.Addition;
 using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;
 using SettingsDB.Stores;
@@ -39,16 +36,16 @@ namespace SettingsDB.StoreManager
             {
                 // Only the first conflict entry is handled; any further entries are ignored.
                 var conflict = conflicts.FirstOrDefault();
-                var clone = printerStore.Read(conflict.Key.GUID);
+                var clone = printerStore.Read(conflict.Key.GUID, false);
 
-                var oldsSlots = tempSlots.Where(v => v.ParentGuid == conflict.Key.GUID);
-                // Material links at level "a" whose slot belongs to the temp slots of the
+                var oldsSlots = tempSlots.Where(v => v.ParentGUID == conflict.Key.GUID);
+                // Material links whose slot belongs to the temp slots of the
                 // conflicting printer.
-                var oldsSEMSlotsInParameters = oldsSlots.Join(semStore.ReadAll().Where(v => v.Level == "a"), k => k.GUID, v => v.SlotSettingGuid.GUID, (k, v) => v).ToList();
+                var oldsSEMSlotsInParameters = oldsSlots.Join(semStore.ReadAll(), k => k.GUID, v => v.PrinterSlotGuid, (k, v) => v).ToList();
 
-                var newsSlots = slotStore.ReadByParent(conflict.Key.GUID).ToList();
+                var newsSlots = slotStore.ReadByParent(conflict.Key.GUID, false).ToList();
                 // Same kind of links, but for the slots currently stored under that printer GUID.
-                var newsSEMSlotsInParameters = semStore.ReadAll().Where(v => v.Level == "a").Join(newsSlots, v => v.SlotSettingGuid.GUID, k => k.GUID, (v, k) => v).ToList();
+                var newsSEMSlotsInParameters = semStore.ReadAll().Join(newsSlots, v => v.PrinterSlotGuid, k => k.GUID, (v, k) => v).ToList();
                 
                 switch (conflict.Value)
                 {
@@ -79,7 +76,7 @@ namespace SettingsDB.StoreManager
                 // Material links for the temp slots are read before anything is written, so they
                 // reflect the store state prior to this pass.
                 var slotsOfNotOverwrite = tempSlots;
-                var semOfNotOverwrite = slotsOfNotOverwrite.Join(semStore.ReadAll().Where(v => v.Level == "a"), k => k.GUID, v => v.SlotSettingGuid.GUID, (k, v) => v).ToList();
+                var semOfNotOverwrite = slotsOfNotOverwrite.Join(semStore.ReadAll(), k => k.GUID, v => v.PrinterSlotGuid, (k, v) => v).ToList();
 
                 // Cleared items are saved with approval lowered first; slots, extruders and links
                 // are written after them.
@@ -113,10 +110,10 @@ namespace SettingsDB.StoreManager
             foreach (var conflict in conflicts)
             {
                 ProfileSettings clone;
-                var nameInDB = profileStore.Read(conflict.Key.GUID);
+                var nameInDB = profileStore.Read(conflict.Key.GUID, false);
                 var mode = conflict.Value;
 
-                var pmsInDB = pmStore.ReadAll().Where(v => v.ParentGuid == conflict.Key.GUID).ToList();
+                var pmsInDB = pmStore.ReadAll().Where(v => v.ProfileGuid == conflict.Key.GUID).ToList();
 
                 switch (mode)
                 {
@@ -175,8 +172,8 @@ namespace SettingsDB.StoreManager
                     // RemoveUnresolvedPMs has already dropped links whose referenced material is
                     // absent.
                     IMaterial material = id != null
-                        ? (IMaterial)_factory.GetSettingStore<PlasticSettings>().Read((Guid)id)
-                        : _factory.GetSettingStore<CompositeSettings>().Read((Guid)pm.CompositeGuid);
+                        ? (IMaterial)_factory.GetSettingStore<PlasticSettings>().Read((Guid)id, false)
+                        : _factory.GetSettingStore<CompositeSettings>().Read((Guid)pm.CompositeGuid, false);
                     CreateAndAddNewPM(updated, material);
                 }
             }
@@ -190,7 +187,7 @@ namespace SettingsDB.StoreManager
             {
                 if (pms[i].PlasticGuid != null)
                 {
-                    if (_factory.GetSettingStore<PlasticSettings>().Read((Guid)pms[i].PlasticGuid) == null)
+                    if (_factory.GetSettingStore<PlasticSettings>().Read((Guid)pms[i].PlasticGuid, false) == null)
                     {
                         pms.RemoveAt(i);
                         // Skips the composite check, since the entry at this index has already
@@ -201,7 +198,7 @@ namespace SettingsDB.StoreManager
 
                 if (pms[i].CompositeGuid != null)
                 {
-                    if (_factory.GetSettingStore<CompositeSettings>().Read((Guid)pms[i].CompositeGuid) == null)
+                    if (_factory.GetSettingStore<CompositeSettings>().Read((Guid)pms[i].CompositeGuid, false) == null)
                     {
                         pms.RemoveAt(i);
                     }

@@ -1,4 +1,3 @@
-using LibCPData.Settings;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -6,21 +5,12 @@ using System.Linq;
 using System.Transactions;
 using System.Windows;
 using LM.Enums;
-using SettingsDB.Helpers.Licensing;
 using SettingsDB.Settings;
-using static SettingsDB.SundryLayoutSection.SundryLayoutSection;
 using SettingsDB.Settings.PrintSettings;
-using LibCPData.Enums;
-using LibCPData.Settings.PrintSettings;
-using SettingsDB.Settings.Sundry;
-using SettingsDB.Settings.MaterialSettings;
-using Aura.WPF.Models.New.Helpers;
-using Aura.PM;
 using SettingsDB.Factory;
 using Aura.Util.Extensions;
 using System.Runtime.InteropServices;
 using System.Security;
-using SettingsDB.EFModels.Base;
 using SettingsDB.Stores;
 using SettingsDB.Settings.Profile;
 using SettingsDB.Enums;
@@ -39,9 +29,9 @@ namespace SettingsDB.StoreManager
             var compositeSettingsStore = _factory.GetSettingStore<CompositeSettings>();
             var printerSettingsStore = _factory.GetSettingStore<PrinterSettings>();
 
-            // Pruning only happens for editions that include the CPA flag. For any other edition,
+            // Pruning only happens for editions that include the NEAT flag. For any other edition,
             // everything loaded into memory stays there.
-            if (!goodEditionPackage.HasFlag(EditionPackage.CPA))
+            if (!goodEditionPackage.HasFlag(EditionPackage.NEAT))
                 return;
 
             // Exact equality, not a shared flag bit as in GetSettingsByLicense: an item whose
@@ -116,21 +106,21 @@ namespace SettingsDB.StoreManager
 
             // Only Guids not already in memory are added, so calling this method again adds no
             // duplicates.
-            plasticSettingsClearFromDB.Where(s => !plasticSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList().ForEach(plasticSettingsStore.AddToSettings);
-            compositeSettingsClearFromDb.Where(s => !compositeSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList().ForEach(compositeSettingsStore.AddToSettings);
+            plasticSettingsClearFromDB.Where(s => !plasticSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList().ForEach(plasticSettingsStore.AddToSettings);
+            compositeSettingsClearFromDb.Where(s => !compositeSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList().ForEach(compositeSettingsStore.AddToSettings);
 
             #region ProfileSettings
-            var profileSettingsClearFromMem = profileSettingsClearFromDb.Where(s => !profileSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList();
+            var profileSettingsClearFromMem = profileSettingsClearFromDb.Where(s => !profileSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList();
 
             foreach (ProfileSettings profileSettings in profileSettingsClearFromMem)
             {
                 // Memory is re-read for each profile, so PM entries added for an earlier profile
                 // are not added twice.
                 var pmsM = pmSettingsStore.Settings.ToList();
-                var pmsDB = pmSettingsClearFromDb.Where(t => t.ProfileSettings.Guid == profileSettings.Guid);
+                var pmsDB = pmSettingsClearFromDb.Where(t => t.ProfileGuid == profileSettings.GUID);
                 pmSettingsClearFromDb.Where(t =>
-                    !pmsM.Select(p => p.Guid).Contains(t.Guid) &&
-                    t.ProfileSettings.Guid == profileSettings.Guid).ToList()
+                    !pmsM.Select(p => p.GUID).Contains(t.GUID) &&
+                    t.ProfileGuid == profileSettings.GUID).ToList()
                     .ForEach(pmSettingsStore.AddToSettings);
             }
 
@@ -142,27 +132,27 @@ namespace SettingsDB.StoreManager
 
             #region PrinterSettings
 
-            var printerSettingsClearFromMem = printerSettingsClearFromDb.Where(s => !printerSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList();
+            var printerSettingsClearFromMem = printerSettingsClearFromDb.Where(s => !printerSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList();
 
             foreach (var printerSettings in printerSettingsClearFromMem)
             {
-                var extruderPSettings = extruderPSettingsClearFromDb.Where(ep => ep.PrinterSettings.Guid == printerSettings.Guid).ToList();
-                extruderPSettings.Where(s => !extruderPSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList().ForEach(extruderPSettingsStore.AddToSettings);
+                var extruderPSettings = extruderPSettingsClearFromDb.Where(ep => ep.ParentGUID == printerSettings.GUID).ToList();
+                extruderPSettings.Where(s => !extruderPSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList().ForEach(extruderPSettingsStore.AddToSettings);
 
-                var extruderCSettings = extruderCSettingsClearFromDb.Where(ep => ep.PrinterSettings.Guid == printerSettings.Guid).ToList();
-                extruderCSettings.Where(s => !extruderCSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList().ForEach(extruderCSettingsStore.AddToSettings);
+                var extruderCSettings = extruderCSettingsClearFromDb.Where(ep => ep.ParentGUID == printerSettings.GUID).ToList();
+                extruderCSettings.Where(s => !extruderCSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList().ForEach(extruderCSettingsStore.AddToSettings);
 
 
                 // Only slots new to memory are kept here. Slot-extruder-material entries are
                 // loaded below only for those slots, not for slots that were already present.
-                var printerSlotSettings = slotSettingsClearFromDb.Where(ep => ep.PrinterSettings.Guid == printerSettings.Guid).Where(s => !slotSettingsStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList();
+                var printerSlotSettings = slotSettingsClearFromDb.Where(ep => ep.ParentGUID == printerSettings.GUID).Where(s => !slotSettingsStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList();
                 printerSlotSettings.ForEach(slotSettingsStore.AddToSettings);
 
 
                 foreach (var slotSettings in printerSlotSettings)
                 {
-                    var slotExtruderMaterialSettings = slotExtruderMaterialSettingClearFromDb.Where(ses => ses.SlotSettings.Guid == slotSettings.Guid).ToList();
-                    slotExtruderMaterialSettings.Where(s => !slotExtuderMaterialSettingStore.Settings.Select(t => t.Guid).Contains(s.Guid)).ToList().ForEach(slotExtuderMaterialSettingStore.AddToSettings);
+                    var slotExtruderMaterialSettings = slotExtruderMaterialSettingClearFromDb.Where(ses => ses.PrinterSlotGuid == slotSettings.GUID).ToList();
+                    slotExtruderMaterialSettings.Where(s => !slotExtuderMaterialSettingStore.Settings.Select(t => t.GUID).Contains(s.GUID)).ToList().ForEach(slotExtuderMaterialSettingStore.AddToSettings);
                 }
             }
             // Printers are added after their extruders, slots and slot materials.
@@ -222,19 +212,19 @@ namespace SettingsDB.StoreManager
         {
             // SingleOrDefault gives null when nothing matches and throws when more than one PM
             // entry matches both the profile name and the material.
-            return _factory.GetSettingStore<PMSettings>().Settings.SingleOrDefault(t => t.Profile == profileSettings.GetProfileName() && t.Guid_Material == material.Guid);
+            return _factory.GetSettingStore<PMSettings>().Settings.SingleOrDefault(t => t.ProfileGuid == profileSettings.GUID && t.GetMaterialGuid() == material.GUID);
         }
 
         protected virtual IEnumerable<PMSettings> GetPMSettings(ProfileSettings profileSettings)
         {
             // The match is by profile name, not Guid, so profiles that share a name also share
             // these entries.
-            return _factory.GetSettingStore<PMSettings>().Settings.Where(t => t.Profile == profileSettings.GetProfileName());
+            return _factory.GetSettingStore<PMSettings>().Settings.Where(t => t.ProfileGuid == profileSettings.GUID);
         }
 
         protected virtual IEnumerable<PMSettings> GetPMSettings(IMaterial material)
         {
-            return _factory.GetSettingStore<PMSettings>().Settings.Where(t => t.Guid_Material == material.Guid);
+            return _factory.GetSettingStore<PMSettings>().Settings.Where(t => t.GetMaterialGuid() == material.GUID);
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using Aura.Models;
+using Aura.Models.Enums;
 using SettingsDB.Factory;
 using SettingsDB.Models;
 using SettingsDB.Settings;
@@ -24,7 +25,7 @@ namespace SettingsDB.StoreManager
             // This throws if more than one entry matches the profile, material and temp flag.
             return _factory.GetSettingStore<PMSettings>().Settings.SingleOrDefault(x =>
                 x.ProfileGuid == profile.GUID &&
-                x.MaterialGuid == material.GUID &&
+                x.GetMaterialGuid() == material.GUID &&
                 x.IsTemp == isTemp
             );
         }
@@ -51,7 +52,7 @@ namespace SettingsDB.StoreManager
         public void UpdateRecentlyProjectsByOpenProjectPath(string path)
         {
             var store = _factory.GetSettingStore<RecentProject>();
-            var re = store.Settings.FirstOrDefault(x => x.FilePath == path);
+            var re = store.Settings.FirstOrDefault(x => x.Path == path);
             if (re != null)
             {
                 // An existing entry is removed and added again so it moves to the end of the store
@@ -153,13 +154,12 @@ namespace SettingsDB.StoreManager
             if (sem.Extruder is ExtruderPSettings)
             {
                 // Grouping by GUID keeps one entry per material when a temp and a saved copy share
-                // a GUID. Materials with a plastic list come first, then the rest by name.
+                // a GUID. They are ordered by name.
                 var list = GetAllMaterials()
                     .Where(x => x is PlasticSettings)
                     .GroupBy(x => x.GUID)
                     .Select(x => x.First())
-                    .OrderByDescending(x => x.ListOfPlastic.HasValue)
-                    .ThenBy(x => x.Name)
+                    .OrderBy(x => x.Name.Total)
                     .ToList();
 
                 return list;
@@ -171,8 +171,7 @@ namespace SettingsDB.StoreManager
                     .Where(x => x is CompositeSettings)
                     .GroupBy(x => x.GUID)
                     .Select(x => x.First())
-                    .OrderByDescending(x => x.ListOfPlastic.HasValue)
-                    .ThenBy(x => x.Name)
+                    .OrderBy(x => x.Name.Total)
                     .ToList();
 
                 return list;

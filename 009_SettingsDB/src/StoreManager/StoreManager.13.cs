@@ -1,4 +1,3 @@
-using Aura.Models.Progress;
 using Aura.Util.Extensions;
 using SettingsDB.Factory;
 using SettingsDB.Helpers;
@@ -26,12 +25,12 @@ namespace SettingsDB.StoreManager
 		///<param name="oldExtruder">старый экструдер</param>
 		protected virtual void RemoveOldExtruderFromSEMs(IExtruder oldExtruder)
 		{
-			var deleteSEMS = _factory.GetSettingStore<SlotExtruderMaterialSetting>().Settings.Where(s => s.ExtruderGuid.Equals(oldExtruder.GUID)).ToList();
+			var deleteSEMS = _factory.GetSettingStore<SlotExtruderMaterialSetting>().Settings.Where(s => s.ExtruderPGuid == oldExtruder.GUID || s.ExtruderCGuid == oldExtruder.GUID).ToList();
 
-			// Each matching record is cleared before it is flagged deleted. Records that are in
-			// memory but not yet removed from the store then keep no links.
+			// Each matching record is cleared before it is removed from the store, so no record
+			// keeps links to the removed extruder.
 			deleteSEMS.ForEach(s => s.Clear());
-			deleteSEMS.ForEach(s => s.IsDeleted.Total = true);
+			deleteSEMS.ForEach(_factory.GetSettingStore<SlotExtruderMaterialSetting>().Remove);
 
 			// Session SEMs lose only their extruder reference, so the slot and material pairing
 			// stays in place.
@@ -46,10 +45,10 @@ namespace SettingsDB.StoreManager
 		///<param name="oldMaterial">старый материал</param>
 		protected virtual void RemoveMaterialFromSEMs(IMaterial oldMaterial)
 		{
-			var deleteSEMS = _factory.GetSettingStore<SlotExtruderMaterialSetting>().Settings.Where(s => s.MaterialGuidFromDB.Equals(oldMaterial.GUID)).ToList();
+			var deleteSEMS = _factory.GetSettingStore<SlotExtruderMaterialSetting>().Settings.Where(s => s.PlasticGuid == oldMaterial.GUID || s.CompositeGuid == oldMaterial.GUID).ToList();
 
 			deleteSEMS.ForEach(s => s.Clear());
-			deleteSEMS.ForEach(s => s.IsDeleted.Total = true);
+			deleteSEMS.ForEach(_factory.GetSettingStore<SlotExtruderMaterialSetting>().Remove);
 
 			SessionModel.CurrentSessionSEMs.Where(s => s.Material.GUID.Equals(oldMaterial.GUID)).ForEach(s => s.Material = null);
 		}
@@ -79,6 +78,14 @@ namespace SettingsDB.StoreManager
 		}
 
 		protected virtual void ReplaceSEMMaterial(IList<IMaterial> materials) => materials.ForEach(ReplaceMaterialInSEMs);
+
+		///<summary>
+		///Session SEMs holding a material with this GUID get this instance of it.
+		///</summary>
+		protected virtual void ReplaceMaterialInSEMs(IMaterial material)
+		{
+			SessionModel.CurrentSessionSEMs.Where(s => s.Material != null && s.Material.GUID == material.GUID).ToList().ForEach(s => s.Material = material);
+		}
 		#endregion
 
 		#region UPDATE
@@ -128,14 +135,14 @@ namespace SettingsDB.StoreManager
 
 		protected virtual void SetDefaults()
 		{
-			// The session's printer comes first, and the printer marked IsDefault is the fallback.
+			// The session's printer comes first, and the first approved printer is the fallback.
 			// The printer can stay null if neither is found.
 			if (SessionModel.Printer == null)
 			{
 				var printer = GetPrinterBySession(_factory.SessionStore.Session);
 				if (printer == null)
 				{
-					var pr = _factory.GetSettingStore<PrinterSettings>().Settings.FirstOrDefault(p => p.IsDefault);
+					var pr = _factory.GetSettingStore<PrinterSettings>().Settings.FirstOrDefault(p => p.IsBelmetoApproved.Total);
 					if (pr != null) printer = pr;
 				}
 
@@ -164,7 +171,7 @@ namespace SettingsDB.StoreManager
 			var nozzleDm = ((ExtruderPSettings)SessionModel.BrimSlot?.Extruder).NozzleDiameter.Total.ToUM();
 			// GetEWPlasticUM returns micrometres, and dividing by 1000 turns that into the unit of
 			// BrimDistanceToPart. The result is rounded to 3 places, so 452.7 µm becomes 0.453.
-			var brimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.BrimEWCoeff.Total, nozzleDm) / 1000, 3);
+			var brimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.BrimEWCoeff.Total, nozzleDm) / 1000d, 3);
 
 			// Brim clearance is loops times line width plus the gap to the part. For example, 5
 			// loops at 0.453 plus a gap of 2 gives 4.265.
@@ -188,13 +195,13 @@ namespace SettingsDB.StoreManager
 				return 0;
 		
 			var nozzleDm = ((ExtruderPSettings)SessionModel.SkirtSlot.Extruder).NozzleDiameter.Total.ToUM();
-			var brimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.BrimEWCoeff.Total, nozzleDm) / 1000, 3);
+			var brimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.BrimEWCoeff.Total, nozzleDm) / 1000d, 3);
 
 			if (!SessionModel.Profile.GenerateBrim.Total)
 				return SessionModel.Profile.SkirtDistance.Total + SessionModel.Profile.SkirtLoops.Total * brimHt;
 
 			var brimND = ((ExtruderPSettings)SessionModel.BrimSlot.Extruder).NozzleDiameter.Total.ToUM();
-			var brimBrimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.BrimEWCoeff.Total, brimND) / 1000, 3);
+			var brimBrimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.BrimEWCoeff.Total, brimND) / 1000d, 3);
 
 			// Once a brim is generated the skirt sits at a fixed 6 plus the brim width, and
 			// SkirtDistance and SkirtLoops are not used. The width comes from the brim slot's
@@ -218,7 +225,7 @@ namespace SettingsDB.StoreManager
 			);
 
 			var nozzleDm = ((ExtruderPSettings)SessionModel.Inset0Slot.Extruder).NozzleDiameter.Total.ToUM();
-			var brimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.Inset0EWCoeff.Total, nozzleDm) / 1000, 3);
+			var brimHt = Math.Round(ExtrusionUtil.GetEWPlasticUM(SessionModel.Profile.Inset0EWCoeff.Total, nozzleDm) / 1000d, 3);
 			// The tower box is grown on every side by its brim loops, using the Inset0 slot's
 			// nozzle and Inset0EWCoeff. Inset0Slot is not null-checked before the cast.
 			var outerWtLoop = SessionModel.Profile.WipeTowerBrimLoopsCount.Total * brimHt;

@@ -35,26 +35,25 @@ namespace SettingsDB.StoreManager
             list5 = this._factory.ExportImportHelper.Import<ExtruderCSettings>(path);
             // Groups imported slots by parent printer. A group whose parent is not among the
             // imported printers gets a null Printer and is never matched in the loop.
-            var listOfScopes = list2.GroupBy(x => x.ParentProfile.GUID,
+            var listOfScopes = list2.GroupBy(x => x.ParentGUID,
                 (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Slots = g }).ToList();
-            var listOfScopesp = list4.GroupBy(x => x.ParentProfileGUID,
+            var listOfScopesp = list4.GroupBy(x => x.ParentGUID,
                 (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Extruders = (IEnumerable<ExtruderPSettings>)g }).ToList();
-            var listOfScopesc = list5.GroupBy(x => x.ParentProfileGUID,
+            var listOfScopesc = list5.GroupBy(x => x.ParentGUID,
                 (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Extruders = (IEnumerable<ExtruderCSettings>)g }).ToList();
             // Materials carry only their slot GUID. Joining with the imported slots gives each
             // material its printer. Materials whose slot is not in the import are dropped.
-            var listOfScopesM = list3.Join(list2, m => m.SlotSettingGUID, s => s.GUID, (m, s) => (MatSetting: m, SlotSetting: s))
-                .GroupBy(t => t.SlotSetting.ParentProfile.GUID,
+            var listOfScopesM = list3.Join(list2, m => m.PrinterSlotGuid, s => s.GUID, (m, s) => (MatSetting: m, SlotSetting: s))
+                .GroupBy(t => t.SlotSetting.ParentGUID,
                     (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Materials = g.Select(t => t.MatSetting) }).ToList();
             List<PrinterSettings> listA = settingStore.ReadAll().Where<PrinterSettings>(delegate (PrinterSettings x) {
-                return !x.isPlaceHolder;
+                return !x.IsTemp;
             }).ToList<PrinterSettings>();
             (from x in listA.Except<PrinterSettings>(toImport, x => x.GUID, x => x.GUID)
              select x).ForEach<PrinterSettings>(new Action<PrinterSettings>(this.LowAP<PrinterSettings>));
-            // Applies the placeholder filter again after LowAP, so any printer whose isPlaceHolder
-            // is now set is left out of the final merge.
+            // Applies the placeholder filter again after LowAP, so any printer that is now temporary is left out of the final merge.
             listA = (from x in listA
-                     where !x.isPlaceHolder
+                     where !x.IsTemp
                      select x).ToList<PrinterSettings>();
             foreach (PrinterSettings p in toImport)
             {
@@ -70,8 +69,8 @@ namespace SettingsDB.StoreManager
                 // Only materials belonging to this printer's stored slots take part in the
                 // material merge.
                 List<SlotExtruderMaterialSetting> leftSettings = (from m in this._factory.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll()
-                                                                  join s in source on m.SlotSettingGUID equals s.GUID
-                                                                  where s.ParentProfile.GUID == p.GUID
+                                                                  join s in source on m.PrinterSlotGuid equals s.GUID
+                                                                  where s.ParentGUID == p.GUID
                                                                   select m).ToList<SlotExtruderMaterialSetting>();
                 this.UpdateToNew<SlotExtruderMaterialSetting>(list7, leftSettings, true);
 
@@ -89,6 +88,5 @@ namespace SettingsDB.StoreManager
             this.UpdateToNew<PrinterSettings>(toImport, listA, true);
         }
 
-        protected virtual IStoreFactory _factory { get; }
     }
 }

@@ -26,12 +26,12 @@ namespace SettingsDB.StoreManager
             // Groups imported PMs by owning profile GUID. Profile is null when no imported profile
             // has that GUID, so such a group matches no profile in the loop below and its PMs are
             // skipped.
-            var grouped = pmSettings.GroupBy(pm => pm.ProfilapGUID, (key, items) => new { Profile = profiles.FirstOrDefault(p => p.GUID == key), Second = items }).ToList();
+            var grouped = pmSettings.GroupBy(pm => pm.ProfileGuid, (key, items) => new { Profile = profiles.FirstOrDefault(p => p.GUID == key), Second = items }).ToList();
             var collection = profilesStore.ReadAll();
-            var differenceBefore = collection.Where(a => (a.ProfileType == ProfileType.PredefinedB || a.ProfileType == ProfileType.PredefinedA)).ToList();
+            var differenceBefore = collection.Where(a => (a.IsBelmetoApproved.Total)).ToList();
             var except = differenceBefore.Except(profiles, a => a.GUID, a => a.GUID);
             except.ForEach(a => LowAP(a));
-            differenceBefore = differenceBefore.Where(a => !(a.ProfileType == ProfileType.PredefinedB || a.ProfileType == ProfileType.PredefinedA)).ToList();
+            differenceBefore = differenceBefore.Where(a => !(a.IsBelmetoApproved.Total)).ToList();
 
             foreach (var profileSettings in profiles)
             {
@@ -43,7 +43,7 @@ namespace SettingsDB.StoreManager
                 // every PM stored for it.
                 IList<PMSettings> defaultPMs = targetProfileWithPMS != null ? targetProfileWithPMS.Second.ToList() : new List<PMSettings>();
 
-                var oldPMsOfProfile = _factory.GetSettingStore<PMSettings>().ReadAll().Where(a => a.ProfilapGUID == profileSettings.GUID).ToList();
+                var oldPMsOfProfile = _factory.GetSettingStore<PMSettings>().ReadAll().Where(a => a.ProfileGuid == profileSettings.GUID).ToList();
 
                 UpdateToNew(defaultPMs.ToList(), oldPMsOfProfile, true);
             }
@@ -67,7 +67,7 @@ namespace SettingsDB.StoreManager
             var merged = currents.Join(news, a => a.GUID, a => a.GUID, (current, n) => new Tuple<T, T>(current, n)).ToList();
 
             add.ForEach(a => store.Add(a));
-            remove.ForEach(a => store.ForceRemove(a));
+            remove.ForEach(a => store.Remove(a));
             merged.ForEach(a => a.Item1.FillFrom(a.Item2));
 
             // Approval flags are only touched for setting types that implement IBelmetoApproved.
@@ -237,8 +237,7 @@ namespace SettingsDB.StoreManager
         }
 
         /// <summary>
-        /// The first list holds settings whose GUID is not a key in StorePathNames, the second
-        /// those whose GUID is.
+        /// The first list holds stored settings, the second the temporary ones.
         /// </summary>
         private (List<T>, List<T>) SplitCollectionToC<T>(ISettingsStore<T> settingStore)
             where T : class, IBaseSettings
@@ -255,7 +254,7 @@ namespace SettingsDB.StoreManager
             where T : class, IBaseSettings
         {
             List<T> settings = settingStore.Settings.Where(setting =>
-                                containedInThat ? _factory.StoreSettings.StorePathNames.ContainsKey(setting.GUID) : !_factory.StoreSettings.StorePathNames.ContainsKey(setting.GUID))
+                                containedInThat ? setting.IsTemp : !setting.IsTemp)
                     .ToList();
 
             return settings;

@@ -1,10 +1,8 @@
 using LM;
 using LM.Enums;
 using SettingsDB.Enums;
-using SettingsDB.Interfaces;
 using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;
-using SettingsDB.Store;
 
 namespace SettingsDB.StoreManager
 {

@@ -98,7 +98,7 @@ namespace SettingsDB.StoreManager
             {
                 // Children are matched on ParentGUID alone, unlike the ReadByParent calls above,
                 // which also take IsTemp.
-                var preConditionList = _factory.GetSettingStore<PMSettings>().ReadAll().Where(x => x.ParentGUID == item.GUID).ToList();
+                var preConditionList = _factory.GetSettingStore<PMSettings>().ReadAll().Where(x => x.ProfileGuid == item.GUID).ToList();
 
                 foreach (var pre in preConditionList)
                 {
@@ -177,7 +177,7 @@ namespace SettingsDB.StoreManager
 
                 // ToList takes a snapshot, because each recursive call removes from the same
                 // Settings collection being filtered.
-                foreach (var preCode in _factory.GetSettingStore<PMSettings>().Settings.Where(x => x.ParentGUID == pSett.GUID).ToList())
+                foreach (var preCode in _factory.GetSettingStore<PMSettings>().Settings.Where(x => x.ProfileGuid == pSett.GUID).ToList())
                 {
                     this.RemoveItemSettings(preCode);
                 }
@@ -224,7 +224,7 @@ namespace SettingsDB.StoreManager
                     return;
 
                 // Every link that pointed at the removed slot is removed.
-                allSems.Where(x => x.SlotGUID == slotSett.GUID).ToList().ForEach(RemoveSlotMaterialSetting<TModel>);
+                allSems.Where(x => x.PrinterSlotGuid == slotSett.GUID).ToList().ForEach(RemoveSlotMaterialSetting<TModel>);
             }
             else if (item is SlotExtruderMaterialSetting sEM)
             {
@@ -304,7 +304,7 @@ namespace SettingsDB.StoreManager
 
             // The session's settings are written whatever printer or profile is set, including
             // when both are null.
-            this.Export(new SessionSettings(SessionModel), path);
+            this.Export(new SessionSettings(SessionModel, true), path);
 
             foreach (var entityLayupdata in entityWithLayupData)
             {

@@ -171,11 +171,9 @@ namespace SettingsDB.StoreManager
 
     public virtual IEnumerable<PrinterSettings> GetAllPrinters()
     {
-      // Printers in the two preset groups are listed first, in this order, and the rest follow by
-      // name.
-      return _factory.GetSettingStore<PrinterSettings>().Settings.OrderByDescending(e => e.PresetPrintersGroup == EPresetPrinterType.Belmeto)
-        .ThenByDescending(e => e.PresetPrintersGroup == EPresetPrinterType.Chuck)
-        .ThenBy(e => e.NameWithSize);
+      // Approved (preset) printers are listed first, and the rest follow by name.
+      return _factory.GetSettingStore<PrinterSettings>().Settings.OrderByDescending(e => e.IsBelmetoApproved.Total)
+        .ThenBy(e => e.Name.Total);
     }
 
     protected virtual PrinterSettings GetPrinterBySession(SessionSettings sessionSettings)
@@ -198,7 +196,7 @@ namespace SettingsDB.StoreManager
 
     protected virtual PrinterSettings GetComposerA4()
     {
-      return _factory.GetSettingStore<PrinterSettings>().Settings.FirstOrDefault(e => e.PresetPrinters == EPresetPrinters.A4X2);
+      return _factory.GetSettingStore<PrinterSettings>().Settings.FirstOrDefault(e => e.IsBelmetoApproved.Total);
     }
 
     public virtual IEnumerable<ProfileSettings> GetAppropriateProfiles(IEnumerable<PlasticSettings> plastics, IEnumerable<CompositeSettings> composites)
@@ -220,10 +218,10 @@ namespace SettingsDB.StoreManager
           result.Add(profile);
       }
       // Temp profiles come first, then names containing "Master", then alphabetical order by
-      // MachineName.
+      // name.
       return result.OrderByDescending(e => e.IsTemp)
-        .ThenByDescending(e => e.NameWithSize.Contains("Master"))
-        .ThenBy(e => e.MachineName);
+        .ThenByDescending(e => e.Name.Total.Contains("Master"))
+        .ThenBy(e => e.Name.Total);
     }
 
     protected virtual bool IsProfileAppropriate(ProfileSettings profile, List<Guid> plasticGuids, List<Guid> compositeGuids)
@@ -245,7 +243,7 @@ namespace SettingsDB.StoreManager
     {
       // Unlike the export code, this match ignores IsTemp. Any per-material entry with the
       // profile's GUID counts as support.
-      var pmGuids = _factory.GetSettingStore<PMSettings>().Settings.Where(pm => pm.ProfileGuid == profile.GUID).Select(pm => pm.MaterialGuid);
+      var pmGuids = _factory.GetSettingStore<PMSettings>().Settings.Where(pm => pm.ProfileGuid == profile.GUID).Select(pm => pm.GetMaterialGuid());
       // A material is unsupported when no entry for this profile has its GUID. An empty material
       // list therefore never reports unsupported materials.
       return materialGuids.Except(pmGuids).Any();

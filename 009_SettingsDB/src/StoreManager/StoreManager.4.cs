@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Aura.Services;
 using SettingsDB.Factory;
 using SettingsDB.Models;
 using SettingsDB.Settings;
@@ -83,12 +82,12 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<PlasticSettings>()
-                        .Settings.FirstOrDefault(x => ((BaseSetting)x).Id.Equals(plasticSettings.Id));
+                        .Settings.FirstOrDefault(x => ((BaseSettings)x).GUID.Equals(plasticSettings.GUID));
 
-                // Before removal, every session SEM whose material has this Id is pointed at the
+                // Before removal, every session SEM whose material has this GUID is pointed at the
                 // instance currently in the store, so no SEM keeps a stale reference.
                 if(isInSessionSettings != null)
-                    SessionModel.CurrentSessionSEMs.Where(y => ((BaseSetting)y.Material).Id.Equals(plasticSettings.Id))
+                    SessionModel.CurrentSessionSEMs.Where(y => ((BaseSettings)y.Material).GUID.Equals(plasticSettings.GUID))
                         .ForEach(z => z.Material = isInSessionSettings);
 
                 RemoveItemSettings(plasticSettings);
@@ -103,10 +102,10 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<CompositeSettings>()
-                        .Settings.FirstOrDefault(x => ((BaseSetting)x).Id.Equals(compositeSettings.Id));
+                        .Settings.FirstOrDefault(x => ((BaseSettings)x).GUID.Equals(compositeSettings.GUID));
 
                 if (isInSessionSettings != null)
-                    SessionModel.CurrentSessionSEMs.Where(y => ((BaseSetting) y.Material).Id.Equals(compositeSettings.Id))
+                    SessionModel.CurrentSessionSEMs.Where(y => ((BaseSettings) y.Material).GUID.Equals(compositeSettings.GUID))
                         .ForEach(z => z.Material = isInSessionSettings);
 
                 RemoveItemSettings(compositeSettings);
@@ -140,7 +139,7 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<PrinterSettings>()
-                        .Settings.FirstOrDefault(x => ((BaseSetting) x).Id.Equals(printerSetting.Id));
+                        .Settings.FirstOrDefault(x => ((BaseSettings) x).GUID.Equals(printerSetting.GUID));
 
                 if (isInSessionSettings != null)
                     SessionModel.Printer = isInSessionSettings;
@@ -174,7 +173,7 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<ProfileSettings>()
-                        .Settings.FirstOrDefault(x => x.Id.Equals(profileSetting.Id));
+                        .Settings.FirstOrDefault(x => x.GUID.Equals(profileSetting.GUID));
 
                 if (isInSessionSettings != null)
                     SessionModel.Profile = isInSessionSettings;

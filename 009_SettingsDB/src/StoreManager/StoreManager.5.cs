@@ -1,4 +1,3 @@
-using CommunicationGlobalTypes.SocketItem.Extrusion;
 using LM.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Factory;
@@ -37,7 +36,7 @@ namespace SettingsDB.StoreManager
                 // A file that fails the migration check is rejected before any settings are read
                 // from it. The exception is rewrapped by the catch below.
                 if (!_initialDataBaseWrapper.CheckMigration(path))
-                    throw new Exception(StringResAuraSimDBAccessWrapper.DataBaseWasNotOpened);
+                    throw new Exception(Resource.DataBaseWasNotOpened);
 
                 var printers = LoadTempItems<PrinterSettings>(path);
                 trial |= CheckTempItems(printers, editionPackage, trial);
@@ -92,7 +91,7 @@ namespace SettingsDB.StoreManager
                 {
                     // Without premium, any entity carrying a Guid raises DISABLED_MASKS, and every
                     // entity is marked temporary.
-                    if (entities.Any(e => e.Guid != null))
+                    if (entities.Any(e => e.GUID != null))
                         trial |= ProjectLicenseCheckResultFlags.DISABLED_MASKS;
 
                     entities.ForEach(e => e.IsTemp = true);
@@ -129,16 +128,16 @@ namespace SettingsDB.StoreManager
 
             // SingleOrDefault gives null when no SEM has the stored program guid. It throws when
             // two SEMs share it, and the outer catch turns that into a generic exception.
-            sessionModel.Inset0Slot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.Inset0ProgramGuid);
-            sessionModel.BrimSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.BrimProgramGuid);
-            sessionModel.InfillPlasticCellularSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.FillPlasticCellularProgramGuid);
-            sessionModel.InsetPlasticSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.InsetPlasticProgramGuid);
-            sessionModel.InterfaceSupportSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.InterfaceSupportProgramGuid);
-            sessionModel.SkirtSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.SkirtProgramGuid);
-            sessionModel.SupportSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.SupportProgramGuid);
-            sessionModel.InfillSolidSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.FillSolidProgramGuid);
-            sessionModel.InfillFiberSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.FillFiberProgramGuid);
-            sessionModel.InsetFiberSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.ProgramGuid == sessionSettings.InsetFiberProgramGuid);
+            sessionModel.Inset0Slot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.Inset0SlotGuid);
+            sessionModel.BrimSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.BrimSlotGuid);
+            sessionModel.InfillPlasticCellularSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.InfillPlasticCellularSlotGuid);
+            sessionModel.InsetPlasticSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.InsetPlasticSlotGuid);
+            sessionModel.InterfaceSupportSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.InterfaceSupportSlotGuid);
+            sessionModel.SkirtSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.SkirtSlotGuid);
+            sessionModel.SupportSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.SupportSlotGuid);
+            sessionModel.InfillSolidSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.InfillSolidSlotGuid);
+            sessionModel.InfillFiberSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.InfillFiberSlotGuid);
+            sessionModel.InsetFiberSlot = sessionModel.CurrentSessionSEMs.SingleOrDefault(sem => sem.GUID == sessionSettings.InsetFiberSlotGuid);
         }
 
         protected virtual IList<T> LoadTempItems<T>(string path) where T : class, IBaseSettings
@@ -163,23 +162,15 @@ namespace SettingsDB.StoreManager
                 // AddExistItem.
                 item.IsTemp = true;
 
-                // Existing session SEMs that point at this plastic get their PM set from its
-                // extruder list by the same guid. Where no extruder matches, PM becomes null.
+                // Existing session SEMs that point at this plastic or composite get the loaded
+                // instance of it.
                 if (item is PlasticSettings plastics)
                 {
-                    SessionModel.CurrentSessionSEMs
-                        .Where(s => s.PMGuid == plastics.Guid)
-                        .ToList()
-                        .ForEach(s => s.PM = plastics.Extruders.FirstOrDefault(e => e.Guid == s.PMGuid));
+                    ReplaceSEMMaterial(new List<IMaterial> { plastics });
                 }
                 else if (item is CompositeSettings composite)
                 {
-                    // Existing session SEMs that point at this composite get their CC set from its
-                    // slot list by the same guid. Where no slot matches, CC becomes null.
-                    SessionModel.CurrentSessionSEMs
-                        .Where(s => s.CCGuid == composite.Guid)
-                        .ToList()
-                        .ForEach(s => s.CC = composite.Slots.FirstOrDefault(e => e.Guid == s.CCGuid));
+                    ReplaceSEMMaterial(new List<IMaterial> { composite });
                 }
 
                 AddExistItem(item);
@@ -200,8 +191,8 @@ namespace SettingsDB.StoreManager
             {
                 // Rules are attached by EntityGuid and appended to any rules already on the
                 // entity. Rules whose EntityGuid matches no entity are discarded.
-                entity.LayupRules.AddRange(layups.Where(l => l.EntityGuid == entity.Guid).ToList());
-                entity.MaskRules.AddRange(masks.Where(l => l.EntityGuid == entity.Guid).ToList());
+                entity.LayupRules.AddRange(layups.Where(l => l.ParentGUID == entity.GUID).ToList());
+                entity.MaskRules.AddRange(masks.Where(l => l.ParentGUID == entity.GUID).ToList());
             }
 
             return entities;

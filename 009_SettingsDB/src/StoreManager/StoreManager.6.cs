@@ -37,7 +37,7 @@ namespace SettingsDB.StoreManager
             if (item is ProfileSettings profile)
             {
                 var pm = _factory.GetSettingStore<PMSettings>().Settings
-                    .Where(f => f.ProfileGUID == profile.GUID).ToList();
+                    .Where(f => f.ProfileGuid == profile.GUID).ToList();
                 (List<ProfileSettings> cnfl, List<ProfileSettings> notCnfl) = CheckForConflicts(new List<ProfileSettings>() { profile }, pm);
 
                 return (cnfl.Cast<TModel>().ToList(), notCnfl.Cast<TModel>().ToList());
@@ -75,7 +75,7 @@ namespace SettingsDB.StoreManager
             if (item is ProfileSettings profile)
             {
                 var pm = _factory.GetSettingStore<PMSettings>().Settings
-                    .Where(f => f.ProfileGUID == profile.GUID).ToList();
+                    .Where(f => f.ProfileGuid == profile.GUID).ToList();
                 ProcessConflictsAndClearsForTemp(resolved.ToDictionary(r => r.Key as ProfileSettings,
                     r => r.Value), clears.Cast<ProfileSettings>().ToList(), pm);
             }

@@ -1,22 +1,15 @@
 using Aura.Util.Extensions;
 using LM;
-using SettingsDB.AuraAssets.XmlRPCClient;
-using SettingsDB.Data;
 using SettingsDB.Enums;
 using SettingsDB.Factory;
 using SettingsDB.Properties;
 using SettingsDB.Settings;
-using SettingsDB.Settings.Headstock;
 using SettingsDB.Settings.PrintSettings;
 using SettingsDB.Settings.Profile;
-using SettingsDB.AuraAssets;
-using SettingsDB.Settings.SlotMaterialSettings;
-using SettingsDB.StoreManager.Data;
 using SettingsDB.Stores;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static SettingsDB.Settings.SettingIdConstants;
 
 namespace SettingsDB.StoreManager
 {
@@ -30,7 +23,7 @@ namespace SettingsDB.StoreManager
         /// </summary>
         protected virtual bool CheckChildItemsForConflict(IEnumerable<PMSettings> items, ProfileSettings profile)
         {
-            var profilePms = _factory.GetSettingStore<PMSettings>().Settings.Where(p => p.ProfileSettingsGuid == profile.Guid).ToList();
+            var profilePms = _factory.GetSettingStore<PMSettings>().Settings.Where(p => p.ProfileGuid == profile.GUID).ToList();
             var itemsList = items.ToList();
 
             if (itemsList.Count != profilePms.Count)
@@ -48,7 +41,7 @@ namespace SettingsDB.StoreManager
                 {
                     // An incoming entry with the same Guid tied to the same plastic counts as a
                     // conflict, so re-importing an identical set returns true.
-                    if (itemsList.Where(p => p.PlasticGuid == pmSettings.PlasticGuid).FirstOrDefault(c => c.Guid == pmSettings.Guid) != null)
+                    if (itemsList.Where(p => p.PlasticGuid == pmSettings.PlasticGuid).FirstOrDefault(c => c.GUID == pmSettings.GUID) != null)
                     {
                         return true;
                     }
@@ -60,7 +53,7 @@ namespace SettingsDB.StoreManager
 
                 if (guid.HasValue)
                 {
-                    if (itemsList.Where(p => p.CompositeGuid == pmSettings.CompositeGuid).FirstOrDefault(c => c.Guid == pmSettings.Guid) != null)
+                    if (itemsList.Where(p => p.CompositeGuid == pmSettings.CompositeGuid).FirstOrDefault(c => c.GUID == pmSettings.GUID) != null)
                     {
                         return true;
                     }
@@ -115,8 +108,8 @@ namespace SettingsDB.StoreManager
 
                         var profileList = importItems.OfType<ProfileSettings>().ToList();
 
-                        var plasticGuids = _factory.GetSettingStore<PlasticSettings>().ReadAll(x => x.Guid);
-                        var compositeGuids = _factory.GetSettingStore<CompositeSettings>().ReadAll(x => x.Guid);
+                        var plasticGuids = _factory.GetSettingStore<PlasticSettings>().ReadAll(x => x.GUID);
+                        var compositeGuids = _factory.GetSettingStore<CompositeSettings>().ReadAll(x => x.GUID);
                         // Material entries whose plastic or composite is absent from the local
                         // stores are dropped, so they are neither compared nor applied.
                         var importPms = exportImportHelper.Import<PMSettings>(path)
@@ -185,8 +178,8 @@ namespace SettingsDB.StoreManager
 
                     case nameof(ProfileSettings):
 
-                        var plasticGuids = _factory.GetSettingStore<PlasticSettings>().ReadAll(x => x.Guid);
-                        var compositeGuids = _factory.GetSettingStore<CompositeSettings>().ReadAll(x => x.Guid);
+                        var plasticGuids = _factory.GetSettingStore<PlasticSettings>().ReadAll(x => x.GUID);
+                        var compositeGuids = _factory.GetSettingStore<CompositeSettings>().ReadAll(x => x.GUID);
                         // Same filter as in ImportSettingsFromDb, so the entries applied match
                         // those that were checked for conflicts.
                         var importPms = exportImportHelper.Import<PMSettings>(path)

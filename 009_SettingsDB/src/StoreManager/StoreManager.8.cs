@@ -15,7 +15,6 @@ namespace SettingsDB.StoreManager
   public partial class StoreManager
   {
 
-    protected virtual IStoreFactory _factory { get; }
     public virtual void ProcessConflictAndClearsFromJSON<T>(List<IBaseSettings> listSettings, Dictionary<T, ConflictMode> conflictDictionary, List<T> clears) where T : class, IBaseSettings
     {
       if (listSettings.TrueAny())
@@ -75,13 +74,13 @@ namespace SettingsDB.StoreManager
                 // The stored item is read by the imported item's GUID and is filled from the
                 // import. If Read yields null, FillSettingsByApproval does nothing because the
                 // null fails the type test.
-                updateOnlyToBaseForInisoprint = store.Read(item.Key.GUID);
+                updateOnlyToBaseForInisoprint = store.Read(item.Key.GUID, false);
                 FillSettingsByApproval(updateOnlyToBaseForInisoprint, item.Key);
                 break;
             }
           }
           else
-            this.CloneItemSettings(item.Key);
+            this.CloneItemSettings(item.Key, false);
         }
 
       // A null clears list is allowed and skipped.
@@ -115,7 +114,7 @@ namespace SettingsDB.StoreManager
 
       foreach (var item in updates) item.Old.FillFromAndSetToBaseAndOverride(item.New);
       foreach (var item in newItems)
-        store.CloneWithSameGuidAndAdd(item);
+        store.CloneWithSameGuidAndAdd(item, false);
 
     }
 
@@ -140,7 +139,7 @@ namespace SettingsDB.StoreManager
       // Container items copy values with FillFrom and have no base/override split.
       foreach (var item in updates) item.Old.FillFrom(item.New);
       foreach (var item in newItems)
-        store.CloneWithSameGuidAndAdd(item);
+        store.CloneWithSameGuidAndAdd(item, false);
     }
 
 
@@ -151,8 +150,8 @@ namespace SettingsDB.StoreManager
       ISettingsStore<TModel> store = default;
       List<TModel> olds, news;
       store = _factory.GetSettingStore<TModel>();
-      olds = store.ReadByParent(parent.GUID).ToList();
-      news = lst.Where(x => x.Parent.GUID == parent.GUID).ToList();
+      olds = store.ReadByParent(parent.GUID, false).ToList();
+      news = lst.Where(x => x.ParentGUID == parent.GUID).ToList();
 
       // The join pairs stored and imported children by GUID. Only children present on both sides
       // are updated.
@@ -160,7 +159,7 @@ namespace SettingsDB.StoreManager
 
       // An approved parent keeps its child set fixed: no adds or removes, only override updates.
       if (!parent.IsBelmetoApproved.Total)
-        this.UpdateNotAPList(olds, news, updates);
+        this.UpdateNotAPList<TModel, TParent>(olds, news, updates);
       else this.UpdateAPList(updates);
     }
 

@@ -4,7 +4,6 @@ using Unity.Interception.Utilities;
 using Newtonsoft.Json;
 using SettingsDB.Attributes;
 using SettingsDB.Enums;
-using SettingsDB.Extensions;
 using SettingsDB.Factory;
 using SettingsDB.Properties;
 using SettingsDB.Settings;
@@ -71,9 +70,9 @@ namespace SettingsDB.StoreManager
                             LowAP(oldItemFull);
                             // Children are matched by PrinterGUID against the incoming key, so
                             // only the extruders and slots of this printer are lowered.
-                            extrudersC.Where(es => es.PrinterGUID == kvp.Key.GUID).ForEach(LowAP);
-                            extrudersP.Where(es => es.PrinterGUID == kvp.Key.GUID).ForEach(LowAP);
-                            slots.Where(es => es.PrinterGUID == kvp.Key.GUID).ForEach(LowAP);
+                            extrudersC.Where(es => es.ParentGUID == kvp.Key.GUID).ForEach(LowAP);
+                            extrudersP.Where(es => es.ParentGUID == kvp.Key.GUID).ForEach(LowAP);
+                            slots.Where(es => es.ParentGUID == kvp.Key.GUID).ForEach(LowAP);
                             break;
                     }
                 }
@@ -86,14 +85,11 @@ namespace SettingsDB.StoreManager
                     AddExistItem(clear);
                     // Materialised once because the slot list is used three times below; slot
                     // materials are found through PrimarySlotGUID, not PrinterGUID.
-                    var clearSlots = slots.Where(s => s.PrinterGUID == clear.GUID).ToList();
+                    var clearSlots = slots.Where(s => s.ParentGUID == clear.GUID).ToList();
                     clearSlots.ForEach(AddExistItem);
-                    clearSlots.ForEach(sd => sems.Where(se => se.PrimarySlotGUID == sd.GUID).ForEach(AddExistItem));
-                    extrudersC.Where(s => s.PrinterGUID == clear.GUID).ForEach(AddExistItem);
-                    extrudersP.Where(s => s.PrinterGUID == clear.GUID).ForEach(AddExistItem);
-                    // Runs after every child has been passed to AddExistItem, so the dependence
-                    // links are removed only once the slots and their materials have been handled.
-                    clearSlots.ForEach(sd => UnSyncDependenceEle(sd));
+                    clearSlots.ForEach(sd => sems.Where(se => se.PrinterSlotGuid == sd.GUID).ForEach(AddExistItem));
+                    extrudersC.Where(s => s.ParentGUID == clear.GUID).ForEach(AddExistItem);
+                    extrudersP.Where(s => s.ParentGUID == clear.GUID).ForEach(AddExistItem);
                 }
             }
         }
@@ -114,13 +110,13 @@ namespace SettingsDB.StoreManager
                         case ConflictMode.FILL_OLD_FROM_NEW:
                             ProfileSettings old = _factory.GetSettingStore<ProfileSettings>().Read(kvp.Key.GUID, false);
                             FillSettingsByApproval(old, kvp.Key);
-                            UpdateChildren(pmSettingses, e => e.PrinterGUID, kvp.Key);
+                            UpdateChildren(pmSettingses, e => e.ProfileGuid, kvp.Key);
                             break;
                         case ConflictMode.SAVE_OLD_AS_COPY:
                             ProfileSettings oldItemFull = _factory.GetSettingStore<ProfileSettings>().Clone(kvp.Key, true);
 
                             LowAP(oldItemFull);
-                            IEnumerable<PMSetting> olds = pmSettingses.Where(es => es.PrinterGUID == kvp.Key.GUID);
+                            IEnumerable<PMSetting> olds = pmSettingses.Where(es => es.ProfileGuid == kvp.Key.GUID);
 
                             olds.ForEach(LowAP);
                             break;
@@ -134,7 +130,7 @@ namespace SettingsDB.StoreManager
                 {
                     AddExistItem(clear);
                     // ToList makes a snapshot before AddExistItem runs on each match.
-                    pmSettingses.Where(s => s.PrinterGUID == clear.GUID).ToList().ForEach(AddExistItem);
+                    pmSettingses.Where(s => s.ProfileGuid == clear.GUID).ToList().ForEach(AddExistItem);
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace SettingsDB.StoreManager
         readonly IStoreFactory storeFactory;
         InitialDataBaseWrapper initialDataBaseWrapper;
         ISessionModel sessionModel;
-        protected LicenseManager _licenseManager;
+        protected LM.LicenseManager _licenseManager;
 
         #region Protected Properties
 
@@ -58,7 +58,7 @@ namespace SettingsDB.StoreManager
         {
         }
 
-        public StoreManager(IStoreFactory factory, LicenseManager licenseManager)
+        public StoreManager(IStoreFactory factory, LM.LicenseManager licenseManager)
         {
             this.storeFactory = factory;
             _licenseManager = licenseManager;

@@ -4,7 +4,7 @@ using System;
 
 namespace SettingsDB.ValueGeneric
 {
-    [JsonConverter(typeof(MaxMinValueConverter<>))]
+    [JsonConverter(typeof(ValueMaxMinJsonConverter<>))]
     public class ValueMaxMin<T> : Value<T>
     {
         [JsonIgnore]

@@ -3,7 +3,7 @@ using System;
 
 namespace SettingsDB.ValueGeneric
 {
-    [JsonConverter(typeof(SimpleValueConverter<>))]
+    [JsonConverter(typeof(ValueSimpleJsonConverter<>))]
     public class ValueSimple<T> : Value<T>
     {
         /// <summary>

@@ -1,4 +1,5 @@
 using Aura.Models.Entities.PrintData;
+using Aura.Models.Enums;
 using System.Collections.Generic;
 using SettingsDB.Enums;
 

@@ -1,4 +1,5 @@
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using System;
 
 namespace SettingsDB.Settings.PrintSettings

@@ -1,4 +1,5 @@
 using System;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 
 namespace SettingsDB.Settings.PrintSettings

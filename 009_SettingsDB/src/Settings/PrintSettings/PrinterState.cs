@@ -1,6 +1,6 @@
 using System.Collections.Generic;
+using Aura.Models.Enums;
 using System.Linq;
-using Aura.Models.Entities.Printer;
 using Aura.Models.Entities.PrintData;
 using MSClipperLib;
 
@@ -119,10 +119,10 @@ namespace SettingsDB.Settings.PrintSettings
             var argsSlot = new List<SlotData>();
             if (semsP != null)
                 foreach (ISEMPPPlastic sem in semsP)
-                    argsSlot.Add(new SlotData(sem));
+                    argsSlot.Add(new SlotData(sem.SlotIndex, SlotSlicingType.PLASTIC, sem.Extruder.OffsetX.Total, sem.Extruder.OffsetY.Total, sem.Extruder.OffsetZ.Total));
             if (semsC != null)
                 foreach (ISEMPPComposite sem in semsC)
-                    argsSlot.Add(new SlotData(sem));
+                    argsSlot.Add(new SlotData(sem.SlotIndex, SlotSlicingType.COMPOSITE, sem.Extruder.OffsetX.Total, sem.Extruder.OffsetY.Total, sem.Extruder.OffsetZ.Total));
             return argsSlot;
         }
 
@@ -157,13 +157,13 @@ namespace SettingsDB.Settings.PrintSettings
         {
             // An unknown slot index gives null here and the update throws.
             var state = GetSlotById(slotIndex);
-            state.UpdatePlasticExtrusion(deltaPlastic);
+            state.UpdatePlasticExtrusion(deltaPlastic, CurrentEntityType);
         }
         
         public void UpdateExtrusionAmountFiberBySlotId(int slotIndex, double deltaFiber)
         {
             var state = GetSlotById(slotIndex);
-            state.UpdateFiberExtrusion(deltaFiber);
+            state.UpdateFiberExtrusion(deltaFiber, CurrentEntityType);
         }
 
         [ExcludeFromCodeCoverage]

@@ -2,9 +2,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Aura.Models;
-using Aura.Models.Entities.Printer;
 using SettingsDB.Factory;
-using SettingsDB.Interfaces.Printer;
 using SettingsDB.Models;
 
 namespace SettingsDB.Settings.PrintSettings

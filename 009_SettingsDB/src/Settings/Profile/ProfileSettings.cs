@@ -1,4 +1,5 @@
 using LM;
+using Aura.Models.Enums;
 using SettingsDB.Attributes;
 using SettingsDB.ValueGeneric;
 using System;
@@ -24,13 +25,13 @@ namespace SettingsDB.Settings.Profile
         [DataName("GenerateBrim")]
         [DataNameOver("GenerateBrimOver")]
         [Default(true)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateBrim { get; protected set; }
         [DataName("GenerateBrimInHoles")]
         [DataNameOver("GenerateBrimInHolesOver")]
         [Default(false)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateBrimInHoles { get; protected set; }
         /// <summary>
@@ -41,7 +42,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.3)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> BrimEWCoeff { get; protected set; }
         [DataName("BrimExtrusionMultP")]
@@ -49,7 +50,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1d)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> BrimExtrusionMultP { get; protected set; }
         /// <summary>
@@ -60,7 +61,7 @@ namespace SettingsDB.Settings.Profile
         [Default(10)]
         [MinValue(0)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> BrimLoops { get; protected set; }
         [DataName("BrimDistanceToPart")]
@@ -68,7 +69,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.0)]
         [MinValue(0.0)]
         [MaxValue(100000.0)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> BrimDistanceToPart { get; protected set; }
         [DataName("InfillFCellularEW")]
@@ -76,7 +77,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.78)]
         [MinValue(0.1)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFCellularEW { get; protected set; }
         /// <summary>
@@ -87,7 +88,7 @@ namespace SettingsDB.Settings.Profile
         [Default(80d)]
         [MinValue(1d)]
         [MaxValue(200d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFCellularExtrusionFPercent { get; protected set; }
         [DataName("InfillFCellularSpeedCoeff")]
@@ -95,7 +96,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFCellularSpeedCoeff { get; protected set; }
         [DataName("InfillFCellularMinSegmentLength")]
@@ -103,7 +104,7 @@ namespace SettingsDB.Settings.Profile
         [Default(10d)]
         [MinValue(0.1)]
         [MaxValue(100000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFCellularMinSegmentLength { get; protected set; }
         /// <summary>
@@ -118,7 +119,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(-4.0)]
         [MaxValue(4d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFCellularExtendIntoPerimeters { get; protected set; }
         /// <summary>
@@ -144,7 +145,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularExtrusionMultP { get; protected set; }
         [DataName("InfillPCellularEWCoeff")]
@@ -152,13 +153,13 @@ namespace SettingsDB.Settings.Profile
         [Default(1.2)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularEWCoeff { get; protected set; }
         [DataName("InfillPCellularFillType")]
         [DataNameOver("InfillPCellularFillTypeOver")]
         [Default(InfillType.GRID)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<InfillType> InfillPCellularFillType { get; protected set; }
         /// <summary>
@@ -169,7 +170,7 @@ namespace SettingsDB.Settings.Profile
         [Default(50)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillPCellularFillDensity { get; protected set; }
         [DataName("InfillPCellularFillAngle")]
@@ -177,7 +178,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(0d)]
         [MaxValue(360d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularFillAngle { get; protected set; }
         /// <summary>
@@ -189,7 +190,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(-360d)]
         [MaxValue(360d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPCellularFillAngleStep { get; protected set; }
         [DataName("InfillPCellularSpeed")]
@@ -197,7 +198,7 @@ namespace SettingsDB.Settings.Profile
         [Default(50)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillPCellularSpeed { get; protected set; }
 
@@ -214,7 +215,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> Inset0ExtrusionMultP { get; protected set; }
         [DataName("Inset0EWCoeff")]
@@ -222,7 +223,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.05)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> Inset0EWCoeff { get; protected set; }
         /// <summary>
@@ -233,7 +234,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0Count { get; protected set; }
         [DataName("Inset0Speed")]
@@ -241,7 +242,7 @@ namespace SettingsDB.Settings.Profile
         [Default(40)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0Speed { get; protected set; }
         /// <summary>
@@ -252,7 +253,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(-100d)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> OuterContourExpansion { get; protected set; }
         [DataName("HolesExpansion")]
@@ -260,7 +261,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(-100d)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> HolesExpansion { get; protected set; }
         [DataName("FLExtrusionMultP")]
@@ -268,7 +269,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FLExtrusionMultP { get; protected set; }
         /// <summary>
@@ -281,7 +282,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.2)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FLEWCoeffToNormal { get; protected set; }
         [DataName("FLThickness")]
@@ -289,7 +290,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.15)]
         [MinValue(0.1)]
         [MaxValue(4d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FLThickness { get; protected set; }
         /// <summary>
@@ -303,19 +304,19 @@ namespace SettingsDB.Settings.Profile
         [Default(20)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FLSpeed { get; protected set; }
         [DataName("GenerateSupportTopInterface")]
         [DataNameOver("GenerateSupportTopInterfaceOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateSupportTopInterface { get; protected set; }
         [DataName("GenerateSupportBottomInterface")]
         [DataNameOver("GenerateSupportBottomInterfaceOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateSupportBottomInterface { get; protected set; }
         [DataName("SupportTopInterfaceLayerCount")]
@@ -323,7 +324,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportTopInterfaceLayerCount { get; protected set; }
         [DataName("SupportBottomInterfaceLayerCount")]
@@ -331,7 +332,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportBottomInterfaceLayerCount { get; protected set; }
         [DataName("SupportInterfaceExtrusionMultrP")]
@@ -339,7 +340,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SupportInterfaceExtrusionMultrP { get; protected set; }
         [DataName("SupportInterfaceShellLoopsCount")]
@@ -347,7 +348,7 @@ namespace SettingsDB.Settings.Profile
         [Default(3)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportInterfaceShellLoopsCount { get; protected set; }
         [DataName("SupportInterfaceEWCoeff")]
@@ -355,7 +356,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SupportInterfaceEWCoeff { get; protected set; }
         [DataName("SupportInterfaceFillDensity")]
@@ -363,7 +364,7 @@ namespace SettingsDB.Settings.Profile
         [Default(40)]
         [MinValue(1)]
         [MaxValue(100)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportInterfaceFillDensity { get; protected set; }
         [DataName("SupportInterfaceSpeed")]
@@ -371,13 +372,13 @@ namespace SettingsDB.Settings.Profile
         [Default(40)]
         [MinValue(1)]
         [MaxValue(200)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportInterfaceSpeed { get; protected set; }
         [DataName("SupportInterfaceFillType")]
         [DataNameOver("SupportInterfaceFillTypeOver")]
         [Default(InterfaceSupportInfillType.ZIGZAG)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<InterfaceSupportInfillType> SupportInterfaceFillType { get; protected set; }
         [DataName("MacroLayerHeight")]
@@ -385,7 +386,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.3)]
         [MinValue(0.1)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> MacroLayerHeight { get; protected set; }
         [JsonIgnore]
@@ -395,7 +396,7 @@ namespace SettingsDB.Settings.Profile
         [Default(4)]
         [MinValue(1)]
         [MaxValue(10)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Inset0RatioToMacro { get; protected set; }
         [DataName("InsetXPRatioToMacro")]
@@ -403,7 +404,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(10)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPRatioToMacro { get; protected set; }
         [DataName("InfillRatioToMacro")]
@@ -411,7 +412,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(10)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillRatioToMacro { get; protected set; }
         [DataName("SupportThickRatioToMacro")]
@@ -419,19 +420,19 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(10)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportThickRatioToMacro { get; protected set; }
         [DataName("DoZHop")]
         [DataNameOver("DoZHopOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoZHop { get; protected set; }
         [DataName("DoAvoidCrossingPerimeters")]
         [DataNameOver("DoAvoidCrossingPerimetersOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoAvoidCrossingPerimeters { get; protected set; }
         /// <summary>
@@ -442,7 +443,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.45)]
         [MinValue(0.55)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> AvoidCrossingInnerOffsetCoeff { get; protected set; }
         [DataName("AvoidCrossingOuterOffsetCoeff")]
@@ -450,31 +451,31 @@ namespace SettingsDB.Settings.Profile
         [Default(2.5)]
         [MinValue(0.55)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> AvoidCrossingOuterOffsetCoeff { get; protected set; }
         [DataName("DoRetractOnlyWhenCrossingPerimeters")]
         [DataNameOver("DoRetractOnlyWhenCrossingPerimetersOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoRetractOnlyWhenCrossingPerimeters { get; protected set; }
         [DataName("DoRetractOnLayerChange")]
         [DataNameOver("DoRetractOnLayerChangeOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoRetractOnLayerChange { get; protected set; }
         [DataName("DoCoastAtEnd")]
         [DataNameOver("DoCoastAtEndOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoCoastAtEnd { get; protected set; }
         [DataName("DoWipeNozzle")]
         [DataNameOver("DoWipeNozzleOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> DoWipeNozzle { get; protected set; }
         [DataName("InfillExtensionIntoPerimeters")]
@@ -482,7 +483,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(-4.0)]
         [MaxValue(4d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillExtensionIntoPerimeters { get; protected set; }
         [JsonIgnore]
@@ -492,7 +493,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(0)]
         [MaxValue(1000000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> MinLayerTimeForSlowing { get; protected set; }
         /// <summary>
@@ -504,7 +505,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.0)]
         [MinValue(0.0)]
         [MaxValue(2d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> TrimGapRatio { get; protected set; }
 
@@ -526,13 +527,13 @@ namespace SettingsDB.Settings.Profile
         [DataName("StartGCode")]
         [DataNameOver("StartGCodeOver")]
         [Default("")]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> StartGCode { get; protected set; }
         [DataName("EndGCode")]
         [DataNameOver("EndGCodeOver")]
         [Default("")]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> EndGCode { get; protected set; }
         #endregion
@@ -545,19 +546,19 @@ namespace SettingsDB.Settings.Profile
         [Default(1)]
         [MinValue(0)]
         [MaxValue(214748364)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> Version { get; protected set; }
         [DataName("Description")]
         [DataNameOver("DescriptionOver")]
         [Default("")]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<string> Description { get; protected set; }
         [DataName("GenerateOverhangInsets")]
         [DataNameOver("GenerateOverhangInsetsOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateOverhangInsets { get; protected set; }
         [DataName("OverhangInsetPFlowMultiplier")]
@@ -565,7 +566,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> OverhangInsetPFlowMultiplier { get; protected set; }
         [DataName("OverhangInsetPSpeed")]
@@ -573,13 +574,13 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> OverhangInsetPSpeed { get; protected set; }
         [DataName("GenerateOverhangInfill")]
         [DataNameOver("GenerateOverhangInfillOver")]
         [Default(true)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateOverhangInfill { get; protected set; }
         /// <summary>
@@ -590,7 +591,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0)]
         [MinValue(-100)]
         [MaxValue(100)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> OverhangInfillTemperatureShift { get; protected set; }
         [DataName("OverhangInfillPExtrusionMult")]
@@ -598,7 +599,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> OverhangInfillPExtrusionMult { get; protected set; }
         [DataName("OverhangInfillPSpeed")]
@@ -606,7 +607,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> OverhangInfillPSpeed { get; protected set; }
         /// <summary>
@@ -617,13 +618,13 @@ namespace SettingsDB.Settings.Profile
         [Default(100)]
         [MinValue(0)]
         [MaxValue(100)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> OverhangInfillPFanSpeed { get; protected set; }
         [DataName("OverhangInfillPOverrideFanSpeed")]
         [DataNameOver("OverhangInfillPOverrideFanSpeedOver")]
         [Default(false)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> OverhangInfillPOverrideFanSpeed { get; protected set; }
 
@@ -642,7 +643,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InsetXPExtrusionMultP { get; protected set; }
         [DataName("InsetXPEWCoeff")]
@@ -650,7 +651,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.2)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InsetXPEWCoeff { get; protected set; }
         [DataName("InsetXPCount")]
@@ -658,7 +659,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPCount { get; protected set; }
         [DataName("InsetXPSpeed")]
@@ -666,7 +667,7 @@ namespace SettingsDB.Settings.Profile
         [Default(50)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPSpeed { get; protected set; }
 
@@ -682,7 +683,7 @@ namespace SettingsDB.Settings.Profile
         /// </summary>
         [JsonIgnore]
         [DataName("EditionPackage")]
-        [Default(Edition.NewDivanZXP)]
+        [Default(Edition.OPEN)]
         public EditionPackage EditionPackage
         {
             get
@@ -703,7 +704,7 @@ namespace SettingsDB.Settings.Profile
         [DataName("Name")]
         [DataNameOver("NameOver")]
         [Default("Profile")]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<String> Name { get; protected set; }
         #region JsonProperty on Edition-inmutable props
@@ -711,13 +712,13 @@ namespace SettingsDB.Settings.Profile
         [DataName("AllowGenerateFiber")]
         [DataNameOver("AllowGenerateFiberOver")]
         [Default(false)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> AllowGenerateFiber { get; protected set; }
         [DataName("IsUniversal")]
         [DataNameOver("IsUniversalOver")]
         [Default(true)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> IsUniversal { get; protected set; }
         #endregion
@@ -756,13 +757,13 @@ namespace SettingsDB.Settings.Profile
         [DataName("FiberDoZHopAfterCut")]
         [DataNameOver("FiberDoZHopAfterCutOver")]
         [Default(false)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> FiberDoZHopAfterCut { get; protected set; }
         [DataName("FiberPrintOrder")]
         [DataNameOver("FiberPrintOrderOver")]
-        [Default(FiberPrintOrder.FiberFirst)]
-        [Edition(Edition.NewDivanZXP)]
+        [Default(Aura.Models.Enums.FiberPrintOrder.FiberFirst)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<FiberPrintOrder> FiberPrintOrder { get; protected set; }
         /// <summary>
@@ -774,7 +775,7 @@ namespace SettingsDB.Settings.Profile
         [Default(8)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberStartMaxSpeed { get; protected set; }
         [DataName("FiberStartMinSpeedF")]
@@ -782,7 +783,7 @@ namespace SettingsDB.Settings.Profile
         [Default(3)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberStartMinSpeed { get; protected set; }
         [DataName("FiberStartMinLimitSpeedF")]
@@ -790,7 +791,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberStartMinLimitSpeed { get; protected set; }
         [DataName("FiberNormalMaxSpeedF")]
@@ -798,7 +799,7 @@ namespace SettingsDB.Settings.Profile
         [Default(10)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberNormalMaxSpeed { get; protected set; }
         [DataName("FiberNormalMinSpeedF")]
@@ -806,7 +807,7 @@ namespace SettingsDB.Settings.Profile
         [Default(5)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberNormalMinSpeed { get; protected set; }
         [DataName("FiberNormalMinLimitSpeedF")]
@@ -814,7 +815,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberNormalMinLimitSpeed { get; protected set; }
         [DataName("FiberFinishMaxSpeedF")]
@@ -822,7 +823,7 @@ namespace SettingsDB.Settings.Profile
         [Default(8)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberFinishMaxSpeed { get; protected set; }
         [DataName("FiberFinishMinSpeedF")]
@@ -830,7 +831,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberFinishMinSpeed { get; protected set; }
         [DataName("FiberFinishMinLimitSpeedF")]
@@ -838,13 +839,13 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> FiberFinishMinLimitSpeed { get; protected set; }
         [DataName("OverrideCorrectionSegmentSpeed")]
         [DataNameOver("OverrideCorrectionSegmentSpeedOver")]
         [Default(false)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> OverrideCorrectionSegmentSpeed { get; protected set; }
         [DataName("CorrectionMoveSpeed")]
@@ -852,7 +853,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2.0)]
         [MinValue(0.1)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> CorrectionMoveSpeed { get; protected set; }
         [DataName("CorrectionMoveFiberFeedrate")]
@@ -860,7 +861,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.0)]
         [MinValue(0.0)]
         [MaxValue(500.0)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> CorrectionMoveFiberFeedrate { get; protected set; }
         [DataName("FiberMinRadiusF")]
@@ -868,7 +869,7 @@ namespace SettingsDB.Settings.Profile
         [Default(5.0)]
         [MinValue(0.01)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberMinRadius { get; protected set; }
         [DataName("FiberMaxArcSegmentLengthF")]
@@ -876,7 +877,7 @@ namespace SettingsDB.Settings.Profile
         [Default(4.0)]
         [MinValue(0.01)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberMaxArcSegmentLength { get; protected set; }
         [DataName("FiberStartLengthF")]
@@ -884,7 +885,7 @@ namespace SettingsDB.Settings.Profile
         [Default(5.0)]
         [MinValue(0.1)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberStartLength { get; protected set; }
         [DataName("FiberSlowLengthF")]
@@ -892,7 +893,7 @@ namespace SettingsDB.Settings.Profile
         [Default(7.0)]
         [MinValue(0.1)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberSlowLength { get; protected set; }
         [DataName("FiberTensionLengthF")]
@@ -900,7 +901,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.0)]
         [MinValue(0.0)]
         [MaxValue(20.0)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberTensionLength { get; protected set; }
         [DataName("FiberTensionFFeedrate")]
@@ -908,7 +909,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(0d)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberTensionFFeedrate { get; protected set; }
         [DataName("FiberTensionReleaseFraction")]
@@ -916,7 +917,7 @@ namespace SettingsDB.Settings.Profile
         [Default(100d)]
         [MinValue(0d)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberTensionReleaseFraction { get; protected set; }
         /// <summary>
@@ -928,19 +929,19 @@ namespace SettingsDB.Settings.Profile
         [Default(1.1)]
         [MinValue(0.01)]
         [MaxValue(1.5)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> FiberAfterCutExtrusionMultP { get; protected set; }
         [DataName("GenerateFiberInfill")]
         [DataNameOver("GenerateFiberInfillOver")]
         [Default(false)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<Boolean> GenerateFiberInfill { get; protected set; }
         [DataName("InfillFType")]
         [DataNameOver("InfillFTypeOver")]
         [Default(FiberInfillType.CELLULAR_ISOGRID)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<FiberInfillType> InfillFType { get; protected set; }
         /// <summary>
@@ -952,7 +953,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(0)]
         [MaxValue(80)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicFillDensity { get; protected set; }
         [DataName("InfillFRhombicFirstRibAngle")]
@@ -960,7 +961,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicFirstRibAngle { get; protected set; }
         [DataName("InfillFRhombicSecondRibAngle")]
@@ -968,7 +969,7 @@ namespace SettingsDB.Settings.Profile
         [Default(90)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFRhombicSecondRibAngle { get; protected set; }
         [DataName("InfillFAnisogridFillDensity")]
@@ -976,7 +977,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(0)]
         [MaxValue(80)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridFillDensity { get; protected set; }
         [DataName("InfillFAnisogridFillAngle")]
@@ -984,7 +985,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridFillAngle { get; protected set; }
         /// <summary>
@@ -996,7 +997,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(5)]
         [MaxValue(170)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFAnisogridRibsAngle { get; protected set; }
         [DataName("InfillFIsogridFillDensity")]
@@ -1004,7 +1005,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(0)]
         [MaxValue(80)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFIsogridFillDensity { get; protected set; }
         [DataName("InfillFIsogridFillAngle")]
@@ -1012,7 +1013,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFIsogridFillAngle { get; protected set; }
         [DataName("InfillFTetragridFillDensity")]
@@ -1020,7 +1021,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(0)]
         [MaxValue(80)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridFillDensity { get; protected set; }
         [DataName("InfillFTetragridFillAngle")]
@@ -1028,7 +1029,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0)]
         [MinValue(0)]
         [MaxValue(180)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridFillAngle { get; protected set; }
         [DataName("InfillFTetragridRibsAngle")]
@@ -1036,7 +1037,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(5)]
         [MaxValue(170)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridRibsAngle { get; protected set; }
         /// <summary>
@@ -1047,7 +1048,7 @@ namespace SettingsDB.Settings.Profile
         [Default(60)]
         [MinValue(10)]
         [MaxValue(89)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillFTetragridSideAngle { get; protected set; }
         /// <summary>
@@ -1057,13 +1058,13 @@ namespace SettingsDB.Settings.Profile
         [DataName("InfillFSolidAngleList")]
         [DataNameOver("InfillFSolidAngleListOver")]
         [Default("0/60/-60")]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<String> InfillFSolidAngleList { get; protected set; }
         [DataName("InfillFAnisogridRibPlacement")]
         [DataNameOver("InfillFAnisogridRibPlacementOver")]
         [Default(AnisogridRibPlacement.NEAR_APEX)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<AnisogridRibPlacement> InfillFAnisogridRibPlacement { get; protected set; }
 
@@ -1121,7 +1122,7 @@ namespace SettingsDB.Settings.Profile
         [DataName("GenerateFiberPerimeters")]
         [DataNameOver("GenerateFiberPerimetersOver")]
         [Default(false)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<Boolean> GenerateFiberPerimeters { get; protected set; }
         [DataName("InsetFOuterCount")]
@@ -1129,7 +1130,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetFOuterCount { get; protected set; }
         [DataName("InsetFInnerCount")]
@@ -1137,7 +1138,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetFInnerCount { get; protected set; }
         [DataName("InsetXPOuterWithFiberCount")]
@@ -1145,7 +1146,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPOuterWithFiberCount { get; protected set; }
         [DataName("InsetXPInnerWithFiberCount")]
@@ -1153,7 +1154,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InsetXPInnerWithFiberCount { get; protected set; }
         [DataName("InsetXFEW")]
@@ -1161,7 +1162,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.78)]
         [MinValue(0.1)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InsetXFEW { get; protected set; }
         [DataName("InsetXFExtrusionFPercent")]
@@ -1169,7 +1170,7 @@ namespace SettingsDB.Settings.Profile
         [Default(100d)]
         [MinValue(1d)]
         [MaxValue(200d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InsetXFExtrusionFPercent { get; protected set; }
         [DataName("InsetXFSpeedCoeff")]
@@ -1177,7 +1178,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InsetXFSpeedCoeff { get; protected set; }
         [DataName("MinimumPerimeterLength")]
@@ -1185,13 +1186,13 @@ namespace SettingsDB.Settings.Profile
         [Default(45.0)]
         [MinValue(0.1)]
         [MaxValue(100000.0)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Double> MinimumPerimeterLength { get; protected set; }
         [DataName("GenerateSkirt")]
         [DataNameOver("GenerateSkirtOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateSkirt { get; protected set; }
         [DataName("SkirtExtrusionMultP")]
@@ -1199,7 +1200,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SkirtExtrusionMultP { get; protected set; }
         [DataName("SkirtDistance")]
@@ -1207,7 +1208,7 @@ namespace SettingsDB.Settings.Profile
         [Default(6.0)]
         [MinValue(0.0)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SkirtDistance { get; protected set; }
         [JsonIgnore]
@@ -1217,7 +1218,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(0)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SkirtLoops { get; protected set; }
         [DataName("InfillFSolidEW")]
@@ -1225,7 +1226,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.78)]
         [MinValue(0.1)]
         [MaxValue(100d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
       public ValueMaxMin<double> InfillFSolidEW { get; protected set; }
         [DataName("InfillFSolidExtrusionFPercent")]
@@ -1233,7 +1234,7 @@ namespace SettingsDB.Settings.Profile
         [Default(100d)]
         [MinValue(1d)]
         [MaxValue(200d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
       public ValueMaxMin<double> InfillFSolidExtrusionFPercent { get; protected set; }
         [DataName("InfillFSolidSpeedCoeff")]
@@ -1241,7 +1242,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
       public ValueMaxMin<double> InfillFSolidSpeedCoeff { get; protected set; }
         [DataName("InfillFSolidMinSegmentLength")]
@@ -1249,7 +1250,7 @@ namespace SettingsDB.Settings.Profile
         [Default(10d)]
         [MinValue(0.1)]
         [MaxValue(100000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFSolidMinSegmentLength { get; protected set; }
         [JsonIgnore]
@@ -1259,7 +1260,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0d)]
         [MinValue(-4.0)]
         [MaxValue(4d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillFSolidExtendIntoPerimeters { get; protected set; }
         [JsonIgnore]
@@ -1269,7 +1270,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPSolidExtrusionMultP { get; protected set; }
         [DataName("InfillPSolidEWCoeff")]
@@ -1277,7 +1278,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.2)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPSolidEWCoeff { get; protected set; }
         [DataName("InfillSTopLayerCount")]
@@ -1285,7 +1286,7 @@ namespace SettingsDB.Settings.Profile
         [Default(3)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillSTopLayerCount { get; protected set; }
         [DataName("InfillSBottomLayerCount")]
@@ -1293,7 +1294,7 @@ namespace SettingsDB.Settings.Profile
         [Default(3)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillSBottomLayerCount { get; protected set; }
         [DataName("InfillPSolidFillAngle")]
@@ -1301,7 +1302,7 @@ namespace SettingsDB.Settings.Profile
         [Default(45.0)]
         [MinValue(0d)]
         [MaxValue(360d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPSolidFillAngle { get; protected set; }
         [DataName("InfillPSolidFillAngleStep")]
@@ -1309,13 +1310,13 @@ namespace SettingsDB.Settings.Profile
         [Default(90.0)]
         [MinValue(-360d)]
         [MaxValue(360d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> InfillPSolidFillAngleStep { get; protected set; }
         [DataName("InfillPSolidDoThinLayersOnTop")]
         [DataNameOver("InfillPSolidDoThinLayersOnTopOver")]
         [Default(false)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> InfillPSolidDoThinLayersOnTop { get; protected set; }
         /// <summary>
@@ -1328,13 +1329,13 @@ namespace SettingsDB.Settings.Profile
         [Default(50)]
         [MinValue(1)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> InfillPSolidSpeed { get; protected set; }
         [DataName("GenerateSupport")]
         [DataNameOver("GenerateSupportOver")]
         [Default(false)]
-        [Edition(Edition.Free)]
+        [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<Boolean> GenerateSupport { get; protected set; }
         [DataName("SupportExtrusionMultP")]
@@ -1342,7 +1343,7 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SupportExtrusionMultP { get; protected set; }
         [DataName("SupportEWCoeff")]
@@ -1350,13 +1351,13 @@ namespace SettingsDB.Settings.Profile
         [Default(1.0)]
         [MinValue(0.1)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SupportEWCoeff { get; protected set; }
         [DataName("SupportFillType")]
         [DataNameOver("SupportFillTypeOver")]
         [Default(SupportInfillType.GRID)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<SupportInfillType> SupportFillType { get; protected set; }
         [DataName("SupportFillDensity")]
@@ -1364,7 +1365,7 @@ namespace SettingsDB.Settings.Profile
         [Default(15)]
         [MinValue(1)]
         [MaxValue(100)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> SupportFillDensity { get; protected set; }
         [DataName("SupportFillAngle")]
@@ -1372,7 +1373,7 @@ namespace SettingsDB.Settings.Profile
         [Default(90)]
         [MinValue(0)]
         [MaxValue(360)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<Int32> SupportFillAngle { get; protected set; }
         [DataName("SupportShellLoopsCount")]
@@ -1380,7 +1381,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0)]
         [MinValue(0)]
         [MaxValue(10000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportShellLoopsCount { get; protected set; }
         [DataName("SupportSpeed")]
@@ -1388,13 +1389,13 @@ namespace SettingsDB.Settings.Profile
         [Default(40)]
         [MinValue(1)]
         [MaxValue(200)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportSpeed { get; protected set; }
         [DataName("SupportDoAirgaps")]
         [DataNameOver("SupportDoAirgapsOver")]
         [Default(true)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> SupportDoAirgaps { get; protected set; }
         /// <summary>
@@ -1405,7 +1406,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(0)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportAirGapTop { get; protected set; }
         [DataName("SupportAirGapBottom")]
@@ -1413,7 +1414,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2)]
         [MinValue(0)]
         [MaxValue(1000)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> SupportAirGapBottom { get; protected set; }
         [DataName("SupportXYDistance")]
@@ -1421,7 +1422,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.7)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SupportXYDistance { get; protected set; }
         [DataName("SupportExpansion")]
@@ -1429,7 +1430,7 @@ namespace SettingsDB.Settings.Profile
         [Default(0.0)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SupportExpansion { get; protected set; }
         [DataName("SelfSupportDistanceCoeff")]
@@ -1437,19 +1438,19 @@ namespace SettingsDB.Settings.Profile
         [Default(0.5)]
         [MinValue(0d)]
         [MaxValue(1000d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> SelfSupportDistanceCoeff { get; protected set; }
         [DataName("GenerateInternalSupport")]
         [DataNameOver("GenerateInternalSupportOver")]
         [Default(true)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateInternalSupport { get; protected set; }
         [DataName("CurrentTreeSupportStyle")]
         [DataNameOver("CurrentTreeSupportStyleOver")]
         [Default(TreeSupportStyle.ORGANIC)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<TreeSupportStyle> CurrentTreeSupportStyle { get; protected set; }
         [DataName("TreeSupportThresholdAngle")]
@@ -1457,7 +1458,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30)]
         [MinValue(1)]
         [MaxValue(90)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> TreeSupportThresholdAngle { get; protected set; }
         [DataName("TreeSupportBranchDistance")]
@@ -1465,7 +1466,7 @@ namespace SettingsDB.Settings.Profile
         [Default(5.0)]
         [MinValue(1d)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> TreeSupportBranchDistance { get; protected set; }
         [DataName("TreeSupportBranchDiameter")]
@@ -1473,7 +1474,7 @@ namespace SettingsDB.Settings.Profile
         [Default(2.0)]
         [MinValue(1d)]
         [MaxValue(10d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> TreeSupportBranchDiameter { get; protected set; }
         [DataName("TreeSupportBranchAngle")]
@@ -1481,7 +1482,7 @@ namespace SettingsDB.Settings.Profile
         [Default(45.0)]
         [MinValue(0d)]
         [MaxValue(60d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> TreeSupportBranchAngle { get; protected set; }
         [DataName("TreeSupportBranchDiameterAngle")]
@@ -1489,13 +1490,13 @@ namespace SettingsDB.Settings.Profile
         [Default(5.0)]
         [MinValue(0d)]
         [MaxValue(15d)]
-        [Edition(Edition.NewDivan)]
+        [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> TreeSupportBranchDiameterAngle { get; protected set; }
         [DataName("GenerateWipeTower")]
         [DataNameOver("GenerateWipeTowerOver")]
         [Default(false)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<bool> GenerateWipeTower { get; protected set; }
         [DataName("WipeTowerPosX")]
@@ -1503,7 +1504,7 @@ namespace SettingsDB.Settings.Profile
         [Default(20d)]
         [MinValue(0d)]
         [MaxValue(100000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> WipeTowerPosX { get; protected set; }
         [DataName("WipeTowerPosY")]
@@ -1511,7 +1512,7 @@ namespace SettingsDB.Settings.Profile
         [Default(30d)]
         [MinValue(0d)]
         [MaxValue(100000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> WipeTowerPosY { get; protected set; }
         [DataName("WipeTowerWidth")]
@@ -1519,7 +1520,7 @@ namespace SettingsDB.Settings.Profile
         [Default(10d)]
         [MinValue(1d)]
         [MaxValue(100000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> WipeTowerWidth { get; protected set; }
         [DataName("WipeTowerLength")]
@@ -1527,7 +1528,7 @@ namespace SettingsDB.Settings.Profile
         [Default(10d)]
         [MinValue(1d)]
         [MaxValue(100000d)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<double> WipeTowerLength { get; protected set; }
         [DataName("WipeTowerLoopsCount")]
@@ -1535,7 +1536,7 @@ namespace SettingsDB.Settings.Profile
         [Default(4)]
         [MinValue(1)]
         [MaxValue(100)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> WipeTowerLoopsCount { get; protected set; }
         /// <summary>
@@ -1546,7 +1547,7 @@ namespace SettingsDB.Settings.Profile
         [Default(24)]
         [MinValue(5)]
         [MaxValue(100)]
-        [Edition(Edition.NewDivanZXP)]
+        [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueMaxMin<int> WipeTowerBrimLoopsCount { get; protected set; }
     }

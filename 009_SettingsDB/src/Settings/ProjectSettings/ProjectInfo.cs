@@ -132,7 +132,7 @@ namespace SettingsDB.Settings.ProjectSettings
                 {
                     value = row[dataName];
                 }
-                PropertyParserHelper.SetValue(prop, this, value);
+                PropertyParserHelper.SetValue(prop, this, value, null);
             }
         }
 

@@ -1,10 +1,11 @@
 using System;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 
 namespace SettingsDB.Attributes.SettingsDB.Attributes
 {
     /// <summary>
-    /// Attribute for the the path to tools by type mask. <seealso cref="SettingsDB.Enums.MaskType"/>
+    /// Attribute for the the path to tools by type mask. <seealso cref="Aura.Models.Enums.MaskType"/>
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
     public class MaskTypeAttribute : Attribute
@@ -15,7 +16,7 @@ namespace SettingsDB.Attributes.SettingsDB.Attributes
         /// </summary>
         private MaskType valueMaskType;
         /// <summary>
-        /// Mask type. <seealso cref="SettingsDB.Enums.MaskType"/>
+        /// Mask type. <seealso cref="Aura.Models.Enums.MaskType"/>
         /// </summary>
         public MaskType ValueMaskType
         {
