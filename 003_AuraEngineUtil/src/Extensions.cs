@@ -69,9 +69,8 @@ namespace Aura.Engine.Util
             // fractional precision.
             if ((Math.Abs(Math.Floor(value) - value)) < 0.00001)
             {
-                // Casting to int truncates, and "F" on an int still adds two zero decimals, e.g.
-                // 3.0 becomes "3.00".
-                builder.Append(((int)value).ToString("F", CultureInfo.InvariantCulture));
+                // "F" on an int still adds two zero decimals, e.g. 3.0 becomes "3.00".
+                builder.Append(((int)Math.Floor(value)).ToString("F", CultureInfo.InvariantCulture));
             }
             else
             {

@@ -50,9 +50,9 @@ namespace Aura.Engine.PostProcessor.Blocks
         public override double GetSeconds() => Math.Round(
             Math.Sqrt(Math.Pow(ExtrusionDeltaPlastic, 2) + Math.Pow(ExtrusionDeltaFiber, 2)) / Speed, 3);
 
-        public (double dX, double dY, double dZ) GetMoveDelta() => (0, 0, 0);
+        public (double x, double y, double z) GetMoveDelta() => (0, 0, 0);
 
-        public (double dPlastic, double dFiber) GetExtrusionDelta() =>
+        public (double plastic, double fiber) GetExtrusionDelta() =>
             (ExtrusionDeltaPlastic, ExtrusionDeltaFiber);
 
         public double GetSpeed() => Speed;

@@ -95,44 +95,45 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
         protected override string GetBlockCode(CurrentEntityType block)
         {
-            // The entity type is stored for every type, even Wipe and Prime, which emit only ";".
+            // The entity type is stored for every type, even overhang micro infill and fiber
+            // preparation, which emit only ";".
             // Later extrusion updates are tagged with it.
             _printerState.CurrentEntityType = block.EntityType;
 
             switch (block.EntityType)
             {
-                case EntityType.Brim:
+                case EntityType.BRIM:
                     // Brim is deliberately labelled SKIRT, the same as Skirt.
                     return "\n;TYPE:SKIRT";
-                case EntityType.Skirt:
+                case EntityType.SKIRT:
                     return "\n;TYPE:SKIRT";
-                case EntityType.MovementTransition:
+                case EntityType.MICRO_INFILL_P:
                     return "\n;TYPE:MOVE_TRANSITION";
-                case EntityType.SupportBase:
+                case EntityType.SUPPORT_THICK:
                     return "\n;TYPE:SUPPORT_BASE";
-                case EntityType.SupportInterface:
+                case EntityType.SUPPORT_INTERFACE:
                     return "\n;TYPE:SUPPORT_INTERFACE";
-                case EntityType.SupportPillar:
+                case EntityType.SUPPORT_THIN:
                     return "\n;TYPE:SOLID_SUPPORT";
-                case EntityType.Shell:
+                case EntityType.INSET0:
                     return "\n;TYPE:WALL-OUTER";
-                case EntityType.Fill:
+                case EntityType.INFILL_CELLULAR_P:
                     return "\n;TYPE:FILL";
-                case EntityType.SolidFill:
+                case EntityType.INFILL_SOLID_P:
                     return "\n;TYPE:SOLID_FILL";
-                case EntityType.ReinforceFill:
+                case EntityType.INFILL_FIBER:
                     return "\n;TYPE:REINFORCE_FILL";
-                case EntityType.Crown:
+                case EntityType.OVERHANG_SOLID_INFILL:
                     return "\n;TYPE:CROWN";
-                case EntityType.HollowFill:
+                case EntityType.INSET_XP:
                     return "\n;TYPE:WALL-INNER_FILL";
-                case EntityType.ReinforceContour:
+                case EntityType.INSET_XF:
                     return "\n;TYPE:REINFORCE_CONTOUR";
-                case EntityType.Wipe:
+                case EntityType.OVERHANG_MICRO_INFILL:
                     return ";";
-                case EntityType.Prime:
+                case EntityType.FIBER_PREPARATION:
                     return ";";
-                case EntityType.Ooze:
+                case EntityType.WIPE_TOWER:
                     return "\n;TYPE:OOZE_SHIELD";
                 default:
                     // Any entity type not listed here stops post-processing.
@@ -157,13 +158,13 @@ namespace Aura.Engine.PostProcessor.PostProcessors
             // F2400.
             sb.Append(string.Format(CultureInfo.InvariantCulture, "G1 F{0}", block.Speed * 60)); // Speed is measured in mm/min
 
-            if (slot.SlicingType == SlotSlicingType.Mixed)
+            if (slot.SlicingType == SlotSlicingType.COMPOSITE)
             {
                 // Deltas at or below 0.0001 are treated as zero, so that axis is left off the
                 // line. The total still includes the tiny amount from above.
                 if (Math.Abs(block.ExtrusionDeltaPlastic) > 0.0001)
                 {
-                    sb.Append(ExtruderCoordinate(slot, FeederType.Plastic));
+                    sb.Append(ExtruderCoordinate(slot, FeederType.PLASTIC));
                     switch (_printerState.ExtruderCoordinateMode)
                     {
                         //Absolute ExtrusionAmountPlastic
@@ -179,7 +180,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
                 if (Math.Abs(block.ExtrusionDeltaFiber) > 0.0001)
                 {
-                    sb.Append(ExtruderCoordinate(slot, FeederType.Fiber));
+                    sb.Append(ExtruderCoordinate(slot, FeederType.FIBER));
                     switch (_printerState.ExtruderCoordinateMode)
                     {
                         case CoordinateMode.Absolute:
@@ -191,9 +192,9 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                     }
                 }
             }
-            else if (slot.SlicingType == SlotSlicingType.SinglePlastic)
+            else if (slot.SlicingType == SlotSlicingType.PLASTIC)
             {
-                sb.Append(ExtruderCoordinate(slot, FeederType.Plastic));
+                sb.Append(ExtruderCoordinate(slot, FeederType.PLASTIC));
                 switch (_printerState.ExtruderCoordinateMode)
                 {
                     case CoordinateMode.Absolute:
@@ -328,13 +329,13 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                 result.Append(" ");
             }
 
-            if (slot.SlicingType == SlotSlicingType.Mixed) 
+            if (slot.SlicingType == SlotSlicingType.COMPOSITE) 
             {
                 // In Move, only positive deltas produce E/F words here. Extrude instead uses an
                 // absolute threshold of 0.0001, so negative amounts are written there.
                 if (block.ExtrusionDeltaPlastic > 0)
                 {
-                    result.Append(ExtruderCoordinate(slot, FeederType.Plastic));
+                    result.Append(ExtruderCoordinate(slot, FeederType.PLASTIC));
                     switch (_printerState.ExtruderCoordinateMode)
                     {
                         case CoordinateMode.Absolute:
@@ -348,7 +349,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                 }
                 if (block.ExtrusionDeltaFiber > 0)
                 {
-                    result.Append(ExtruderCoordinate(slot, FeederType.Fiber));
+                    result.Append(ExtruderCoordinate(slot, FeederType.FIBER));
                     switch (_printerState.ExtruderCoordinateMode)
                     {
                         case CoordinateMode.Absolute:
@@ -361,9 +362,9 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                     result.Append(" ");
                 }
             }
-            else if (slot.SlicingType == SlotSlicingType.SinglePlastic) 
+            else if (slot.SlicingType == SlotSlicingType.PLASTIC) 
             {
-                result.Append(ExtruderCoordinate(slot, FeederType.Plastic));
+                result.Append(ExtruderCoordinate(slot, FeederType.PLASTIC));
                 switch (_printerState.ExtruderCoordinateMode)
                 {
                     case CoordinateMode.Absolute:
@@ -426,26 +427,26 @@ namespace Aura.Engine.PostProcessor.PostProcessors
             {
                 SlotData slot = _printerState.GetSlotById(block.SlotIndex);
 
-                if (slot.SlicingType == SlotSlicingType.Mixed)
+                if (slot.SlicingType == SlotSlicingType.COMPOSITE)
                 {
-                    if (block.FeederType == FeederType.Plastic)
+                    if (block.FeederType == FeederType.PLASTIC)
                     {
                         slot.ResetPlasticExtrusion();
                         // The sequence is M83, G92 axis 0, then M82. It zeroes the firmware axis
                         // to match the reset total and leaves the printer in absolute extrusion
                         // mode.
-                        return "M83 \n" + "G92" + ExtruderCoordinate(slot, FeederType.Plastic) + "0 \nM82\n";
+                        return "M83 \n" + "G92" + ExtruderCoordinate(slot, FeederType.PLASTIC) + "0 \nM82\n";
                     }
-                    if (block.FeederType == FeederType.Fiber)
+                    if (block.FeederType == FeederType.FIBER)
                     {
                         slot.ResetFiberExtrusion();
-                        return "M83 \n" + "G92" + ExtruderCoordinate(slot, FeederType.Fiber) + "0 \nM82\n";
+                        return "M83 \n" + "G92" + ExtruderCoordinate(slot, FeederType.FIBER) + "0 \nM82\n";
                     }
                 }
-                else if (slot.SlicingType == SlotSlicingType.SinglePlastic)
+                else if (slot.SlicingType == SlotSlicingType.PLASTIC)
                 {
                     slot.ResetPlasticExtrusion();
-                    return "M83 \n" + "G92" + ExtruderCoordinate(slot, FeederType.Plastic) + "0 \nM82\n";
+                    return "M83 \n" + "G92" + ExtruderCoordinate(slot, FeederType.PLASTIC) + "0 \nM82\n";
                 }
             }
 
@@ -474,14 +475,14 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
             switch (slot.SlicingType)
             {
-                case SlotSlicingType.SinglePlastic:
-                case SlotSlicingType.Mixed:
+                case SlotSlicingType.PLASTIC:
+                case SlotSlicingType.COMPOSITE:
                     result.Append("G1");
                     result.Append(" F");
                     // A retract of 25 mm/s is written as F1500. In relative mode the E value is
                     // written as the negated delta.
                     result.AddDigit((double)(block.Speed * 60), 3);
-                    result.Append(ExtruderCoordinate(slot, FeederType.Plastic));
+                    result.Append(ExtruderCoordinate(slot, FeederType.PLASTIC));
 
                     switch (_printerState.ExtruderCoordinateMode)
                     {
@@ -590,19 +591,19 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
             switch (slot.SlicingType)
             {
-                case SlotSlicingType.SinglePlastic:
-                    if (feederType != FeederType.Plastic)
+                case SlotSlicingType.PLASTIC:
+                    if (feederType != FeederType.PLASTIC)
                         break;
                     coordinate = " E";
                     break;
-                case SlotSlicingType.Mixed:
-                    // For a Mixed fiber feeder the letter is set here, and the next check then
-                    // exits the switch so the value is kept.
-                    if (feederType == FeederType.Fiber)
+                case SlotSlicingType.COMPOSITE:
+                    // For a composite slot's fiber feeder the letter is set here, and the next
+                    // check then exits the switch so the value is kept.
+                    if (feederType == FeederType.FIBER)
                     {
                         coordinate = " F";
                     }
-                    if (feederType != FeederType.Plastic)
+                    if (feederType != FeederType.PLASTIC)
                     {
                         break;
                     }

@@ -21,10 +21,10 @@ namespace Aura.Engine.PostProcessor.PostProcessors
             string result = null;
             switch (slot.SlicingType)
             {
-                case SlotSlicingType.TwoColors:
-                    // Two-color slicing only maps a single feeder; a dual feeder leaves the result
-                    // null and throws.
-                    if (feederType == FeederType.Single)
+                case SlotSlicingType.PLASTIC:
+                    // Two-color slicing (plastic slots) only maps the plastic feeder; a fiber feeder
+                    // leaves the result null and throws.
+                    if (feederType == FeederType.PLASTIC)
                     {
                         switch (slot.Index)
                         {
@@ -43,10 +43,10 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                         }
                     }
                     break;
-                case SlotSlicingType.FourColors:
-                    // The dual and single checks are independent ifs; a feeder type that is
-                    // neither leaves the result null.
-                    if (feederType == FeederType.Dual)
+                case SlotSlicingType.COMPOSITE:
+                    // Four-color slicing (composite slots): the fiber and plastic checks are
+                    // independent ifs; a feeder type that is neither leaves the result null.
+                    if (feederType == FeederType.FIBER)
                     {
                         switch (slot.Index)
                         {
@@ -64,7 +64,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                                 break;
                         }
                     }
-                    if (feederType == FeederType.Single)
+                    if (feederType == FeederType.PLASTIC)
                     {
                         switch (slot.Index)
                         {

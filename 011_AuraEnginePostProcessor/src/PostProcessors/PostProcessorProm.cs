@@ -85,70 +85,70 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 			this._printerState.CurrentEntityType = block.EntityType;
 
 			// Specific entities
-			if (block.EntityType == EntityType.Brim)
+			if (block.EntityType == EntityType.BRIM)
 			{
 				return ";TYPE:BRIM\r\n";
 			}
-			if (block.EntityType == EntityType.Support)
+			if (block.EntityType == EntityType.SUPPORT_THICK)
 			{
 				return ";TYPE:SUPPORT\r\n";
 			}
-			if (block.EntityType == EntityType.SupportInterface)
+			if (block.EntityType == EntityType.SUPPORT_INTERFACE)
 			{
 				return ";TYPE:SUPPORT-INTERFACE\r\n";
 			}
-			if (block.EntityType == EntityType.Skirt)
+			if (block.EntityType == EntityType.SKIRT)
 			{
 				return ";TYPE:SKIRT\r\n";
 			}
 
-			if (block.EntityType == EntityType.Shield)
+			if (block.EntityType == EntityType.WIPE_TOWER)
 			{
 				return "";
 			}
-			if (block.EntityType == EntityType.FillPerimeter)
+			if (block.EntityType == EntityType.OVERHANG_SOLID_INFILL)
 			{
 				return "";
 			}
 
-			if (block.EntityType == EntityType.Layer)
+			if (block.EntityType == EntityType.FIBER_PREPARATION)
 			{
 				return "";
 			}
-			if (block.EntityType == EntityType.Gap)
+			if (block.EntityType == EntityType.MICRO_INFILL_P)
 			{
 				return "";
 			}
-			if (block.EntityType == EntityType.Outline)
+			if (block.EntityType == EntityType.INSET0)
 			{
 				return ";TYPE:WALL-OUTER\r\n";
 			}
-			if (block.EntityType == EntityType.Perimeter)
+			if (block.EntityType == EntityType.INSET_XP)
 			{
 				return ";TYPE:WALL-INNER\r\n";
 			}
-			if (block.EntityType == EntityType.Facet)
+			if (block.EntityType == EntityType.INSET_XF)
 			{
 				return ";TYPE:WALL-INNER\r\n";
 			}
-			if (block.EntityType == EntityType.Infill)
+			if (block.EntityType == EntityType.INFILL_CELLULAR_P)
 			{
 				return ";TYPE:FILL\r\n";
 			}
-			if (block.EntityType == EntityType.Sparse)
+			if (block.EntityType == EntityType.INFILL_FIBER)
 			{
 				return ";TYPE:FILL\r\n";
 			}
 
-			if (block.EntityType == EntityType.Fullfill)
+			if (block.EntityType == EntityType.INFILL_SOLID_P)
 			{
 				return "";
 			}
-			if (block.EntityType == EntityType.Island)
+			if (block.EntityType == EntityType.SUPPORT_THIN)
 			{
 				return "";
 			}
-			if (block.EntityType == EntityType.PerimeterAndFacet)
+			if (block.EntityType == EntityType.OVERHANG_MICRO_INFILL)
 			{
 				return "";
 			}
@@ -184,7 +184,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 			// counters above are still updated with the tiny amount.
 			if (Math.Abs(block.ExtrusionDeltaPlastic) > 0.0001)
 			{
-				sb.Append(" " + ExtruderCoordinate(SlotData, FeederType.Plastic) + "");
+				sb.Append(" " + ExtruderCoordinate(SlotData, FeederType.PLASTIC) + "");
 				if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Absolute)
 				{
 					sb.AddDigit(SlotData.Consumption.ExtrusionAmountPlastic, 5);
@@ -197,7 +197,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
 			if (Math.Abs(block.ExtrusionDeltaFiber) > 0.0001)
 			{
-				sb.Append(" " + ExtruderCoordinate(SlotData, FeederType.Fiber) + "");
+				sb.Append(" " + ExtruderCoordinate(SlotData, FeederType.FIBER) + "");
 				if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Absolute)
 				{
 					sb.AddDigit(SlotData.Consumption.ExtrusionAmountFiber, 5);
@@ -320,7 +320,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 			// is above 0.0001.
 			if (block.ExtrusionDeltaPlastic > 0)
 			{
-				sb.Append(ExtruderCoordinate(SlotData, FeederType.Plastic) + "");
+				sb.Append(ExtruderCoordinate(SlotData, FeederType.PLASTIC) + "");
 				if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Absolute)
 				{
 					sb.AddDigit(SlotData.Consumption.ExtrusionAmountPlastic, 5);
@@ -334,7 +334,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
 			if (block.ExtrusionDeltaFiber > 0)
 			{
-				sb.Append(ExtruderCoordinate(SlotData, FeederType.Fiber) + "");
+				sb.Append(ExtruderCoordinate(SlotData, FeederType.FIBER) + "");
 				if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Absolute)
 				{
 					sb.AddDigit(SlotData.Consumption.ExtrusionAmountFiber, 5);
@@ -366,23 +366,23 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 		protected override string GetBlockCode(ResetExtrusion block)
 		{
 			// In relative mode nothing is reset and no line is written. A slot whose slicing type
-			// is neither Mixed nor Plastic resets no counter but still emits G92.
+			// is neither COMPOSITE nor PLASTIC resets no counter but still emits G92.
 			if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Absolute)
 			{
 				var slot = this._printerState.GetSlotById(block.SlotIndex);
 
-				if (slot.SlicingType == SlotSlicingType.Mixed)
+				if (slot.SlicingType == SlotSlicingType.COMPOSITE)
 				{
-					if (block.FeederType == FeederType.Plastic)
+					if (block.FeederType == FeederType.PLASTIC)
 					{
 						slot.ResetPlasticExtrusion();
 					}
-					else if (block.FeederType == FeederType.Fiber)
+					else if (block.FeederType == FeederType.FIBER)
 					{
 						slot.ResetFiberExtrusion();
 					}
 				}
-				else if (slot.SlicingType == SlotSlicingType.Plastic)
+				else if (slot.SlicingType == SlotSlicingType.PLASTIC)
 				{
 					slot.ResetPlasticExtrusion();
 				}
@@ -416,14 +416,14 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 				sb.Append("G1 F");
 				sb.AddDigit(block.Speed * 60, 3);
 
-				sb.Append(" " + ExtruderCoordinate(slot, FeederType.Plastic) + "");
+				sb.Append(" " + ExtruderCoordinate(slot, FeederType.PLASTIC) + "");
 				if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Absolute)
 				{
 					sb.AddDigit(slot.Consumption.ExtrusionAmountPlastic, 5);
 				}
 				else if (this._printerState.ExtruderCoordinateMode == CoordinateMode.Relative)
 				{
-					sb.AddDigit(block.RetractDelta, 5);
+					sb.AddDigit(-block.RetractDelta, 5);
 				}
 
 				sb.Append("\r\n");
@@ -526,33 +526,33 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 			switch (extruderIndex)
 			{
 				case 0:
-					if (feederType == FeederType.Plastic)
+					if (feederType == FeederType.PLASTIC)
 					{
 						coord = "E";
 					}
 					break;
 				case 1:
-					if (feederType == FeederType.Plastic)
+					if (feederType == FeederType.PLASTIC)
 					{
 						coord = "E";
 					}
-					if (feederType == FeederType.Fiber)
+					if (feederType == FeederType.FIBER)
 					{
 						coord = "F";
 					}
 					break;
 				case 2:
-					if (feederType == FeederType.Plastic)
+					if (feederType == FeederType.PLASTIC)
 					{
 						coord = "G";
 					}
 					break;
 				case 3:
-					if (feederType == FeederType.Plastic)
+					if (feederType == FeederType.PLASTIC)
 					{
 						coord = "H";
 					}
-					if (feederType == FeederType.Fiber)
+					if (feederType == FeederType.FIBER)
 					{
 						coord = "I";
 					}
@@ -597,13 +597,13 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 			// new amount is added.
 			if (HasIntegerChanged(slot.Consumption.ExtrusionAmountPlastic, extrusionPlastic))
 			{
-				byUpdate += GenerateResetExtrusionCode(slot, FeederType.Plastic);
+				byUpdate += GenerateResetExtrusionCode(slot, FeederType.PLASTIC);
 				slot.ResetPlasticExtrusion();
 			}
 
 			if (HasIntegerChanged(slot.Consumption.ExtrusionAmountFiber, extrusionFiber))
 			{
-				byUpdate += GenerateResetExtrusionCode(slot, FeederType.Fiber);
+				byUpdate += GenerateResetExtrusionCode(slot, FeederType.FIBER);
 				slot.ResetFiberExtrusion();
 			}
 

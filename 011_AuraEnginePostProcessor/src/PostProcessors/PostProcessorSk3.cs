@@ -62,7 +62,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                 _printerState.UpdateSpeed(block.RequiredSpeed);
             }
 
-            // Extrusion totals are updated before the line is built because relative mode prints
+            // Extrusion totals are updated before the line is built because absolute mode prints
             // the slot's consumption amounts.
             slotData.UpdatePlasticExtrusion(block.ExtrusionDeltaPlastic, _printerState.CurrentEntityType);
             slotData.UpdateFiberExtrusion(block.ExtrusionDeltaFiber, _printerState.CurrentEntityType);
@@ -104,7 +104,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                 cmd.Append(gcodeCode.Space);
             }
 
-            if (slotData.SlicingType == SlotSlicingType.SeparateFilaments)
+            if (slotData.SlicingType == SlotSlicingType.COMPOSITE)
             {
                 double plasticExtrusion = 0.0;
                 double fiberExtrusion = 0.0;
@@ -113,17 +113,17 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                 // retractions and zero amounts produce no feed word.
                 if (block.ExtrusionDeltaPlastic > 0)
                 {
-                    cmd.Append(ExtruderCoordinate(slotData, FeederType.Plastic));
-                    if (_printerState.ExtruderCoordinateMode == CoordinateMode.Relative) {   cmd.AddDigit(slotData.Consumption.ExtrusionAmountPlastic, 5);   plasticExtrusion = slotData.Consumption.ExtrusionAmountPlastic; }
-                    else if (_printerState.ExtruderCoordinateMode == CoordinateMode.Absolute) { cmd.AddDigit(block.ExtrusionDeltaPlastic, 5); plasticExtrusion = block.ExtrusionDeltaPlastic; }
+                    cmd.Append(ExtruderCoordinate(slotData, FeederType.PLASTIC));
+                    if (_printerState.ExtruderCoordinateMode == CoordinateMode.Absolute) {   cmd.AddDigit(slotData.Consumption.ExtrusionAmountPlastic, 5);   plasticExtrusion = slotData.Consumption.ExtrusionAmountPlastic; }
+                    else if (_printerState.ExtruderCoordinateMode == CoordinateMode.Relative) { cmd.AddDigit(block.ExtrusionDeltaPlastic, 5); plasticExtrusion = block.ExtrusionDeltaPlastic; }
                     cmd.Append(gcodeCode.Space);
                 }
 
                 if (block.ExtrusionDeltaFiber > 0)
                 {
-                    cmd.Append(ExtruderCoordinate(slotData, FeederType.Fiber));
-                    if (_printerState.ExtruderCoordinateMode == CoordinateMode.Relative) { cmd.AddDigit(slotData.Consumption.ExtrusionAmountFiber, 5); fiberExtrusion = slotData.Consumption.ExtrusionAmountFiber; }
-                    else if (_printerState.ExtruderCoordinateMode == CoordinateMode.Absolute) { cmd.AddDigit(block.ExtrusionDeltaFiber, 5); fiberExtrusion = block.ExtrusionDeltaFiber; }
+                    cmd.Append(ExtruderCoordinate(slotData, FeederType.FIBER));
+                    if (_printerState.ExtruderCoordinateMode == CoordinateMode.Absolute) { cmd.AddDigit(slotData.Consumption.ExtrusionAmountFiber, 5); fiberExtrusion = slotData.Consumption.ExtrusionAmountFiber; }
+                    else if (_printerState.ExtruderCoordinateMode == CoordinateMode.Relative) { cmd.AddDigit(block.ExtrusionDeltaFiber, 5); fiberExtrusion = block.ExtrusionDeltaFiber; }
                     cmd.Append(gcodeCode.Space);
                 }
 
@@ -136,14 +136,14 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                     cmd.Append(gcodeCode.Space);
                 }
             }
-            else if (slotData.SlicingType == SlotSlicingType.SingleMaterialPLA)
+            else if (slotData.SlicingType == SlotSlicingType.PLASTIC)
             {
 
                 // Single-material slots always write the plastic axis, even when the delta is zero
                 // or negative.
-                cmd.Append(ExtruderCoordinate(slotData, FeederType.Plastic));
-                if (_printerState.ExtruderCoordinateMode == CoordinateMode.Relative) { cmd.AddDigit(slotData.Consumption.ExtrusionAmountPlastic, 5); }
-                else if (_printerState.ExtruderCoordinateMode == CoordinateMode.Absolute) { cmd.AddDigit(block.ExtrusionDeltaPlastic, 5); }
+                cmd.Append(ExtruderCoordinate(slotData, FeederType.PLASTIC));
+                if (_printerState.ExtruderCoordinateMode == CoordinateMode.Absolute) { cmd.AddDigit(slotData.Consumption.ExtrusionAmountPlastic, 5); }
+                else if (_printerState.ExtruderCoordinateMode == CoordinateMode.Relative) { cmd.AddDigit(block.ExtrusionDeltaPlastic, 5); }
                 cmd.Append(gcodeCode.Space);
             }
             // The comparison uses the unoffset end point, while the stored position is the

@@ -5,8 +5,8 @@ namespace Aura.Engine.PostProcessor.Time
     /// </summary>
     public interface IPlannerBlock
     {
-        (double dX, double dY, double dZ) GetMoveDelta();
-        (double dA, double dB) GetExtrusionDelta();
+        (double x, double y, double z) GetMoveDelta();
+        (double plastic, double fiber) GetExtrusionDelta();
         /// <summary>
         /// Feed speed of this block's move.
         /// </summary>

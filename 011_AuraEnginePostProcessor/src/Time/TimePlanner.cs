@@ -271,8 +271,9 @@ namespace Aura.Engine.PostProcessor.Time
 				{
 					currentLayer.AccumulatedTimeBeforeLayerStart = _times.TotalAmountTime;
 					// The accumulated time includes only blocks that have already left the buffer.
-					// Blocks still queued at this point are not counted.
-					currentLayer.TotalTimeLeft = string.Empty;
+					// Blocks still queued at this point are not counted. The time left is written as
+					// the {0} placeholder that PostProcessor.GetCode fills from the total time.
+					currentLayer.TotalTimeLeft = "{0}";
 				}
 			}
 
