@@ -24,13 +24,13 @@ namespace SettingsConverter
         /// runs as part of reading the file.
         /// </summary>
         [JsonConstructor]
-        public AuraMainFile(List<EntityWithLayupData> modelsAndLayups, SessionMemento sessionMemento, string projectName)
+        public AuraMainFile(List<EntityWithLayupData> modelsAndLayups, SessionMemento session, string projectName)
             : this()
         {
             ModelsAndLayups = modelsAndLayups;
             if (ModelsAndLayups != null)
-                BackwardCompabilityConverting(ModelsAndLayups, sessionMemento);
-            Session = sessionMemento;
+                BackwardCompabilityConverting(ModelsAndLayups, session);
+            Session = session;
             ProjectName = projectName;
         }
 

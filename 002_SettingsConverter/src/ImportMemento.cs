@@ -1,9 +1,11 @@
 using Aura.Models;
+using Aura.Models.Enums;
 using Settings;
 using Settings.Memento;
 using Settings.Stores;
 using SettingsDB;
 using SettingsDB.Enums;
+using SettingsDB.Helpers;
 using SettingsDB.Models;
 using SettingsDB.Settings;
 using SettingsDB.Settings.ProjectSettings;
@@ -40,7 +42,7 @@ namespace SettingsConverter
 
             if (session.Printer != null)
             {
-                var newPrinter = SettingsFactory.CreateSettings(session.Printer, saveOnDB: true);
+                var newPrinter = SettingsFactory.CreateSettings(session.Printer, null, null, isTemp: true);
                 var newSEMs = CreateNewSEMsForOldExtruders(session, (PrinterSettings)newPrinter);
                 list.Add(newPrinter);
                 list.AddRange(newSEMs);
@@ -48,19 +50,20 @@ namespace SettingsConverter
 
             if (session.Profile != null)
             {
-                var newProfile = SettingsFactory.CreateSettings(session.Profile, saveOnDB: true);
+                var newProfile = SettingsFactory.CreateSettings(session.Profile, null, null, isTemp: true);
                 list.Add(newProfile);
             }
 
-            // Slot indexes are copied unchanged from the session's extruder numbers.
+            // Slot indexes are copied unchanged from the session's extruder numbers; a missing fiber
+            // extruder becomes -1, which matches no slot.
             var newEntityIndex = new EntitiesSlotIndexes()
             {
                 Inset0Slot = session.Inset0Extruder,
                 BrimSlot = session.BrimExtruder,
-                InfillFiberSlot = session.InfillFiberExtruder,
+                InfillFiberSlot = session.InfillFiberExtruder ?? -1,
                 InfillPlasticCellularSlot = session.InfillPlasticCellularExtruder,
                 InfillSolidSlot = session.InfillSolidExtruder,
-                InsetFiberSlot = session.InsetFiberExtruder,
+                InsetFiberSlot = session.InsetFiberExtruder ?? -1,
                 InsetPlasticSlot = session.InsetPlasticExtruder,
                 InterfaceSupportSlot = session.InterfaceSupportExtruder,
                 SkirtSlot = session.SkirtExtruder,
@@ -90,7 +93,7 @@ namespace SettingsConverter
                 var extruderP = oldExtrudersP.FirstOrDefault(a => a.ExtruderIndex == extruderIndex);
                 if (extruderP != null)
                 {
-                    var extruderPSettings = SettingsFactory.CreateSettings(extruderP, null, printer.GUID, saveOnDB: true);
+                    var extruderPSettings = SettingsFactory.CreateSettings(extruderP, null, printer.GUID, isTemp: true);
                     SEMs.Add(extruderPSettings);
 
                     // Each plastic extruder index is expected to have a matching entry in
@@ -107,7 +110,7 @@ namespace SettingsConverter
                     }
                     else
                     {
-                        plasticSettings = (PlasticSettings)SettingsFactory.CreateSettings(plasticMemento, saveOnDB: true);
+                        plasticSettings = (PlasticSettings)SettingsFactory.CreateSettings(plasticMemento, null, null, isTemp: true);
                         SEMs.Add(plasticSettings);
                     }
 
@@ -129,7 +132,7 @@ namespace SettingsConverter
                     }
                     else
                     {
-                        var extruderPFSettings = SettingsFactory.CreateSettings(extruderPF, null, printer.GUID, saveOnDB: true);
+                        var extruderPFSettings = SettingsFactory.CreateSettings(extruderPF, null, printer.GUID, isTemp: true);
                         SEMs.Add(extruderPFSettings);
 
                         var fiberMemento = extruderPFMaterials.FirstOrDefault(a => a.Index == extruderIndex).MaterialF;
@@ -140,11 +143,13 @@ namespace SettingsConverter
                         if (extruderPFMaterials.Where(a => a.Index < extruderIndex).Select(a => a.MaterialP).Contains(plasticMemento)
                             && extruderPFMaterials.Where(a => a.Index < extruderIndex).Select(a => a.MaterialF).Contains(fiberMemento))
                         {
-                            compSettings = (CompositeSettings)SEMs.FirstOrDefault(a => a.GUID == fiberMemento.GUID && a.IsTemp);
+                            // A composite of fiber and plastic carries the XOR of their GUIDs
+                            // (SettingsFactory.CreateComposite); one of fiber alone keeps the fiber's.
+                            compSettings = (CompositeSettings)SEMs.FirstOrDefault(a => a.GUID == (plasticMemento?.GUID is Guid plasticGuid ? fiberMemento.GUID?.Xor(plasticGuid) : fiberMemento.GUID) && a.IsTemp);
                         }
                         else
                         {
-                            compSettings = (CompositeSettings)SettingsFactory.CreateSettings(fiberMemento, plasticMemento, saveOnDB: true);
+                            compSettings = (CompositeSettings)SettingsFactory.CreateSettings(fiberMemento, plasticMemento, null, isTemp: true);
                             SEMs.Add(compSettings);
                         }
 
@@ -190,14 +195,14 @@ namespace SettingsConverter
         private static List<IBaseSettings> ImportSession(string path)
         {
             var file = AuraProjectFileHandler.ReadFile(path);
-            var printer = new SessionSettings(saveOnDB: true);
+            var printer = new SessionSettings(isTemp: true);
             var list = ReadAndConvertJsonProject(file.Session).Item1;
             list.Insert(0, printer);
             return list;
         }
 
         /// <summary>
-        /// Items built here use saveOnDB false, unlike the project and session paths. A case
+        /// Items built here use isTemp false, unlike the project and session paths. A case
         /// matches only when the store returns exactly a List of that memento interface; anything
         /// else gives an empty list.
         /// </summary>
@@ -211,28 +216,28 @@ namespace SettingsConverter
                 case List<IMaterialFMemento> fiberMementos:
                     foreach (var memento in fiberMementos)
                     {
-                        var settings = SettingsFactory.CreateSettings(memento, saveOnDB: false);
+                        var settings = SettingsFactory.CreateSettings(memento, null, null, isTemp: false);
                         list.Add(settings);
                     }
                     break;
                 case List<IMaterialPMemento> plasticMementos:
                     foreach (var memento in plasticMementos)
                     {
-                        var settings = SettingsFactory.CreateSettings(memento, saveOnDB: false);
+                        var settings = SettingsFactory.CreateSettings(memento, null, null, isTemp: false);
                         list.Add(settings);
                     }
                     break;
                 case List<IProfileMemento> profileMementos:
                     foreach (var memento in profileMementos)
                     {
-                        var settings = SettingsFactory.CreateSettings(memento, saveOnDB: false);
+                        var settings = SettingsFactory.CreateSettings(memento, null, null, isTemp: false);
                         list.Add(settings);
                     }
                     break;
                 case List<IPrinterMemento> printerMemento:
                     foreach (var memento in printerMemento)
                     {
-                        var printer = SettingsFactory.CreateSettings(memento, saveOnDB: false);
+                        var printer = SettingsFactory.CreateSettings(memento, null, null, isTemp: false);
                         // Each printer is inserted at the front while its extruder records are
                         // appended. With several printers, the last one read ends up first.
                         list.Insert(0, printer);
@@ -263,7 +268,7 @@ namespace SettingsConverter
                 var extruderP = oldExtrudersP.FirstOrDefault(a => a.ExtruderIndex == extruderIndex);
                 if (extruderP != null)
                 {
-                    var extruderPSettings = SettingsFactory.CreateSettings(extruderP, null, printer.GUID, saveOnDB: false);
+                    var extruderPSettings = SettingsFactory.CreateSettings(extruderP, null, printer.GUID, isTemp: false);
                     SEMs.Add(extruderPSettings);
 
                     var newPSlot = SettingsFactory.CreateSlot(printer.GUID, SlotType.Plastic, extruderIndex, false);
@@ -281,7 +286,7 @@ namespace SettingsConverter
                     }
                     else
                     {
-                        var extruderPFSettings = SettingsFactory.CreateSettings(extruderPF, null, printer.GUID, saveOnDB: false);
+                        var extruderPFSettings = SettingsFactory.CreateSettings(extruderPF, null, printer.GUID, isTemp: false);
                         SEMs.Add(extruderPFSettings);
 
                         var newPFSlot = SettingsFactory.CreateSlot(printer.GUID, SlotType.Composite, extruderIndex, false);

@@ -126,7 +126,7 @@ namespace SettingsConverter
             newLayupDataToCopy.GenerateFiberInfill.Total = layupRule.TrueGenerateFiberInfill;
             // The old enum is mapped to the new one by member name, so Enum.Parse throws if a name
             // has no match.
-            newLayupDataToCopy.InfillFType.Total = (SettingsDB.Enums.FiberInfillType)Enum.Parse(typeof(SettingsDB.Enums.FiberInfillType), layupRule.TrueFiberInfillType.ToString());
+            newLayupDataToCopy.InfillFType.Total = (Aura.Models.Enums.FiberInfillType)Enum.Parse(typeof(Aura.Models.Enums.FiberInfillType), layupRule.TrueFiberInfillType.ToString());
             newLayupDataToCopy.InfillFRhombicFillDensity.Total = layupRule.TrueRombicGridDensity;
             newLayupDataToCopy.InfillFRhombicFirstRibAngle.Total = layupRule.TrueRombicGridFirstRibAngle;
             newLayupDataToCopy.InfillFRhombicSecondRibAngle.Total = layupRule.TrueRombicGridSecondRibAngle;

@@ -3,7 +3,7 @@ using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;
 using SettingsDB.ValueGeneric;
 using System;
-using System.Windows.Media.Animation;
+using Aura.Models.Enums;
 
 namespace SettingsConverter
 {
