@@ -5,7 +5,7 @@ using System.IO;
 
 namespace Settings.Crypto
 {
-	static class bd
+	public static class bd
 	{
 		public static void Ͳ(Stream input, Stream output)
 		{
