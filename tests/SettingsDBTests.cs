@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
 using LM;
 using LM.Enums;
 using Newtonsoft.Json;
+using SettingsDB.DataBase;
+using SettingsDB.Factory;
 using SettingsDB.Helpers;
 using SettingsDB.Models;
 using SettingsDB.Settings;
@@ -9,6 +15,7 @@ using Xunit;
 
 namespace Aura.Tests
 {
+    [Collection("SettingsDB")]
     public class SettingsDBTests
     {
         private static readonly JsonSerializerSettings ProgramJson = new JsonSerializerSettings
@@ -47,6 +54,62 @@ namespace Aura.Tests
 
             var inRange = new ValueMaxMin<double>(0.4, 0.5, 4.0, 0.1, 0.4);
             Assert.Equal(0.5, inRange.Total);
+        }
+
+        [Fact]
+        public void MaxMinValueKeepsItsLimitsThroughJson()
+        {
+            var json = JsonConvert.SerializeObject(new PrinterSettings(true), ProgramJson);
+            var printer = JsonConvert.DeserializeObject<PrinterSettings>(json, ProgramJson);
+
+            Assert.Equal(new PrinterSettings(true).AreaSizeX.MaxValue, printer.AreaSizeX.MaxValue);
+            printer.AreaSizeX.Total = 250.0;
+            Assert.Equal(250.0, printer.AreaSizeX.Total);
+        }
+
+        [Fact]
+        public void MigratedColumnDefaultsReachTheFirstColumnToo()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            SQLiteConnection.CreateFile(path);
+            using (var connection = new SQLiteConnection($"Data Source={path}"))
+            {
+                connection.Open();
+                using var command = connection.CreateCommand();
+                command.CommandText = InitialDataBase.CreateTable(typeof(SettingsDB.Settings.Profile.ProfileSettings))
+                    .Replace("Profile ( ", "Profile ( EditionOptions INTEGER NULL, ");
+                command.ExecuteNonQuery();
+            }
+
+            var adapter = new DataBaseAdapter<SettingsDB.Settings.Profile.ProfileSettings>(new ProfileSettingsFactory(), new SQLiteDataAdapterWrapper(null), path);
+            adapter.FillDefaultValueForMigratedColumns();
+            adapter.WriteToDb(new SettingsDB.Settings.Profile.ProfileSettings(false));
+            adapter.Dispose();
+
+            using (var connection = new SQLiteConnection($"Data Source={path}"))
+            {
+                connection.Open();
+                using var command = connection.CreateCommand();
+                command.CommandText = "SELECT EditionOptions FROM Profile";
+                Assert.Equal(3L, command.ExecuteScalar());
+            }
+            SQLiteConnection.ClearAllPools();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void SemTakenOutOfTheSessionNoLongerUpdatesIt()
+        {
+            var printer = new PrinterSettings(true);
+            var slot = new SlotSettings(printer.GUID, true);
+            var sem = new SEMModel(new SlotExtruderMaterialSetting(slot.GUID, true), slot, new ExtruderPSettings(printer.GUID, true), new PlasticSettings(true));
+            var session = new SessionModel(new SessionSettings(true), printer, new SettingsDB.Settings.Profile.ProfileSettings(true), new List<ISEMModel> { sem });
+            Assert.Contains(sem, session.GoodPlasticSEMs);
+
+            session.CurrentSessionSEMs.Remove(sem);
+            sem.Material = new PlasticSettings(true);
+
+            Assert.DoesNotContain(sem, session.GoodPlasticSEMs);
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+
 namespace SettingsDB
 {
     /// <summary>
@@ -6,6 +8,13 @@ namespace SettingsDB
     /// </summary>
     public static class Global
     {
+        /// <summary>
+        /// The machine-wide application data folder that the store's folders sit under (on Linux
+        /// .NET gives /usr/share). A program or a test may point it elsewhere before the store is
+        /// built.
+        /// </summary>
+        public static string CommonApplicationData { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+
         public const string BelmetoFolder = "FiberSlicer";
         public const string AuraFolder = "Slicer";
 

@@ -4,9 +4,28 @@
 /// </summary>
 internal class Migration14_15
 {
+    /// <summary>
+    /// This step changes no table; like the steps before it, it records its version.
+    /// </summary>
     public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
     {
-        version = 15;
+        var transaction = command.Connection.BeginTransaction();
+        command.Transaction = transaction;
+        try
+        {
+            command.CommandText = SettingsDB.Dtable.DSQL.SQLiteMasterInsert(15);
+            command.ExecuteNonQuery();
+            command.CommandText = SettingsDB.Dtable.DSQL.DeleteSQLiteMaster(15);
+            command.ExecuteNonQuery();
+            transaction.Commit();
+            version = 15;
+        }
+        catch (System.Exception)
+        {
+            transaction.Rollback();
+            return false;
+        }
+
         return true;
     }
 }

@@ -4,9 +4,28 @@
 /// </summary>
 internal class Migration16_17
 {
+    /// <summary>
+    /// This step changes no table; like the steps before it, it records its version.
+    /// </summary>
     public static bool Up(ref int version, System.Data.SQLite.SQLiteCommand command)
     {
-        version = 17;
+        var transaction = command.Connection.BeginTransaction();
+        command.Transaction = transaction;
+        try
+        {
+            command.CommandText = SettingsDB.Dtable.DSQL.SQLiteMasterInsert(17);
+            command.ExecuteNonQuery();
+            command.CommandText = SettingsDB.Dtable.DSQL.DeleteSQLiteMaster(17);
+            command.ExecuteNonQuery();
+            transaction.Commit();
+            version = 17;
+        }
+        catch (System.Exception)
+        {
+            transaction.Rollback();
+            return false;
+        }
+
         return true;
     }
 }

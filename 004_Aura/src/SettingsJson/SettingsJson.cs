@@ -86,7 +86,7 @@ namespace SettingsJson
 				using (var file = ZipFile.OpenRead(path))
 				{
 					var importData = Path.Combine(
-						Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+						Path.Combine(Global.CommonApplicationData,
 							Global.BelmetoFolder, Global.AuraFolder, Global.ImportModelsDirectory));
 
 					// Удаление прежней директории

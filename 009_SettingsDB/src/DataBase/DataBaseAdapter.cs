@@ -61,10 +61,13 @@ namespace SettingsDB.DataBase {
         /// <param name="settingsFactory">Settings factory, which will append new settings from row</param>
         /// <param name="adapter">Adapter with SQLite connection</param>
         public DataBaseAdapter(ISettingsFactory<T> settingsFactory, ISQLiteDataAdapterWrapper adapter) {
-            _path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser);
+            _path = Path.Combine(Global.CommonApplicationData, Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser);
             // The same connection string is used both to check that the table exists and to fill
             // it, so both read the same database file.
-            string sql = "PRAGMA foreign_keys=ON;" + $"Data Source={_path};Version=3;";
+            // "PRAGMA foreign_keys" is no connection-string keyword and has no effect. The schema's
+            // FOREIGN KEY clauses name an "id" column and tables that no database has, so the
+            // checks stay off (the SQLite build served here would turn them on by default).
+            string sql = "PRAGMA foreign_keys=ON;" + $"Data Source={_path};Version=3;Foreign Keys=False;";
             //Set culture
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             var ttrAttribute = typeof(T).GetCustomAttribute(typeof(TableNameAttribute)) as TableNameAttribute;
@@ -96,7 +99,10 @@ namespace SettingsDB.DataBase {
         /// <param name="path">Path to custom db file</param>
         public DataBaseAdapter(ISettingsFactory<T> settingsFactory, ISQLiteDataAdapterWrapper adapter, string path) {
             _path = path;
-            string sql = "PRAGMA foreign_keys=ON;" + $"Data Source={_path};Version=3;";
+            // "PRAGMA foreign_keys" is no connection-string keyword and has no effect. The schema's
+            // FOREIGN KEY clauses name an "id" column and tables that no database has, so the
+            // checks stay off (the SQLite build served here would turn them on by default).
+            string sql = "PRAGMA foreign_keys=ON;" + $"Data Source={_path};Version=3;Foreign Keys=False;";
             //Set culture
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             var ttrAttribute = typeof(T).GetCustomAttribute(typeof(TableNameAttribute)) as TableNameAttribute;
@@ -132,11 +138,11 @@ namespace SettingsDB.DataBase {
             if (materialChangeIndex < 0 && editionOptionsIndex < 0)
                 return;
 
-            if (editionOptionsIndex > 0) {
+            if (editionOptionsIndex >= 0) {
                 _settingsMainTable.Columns[editionOptionsIndex].DefaultValue = defaultEditionPackageValue;
             }
 
-            if (materialChangeIndex > 0) {
+            if (materialChangeIndex >= 0) {
                 _settingsMainTable.Columns[materialChangeIndex].DefaultValue = defaultEditionPackageValue;
             }
 
@@ -156,30 +162,30 @@ namespace SettingsDB.DataBase {
             double defaultCertifiedFlow = 45;
             double defaultCoefficient = 5;
 
-            if (_settingsMainTable.Columns.IndexOf(system) > 0)
+            if (_settingsMainTable.Columns.IndexOf(system) >= 0)
                 _settingsMainTable.Columns[system].DefaultValue = defaultValue;
 
-            if (_settingsMainTable.Columns.IndexOf(extruderGeometry) > 0) {
+            if (_settingsMainTable.Columns.IndexOf(extruderGeometry) >= 0) {
                 _settingsMainTable.Columns[extruderGeometry].DefaultValue = defaultValue;
             }
 
-            if (_settingsMainTable.Columns.IndexOf(XRetraction) > 0) {
+            if (_settingsMainTable.Columns.IndexOf(XRetraction) >= 0) {
                 _settingsMainTable.Columns[XRetraction].DefaultValue = defaultValueX;
             }
 
-            if (_settingsMainTable.Columns.IndexOf(YRetraction) > 0) {
+            if (_settingsMainTable.Columns.IndexOf(YRetraction) >= 0) {
                 _settingsMainTable.Columns[YRetraction].DefaultValue = defaultValueY;
             }
 
-            if (_settingsMainTable.Columns.IndexOf(flow) > 0) {
+            if (_settingsMainTable.Columns.IndexOf(flow) >= 0) {
                 _settingsMainTable.Columns[flow].DefaultValue = defaultFlow;
             }
 
-            if (_settingsMainTable.Columns.IndexOf(certifiedFlow) > 0) {
+            if (_settingsMainTable.Columns.IndexOf(certifiedFlow) >= 0) {
                 _settingsMainTable.Columns[certifiedFlow].DefaultValue = defaultCertifiedFlow;
             }
 
-            if (_settingsMainTable.Columns.IndexOf(coeff) > 0) {
+            if (_settingsMainTable.Columns.IndexOf(coeff) >= 0) {
                 _settingsMainTable.Columns[coeff].DefaultValue = defaultCoefficient;
             }
 

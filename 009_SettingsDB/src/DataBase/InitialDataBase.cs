@@ -136,8 +136,8 @@ namespace SettingsDB.DataBase
         /// </summary>
         public static void InitDataBase()
         {
-            var pathFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser);
-            var backupFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseBackupsFolder);
+            var pathFile = Path.Combine(Global.CommonApplicationData, Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser);
+            var backupFolder = Path.Combine(Global.CommonApplicationData, Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseBackupsFolder);
 
             if (CheckMigration(pathFile))
                 return;
@@ -300,6 +300,9 @@ namespace SettingsDB.DataBase
         
         public static void SetVersion(SQLiteCommand command)
         {
+            // The table that GetVersion reads and the migration steps write.
+            command.CommandText = "CREATE TABLE IF NOT EXISTS Version (version INTEGER NOT NULL)";
+            command.ExecuteNonQuery();
             // AuraCurrentDbVersion is parsed to int, so a non-numeric value throws before the
             // insert runs.
             command.CommandText = string.Format("insert into Version (version) values ({0})", int.Parse(Global.AuraCurrentDbVersion));

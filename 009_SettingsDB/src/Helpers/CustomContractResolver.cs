@@ -2,6 +2,8 @@ using System;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using SettingsDB.Attributes;
+using SettingsDB.ValueGeneric;
 
 namespace SettingsDB.Helpers
 {
@@ -29,6 +31,26 @@ namespace SettingsDB.Helpers
 
             // Everything else falls back to the default Newtonsoft lookup.
             return base.ResolveContractConverter(objectType);
+        }
+
+        /// <summary>
+        /// A ValueMaxMin property reads its value with the limits and default its attributes
+        /// declare, as a value read from the database gets them.
+        /// </summary>
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        {
+            JsonProperty property = base.CreateProperty(member, memberSerialization);
+            Type type = property.PropertyType;
+
+            if (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(ValueMaxMin<>))
+            {
+                property.Converter = (JsonConverter)Activator.CreateInstance(typeof(ValueMaxMinJsonConverter<>).MakeGenericType(type.GenericTypeArguments),
+                                                                              member.GetCustomAttribute<MaxValueAttribute>()?.Value,
+                                                                              member.GetCustomAttribute<MinValueAttribute>()?.Value,
+                                                                              member.GetCustomAttribute<DefaultAttribute>()?.Value);
+            }
+
+            return property;
         }
     }
 }

@@ -173,7 +173,7 @@ namespace SettingsDB.Helpers
 
             if (property.PropertyType == typeof(DateTime))
             {
-                property.SetValue(entity, DateTime.Parse((string)valueObject), null);
+                property.SetValue(entity, DateTime.Parse((string)valueObject, new System.Globalization.CultureInfo("ru-RU")), null);
                 return;
             }
 

@@ -21,9 +21,10 @@ namespace SettingsDB.Helpers
         {
             JObject jsonObject = JObject.Load(reader);
             SlotSettings slotSettings = serializer.Deserialize<SlotSettings>(jsonObject[nameof(SlotSettings)].CreateReader());
-            // The presence of a HeaterType key in the ExtruderCSettings section chooses the
-            // composite branch; without it the same section is read as plastic settings.
-            bool hasCSettings = jsonObject[nameof(ExtruderCSettings)]["HeaterType"] != null;
+            // The presence of a NozzleCDiameter key (a composite extruder's, which a plastic one
+            // lacks) in the ExtruderCSettings section chooses the composite branch; without it the
+            // same section is read as plastic settings.
+            bool hasCSettings = jsonObject[nameof(ExtruderCSettings)][nameof(ExtruderCSettings.NozzleCDiameter)] != null;
             if (hasCSettings)
             {
                 ExtruderCSettings extruderCSettings = serializer.Deserialize<ExtruderCSettings>(jsonObject[nameof(ExtruderCSettings)].CreateReader());

@@ -32,8 +32,11 @@ namespace SettingsDB.Models
 
 		private readonly SlotSettings _slotSettings;
 
+		// Written under the keys SEMModelJsonConverter reads.
+		[JsonProperty(nameof(SlotSettings))]
 		public SlotSettings Slot => _slotSettings;
 
+		[JsonProperty(nameof(ExtruderCSettings))]
 		public virtual IExtruder Extruder
 		{
 			get
@@ -66,6 +69,7 @@ namespace SettingsDB.Models
 			}
 		}
 
+		[JsonProperty(nameof(CompositeSettings))]
 		public virtual IMaterial Material
 		{
 			get

@@ -444,10 +444,10 @@ namespace SettingsDB.Models
 
             CurrentSessionSEMs.CollectionChanged += CurrentSessionSEMsCollectionChanged;
 
+            // CurrentSessionSEMsCollectionChanged subscribes each added entry to OnSEMUpdated.
             currentSessionSems.ForEach(e =>
             {
                 CurrentSessionSEMs.Add(e);
-                e.PropertyChanged += OnSEMUpdated;
             });
 
             // Looks in the list passed in rather than in CurrentSessionSEMs. Both hold the same
@@ -619,7 +619,6 @@ namespace SettingsDB.Models
             var goodSEM = CurrentSessionSEMs.Where(e => e.GUID == semModel.GUID);
             if (!goodSEM.Any())
             {
-                semModel.PropertyChanged += OnSEMUpdated;
                 CurrentSessionSEMs.Add(semModel);
             }
         }

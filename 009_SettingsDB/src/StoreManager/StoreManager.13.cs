@@ -106,7 +106,7 @@ namespace SettingsDB.StoreManager
 		public void UpdateToNewAP()
 		{	
 			var path = Path.Combine(
-				Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+				Global.CommonApplicationData,
 				Global.BelmetoFolder,
 				Global.AuraFolder,
 				Global.DefaultDatabaseBelmeto

@@ -260,7 +260,7 @@ namespace SettingsDB.StoreManager
     public string CopyFileToTemp(string path)
     {
       // Each copy gets a fresh GUID name, so different calls do not overwrite one another.
-      var newPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Global.BelmetoFolder, Global.AuraFolder, Global.TempProjects, Guid.NewGuid().ToString());
+      var newPath = Path.Combine(Global.CommonApplicationData, Global.BelmetoFolder, Global.AuraFolder, Global.TempProjects, Guid.NewGuid().ToString());
 
       // The temp projects folder is cleared before copying, so only the newest copy remains there.
       ClearTempProjectsFolder();

@@ -20,7 +20,7 @@ namespace SettingsDB.StoreManager
         {
             // The folder sits under the machine-wide application data folder. A missing folder is
             // created rather than treated as an error.
-            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+            var path = Path.Combine(Global.CommonApplicationData,
                 Global.BelmetoFolder, Global.AuraFolder, Global.TempProjects);
 
             try

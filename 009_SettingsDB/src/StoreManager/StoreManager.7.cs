@@ -98,7 +98,7 @@ namespace SettingsDB.StoreManager
                         var importSlots = exportImportHelper.Import<SlotSettings>(path);
                         var importPes = exportImportHelper.Import<ExtruderPSettings>(path);
 
-                        var (printersWithoutConflict, printersWithConflict) = CheckForConflicts(importItems.OfType<PrinterSettings>(), importCes, importPes, importSlots);
+                        var (printersWithConflict, printersWithoutConflict) = CheckForConflicts(importItems.OfType<PrinterSettings>(), importCes, importPes, importSlots);
 
                         result = (printersWithoutConflict.Cast<TModel>().ToList(), printersWithConflict.Cast<TModel>().ToList());
 
@@ -116,7 +116,7 @@ namespace SettingsDB.StoreManager
                             .Where(p => (p.PlasticGuid.HasValue && plasticGuids.Contains(p.PlasticGuid.Value)) || (p.CompositeGuid.HasValue && compositeGuids.Contains(p.CompositeGuid.Value)))
                             .ToList();
 
-                        var (profilesWithoutConflict, profilesWithConflict) = CheckForConflicts(profileList, importPms);
+                        var (profilesWithConflict, profilesWithoutConflict) = CheckForConflicts(profileList, importPms);
 
                         result = (profilesWithoutConflict.Cast<TModel>().ToList(), profilesWithConflict.Cast<TModel>().ToList());
 
@@ -124,7 +124,9 @@ namespace SettingsDB.StoreManager
 
                     default:
 
-                        result = CheckForConflicts(importItems);
+                        // CheckForConflicts gives (conflicts, the rest).
+                        var (withConflict, withoutConflict) = CheckForConflicts(importItems);
+                        result = (withoutConflict, withConflict);
 
                         break;
                 }
@@ -224,25 +226,25 @@ namespace SettingsDB.StoreManager
             {
                 case var _ when type == typeof(CompositeSettings):
 
-                    var (compositeWithoutConflict, compositeWItConflict) = CheckForConflicts(listSettings.OfType<CompositeSettings>());
+                    var (compositeWItConflict, compositeWithoutConflict) = CheckForConflicts(listSettings.OfType<CompositeSettings>());
 
                     return (compositeWithoutConflict.Cast<T>().ToList(), compositeWItConflict.Cast<T>().ToList());
 
                 case var _ when type == typeof(PlasticSettings):
 
-                    var (plasticssWithoutConflict, plasticWItConflict) = CheckForConflicts(listSettings.OfType<PlasticSettings>());
+                    var (plasticWItConflict, plasticssWithoutConflict) = CheckForConflicts(listSettings.OfType<PlasticSettings>());
 
                     return (plasticssWithoutConflict.Cast<T>().ToList(), plasticWItConflict.Cast<T>().ToList());
 
                 case var _ when type == typeof(ProfileSettings):
 
-                    var (profilesWithoutConflict, profileWItConflict) = CheckForConflicts(listSettings.OfType<ProfileSettings>().ToList(), listSettings.OfType<PMSettings>().ToList());
+                    var (profileWItConflict, profilesWithoutConflict) = CheckForConflicts(listSettings.OfType<ProfileSettings>().ToList(), listSettings.OfType<PMSettings>().ToList());
 
                     return (profilesWithoutConflict.Cast<T>().ToList(), profileWItConflict.Cast<T>().ToList());
 
                 case var _ when type == typeof(PrinterSettings):
 
-                    var (printersWithoutConflict, printerWItConflict) = CheckForConflicts(listSettings.OfType<PrinterSettings>().ToList(), listSettings.OfType<ExtruderCSettings>().ToList(),
+                    var (printerWItConflict, printersWithoutConflict) = CheckForConflicts(listSettings.OfType<PrinterSettings>().ToList(), listSettings.OfType<ExtruderCSettings>().ToList(),
                         listSettings.OfType<ExtruderPSettings>().ToList(), listSettings.OfType<SlotSettings>().ToList());
 
                     return (printersWithoutConflict.Cast<T>().ToList(), printerWItConflict.Cast<T>().ToList());
