@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Aura.Tests
 {
+    [Collection("SettingsDB")]
     public class LicenseTests
     {
         [Fact]
