@@ -1,3 +1,4 @@
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 
 namespace Aura.Controls

@@ -3,7 +3,7 @@ using Aura.Engine.Util.GeometryBasics;
 using Aura.GuiModels.CodeViewer;
 using Aura.Models.Enums;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Entities.Toolpath;
+using static devDept.Eyeshot.Entities.Toolpath;
 using LayersStruct.PrintLayer;
 using MSClipperLib;
 using System.Collections.Generic;
@@ -419,7 +419,7 @@ namespace Aura.Util
 
 			var progressLabel = "Preparing Rendering Data...";
 
-			var lastSlotType = SlotType.SlotMint;
+			var lastSlotType = SlotType.None;
 			var macroLayerIndex = 0;
 			var extrusionRelative = new IntPoint();
 			var feedRate = 0;

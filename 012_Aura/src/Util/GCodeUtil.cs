@@ -7,7 +7,7 @@ using Aura.Engine.Util;
 using Aura.GuiModels.CodeViewer;
 using Aura.Models.Enums;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Entities.Toolpath;
+using static devDept.Eyeshot.Entities.Toolpath;
 using devDept.Geometry;
 using MSClipperLib;
 
@@ -142,7 +142,7 @@ namespace Aura.Util
             }
             else if (block is ChangeExtruder cex)
             {
-                slotType = cex.CurrentFeederType == FeederType.Pellet ? SlotType.Pellet : SlotType.Filament;
+                slotType = cex.CurrentFeederType == FeederType.PLASTIC ? SlotType.Plastic : SlotType.Composite;
             }
             else
             {
@@ -164,12 +164,12 @@ namespace Aura.Util
                 else if (block is Extrude)
                 {
                     // With slot type None an extrude block draws nothing.
-                    if (slotType == SlotType.Pellet)
+                    if (slotType == SlotType.Plastic)
                     {
                         AddExtrudePBlock(lastPoint, block.CodeLineStartIndex, currentMicroLayer, ref cnt);
 
                     }
-                    else if (slotType == SlotType.Filament)
+                    else if (slotType == SlotType.Composite)
                     {
                         AddExtrudePFBlock(lastPoint, block.CodeLineStartIndex, currentMicroLayer, ref cnt);
                     }
@@ -195,7 +195,7 @@ namespace Aura.Util
                     Point3D start2 = GetPoint3D(moving.Segment.StartPoint), end2 = GetPoint3D(moving.Segment.EndPoint);
                     double speed2 = moving.GetSpeed();
                     int lIndex = currentMicroLayer.MicroLayerIndex - 1;
-                    BlockType movingType = slotType == SlotType.Pellet ? BlockType.MoveP : BlockType.MoveF;
+                    BlockType movingType = slotType == SlotType.Plastic ? BlockType.MoveP : BlockType.MoveF;
                     lastPoint = moving.Segment.EndPoint;
                     currentMicroLayer.Motions.Add(new LinearMotion(start2, end2, motionType.Linear, 0, speed2,
                         block.CodeLineStartIndex.ToString()) { PrintLayer = lIndex, PrintExtrusionRadiusX = 0.4f, PrintExtrusionRadiusY = 0.1f });

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using Aura.Engine.PostProcessor.Blocks;
 using Aura.GuiModels.CodeViewer;
 using Aura.Models.Enums;
-using Aura.ViewModel.Elements;
-using Aura.ViewModel.CodeViewer;
 using devDept;
 using MSClipperLib;
 

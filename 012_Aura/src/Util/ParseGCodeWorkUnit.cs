@@ -78,13 +78,13 @@ namespace Aura.Util
                                 throw new System.Exception($"Invalid value in line: {line}");
                             // Anything other than the exact Pellet name, including an empty value,
                             // is taken as filament.
-                            case { } _ when feederType == FeederType.Pellet.ToString():
-                                var block = new ChangeExtruder(0, FeederType.Pellet, 1, false);
+                            case { } _ when feederType == FeederType.PLASTIC.ToString():
+                                var block = new ChangeExtruder(0, FeederType.PLASTIC, 1, false);
                                 block.SetCodeLinesIndexes(lineIndex, lineIndex);
                                 CodeBlocks.Add(block);
                                 break;
                             default:
-                                var blockFilament = new ChangeExtruder(0, FeederType.Filament, 1, false);
+                                var blockFilament = new ChangeExtruder(0, FeederType.FIBER, 1, false);
                                 blockFilament.SetCodeLinesIndexes(lineIndex, lineIndex);
                                 CodeBlocks.Add(blockFilament);
                                 break;
@@ -119,7 +119,7 @@ namespace Aura.Util
                         {
                             var endPosition = GCodeUtil.GetPointFromCommandString(line, lastPosition);
                             int speed = GCodeUtil.GetIntFromCommandString(line);
-                            var block = new Move(lastPosition, endPosition, speed);
+                            var block = new Move(lastPosition, endPosition, speed, 0, 0);
                             block.SetCodeLinesIndexes(lineIndex, lineIndex);
                             CodeBlocks.Add(block);
                             lastPosition = endPosition;

@@ -21,9 +21,9 @@ namespace Aura.ViewModels
         {
             switch ((ConflictMode)value)
             {
-                case ConflictMode.Rewrite:
+                case ConflictMode.FILL_OLD_FROM_NEW:
                     return false;
-                case ConflictMode.Rename:
+                case ConflictMode.SAVE_OLD_AS_COPY:
                     return true;
                 // Any ConflictMode other than Rewrite or Rename throws.
                 default:
@@ -33,7 +33,7 @@ namespace Aura.ViewModels
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return (bool)value ? ConflictMode.Rename : ConflictMode.Rewrite;
+            return (bool)value ? ConflictMode.SAVE_OLD_AS_COPY : ConflictMode.FILL_OLD_FROM_NEW;
         }
     }
 
@@ -57,7 +57,7 @@ namespace Aura.ViewModels
             var param = (ConflictMode)parameter;
             // Only two modes exist here, so unchecking one picks the other. For example, parameter
             // Rewrite with false gives Rename.
-            var oppositeParam = param == ConflictMode.Rename ? ConflictMode.Rewrite : ConflictMode.Rename;
+            var oppositeParam = param == ConflictMode.SAVE_OLD_AS_COPY ? ConflictMode.FILL_OLD_FROM_NEW : ConflictMode.SAVE_OLD_AS_COPY;
             return bool_val ? param : oppositeParam;
         }
     }
@@ -116,7 +116,7 @@ namespace Aura.ViewModels
                 // Rewrite.
                 var essenceConflict = new EssenseConflict
                 {
-                    ConflictMode = ConflictMode.Rename,
+                    ConflictMode = ConflictMode.SAVE_OLD_AS_COPY,
                     Essence = item
                 };
                 conflicts.Add(essenceConflict);

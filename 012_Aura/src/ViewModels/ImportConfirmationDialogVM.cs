@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using GUILib.Enums;
 using GUILib.Localization;
 using Prism.Commands;
 

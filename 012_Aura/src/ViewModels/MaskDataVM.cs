@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using Aura.Managers.Model;
 using GUILib.Localization;
 using LM;
+using LicenseManager = LM.LicenseManager;
 using LM.Enums;
 using Prism.Commands;
 using SettingsDB.Settings.Profile;

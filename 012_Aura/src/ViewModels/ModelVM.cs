@@ -1,6 +1,7 @@
 using Aura.CORE;
 using Aura.Managers.Model;
 using LM;
+using LicenseManager = LM.LicenseManager;
 using SettingsDB.Settings.Profile;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

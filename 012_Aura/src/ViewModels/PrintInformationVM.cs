@@ -1,4 +1,4 @@
-using SettingsDB.Settings.PrintSettings;
+using Aura.Models.Entities.PrintData;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

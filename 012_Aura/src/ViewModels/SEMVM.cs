@@ -134,11 +134,11 @@ namespace Aura.ViewModels
         /// </summary>
         private bool RemoveEditMaterialCanExecute()
         {
-            if (Model.Material is SettingsDB.Settings.CompositeSettings && !_licenseManager.Edition.HasFlag(LM.Enums.Edition.Dalretec))
+            if (Model.Material is SettingsDB.Settings.CompositeSettings && !_licenseManager.Edition.HasFlag(LM.Enums.Edition.OPEN))
                 return false;
 
-            return Model.Material != null && (_licenseManager.Edition.HasFlag(LM.Enums.Edition.Belmeto)
-                || (_licenseManager.Edition.HasFlag(LM.Enums.Edition.Dalretec)));
+            return Model.Material != null && (_licenseManager.Edition.HasFlag(LM.Enums.Edition.EXT)
+                || (_licenseManager.Edition.HasFlag(LM.Enums.Edition.OPEN)));
         }
 
         private void RemoveMaterialExecuteMethod()

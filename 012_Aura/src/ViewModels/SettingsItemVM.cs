@@ -9,6 +9,7 @@ using Aura.Managers;
 using Aura.Util;
 using GUILib.Localization;
 using LM;
+using LicenseManager = LM.LicenseManager;
 using LM.Enums;
 using Prism.Commands;
 using SettingsDB;
@@ -199,9 +200,9 @@ namespace Aura.ViewModels {
 
 			// Duplicating and exporting both require the full edition flag.
 			DuplicateItemCommand = new DelegateCommand(() => StoreManager.CloneItemSettings(Model, Model.IsTemp, true),
-				() => LicenseManager.Edition.HasFlag(Edition.ANISOFULL));
+				() => LicenseManager.Edition.HasFlag(Edition.OPEN));
 
-			ExportItemCommand = new DelegateCommand(ExportAllItemSettings, () => LicenseManager.Edition.HasFlag(Edition.ANISOFULL));
+			ExportItemCommand = new DelegateCommand(ExportAllItemSettings, () => LicenseManager.Edition.HasFlag(Edition.OPEN));
 
 			ResetItemCommand = new DelegateCommand(() => StoreManager.ResetAll(Model), ResetItemCommandCanExecute);
 			SaveItemCommand = new DelegateCommand(() => StoreManager.FixChanges(Model), SaveItemCommandCanExecute);
@@ -265,7 +266,7 @@ namespace Aura.ViewModels {
 
 			// Without the advanced package nothing is applied, not even the clears; only the
 			// licence error window opens.
-			if (!LicenseManager.EditionPackage.HasFlag(EditionPackage.ADVANCED) && duplicates.Count > 0) { //NOT CAN SAVE ADVANCED SETTINGS -> ERROR
+			if (!LicenseManager.EditionPackage.HasFlag(EditionPackage.OPEN) && duplicates.Count > 0) { //NOT CAN SAVE ADVANCED SETTINGS -> ERROR
 				duplicates.Clear();
 				
 				OpenErrorLicenseWindow(LicenseErrorCode.ErrorSavingAdvancedParameter, null);

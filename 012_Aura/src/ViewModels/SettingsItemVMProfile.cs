@@ -6,8 +6,9 @@ using System.Linq;
 using Aura.Managers;
 using GUILib.Localization;
 using LM;
+using LicenseManager = LM.LicenseManager;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
-using SettingsDB.Interfaces;
 using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;
 using SettingsDB.StoreManager;
@@ -432,19 +433,19 @@ namespace Aura.ViewModels
             // with its localized caption, which is read once at construction.
             InfillTypesCollection = new List<KeyValuePair<InfillType, string>>
             {
-                new KeyValuePair<InfillType, string>(InfillType.Linear,     LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeLine")),
-                new KeyValuePair<InfillType, string>(InfillType.Grid,       LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeGrid")),
-                new KeyValuePair<InfillType, string>(InfillType.Triangular, LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeTriangles")),
-                new KeyValuePair<InfillType, string>(InfillType.Zigzag,     LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeZigZag")),
+                new KeyValuePair<InfillType, string>(InfillType.LINE,     LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeLine")),
+                new KeyValuePair<InfillType, string>(InfillType.GRID,       LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeGrid")),
+                new KeyValuePair<InfillType, string>(InfillType.TRIANGLES, LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeTriangles")),
+                new KeyValuePair<InfillType, string>(InfillType.ZIGZAG,     LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeZigZag")),
                 new KeyValuePair<InfillType, string>(InfillType.Concentric, LocalizationProvider.Instance.GetString("InfillPlasticCellular","TypeConcentric")),
             };
 
 
             SupportInfillTypesCollection = new List<KeyValuePair<SupportInfillType, string>>
             {
-                new KeyValuePair<SupportInfillType, string>(SupportInfillType.Grid, LocalizationProvider.Instance.GetString("Support", "InfillTypeGrid")),
-                new KeyValuePair<SupportInfillType, string>(SupportInfillType.Linear, LocalizationProvider.Instance.GetString("Support", "InfillTypeLine")),
-                new KeyValuePair<SupportInfillType, string>(SupportInfillType.Tree, LocalizationProvider.Instance.GetString("Support", "InfillTypeTree")),
+                new KeyValuePair<SupportInfillType, string>(SupportInfillType.GRID, LocalizationProvider.Instance.GetString("Support", "InfillTypeGrid")),
+                new KeyValuePair<SupportInfillType, string>(SupportInfillType.LINEAR, LocalizationProvider.Instance.GetString("Support", "InfillTypeLine")),
+                new KeyValuePair<SupportInfillType, string>(SupportInfillType.TREE, LocalizationProvider.Instance.GetString("Support", "InfillTypeTree")),
             };
 
             TreeSupportStyleCollection = new List<KeyValuePair<TreeSupportStyle, string>>
@@ -459,20 +460,20 @@ namespace Aura.ViewModels
             // plastic infill text.
             InterfaceSupportInfillTypesCollection = new List<KeyValuePair<InterfaceSupportInfillType, string>>
             {
-                new KeyValuePair<InterfaceSupportInfillType, string>(InterfaceSupportInfillType.Zigzag, LocalizationProvider.Instance.GetString("InfillPlasticCellular", "TypeZigZag")),
+                new KeyValuePair<InterfaceSupportInfillType, string>(InterfaceSupportInfillType.ZIGZAG, LocalizationProvider.Instance.GetString("InfillPlasticCellular", "TypeZigZag")),
             };
 
             AnisogridRibPlacementCollection = new List<KeyValuePair<AnisogridRibPlacement, string>>
             {
-                new KeyValuePair<AnisogridRibPlacement, string>(AnisogridRibPlacement.NearApex,LocalizationProvider.Instance.GetString("ErroInfillFiberrs","RibPlacementTypeNearApex")),
-                new KeyValuePair<AnisogridRibPlacement, string>(AnisogridRibPlacement.Middle  ,LocalizationProvider.Instance.GetString("InfillFiber","RibPlacementTypeMiddle"))
+                new KeyValuePair<AnisogridRibPlacement, string>(AnisogridRibPlacement.NEAR_APEX,LocalizationProvider.Instance.GetString("ErroInfillFiberrs","RibPlacementTypeNearApex")),
+                new KeyValuePair<AnisogridRibPlacement, string>(AnisogridRibPlacement.MIDDLE  ,LocalizationProvider.Instance.GetString("InfillFiber","RibPlacementTypeMiddle"))
             };
 
             FiberPrintOrdersCollection = new List<KeyValuePair<FiberPrintOrder, string>>
             {
-                new KeyValuePair<FiberPrintOrder, string>(FiberPrintOrder.First,LocalizationProvider.Instance.GetString("FiberPrinting","FiberPrintOrderFirst")),
-                new KeyValuePair<FiberPrintOrder, string>(FiberPrintOrder.Last,LocalizationProvider.Instance.GetString("FiberPrinting","FiberPrintOrderLast")),
-                new KeyValuePair<FiberPrintOrder, string>(FiberPrintOrder.BeforeInset0,LocalizationProvider.Instance.GetString("FiberPrinting","FiberPrintOrderBeforeInset0"))
+                new KeyValuePair<FiberPrintOrder, string>(FiberPrintOrder.FiberFirst,LocalizationProvider.Instance.GetString("FiberPrinting","FiberPrintOrderFirst")),
+                new KeyValuePair<FiberPrintOrder, string>(FiberPrintOrder.FiberLast,LocalizationProvider.Instance.GetString("FiberPrinting","FiberPrintOrderLast")),
+                new KeyValuePair<FiberPrintOrder, string>(FiberPrintOrder.FiberBeforeInset0,LocalizationProvider.Instance.GetString("FiberPrinting","FiberPrintOrderBeforeInset0"))
             };
         }
 
@@ -680,8 +681,8 @@ namespace Aura.ViewModels
 
                 // Availability prefers the temporary settings entry and falls back to the stored
                 // one. A material counts as allowed if either exists.
-                var pm = StoreManager.GetPMSettings(Model, material, temp: true) ??
-                         StoreManager.GetPMSettings(Model, material, temp: false);
+                var pm = StoreManager.GetPMSettings(Model, material, isTemp: true) ??
+                         StoreManager.GetPMSettings(Model, material, isTemp: false);
 
                 // Each item added to PMVMs is hooked through PMVMsOnCollectionChanged, because
                 // Initialize subscribes to that handler before calling this method.
@@ -743,8 +744,8 @@ namespace Aura.ViewModels
             _notConcentricShow = Model.InfillPCellularFillType.Total != InfillType.Concentric;
             // The tree-support section and interface support are mutually exclusive. When support
             // generation is on, exactly one of them is true, and when it is off, both are false.
-            _showTreeSupportSection = Model.GenerateSupport.Total && Model.SupportFillType.Total == SupportInfillType.Tree;
-            _hasInterfaceSupport = Model.GenerateSupport.Total && Model.SupportFillType.Total != SupportInfillType.Tree;
+            _showTreeSupportSection = Model.GenerateSupport.Total && Model.SupportFillType.Total == SupportInfillType.TREE;
+            _hasInterfaceSupport = Model.GenerateSupport.Total && Model.SupportFillType.Total != SupportInfillType.TREE;
 
         }
 
@@ -758,8 +759,8 @@ namespace Aura.ViewModels
                     {
                         // GenerateSupport and SupportFillType feed the same two flags, so either
                         // change re-evaluates both.
-                        ShowTreeSupportSection = this.Model.GenerateSupport.Total && this.Model.SupportFillType.Total == SupportInfillType.Tree;
-                        HasInterfaceSupport = Model.GenerateSupport.Total && Model.SupportFillType.Total != SupportInfillType.Tree;
+                        ShowTreeSupportSection = this.Model.GenerateSupport.Total && this.Model.SupportFillType.Total == SupportInfillType.TREE;
+                        HasInterfaceSupport = Model.GenerateSupport.Total && Model.SupportFillType.Total != SupportInfillType.TREE;
                         break;
                     }
 

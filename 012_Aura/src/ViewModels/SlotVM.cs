@@ -1,5 +1,4 @@
 using Prism.Commands;
-using Prism.Events;
 using SettingsDB.Settings;
 using System.Text;
 using System.ComponentModel;

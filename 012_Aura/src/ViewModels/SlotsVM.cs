@@ -1,5 +1,4 @@
 using Aura.CORE.Enums;
-using Prism.Events;
 using SettingsDB.Settings;
 using SettingsDB.StoreManager;
 using SettingsDB.ValueGeneric;

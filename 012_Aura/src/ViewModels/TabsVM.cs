@@ -2,9 +2,9 @@ using Aura.CORE;
 using Aura.ViewModels.SessionVM;
 using Aura.Views;
 using LM;
+using LicenseManager = LM.LicenseManager;
 using LM.Enums;
 using Prism.Commands;
-using Prism.Ioc;
 using SettingsDB.Settings;
 using SettingsDB.StoreManager;
 using System;
@@ -16,8 +16,6 @@ using Newtonsoft.Json;
 using System.Windows.Threading;
 using GUILib.Localization;
 using System.Collections.ObjectModel;
-using GUILib.Helpers;
-using EyeshotUtils.Helpers;
 using System.Runtime.CompilerServices;
 using Aura.ViewModels.WelcomeWindowVMs;
 using Aura.Managers;
@@ -83,13 +81,13 @@ namespace Aura.ViewModels
         {
             if (model == ViewModels.SUPPORT)
                 SelectedTabItem = Tabs.FirstOrDefault(a => a?.VM is SendReportVM);
-            else if (model == ViewModels.PLASTICS && (Edition.HasFlag(Edition.Seeker) || Edition.HasFlag(Edition.OpenSpace)))
+            else if (model == ViewModels.PLASTICS && (Edition.HasFlag(Edition.EXT) || Edition.HasFlag(Edition.OPEN)))
                 SelectedTabItem = Tabs.FirstOrDefault(a => a?.VM is SettingsCollectionPlasticVM);
-            else if (model == ViewModels.COMPOSITES && (Edition.HasFlag(Edition.Seeker) || Edition.HasFlag(Edition.OpenSpace)))
+            else if (model == ViewModels.COMPOSITES && (Edition.HasFlag(Edition.EXT) || Edition.HasFlag(Edition.OPEN)))
                 SelectedTabItem = Tabs.FirstOrDefault(a => a?.VM is SettingsCollectionCompositeVM);
-            else if (model == ViewModels.PRINTERS && (Edition.HasFlag(Edition.Seeker) || Edition.HasFlag(Edition.OpenSpace)))
+            else if (model == ViewModels.PRINTERS && (Edition.HasFlag(Edition.EXT) || Edition.HasFlag(Edition.OPEN)))
                 SelectedTabItem = Tabs.FirstOrDefault(a => a?.VM is SettingsCollectionPrinterVM);
-            else if (model == ViewModels.PROFILES && (Edition.HasFlag(Edition.Seeker) || Edition.HasFlag(Edition.OpenSpace)))
+            else if (model == ViewModels.PROFILES && (Edition.HasFlag(Edition.EXT) || Edition.HasFlag(Edition.OPEN)))
                 SelectedTabItem = Tabs.FirstOrDefault(a => a?.VM is SettingsCollectionProfileVM);
             else if (model == ViewModels.MODELS)
                 SelectedTabItem = Tabs.FirstOrDefault(a => a?.VM is ModelsCollectionVM);

@@ -1,10 +1,8 @@
 using Aura.ViewModels;
-using Prism.Interactivity.InteractionRequest;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Data;
-using GUILib.Errors;
 using Aura.ViewModels;
 using System.Windows;
 

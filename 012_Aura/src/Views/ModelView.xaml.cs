@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Aura.ViewModels;
-using GUILib.Errors;
 
 namespace Aura.Views
 {

@@ -60,35 +60,35 @@ namespace Aura.GuiModels.CodeViewer
     /// returns null.
     /// </summary>
     public CodeViewerGeometryEntity Inset0EntityList => _inset0EntityList ?? ( _inset0EntityList = 
-    new CodeViewerGeometryEntity( EntityType.Perimeter0 ) );
+    new CodeViewerGeometryEntity( EntityType.INSET0 ) );
 
-    public CodeViewerGeometryEntity MicroInfillPlasticEntityList => _microInfillPlasticEntityList ?? ( _microInfillPlasticEntityList = new CodeViewerGeometryEntity( EntityType.MicroInfill ) );
+    public CodeViewerGeometryEntity MicroInfillPlasticEntityList => _microInfillPlasticEntityList ?? ( _microInfillPlasticEntityList = new CodeViewerGeometryEntity( EntityType.MICRO_INFILL_P ) );
 
-    public CodeViewerGeometryEntity OverhangMicroInfillEntityList => _overhangMicroInfillEntityList ?? ( _overhangMicroInfillEntityList = new CodeViewerGeometryEntity( EntityType.OverhangMicroInfill ) );
+    public CodeViewerGeometryEntity OverhangMicroInfillEntityList => _overhangMicroInfillEntityList ?? ( _overhangMicroInfillEntityList = new CodeViewerGeometryEntity( EntityType.OVERHANG_MICRO_INFILL ) );
     
-    public CodeViewerGeometryEntity OverhangSolidInfillEntityList => _overhangSolidInfillEntityList ?? ( _overhangSolidInfillEntityList = new CodeViewerGeometryEntity( EntityType.OverhangSolidInfill ) );
+    public CodeViewerGeometryEntity OverhangSolidInfillEntityList => _overhangSolidInfillEntityList ?? ( _overhangSolidInfillEntityList = new CodeViewerGeometryEntity( EntityType.OVERHANG_SOLID_INFILL ) );
 
-    public CodeViewerGeometryEntity InsetXpEntityList => _insetXpEntityList ?? ( _insetXpEntityList = new CodeViewerGeometryEntity( EntityType.PerimeterXP ) );
+    public CodeViewerGeometryEntity InsetXpEntityList => _insetXpEntityList ?? ( _insetXpEntityList = new CodeViewerGeometryEntity( EntityType.INSET_XP ) );
 
     public CodeViewerGeometryEntity InfillSolidPlasticEntityList => _infillSolidPlasticEntityList ??
-      (_infillSolidPlasticEntityList = new CodeViewerGeometryEntity( EntityType.InfillSolidPlastic ) );
+      (_infillSolidPlasticEntityList = new CodeViewerGeometryEntity( EntityType.INFILL_SOLID_P ) );
 
     public CodeViewerGeometryEntity InfillCellularPlasticEntityList =>
-      _infillCellularPlasticEntityList ?? ( _infillCellularPlasticEntityList = new CodeViewerGeometryEntity( EntityType.InfillCellularPlastic ) );
+      _infillCellularPlasticEntityList ?? ( _infillCellularPlasticEntityList = new CodeViewerGeometryEntity( EntityType.INFILL_CELLULAR_P ) );
 
-    public CodeViewerGeometryEntity InfillInsetXfEntityList => _infillInsetXfEntityList ?? ( _infillInsetXfEntityList = new CodeViewerGeometryEntity( EntityType.InfillXF ) );
+    public CodeViewerGeometryEntity InfillInsetXfEntityList => _infillInsetXfEntityList ?? ( _infillInsetXfEntityList = new CodeViewerGeometryEntity( EntityType.INSET_XF ) );
 
-    public CodeViewerGeometryEntity InfillFiberEntityList => _infillFiberEntityList ?? ( _infillFiberEntityList = new CodeViewerGeometryEntity( EntityType.InfillFiber ) );
+    public CodeViewerGeometryEntity InfillFiberEntityList => _infillFiberEntityList ?? ( _infillFiberEntityList = new CodeViewerGeometryEntity( EntityType.INFILL_FIBER ) );
 
-    public CodeViewerGeometryEntity BrimEntityList => _brimEntityList ?? ( _brimEntityList = new CodeViewerGeometryEntity( EntityType.Brim ) );
+    public CodeViewerGeometryEntity BrimEntityList => _brimEntityList ?? ( _brimEntityList = new CodeViewerGeometryEntity( EntityType.BRIM ) );
 
-    public CodeViewerGeometryEntity SkirtEntityList => _skirtEntityList ?? ( _skirtEntityList = new CodeViewerGeometryEntity( EntityType.Skirt ) );
+    public CodeViewerGeometryEntity SkirtEntityList => _skirtEntityList ?? ( _skirtEntityList = new CodeViewerGeometryEntity( EntityType.SKIRT ) );
 
-    public CodeViewerGeometryEntity SupportThickEntityList => _supportThickEntityList ?? ( _supportThickEntityList = new CodeViewerGeometryEntity( EntityType.SupportThick ) );
+    public CodeViewerGeometryEntity SupportThickEntityList => _supportThickEntityList ?? ( _supportThickEntityList = new CodeViewerGeometryEntity( EntityType.SUPPORT_THICK ) );
     
-    public CodeViewerGeometryEntity SupportInterfaceEntityList => _supportInterfaceEntityList ?? ( _supportInterfaceEntityList = new CodeViewerGeometryEntity( EntityType.SupportInterface ) );
+    public CodeViewerGeometryEntity SupportInterfaceEntityList => _supportInterfaceEntityList ?? ( _supportInterfaceEntityList = new CodeViewerGeometryEntity( EntityType.SUPPORT_INTERFACE ) );
 
-    public CodeViewerGeometryEntity WipeTowerEntityList => _wipeTowerEntityList ?? ( _wipeTowerEntityList = new CodeViewerGeometryEntity( EntityType.WipeTower ) );
+    public CodeViewerGeometryEntity WipeTowerEntityList => _wipeTowerEntityList ?? ( _wipeTowerEntityList = new CodeViewerGeometryEntity( EntityType.WIPE_TOWER ) );
 
     // to set different styles for moves and travels
     

@@ -63,13 +63,13 @@ namespace Aura.ViewModels.DictionariesForVMs
 		/// </summary>
 		public static List<KeyValuePair<InfillType, string>> InfillTypeCollection = new()
 		{
-			new KeyValuePair<InfillType, string>(InfillType.Grid,
+			new KeyValuePair<InfillType, string>(InfillType.GRID,
 				LocalizationProvider.Instance.GetString("InfillPlasticCellular", "TypeGrid")),
-			new KeyValuePair<InfillType, string>(InfillType.Line,
+			new KeyValuePair<InfillType, string>(InfillType.LINE,
 				LocalizationProvider.Instance.GetString("InfillPlasticCellular", "TypeLine")),
-			new KeyValuePair<InfillType, string>(InfillType.Triangles,
+			new KeyValuePair<InfillType, string>(InfillType.TRIANGLES,
 				LocalizationProvider.Instance.GetString("InfillPlasticCellular", "TypeTriangles")),
-			new KeyValuePair<InfillType, string>(InfillType.ZigZag,
+			new KeyValuePair<InfillType, string>(InfillType.ZIGZAG,
 				LocalizationProvider.Instance.GetString("InfillPlasticCellular", "TypeZigZag")),
 			new KeyValuePair<InfillType, string>(InfillType.Concentric,
 				LocalizationProvider.Instance.GetString("InfillPlasticCellular",
@@ -84,11 +84,11 @@ namespace Aura.ViewModels.DictionariesForVMs
 		{
 			new KeyValuePair<PostprocessorType, string>(PostprocessorType.SK3,
 				LocalizationProvider.Instance.GetString("Printer", "SK3")),
-			new KeyValuePair<PostprocessorType, string>(PostprocessorType.Marlin,
+			new KeyValuePair<PostprocessorType, string>(PostprocessorType.MARLIN,
 				LocalizationProvider.Instance.GetString("Printer", "Marlin")),
-			new KeyValuePair<PostprocessorType, string>(PostprocessorType.ProM,
+			new KeyValuePair<PostprocessorType, string>(PostprocessorType.PROM,
 				LocalizationProvider.Instance.GetString("Printer", "ProM")),
-			new KeyValuePair<PostprocessorType, string>(PostprocessorType.Nova,
+			new KeyValuePair<PostprocessorType, string>(PostprocessorType.NOVA,
 				LocalizationProvider.Instance.GetString("Printer", "Nova"))
 		};
 
@@ -98,15 +98,15 @@ namespace Aura.ViewModels.DictionariesForVMs
 		public static List<KeyValuePair<FiberInfillType, string>> FiberInfillTypeCollection { get; } =
 			new()
 			{
-				new KeyValuePair<FiberInfillType, string>(FiberInfillType.Solid,
+				new KeyValuePair<FiberInfillType, string>(FiberInfillType.SOLID,
 					LocalizationProvider.Instance.GetString("InfillFiber", "TypeSolid")),
-				new KeyValuePair<FiberInfillType, string>(FiberInfillType.RombicGrid,
+				new KeyValuePair<FiberInfillType, string>(FiberInfillType.CELLULAR_RHOMBIC,
 					LocalizationProvider.Instance.GetString("InfillFiber", "TypeRombicGrid")),
-				new KeyValuePair<FiberInfillType, string>(FiberInfillType.Isogrid,
+				new KeyValuePair<FiberInfillType, string>(FiberInfillType.CELLULAR_ISOGRID,
 					LocalizationProvider.Instance.GetString("InfillFiber", "TypeIsogrid")),
-				new KeyValuePair<FiberInfillType, string>(FiberInfillType.Anisogrid,
+				new KeyValuePair<FiberInfillType, string>(FiberInfillType.CELLULAR_ANISOGRID,
 					LocalizationProvider.Instance.GetString("InfillFiber", "TypeAnisogrid")),
-				new KeyValuePair<FiberInfillType, string>(FiberInfillType.Tetragrid,
+				new KeyValuePair<FiberInfillType, string>(FiberInfillType.CELLULAR_TETRAGRID,
 					LocalizationProvider.Instance.GetString("InfillFiber", "TypeTetragrid"))
 			};
 
@@ -139,10 +139,10 @@ namespace Aura.ViewModels.DictionariesForVMs
 		public static IDictionary<MaskType, string> MaskTypesNamesDict { get; } =
 			new Dictionary<MaskType, string>
 			{
-				{MaskType.SupportBlocker, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeSupportBlocker")},
-				{MaskType.SupportEnforcer, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeSupportEnforcer")},
-				{MaskType.InternalMask, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeInternalMask")},
-				{MaskType.FullMask, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeFullMask")}
+				{MaskType.SUPPORT_BLOCKER, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeSupportBlocker")},
+				{MaskType.SUPPORT_ENFORCER, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeSupportEnforcer")},
+				{MaskType.INTERNAL_MASK, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeInternalMask")},
+				{MaskType.FULL_MASK, LocalizationProvider.Instance.GetString("MaskAndLayup", "MaskTypeFullMask")}
 			};
 
 		public static List<KeyValuePair<Languages, string>> LanguageDict { get; } =
@@ -162,45 +162,43 @@ namespace Aura.ViewModels.DictionariesForVMs
 	public static class LicenseDictionaries
     {
         /// <summary>
-        /// NeverExpire and, below, Success map to an empty key, meaning no text is shown for them.
+        /// NONE (no flag) and, below, OK map to an empty key, meaning no text is shown for them.
         /// </summary>
         public static readonly Dictionary<LM.Enums.EditionFlag, string> EditionFlagTextDict = new()
         {
-            { LM.Enums.EditionFlag.DevelopersOnly, nameof(Aura.Resources.Localization.Common.EditionFlagDevelopersOnly) },
-            { LM.Enums.EditionFlag.DistributorsOnly, nameof(Aura.Resources.Localization.Common.EditionFlagDistributorsOnly) },
-            { LM.Enums.EditionFlag.LegacyLicense, nameof(Aura.Resources.Localization.Common.EditionFlagLegacyLicense) },
-            { LM.Enums.EditionFlag.TrialLicense, nameof(Aura.Resources.Localization.Common.EditionFlagTrialLicense) },
-            { LM.Enums.EditionFlag.FreeOpenLicense, nameof(Aura.Resources.Localization.Common.EditionFlagFreeOpenLicense) },
-            { LM.Enums.EditionFlag.NeverExpire, string.Empty}
+            { LM.Enums.EditionFlag.DEVELOPER, nameof(Aura.Resources.Localization.Common.EditionFlagDevelopersOnly) },
+            { LM.Enums.EditionFlag.DISTRIBUTOR, nameof(Aura.Resources.Localization.Common.EditionFlagDistributorsOnly) },
+            { LM.Enums.EditionFlag.LEGACY, nameof(Aura.Resources.Localization.Common.EditionFlagLegacyLicense) },
+            { LM.Enums.EditionFlag.TRIAL, nameof(Aura.Resources.Localization.Common.EditionFlagTrialLicense) },
+            { LM.Enums.EditionFlag.OPEN_FREE, nameof(Aura.Resources.Localization.Common.EditionFlagFreeOpenLicense) },
+            { LM.Enums.EditionFlag.NONE, string.Empty}
         };
 
         public static readonly Dictionary<LM.Enums.LicenseActivationResult, string> ActivationResultDict = new()
         {
-            { LM.Enums.LicenseActivationResult.Success, string.Empty },
-            { LM.Enums.LicenseActivationResult.TrialExpired, nameof(Aura.Resources.Localization.Common.LicenseActivationResultTrialExpired) },
-            { LM.Enums.LicenseActivationResult.Fail, nameof(Aura.Resources.Localization.Common.LicenseActivationResultFail) },
-            { LM.Enums.LicenseActivationResult.Suspended, nameof(Aura.Resources.Localization.Common.LicenseActivationResultSuspended) },
-            { LM.Enums.LicenseActivationResult.Expired, nameof(Aura.Resources.Localization.Common.LicenseActivationExpired) }
+            { LM.Enums.LicenseActivationResult.OK, string.Empty },
+            { LM.Enums.LicenseActivationResult.TRIAL_EXPIRED, nameof(Aura.Resources.Localization.Common.LicenseActivationResultTrialExpired) },
+            { LM.Enums.LicenseActivationResult.FAIL, nameof(Aura.Resources.Localization.Common.LicenseActivationResultFail) },
+            { LM.Enums.LicenseActivationResult.LICENSE_SUSPENDED, nameof(Aura.Resources.Localization.Common.LicenseActivationResultSuspended) },
+            { LM.Enums.LicenseActivationResult.LICENSE_EXPIRED, nameof(Aura.Resources.Localization.Common.LicenseActivationExpired) }
         };
 
         /// <summary>
-        /// Plain strings, so no compile-time check applies here. Professional and Advanced share
-        /// the same key.
+        /// Plain strings, so no compile-time check applies here.
         /// </summary>
         public static readonly Dictionary<LM.Enums.Edition, string> EditionNameDict = new()
         {
-            { LM.Enums.Edition.Extended, "AuraEditionExt" },
-            { LM.Enums.Edition.Professional, "AuraEditionNeat" },
-            { LM.Enums.Edition.Advanced, "AuraEditionNeat" },
-            { LM.Enums.Edition.Open, "AuraEditionOpen" }
+            { LM.Enums.Edition.EXT, "AuraEditionExt" },
+            { LM.Enums.Edition.NEAT, "AuraEditionNeat" },
+            { LM.Enums.Edition.OPEN, "AuraEditionOpen" }
         };
 
         public static readonly Dictionary<LM.Enums.LicenseStatus, string> LicenseStatusDict = new()
         {
-            { LM.Enums.LicenseStatus.Suspended, nameof(Aura.Resources.Localization.Common.LicenseStatusSuspended) },
-            { LM.Enums.LicenseStatus.Expired, nameof(Aura.Resources.Localization.Common.LicenseStatusExpired) },
-            { LM.Enums.LicenseStatus.TrialExpired, nameof(Aura.Resources.Localization.Common.LicenseStatusTrialExpired) },
-            { LM.Enums.LicenseStatus.None, nameof(Aura.Resources.Localization.Common.LicenseStatusNone) },
+            { LM.Enums.LicenseStatus.SUSPENDED, nameof(Aura.Resources.Localization.Common.LicenseStatusSuspended) },
+            { LM.Enums.LicenseStatus.EXPIRED, nameof(Aura.Resources.Localization.Common.LicenseStatusExpired) },
+            { LM.Enums.LicenseStatus.TRIAL_EXPIRED, nameof(Aura.Resources.Localization.Common.LicenseStatusTrialExpired) },
+            { LM.Enums.LicenseStatus.NONE, nameof(Aura.Resources.Localization.Common.LicenseStatusNone) },
         };
     }
 }

@@ -45,7 +45,7 @@ namespace Aura.ViewModels.LicenseVMs
 
         public string LicenseID { get; }
 
-        private DemonstrationEdition _demoEdition = DemonstrationEdition.Aura2;
+        private DemonstrationEdition _demoEdition = DemonstrationEdition.OPEN;
         /// <summary>
         /// Changes are ignored unless the edition carries the Educational or Partner flag, so other
         /// editions keep the default Aura2 and never reach the license manager.
@@ -57,7 +57,7 @@ namespace Aura.ViewModels.LicenseVMs
             {
                 // The && binds tighter than ||, so this returns when the value is unchanged or
                 // when neither flag is set.
-                if (_demoEdition == value || !EditionFlag.HasFlag(EditionFlag.Educational) && !EditionFlag.HasFlag(EditionFlag.Partner))
+                if (_demoEdition == value || !EditionFlag.HasFlag(EditionFlag.DEVELOPER) && !EditionFlag.HasFlag(EditionFlag.DISTRIBUTOR))
                     return;
 
                 _demoEdition = value;
@@ -71,11 +71,11 @@ namespace Aura.ViewModels.LicenseVMs
         public static IEnumerable<KeyValuePair<DemonstrationEdition, string>> DemoEditionNamesDict =>
             new List<KeyValuePair<DemonstrationEdition, string>>
             {
-                new KeyValuePair<DemonstrationEdition, string>(DemonstrationEdition.Aura0,
+                new KeyValuePair<DemonstrationEdition, string>(DemonstrationEdition.NEAT,
                     LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionNeat")),
-                new KeyValuePair<DemonstrationEdition, string>(DemonstrationEdition.Aura1,
+                new KeyValuePair<DemonstrationEdition, string>(DemonstrationEdition.EXT,
                     LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionExt")),
-                new KeyValuePair<DemonstrationEdition, string>(DemonstrationEdition.Aura2,
+                new KeyValuePair<DemonstrationEdition, string>(DemonstrationEdition.OPEN,
                     LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionOpen"))
             };
 
@@ -92,7 +92,7 @@ namespace Aura.ViewModels.LicenseVMs
             CloseCommand = new DelegateCommand<Window>(close, a => true);
             // Trial licenses report their expiry from the trial timestamp; all others use the full
             // license timestamp.
-            Timestamp = EditionFlag.HasFlag(EditionFlag.Trial) ? _licenseManager.GetTrialLicenseExpiryTimestamp() :
+            Timestamp = EditionFlag.HasFlag(EditionFlag.TRIAL) ? _licenseManager.GetTrialLicenseExpiryTimestamp() :
                 _licenseManager.GetLicenseExpiryTimestamp();
             // A null id becomes an empty string, so copying to the clipboard never gets null.
             LicenseID = _licenseManager.GetLicenseId() ?? "";

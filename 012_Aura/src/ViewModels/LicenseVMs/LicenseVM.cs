@@ -62,24 +62,24 @@ namespace Aura.ViewModels.LicenseVMs
         {
             switch (_licenseManager.LicenseStatus)
             {
-                case LicenseStatus.Undefined:
-                case LicenseStatus.PremiumExpired:
-                case LicenseStatus.TrialPremiumExpired:
-                case LicenseStatus.TrialError:
+                case LicenseStatus.NONE:
+                case LicenseStatus.EXPIRED:
+                case LicenseStatus.TRIAL_EXPIRED:
+                case LicenseStatus.SUSPENDED:
                     // All unlicensed or failed states share one page and are labeled with the Neat
                     // edition name.
                     CurrentVM = new NotActivatedVM(_licenseManager, OpenActivationMethod, Close, CheckLicense);
                     EditionName = LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionNeat").ToUpper();
                     break;
-                case LicenseStatus.Premium:
+                case LicenseStatus.ACTIVATED:
                     CurrentVM = new ActivatedVM(_licenseManager, OpenDeactivationMethod, Close);
                     // Partner is checked before Educational, so an edition carrying both flags
                     // shows the Open name.
-                    if (_licenseManager.Edition.HasFlag(Edition.Partner))
+                    if (_licenseManager.Edition.HasFlag(Edition.OPEN))
                     {
                         EditionName = LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionOpen").ToUpper();
                     }
-                    else if (_licenseManager.Edition.HasFlag(Edition.Educational))
+                    else if (_licenseManager.Edition.HasFlag(Edition.EXT))
                     {
                         EditionName = LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionExt").ToUpper();
                     }
@@ -88,15 +88,15 @@ namespace Aura.ViewModels.LicenseVMs
                         EditionName = LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionNeat").ToUpper();
                     }
                     break;
-                case LicenseStatus.Trial:
+                case LicenseStatus.TRIAL:
                     // A trial gets the activation method as its action instead of deactivation, so
                     // the button on the activated page leads to full activation.
                     CurrentVM = new ActivatedVM(_licenseManager, OpenActivationMethod, Close);
-                    if (_licenseManager.Edition.HasFlag(Edition.Partner))
+                    if (_licenseManager.Edition.HasFlag(Edition.OPEN))
                     {
                         EditionName = LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionOpen").ToUpper();
                     }
-                    else if (_licenseManager.Edition.HasFlag(Edition.Educational))
+                    else if (_licenseManager.Edition.HasFlag(Edition.EXT))
                     {
                         EditionName = LocalizationProvider.Instance.GetString("AuraInfo", "AuraEditionExt").ToUpper();
                     }
@@ -137,7 +137,7 @@ namespace Aura.ViewModels.LicenseVMs
                 var res = _licenseManager.DeactivateOnline();
                 // On success the license is rechecked, which replaces the page; on failure the
                 // page stays so the message remains visible.
-                if (res == LicenseActivationResult.Success)
+                if (res == LicenseActivationResult.OK)
                 {
                     CheckLicense();
                 }

@@ -36,7 +36,7 @@ namespace Aura.ViewModels.LicenseVMs
             try
             {
                 var res = _licenseManager.ActivateTrial();
-                if (res == LicenseActivationResult.Success)
+                if (res == LicenseActivationResult.OK)
                 {
                     _checkLicense();
                 }

@@ -1,6 +1,5 @@
 using Aura.CORE;
 using Aura.Managers;
-using GUILib;
 using Prism.Commands;
 using System;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using Aura.Managers;
 using LM;
 using LM.Enums;
 using Prism.Commands;
-using Prism.Ioc;
 using System;
 using GUILib.Localization;
 

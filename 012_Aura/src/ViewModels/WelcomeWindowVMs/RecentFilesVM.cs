@@ -1,5 +1,4 @@
 using Aura.CORE;
-using Aura.ViewModels.WpfExtensions;
 using LM.Enums;
 using Prism.Commands;
 using SettingsDB.Settings;
@@ -17,7 +16,6 @@ using GUILib.Localization;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Aura.Util;
-using Aura.Controls.DocumentsControl;
 using System.Windows.Interop;
 using System.Windows;
 

@@ -1,5 +1,7 @@
 using Aura.CORE;
+using Aura.Extensions;
 using LM;
+using LicenseManager = LM.LicenseManager;
 using LM.Enums;
 using Prism.Commands;
 using SettingsDB;
@@ -83,7 +85,7 @@ namespace Aura.ViewModels.WelcomeWindowVMs
 
             // Editions are flags, so several blocks can add files in one load. Each premium folder
             // is nested inside its own edition folder.
-            if (_licenseManager.Edition.HasFlag(Edition.Composer))
+            if (_licenseManager.Edition.HasFlag(Edition.NEAT))
             {
                 var samplesNeatDir = Path.Combine(samplesDir, Global.NeatSamplesDirectory);
                 SampleFiles.AddRange<SampleFileVM>(GetSamplesFromPath(samplesNeatDir, wwCommands));
@@ -94,7 +96,7 @@ namespace Aura.ViewModels.WelcomeWindowVMs
                     SampleFiles.AddRange<SampleFileVM>(GetSamplesFromPath(samplesNeatDir, wwCommands));
                 }
             }
-            if (_licenseManager.Edition.HasFlag(Edition.Seeker))
+            if (_licenseManager.Edition.HasFlag(Edition.EXT))
             {
                 var samplesSeekerDir = Path.Combine(samplesDir, Global.ExtSamplesDirectory);
                 SampleFiles.AddRange<SampleFileVM>(GetSamplesFromPath(samplesSeekerDir, wwCommands));
@@ -104,7 +106,7 @@ namespace Aura.ViewModels.WelcomeWindowVMs
                     SampleFiles.AddRange<SampleFileVM>(GetSamplesFromPath(samplesSeekerDir, wwCommands));
                 }
             }
-            if (_licenseManager.Edition.HasFlag(Edition.OpenSpace))
+            if (_licenseManager.Edition.HasFlag(Edition.OPEN))
             {
                 var samplesOpenDir = Path.Combine(samplesDir, Global.OpenSamplesDirectory);
                 SampleFiles.AddRange<SampleFileVM>(GetSamplesFromPath(samplesOpenDir, wwCommands));

@@ -35,9 +35,9 @@ namespace Aura.ViewModels.WelcomeWindowVMs {
             get {
                 // HasFlag tests each bit on its own, so a status with any of Expired, Check or
                 // Trial set gets the taller area, whatever other flags it also has.
-                if (LicenseStatus.HasFlag(LicenseStatus.Expired) ||
-                       LicenseStatus.HasFlag(LicenseStatus.Check) ||
-                       LicenseStatus.HasFlag(LicenseStatus.Trial))
+                if (LicenseStatus.HasFlag(LicenseStatus.EXPIRED) ||
+                       LicenseStatus.HasFlag(LicenseStatus.SUSPENDED) ||
+                       LicenseStatus.HasFlag(LicenseStatus.TRIAL))
                     return 430;
 
                 return 210;
