@@ -14,7 +14,7 @@ namespace LayersStruct
     using SettingsDB.Models;
     using SettingsDB.Settings.PrintSettings;
     using System.Collections.Generic;
-    using static Aura.Util.Extensions.ListExtension;
+    using Aura.Util.Extensions;
 
     /// <summary>
     /// Each method builds a new instance on every call and caches nothing, so two calls with the

@@ -3,12 +3,13 @@ namespace LayersStruct
     using Aura.Engine.Util.Services;
     using LayersStruct.PPBlocksCollection;
     using LayersStruct.PrintLayer;
+    using MSClipperLib;
     using SettingsDB.Models;
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using static Aura.Util.Extensions.ListExtension;
+    using Aura.Util.Extensions;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public class PrintLayersCollection : IPrintLayersCollection
@@ -100,9 +101,11 @@ namespace LayersStruct
                 // throws.
                 var taskawait = Task.Run(() =>
                 {
+                    // Within a batch each layer's ordering starts where the previous layer ended.
+                    IntPoint lastPoint = collectionBuilder.LastPoint;
                     for (int n = batchStart; n < batchMax; n++)
                     {
-                        layers[n].Prepare(collectionBuilder, cancellationToken);
+                        layers[n].Prepare(collectionBuilder, ref lastPoint, cancellationToken);
                     }
                 }, cancellationToken);
 

@@ -4,6 +4,7 @@ using LayersStruct.PrintLayer;
 using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
 using MSClipperLib;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using SettingsDB.Settings;
 using SettingsDB.Settings.PrintSettings;
 using System.Collections.Generic;
@@ -17,14 +18,14 @@ namespace LayersStruct.PPBlocksCollection
     /// </summary>
     public interface IPPBlocksBuilderHelperWrapper
     {
-        (Move m1, Move m2) ConvertMoveIntoTwoFiber(
+        (Move startMove, Move endMove) ConvertMoveIntoTwoFiber(
             int blockIndex,
             int distFromStartUM,
             bool startWithFiber,
             bool endWithFiber,
             PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter);
 
-        (Move m1, Move m2, Move m3) ConvertMoveIntoThree(
+        (Move firstMove, Move secondMove, Move thirdMove) ConvertMoveIntoThree(
             int blockIndex,
             int distFirstUM,
             int distThirdUM,
@@ -33,7 +34,7 @@ namespace LayersStruct.PPBlocksCollection
             bool thirdWithFiber,
             PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter);
 
-        (int index, int p) GetMoveBlockBefore(int indexFrom, int distUM, List<PPBlock> blocks);
+        (int iMove, int distUM) GetMoveBlockBefore(int indexFrom, int distUM, List<PPBlock> blocks);
 
         /// <summary>
         /// Puts a fiber delay between the block indices indexFrom and indexTo for the given
@@ -141,13 +142,13 @@ namespace LayersStruct.PPBlocksCollection
             List<IPrintIsland> islands,
             SettingsDB.Models.SessionSet sessionSet);
 
-        (List<IGenerateBlocks> generateBlocks, double allTime) PreparePrintIslands(
+        (List<IGenerateBlocks> printQueue, double totalTime) PreparePrintIslands(
             IPPBlocksCollectionBuilder collectionBuilder,
             List<List<List<IGenerateBlocks>>> printIslands,
             ref IntPoint lastPoint,
             CancellationToken cancellationToken = default);
 
-        (List<IGenerateBlocks> generateBlocks, double allTime) PrepareEntities(
+        (List<IGenerateBlocks> queue, double totalTime) PrepareEntities(
             IPPBlocksCollectionBuilder collectionBuilder,
             List<IGenerateBlocks> oneTypeEntitiesInIsland,
             ref IntPoint lastPoint,

@@ -6,8 +6,10 @@ using Aura.Engine.Util.Services;
 using LayersStruct.PrintLayer;
 using MSClipperLib;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using SettingsDB.Settings.PrintSettings;
 using System.Collections.Generic;
+using PrinterState = Aura.Engine.PostProcessor.PrinterState;
 
 namespace LayersStruct.PPBlocksCollection
 {

@@ -19,6 +19,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using PrinterState = Aura.Engine.PostProcessor.PrinterState;
+using FanData = Aura.Models.Entities.PrintData.FanData;
 
 namespace LayersStruct.PPBlocksCollection
 {
@@ -42,7 +44,7 @@ namespace LayersStruct.PPBlocksCollection
             if ( p.CurrentSessionPSEMs != null )
             {
                 result.AddRange( p.CurrentSessionPSEMs.Select( x => new SlotData( x.SlotIndex,
-                                                                                 SlotSlicingType.Plastic,
+                                                                                 SlotSlicingType.PLASTIC,
                                                                                  x.Extruder.OffsetX.Total,
                                                                                  x.Extruder.OffsetY.Total,
                                                                                  x.Extruder.OffsetZ.Total ) ) );
@@ -51,7 +53,7 @@ namespace LayersStruct.PPBlocksCollection
             if ( p.CurrentSessionCSEMs != null )
             {
                 result.AddRange( p.CurrentSessionCSEMs.Select( x => new SlotData( x.SlotIndex,
-                                                                                 SlotSlicingType.Composite,
+                                                                                 SlotSlicingType.COMPOSITE,
                                                                                  x.Extruder.OffsetX.Total,
                                                                                  x.Extruder.OffsetY.Total,
                                                                                  x.Extruder.OffsetZ.Total ) ) );
@@ -762,8 +764,8 @@ namespace LayersStruct.PPBlocksCollection
         }
 
         /// <summary>
-        /// Hiding on exit applies only when printing is leaving an External entity, or staying on
-        /// External, with moves after the last entity marker. It returns the index of the last
+        /// Hiding on exit applies only when printing is leaving an Inset0 entity, or staying on
+        /// Inset0, with moves after the last entity marker. It returns the index of the last
         /// Move.
         /// </summary>
         public static (bool, int?) Inset0HideExitIsEnabled( List<PPBlock> blocks, EntityType prevEntityType, EntityType currEntityType )
@@ -771,14 +773,14 @@ namespace LayersStruct.PPBlocksCollection
             var indexLastMove = blocks.FindLastIndex( p => p is Move );
             var indexLastEntityType = blocks.FindLastIndex( p => p is CurrentEntityType );
 
-            if ( prevEntityType == EntityType.External )
+            if ( prevEntityType == EntityType.INSET0 )
             {
-                if ( currEntityType != EntityType.External && indexLastMove > indexLastEntityType )
+                if ( currEntityType != EntityType.INSET0 && indexLastMove > indexLastEntityType )
                     return (false, null);
             }
             else
             {
-                if ( currEntityType != EntityType.External )
+                if ( currEntityType != EntityType.INSET0 )
                     return (false, null);
 
                 if ( indexLastMove < indexLastEntityType )
@@ -916,7 +918,7 @@ namespace LayersStruct.PPBlocksCollection
             foreach ( var island in islands )
             {
                 var islandEntities = new List<List<IGenerateBlocks>>( );
-                if ( entities.HasFlag( EntityType.CellularInfill ) && sessionSet.InfillPlasticCellularSlot.SlotIndex == slotP.SlotIndex )
+                if ( entities.HasFlag( EntityType.INFILL_CELLULAR_P ) && sessionSet.InfillPlasticCellularSlot.SlotIndex == slotP.SlotIndex )
                 {
                     if ( island.CellularInfills.TrueAny( ) )
                     {
@@ -926,7 +928,7 @@ namespace LayersStruct.PPBlocksCollection
                     }
                 }
 
-                if ( entities.HasFlag( EntityType.Inset ) && sessionSet.InsetPlasticSlot.SlotIndex == slotP.SlotIndex )
+                if ( entities.HasFlag( EntityType.INSET_XP ) && sessionSet.InsetPlasticSlot.SlotIndex == slotP.SlotIndex )
                 {
                     if ( island.InsetsXPlastic.TrueAny( ) )
                     {
@@ -938,28 +940,28 @@ namespace LayersStruct.PPBlocksCollection
 
                 if ( sessionSet.Inset0Slot.SlotIndex == slotP.SlotIndex )
                 {
-                    if ( entities.HasFlag( EntityType.External ) && island.Insets0Plastic != null )
+                    if ( entities.HasFlag( EntityType.INSET0 ) && island.Insets0Plastic != null )
                     {
                         var ex0Entities = new List<IGenerateBlocks>( );
                         ex0Entities.AddRange( island.Insets0Plastic );
                         islandEntities.Add( ex0Entities );
                     }
 
-                    if ( entities.HasFlag( EntityType.MicroInfill ) && island.MicroInfill.TrueAny( ) )
+                    if ( entities.HasFlag( EntityType.MICRO_INFILL_P ) && island.MicroInfill.TrueAny( ) )
                     {
                         var micState = new List<IGenerateBlocks>( );
                         micState.AddRange( island.MicroInfill );
                         islandEntities.Add( micState );
                     }
 
-                    if ( entities.HasFlag( EntityType.MicroInfill ) && island.SolidMicroInfills.TrueAny( ) )
+                    if ( entities.HasFlag( EntityType.MICRO_INFILL_P ) && island.SolidMicroInfills.TrueAny( ) )
                     {
                         var microEntity = new List<IGenerateBlocks>( );
                         microEntity.AddRange( island.SolidMicroInfills );
                         islandEntities.Add( microEntity );
                     }
 
-                    if ( entities.HasFlag( EntityType.OverhangMicroInfill ) && island.OverhangMicroInfill.TrueAny( ) )
+                    if ( entities.HasFlag( EntityType.OVERHANG_MICRO_INFILL ) && island.OverhangMicroInfill.TrueAny( ) )
                     {
                         var microEntity = new List<IGenerateBlocks>( );
                         microEntity.AddRange( island.OverhangMicroInfill );
@@ -967,7 +969,7 @@ namespace LayersStruct.PPBlocksCollection
                     }
                 }
 
-                if ( entities.HasFlag( EntityType.SolidInfill ) && sessionSet.InfillSolidSlot.SlotIndex == slotP.SlotIndex )
+                if ( entities.HasFlag( EntityType.INFILL_SOLID_P ) && sessionSet.InfillSolidSlot.SlotIndex == slotP.SlotIndex )
                 {
                     if ( island.SolidInfills.TrueAny( ) )
                     {
@@ -978,7 +980,7 @@ namespace LayersStruct.PPBlocksCollection
 
                     // Overhang solid infill is nested under the solid-infill slot check, so it
                     // needs that slot to match.
-                    if ( entities.HasFlag( EntityType.OverhangSolidInfill ) && island.OverhangSolidInfill.TrueAny( ) )
+                    if ( entities.HasFlag( EntityType.OVERHANG_SOLID_INFILL ) && island.OverhangSolidInfill.TrueAny( ) )
                     {
                         var infillEntities = new List<IGenerateBlocks>( );
                         infillEntities.AddRange( island.OverhangSolidInfill );
@@ -1000,7 +1002,7 @@ namespace LayersStruct.PPBlocksCollection
             {
                 var islandEntities = new List<List<IGenerateBlocks>>( );
 
-                if ( entities.HasFlag( EntityType.FiberInset ) && slotC.SlotIndex == sessionSet.InsetFiberSlot.SlotIndex )
+                if ( entities.HasFlag( EntityType.INSET_XF ) && slotC.SlotIndex == sessionSet.InsetFiberSlot.SlotIndex )
                 {
                     if ( island.InsetsXFiber.TrueAny( ) )
                     {
@@ -1010,7 +1012,7 @@ namespace LayersStruct.PPBlocksCollection
                     }
                 }
 
-                if ( entities.HasFlag( EntityType.FiberInfill ) && slotC.SlotIndex == sessionSet.InfillFiberSlot.SlotIndex )
+                if ( entities.HasFlag( EntityType.INFILL_FIBER ) && slotC.SlotIndex == sessionSet.InfillFiberSlot.SlotIndex )
                 {
                     if ( island.FiberInfill.TrueAny( ) )
                     {

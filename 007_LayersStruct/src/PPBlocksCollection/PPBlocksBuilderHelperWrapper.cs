@@ -9,6 +9,7 @@ using SettingsDB.Models;
 using MSClipperLib;
 using Aura.Engine.Util.GeometryBasics;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
 
 namespace LayersStruct.PPBlocksCollection

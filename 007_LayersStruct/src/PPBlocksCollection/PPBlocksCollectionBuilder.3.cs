@@ -131,7 +131,7 @@ namespace LayersStruct.PPBlocksCollection
 
     public void ChangeExtruderToNew(ISEMPP newSlot, ISEMPP? oldSlot, bool forceSwitch = false)
     {
-      var feeder = newSlot is SEMPPPlastic ? FeederType.Plastic : FeederType.Composite;
+      var feeder = newSlot is SEMPPPlastic ? FeederType.PLASTIC : FeederType.FIBER;
       // Passes -1 as the old slot index when there is no previous slot.
       var changeExt = blockFactory.CreateChangeExtruder(newSlot.SlotIndex, feeder, oldSlot != null ? oldSlot.SlotIndex : -1, forceSwitch);
       AddBlock(changeExt);

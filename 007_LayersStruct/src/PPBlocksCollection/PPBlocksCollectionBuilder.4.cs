@@ -90,7 +90,7 @@ namespace LayersStruct.PPBlocksCollection
 
 	    public void AddResetExtrusionP(ISEMPPPlastic data)
 	    {
-	        var reset1 = blockFactory.CreateResetExtrusion(data.SlotIndex, FeederType.Plastic);
+	        var reset1 = blockFactory.CreateResetExtrusion(data.SlotIndex, FeederType.PLASTIC);
 
             // Plastic-only slots reset their consumption without adding it to a total, unlike the
             // composite overload below.
@@ -101,7 +101,7 @@ namespace LayersStruct.PPBlocksCollection
 
         public void AddResetExtrusionP(ISEMPPComposite data)
         {
-            var reset1 = blockFactory.CreateResetExtrusion(data.SlotIndex, FeederType.Plastic);
+            var reset1 = blockFactory.CreateResetExtrusion(data.SlotIndex, FeederType.PLASTIC);
 
             PrinterState.ResetAmountPlasticAndAddToTotalBySlotId(data.SlotIndex);
 
@@ -110,7 +110,7 @@ namespace LayersStruct.PPBlocksCollection
 
         public void AddResetExtrusionF(ISEMPPComposite data)
         {
-            var reset2 = blockFactory.CreateResetExtrusion(data.SlotIndex, FeederType.Fiber);
+            var reset2 = blockFactory.CreateResetExtrusion(data.SlotIndex, FeederType.FIBER);
 
             PrinterState.ResetAmountFiberAndAddToTotalBySlotId(data.SlotIndex);
 

@@ -29,7 +29,7 @@ namespace LayersStruct.PPBlocksCollection
         /// <param name="doZHop">Do we need to lift the model print head.</param>
         /// <param name="endPoint">End point for travel.</param>
         /// <param name="travelSpeedXY"> Travel speed in mm / min. </param>
-        public void AddTravel(ISEMPP slot, IntPoint endPoint, bool doZHop, int? travelSpeedXY = null)
+        public void AddTravel(ISEMPP slot, IntPoint endPoint, bool doZHop = false, int? travelSpeedXY = null)
         {
             var saveLastPoint = new IntPoint();
             var currentSegment = new Segment { StartPoint = new IntPoint(LastPoint), EndPoint = new IntPoint(endPoint) };
@@ -297,7 +297,7 @@ namespace LayersStruct.PPBlocksCollection
                     AddTravel(slotP, end.Value, false);
             }
 
-            if (retractOnLayerChange && PrinterState.CurrentEntityType == EntityType.Infill)
+            if (retractOnLayerChange && PrinterState.CurrentEntityType == EntityType.INSET0)
             {
                 enter = builderHelper.GetInset0HideEnter(slotP, layerContours[CurrentLayer], polygon,
                     currentSegment);

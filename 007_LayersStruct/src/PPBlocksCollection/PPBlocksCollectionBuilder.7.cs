@@ -10,6 +10,7 @@ using MSClipperLib;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using LayersStruct.Util;
+using Constants = LayersStruct.Util.Constants;
 
 
 namespace LayersStruct.PPBlocksCollection
@@ -223,7 +224,7 @@ namespace LayersStruct.PPBlocksCollection
                     cutFlag = true;
                     // After a cut, the running limit starts from the rounded finish minimum, and a
                     // slow zone is armed.
-                    minSpeed = (int)Math.Round(fiberFinishMinLimitSpeed);
+                    minSpeed = (int)Math.Round((double)fiberFinishMinLimitSpeed);
                     slowLength = fiberSlowLength;
                 }
             }

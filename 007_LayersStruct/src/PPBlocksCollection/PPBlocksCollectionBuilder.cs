@@ -14,6 +14,7 @@ using SettingsDB;
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;
 using TimeSpan = System.TimeSpan;
+using PrinterState = Aura.Engine.PostProcessor.PrinterState;
 
 namespace LayersStruct.PPBlocksCollection
 {

@@ -11,6 +11,7 @@ using LayersStruct.PPBlocksCollection;
 using LayersStruct.PrintLayerFirst;
 using MSClipperLib;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using Aura.Engine.Util;
 
 namespace LayersStruct.PrintLayer
@@ -53,7 +54,7 @@ namespace LayersStruct.PrintLayer
                     // insets, even if a fibre preparation object exists.
                     if (collectionBuilder.HasReinforcedInfills || collectionBuilder.HasReinforcedInsets)
                     {
-                        collectionBuilder.AddCurrentEntityType(EntityType.FiberPreparation);
+                        collectionBuilder.AddCurrentEntityType(EntityType.FIBER_PREPARATION);
                         _blocksBuilderHelper.ChangeExtruderIfNeed(_sessionSet.InsetFiberSlot, null, collectionBuilder);
                         _blocksBuilderHelper.ChangeFanSpeedIfNeed
                             (_sessionSet.InsetFiberSlot, collectionBuilder, _fiberPreparation, AbsoluteZUM, PrintTime);
@@ -64,7 +65,7 @@ namespace LayersStruct.PrintLayer
                 }
                 if (ModelSkirt != null)
                 {
-                    collectionBuilder.AddCurrentEntityType(EntityType.Skirt);
+                    collectionBuilder.AddCurrentEntityType(EntityType.SKIRT);
                     _blocksBuilderHelper.ChangeExtruderIfNeed(_sessionSet.SkirtSlot, null, collectionBuilder);
                     _blocksBuilderHelper.ChangeFanSpeedIfNeed
                         (_sessionSet.SkirtSlot, collectionBuilder, ModelSkirt, AbsoluteZUM, PrintTime);
@@ -72,7 +73,7 @@ namespace LayersStruct.PrintLayer
                 }
                 if (ModelBrim != null)
                 {
-                    collectionBuilder.AddCurrentEntityType(EntityType.Brim);
+                    collectionBuilder.AddCurrentEntityType(EntityType.BRIM);
                     _blocksBuilderHelper.ChangeExtruderIfNeed(_sessionSet.BrimSlot, null, collectionBuilder);
                     _blocksBuilderHelper.ChangeFanSpeedIfNeed
                         (_sessionSet.BrimSlot, collectionBuilder, ModelBrim, AbsoluteZUM, PrintTime);
@@ -124,7 +125,7 @@ namespace LayersStruct.PrintLayer
             // extruder change before its islands.
             if (SupportThick != null && SupportThick.Any())
             {
-                collectionBuilder.AddCurrentEntityType(EntityType.SupportThick);
+                collectionBuilder.AddCurrentEntityType(EntityType.SUPPORT_THICK);
                 _blocksBuilderHelper.ChangeExtruderIfNeed(_sessionSet.SupportSlot, _wipeTower, collectionBuilder);
                 foreach (ISupportIsland thick in SupportThick)
                 {
@@ -138,7 +139,7 @@ namespace LayersStruct.PrintLayer
 
             if (SupportThin != null && SupportThin.Any())
             {
-                collectionBuilder.AddCurrentEntityType(EntityType.SupportThin);
+                collectionBuilder.AddCurrentEntityType(EntityType.SUPPORT_THIN);
                 _blocksBuilderHelper.ChangeExtruderIfNeed(_sessionSet.SupportSlot, _wipeTower, collectionBuilder);
                 foreach (ISupportIsland thin in SupportThin)
                 {
@@ -150,7 +151,7 @@ namespace LayersStruct.PrintLayer
 
             if (SupportInterface != null && SupportInterface.Any())
             {
-                collectionBuilder.AddCurrentEntityType(EntityType.SupportInterface);
+                collectionBuilder.AddCurrentEntityType(EntityType.SUPPORT_INTERFACE);
                 _blocksBuilderHelper.ChangeExtruderIfNeed(_sessionSet.InterfaceSupportSlot, _wipeTower, collectionBuilder);
                 foreach (ISupportIsland interf in SupportInterface)
                 {
@@ -172,23 +173,23 @@ namespace LayersStruct.PrintLayer
                         // implements several of these interfaces gets several entity-type markers,
                         // and the last match wins.
                         if (entity is IInset0Plastic)
-                            collectionBuilder.AddCurrentEntityType(EntityType.Inset0Plastic);
+                            collectionBuilder.AddCurrentEntityType(EntityType.INSET0);
                         if (entity is IMicroInfill)
-                            collectionBuilder.AddCurrentEntityType(EntityType.MicroInfill);
+                            collectionBuilder.AddCurrentEntityType(EntityType.MICRO_INFILL_P);
                         if (entity is IOverhangMicroInfill)
-                            collectionBuilder.AddCurrentEntityType(EntityType.OverhangInfill);
+                            collectionBuilder.AddCurrentEntityType(EntityType.OVERHANG_MICRO_INFILL);
                         if (entity is IOverhangSolidInfill)
-                            collectionBuilder.AddCurrentEntityType(EntityType.OverhangSolidInfill);
+                            collectionBuilder.AddCurrentEntityType(EntityType.OVERHANG_SOLID_INFILL);
                         if (entity is IInsetXPlastic)
-                            collectionBuilder.AddCurrentEntityType(EntityType.InsetXPlastic);
+                            collectionBuilder.AddCurrentEntityType(EntityType.INSET_XP);
                         if (entity is ISolidInfill)
-                            collectionBuilder.AddCurrentEntityType(EntityType.SolidInfill);
+                            collectionBuilder.AddCurrentEntityType(EntityType.INFILL_SOLID_P);
                         if (entity is ICellularInfill)
-                            collectionBuilder.AddCurrentEntityType(EntityType.CellularInfill);
+                            collectionBuilder.AddCurrentEntityType(EntityType.INFILL_CELLULAR_P);
                         if (entity is IInsetXFiber)
-                            collectionBuilder.AddCurrentEntityType(EntityType.InsetXFiber);
+                            collectionBuilder.AddCurrentEntityType(EntityType.INSET_XF);
                         if (entity is IFiberInfill)
-                            collectionBuilder.AddCurrentEntityType(EntityType.FiberInfill);
+                            collectionBuilder.AddCurrentEntityType(EntityType.INFILL_FIBER);
 
                         _blocksBuilderHelper.ChangeFanSpeedIfNeed
                             (extruderEntities.Extruder, collectionBuilder, entity, AbsoluteZUM, PrintTime);

@@ -9,6 +9,7 @@ using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
 using LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
 using MSClipperLib;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using SettingsDB.Settings.PrintSettings;
 using Aura.Engine.Util;
 
@@ -27,6 +28,7 @@ namespace LayersStruct.PrintLayer
             , CancellationToken cancellationToken = default(CancellationToken)
         )
         {
+            _collectionBuilder = collectionBuilder;
             bool isReinforced = collectionBuilder.HasReinforcedInfills || collectionBuilder.HasReinforcedInsets;
             double totalTimeSlowdown = 0;
             // Only models with at least one island contribute; their island lists are flattened
@@ -94,28 +96,28 @@ namespace LayersStruct.PrintLayer
 
                 if (LayerIndex == 0)
                 {
-                    // Only tower segments that end at this layer's Z are kept. On layer 0 they are
-                    // timed at first-layer speed and the brim is added.
+                    // The tower loops are built once at Z 0; each layer prints a copy raised to its
+                    // own Z. On layer 0 they are timed at first-layer speed and the brim is added.
                     WTPrintPolygons = _wipeTower.PrintPolygons.Clone();
-                    WTPrintPolygons.ForEach(l => l.RemoveAll(p => p.ActualSegment.TargetPoint.Z != AbsoluteZUM));
+                    WTPrintPolygons.ForEach(l => l.SetZ(AbsoluteZUM));
                     WTPrintPolygonsBrim = _wipeTower.Brim.Clone();
-                    WTPrintPolygonsBrim.ForEach(l => l.RemoveAll(p => p.ActualSegment.TargetPoint.Z != AbsoluteZUM));
+                    WTPrintPolygonsBrim.ForEach(l => l.SetZ(AbsoluteZUM));
                     totalTimeSlowdown += collectionBuilder.GetTimeForSegments(WTPrintPolygons, _sessionSet.Profile.FLSpeed);
                     totalTimeSlowdown += collectionBuilder.GetTimeForSegments(WTPrintPolygonsBrim, _sessionSet.Profile.FLSpeed);
                 }
                 else
                 {
                     WTPrintPolygons = _wipeTower.PrintPolygons.Clone();
-                    WTPrintPolygons.ForEach(l => l.RemoveAll(p => p.ActualSegment.TargetPoint.Z != AbsoluteZUM));
+                    WTPrintPolygons.ForEach(l => l.SetZ(AbsoluteZUM));
                     totalTimeSlowdown += collectionBuilder.GetTimeForSegments(WTPrintPolygons, _sessionSet.Profile.Inset0Speed);
                 }
             }
 
-            // ExtrudersEntities is rebuilt on every call. With FiberPrintOrder None, fibre
+            // ExtrudersEntities is rebuilt on every call. With FiberPrintOrder FiberFirst, fibre
             // entities go in before the plastic shells.
             ExtrudersEntities = new List<ExtruderEntities>();
             if (isReinforced)
-                if (_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.None)
+                if (_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.FiberFirst)
                     totalTimeSlowdown += FillExtrudersEntity(islands, ref lastPointRef);
 
             List<ISEMPPPlastic> generalExtruders;
@@ -126,14 +128,14 @@ namespace LayersStruct.PrintLayer
                 // leads the shell block. On later layers the inset plastic slot takes that place.
                 ISEMPPPlastic inset0Slot = _sessionSet.Inset0Slot;
                 generalExtruders = _sessionSet.CurrentSessionPSEMs
-                    .Where(slot => slot.EntityType.HasFlag(EntityType.Inset0Plastic)).ToList();
+                    .Where(slot => slot.EntityType.HasFlag(EntityType.INSET0)).ToList();
                 generalExtruders.Insert(0, inset0Slot);
             }
             else
             {
                 ISEMPPPlastic insetPlasticSlot = _sessionSet.InsetPlasticSlot;
                 generalExtruders = _sessionSet.CurrentSessionPSEMs
-                    .Where(slot => slot.EntityType.HasFlag(EntityType.InsetXPlastic)).ToList();
+                    .Where(slot => slot.EntityType.HasFlag(EntityType.INSET_XP)).ToList();
                 generalExtruders.Insert(0, insetPlasticSlot);
             }
 
@@ -141,18 +143,18 @@ namespace LayersStruct.PrintLayer
             // also appears in the filtered list.
             generalExtruders = generalExtruders.Distinct().ToList();
 
-            EntityType insetForExtruders = EntityType.MicroInfill | EntityType.InsetXPlastic | EntityType.SolidInfill
-                                           | EntityType.CellularInfill | EntityType.OverhangInfill
-                                           | EntityType.OverhangSolidInfill;
+            EntityType insetForExtruders = EntityType.MICRO_INFILL_P | EntityType.INSET_XP | EntityType.INFILL_SOLID_P
+                                           | EntityType.INFILL_CELLULAR_P | EntityType.OVERHANG_MICRO_INFILL
+                                           | EntityType.OVERHANG_SOLID_INFILL;
             if (isReinforced)
             {
-                // With ShellBeforeAndAfterFiber, Inset0 is left out of this pass and printed in a
+                // With FiberBeforeInset0, Inset0 is left out of this pass and printed in a
                 // separate pass after the fibre.
-                if (_sessionSet.Profile.FiberPrintOrder != FiberPrintOrder.ShellBeforeAndAfterFiber)
-                    insetForExtruders |= EntityType.Inset0Plastic;
+                if (_sessionSet.Profile.FiberPrintOrder != FiberPrintOrder.FiberBeforeInset0)
+                    insetForExtruders |= EntityType.INSET0;
             }
             else
-                insetForExtruders |= EntityType.Inset0Plastic;
+                insetForExtruders |= EntityType.INSET0;
 
             // Fill shell extruder block
             // generalExtruders[0] - that extruder uses then we print inset0
@@ -160,17 +162,17 @@ namespace LayersStruct.PrintLayer
             totalTimeSlowdown += FillGeneralExtrudersBlock(generalExtruders, insetForExtruders,
                 islands, ref lastPointRef);
 
-            // With ShellBeforeFiber or ShellBeforeAndAfterFiber, fibre entities are added after
+            // With FiberLast or FiberBeforeInset0, fibre entities are added after
             // the plastic shells.
             if (isReinforced)
-                if ((_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.ShellBeforeAndAfterFiber)
-                    || (_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.ShellBeforeFiber))
+                if ((_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.FiberBeforeInset0)
+                    || (_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.FiberLast))
                     totalTimeSlowdown += FillExtrudersEntity(islands, ref lastPointRef);
 
             if (collectionBuilder.HasReinforcedInfills || collectionBuilder.HasReinforcedInsets)
-                if (_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.ShellBeforeAndAfterFiber)
+                if (_sessionSet.Profile.FiberPrintOrder == FiberPrintOrder.FiberBeforeInset0)
                     totalTimeSlowdown += FillGeneralExtrudersBlock(generalExtruders, 
-                        EntityType.Inset0Plastic, islands, ref lastPointRef);
+                        EntityType.INSET0, islands, ref lastPointRef);
 
             // This is the unslowed sum. GenerateBlocksToCollection later divides it by the slow
             // coefficient.

@@ -52,7 +52,7 @@ namespace LayersStruct.PrintLayerFirst
             var segments = new List<Segment> { Segment };
 #pragma warning disable CS0612 // Тип или член устарел
             collectionBuilder.AddMovePolygon(_lineSlot, segments, new List<Segment>() { _tail },
-                _session.Profile.InsetXFExtrusionFilamentPerMMFL, _session.Profile.InsetXFExtrusionFiberPerMM);
+                _session.Profile.InsetXFExtrusionFilamentPerMMFL, _session.Profile.InsetXFExtrusionFiberPerMM, 1d);
 #pragma warning restore CS0612 // Тип или член устарел
         }
 
@@ -72,5 +72,8 @@ namespace LayersStruct.PrintLayerFirst
 
         public bool NeedOverrideFanSpeed() => false;
         public int GetFanSpeed() => 0;
+
+        // The priming line is always printed from its start.
+        public IntPoint GetClosestStartPoint(IntPoint lastPoint, CancellationToken token = default) => Segment.StartPoint;
     }
 }

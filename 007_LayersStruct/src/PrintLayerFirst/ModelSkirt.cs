@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
+using Aura.Engine.Util;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.PolygonOptimizer;
 using Aura.Engine.Util.Services;
@@ -77,5 +78,16 @@ namespace LayersStruct.PrintLayerFirst
 
         public bool NeedOverrideFanSpeed() => false;
         public int GetFanSpeed() => 0;
+
+        public IntPoint GetClosestStartPoint(IntPoint lastPoint, CancellationToken token = default)
+        {
+            // Prepare orders the loops by closest point, so the start is the closest point of any
+            // loop. With no loops the current position is returned unchanged.
+            if (!SkirtLoops.TrueAny())
+                return lastPoint;
+
+            return new PolygonOptimizer().GetClosestPoint(PolygonHelper.MakeAHugeMess(SkirtLoops),
+                PolygonOptimizer.GetPointByClosestPoint, lastPoint);
+        }
     }
 }

@@ -88,5 +88,17 @@ namespace SettingsDB.Settings
     /// </summary>
     public interface IMaterial : IBaseSettingsWithName
     {
+        ValueGeneric.ValueSimple<bool> EnablePrintCooling { get; }
+        int FirstLayersHeightUM { get; }
+        ValueGeneric.ValueMaxMin<int> TemperaturePrint { get; }
+        ValueGeneric.ValueMaxMin<int> TemperatureOnFLs { get; }
+        ValueGeneric.ValueSimple<bool> EnablePreheat { get; }
+        ValueGeneric.ValueMaxMin<double> ExtraLengthPOnToolChange { get; }
+        ValueGeneric.ValueMaxMin<double> RetractionLengthOnTravel { get; }
+        ValueGeneric.ValueMaxMin<int> TemperaturePreheat { get; }
+        ValueGeneric.ValueMaxMin<int> TemperatureWait { get; }
+        ValueGeneric.ValueMaxMin<int> BedTemperature { get; }
+        ValueGeneric.ValueMaxMin<int> BedTemperatureOnFLs { get; }
+        ValueGeneric.ValueMaxMin<int> ChamberTemperature { get; }
     }
 }

@@ -23,6 +23,8 @@ namespace SettingsDB.Settings.PrintSettings
 
         PlasticSettings Plastic { get; }
 
+        Aura.Models.Enums.EntityType EntityType { get; }
+
     }
 
     /// <summary>

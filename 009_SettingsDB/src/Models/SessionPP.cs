@@ -1,3 +1,4 @@
+using Aura.Models.Enums;
 using LM.Enums;
 using SettingsDB.Settings;
 using SettingsDB.Settings.PrintSettings;
@@ -97,6 +98,13 @@ namespace SettingsDB.Models
             if (session.BrimSlot != null) BrimSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.BrimSlot.Slot.SlotIndex.Total));
 
             if (session.SkirtSlot != null) SkirtSlot = CurrentSessionPSEMs.Single(s => s.SlotIndex.Equals(session.SkirtSlot.Slot.SlotIndex.Total));
+
+            // Each plastic slot prints the entities of the roles it holds.
+            foreach (var (slot, entities) in new[] { (Inset0Slot, EntityType.INSET0 | EntityType.MICRO_INFILL_P), (InsetPlasticSlot, EntityType.INSET_XP),
+                         (InfillSolidSlot, EntityType.INFILL_SOLID_P), (InfillPlasticCellularSlot, EntityType.INFILL_CELLULAR_P),
+                         (SupportSlot, EntityType.SUPPORT_THICK | EntityType.SUPPORT_THIN), (InterfaceSupportSlot, EntityType.SUPPORT_INTERFACE),
+                         (BrimSlot, EntityType.BRIM), (SkirtSlot, EntityType.SKIRT) })
+                if (slot is SEMPPPlastic plastic) plastic.EntityType |= entities;
 
             //Casting composite slots
             if (session.InsetFiberSlot != null) InsetFiberSlot = CurrentSessionCSEMs.Single(s => s.SlotIndex.Equals(session.InsetFiberSlot.Slot.SlotIndex.Total));

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Aura.Models.Enums;
 using Newtonsoft.Json;
 using SettingsDB.Models;
 
@@ -49,6 +51,28 @@ namespace SettingsDB.Settings.PrintSettings
         {
             get { return _extruderIndex; }
             private set { _extruderIndex = value; }
+        }
+
+        /// <summary>
+        /// The entities this slot prints in the session (the roles SessionPP gives it).
+        /// </summary>
+        public EntityType EntityType { get; set; }
+
+        /// <summary>
+        /// Compares slots by the extruder they print with, so that slots of one extruder count once.
+        /// </summary>
+        public static IEqualityComparer<ISEMPPPlastic> ExtruderComparer { get; } = new ExtruderEqualityComparer();
+
+        private sealed class ExtruderEqualityComparer : IEqualityComparer<ISEMPPPlastic>
+        {
+            public bool Equals(ISEMPPPlastic x, ISEMPPPlastic y)
+            {
+                if (ReferenceEquals(x, y)) return true;
+                if (x is null || y is null) return false;
+                return x.ExtruderP.GUID == y.ExtruderP.GUID && x.ExtruderP.IsTemp == y.ExtruderP.IsTemp;
+            }
+
+            public int GetHashCode(ISEMPPPlastic obj) => obj.ExtruderP.GUID.GetHashCode();
         }
 
         public int Temperature

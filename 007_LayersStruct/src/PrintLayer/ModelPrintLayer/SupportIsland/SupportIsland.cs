@@ -9,6 +9,7 @@ using Aura.Engine.Util.Services;
 using LayersStruct.PPBlocksCollection;
 using MSClipperLib;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;
 

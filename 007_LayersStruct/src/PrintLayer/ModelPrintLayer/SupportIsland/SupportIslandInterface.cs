@@ -1,6 +1,7 @@
 using Aura.Engine.Util.PolygonOptimizer;
 using SettingsDB.Models;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 
 namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
 {

@@ -4,6 +4,7 @@ using Aura.Engine.Util;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.PolygonOptimizer;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using SettingsDB.Models;
 
 namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
@@ -18,7 +19,7 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
       {
          SlotP = SessionSet.SupportSlot;
 
-         _entityType = EntityType.SUPPORT_REGULAR;
+         _entityType = EntityType.SUPPORT_THICK;
          _extrusionWidthUM = SessionSet.Profile.SupportEWUMRegular;
 
          if (layerIndex == 0)

@@ -1,5 +1,6 @@
 using SettingsDB.Models;
 using SettingsDB.Enums;
+using Aura.Models.Enums;
 using Aura.Engine.Util.PolygonOptimizer;
 
 namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using Aura.Engine.Util;
-using Aura.Engine.Util.Attributes;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.PolygonOptimizer;
 using Aura.Engine.Util.Services;

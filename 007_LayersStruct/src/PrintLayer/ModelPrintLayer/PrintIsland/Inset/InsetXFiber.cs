@@ -6,7 +6,6 @@ using System.Threading;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.PolygonOptimizer;
 using Aura.Engine.Util.Services;
-using Aura.Util.Extensions;
 using LayersStruct.PPBlocksCollection;
 using MSClipperLib;
 using SettingsDB.Models;

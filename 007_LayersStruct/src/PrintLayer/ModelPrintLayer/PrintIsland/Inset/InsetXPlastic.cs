@@ -82,12 +82,12 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset
             if (LayerIndex == 0)
             {
                 speed = _sessionSet.Profile.FLSpeed;
-                ewumList = _sessionSet.Profile.InsetXPEWUMFL;
+                ewumList = new List<int> { _sessionSet.Profile.InsetXPEWUMFL };
             }
             else
             {
                 speed = _sessionSet.Profile.InsetXPSpeed;
-                ewumList = _sessionSet.Profile.InsetXPEWUM;
+                ewumList = new List<int> { _sessionSet.Profile.InsetXPEWUM };
             }
 
             _preparedPolygon = new List<List<Segment>>();
