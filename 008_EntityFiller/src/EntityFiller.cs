@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Aura.Engine.Util;
 using Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura.Engine.Util.GeometryBasics.InfillHelper;
 using LayersStruct;
 using LayersStruct.PrintLayer;
 using LayersStruct.PrintLayer.ModelPrintLayer;
@@ -12,6 +13,7 @@ using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 using LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
 using LayersStruct.PrintLayerFirst;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using SettingsDB.Settings;
@@ -212,7 +214,7 @@ namespace EntityFiller
             {
                 IFiberInfill fiberInfill = null;
                 // Every type other than Solid falls back to the cellular fiber infill.
-                if (_fiberType == FiberInfillType.Solid)
+                if (_fiberType == FiberInfillType.SOLID)
                 {
                     fiberInfill = _factory.CreateFiberInfillSolid(SessionSet, _helpers.PolygonOptimizer, _absoluteZUM, _layerIndex);
                 }
@@ -257,13 +259,13 @@ namespace EntityFiller
 
             // The plastic cellular extrusion width is read even for solid fiber, so it is passed
             // to FiberInfillData as the second width next to the fiber solid width.
-            long ewum = SessionSet.Profile.InfillPCellularEWUM;
-            long ewumLocal = SessionSet.Profile.InfillFSolidEWUM;
+            int ewum = SessionSet.Profile.InfillPCellularEWUM;
+            int ewumLocal = SessionSet.Profile.InfillFSolidEWUM;
             // The fiber cut distance plus a fixed 5000 um margin gives the minimum distance value
             // passed to the fiber helper, e.g. a 12000 um cut distance yields 17000 um; the cast
             // assumes the fiber slot always holds an ExtruderCSettings and throws
             // InvalidCastException otherwise.
-            long dd = ((ExtruderCSettings)SessionSet.InfillFiberSlot.Extruder).CutDistanceUM + 5000;
+            int dd = ((ExtruderCSettings)SessionSet.InfillFiberSlot.Extruder).CutDistanceUM + 5000;
             int infillFSolidExtendIntoPerimetersUM = sessionSet.Profile.InfillFSolidExtendIntoPerimetersUM;
             // The solid fiber angles come from the profile; the rhombic producer instead takes its
             // two rib angles from separate settings.
@@ -291,16 +293,16 @@ namespace EntityFiller
 
 			// The plastic width comes from the cellular plastic setting, while the local width
 			// below comes from the fiber cellular setting.
-			long ewum = SessionSet.Profile.InfillPCellularEWUM;
-			long ewumLocal = SessionSet.Profile.InfillFCellularEWUM;
+			int ewum = SessionSet.Profile.InfillPCellularEWUM;
+			int ewumLocal = SessionSet.Profile.InfillFCellularEWUM;
 			// Same rule as the solid producer: the fiber cut distance plus a 5000 um margin, and
 			// the fiber slot must hold an ExtruderCSettings or the cast throws.
-			long dd = ((ExtruderCSettings)SessionSet.InfillFiberSlot.Extruder).CutDistanceUM + 5000;
+			int dd = ((ExtruderCSettings)SessionSet.InfillFiberSlot.Extruder).CutDistanceUM + 5000;
 			int infillFCellularExtendIntoPerimetersUM = sessionSet.Profile.InfillFCellularExtendIntoPerimetersUM;
 
-			long fillDensity = sessionSet.Profile.InfillFRhombicFillDensity;
-			double firstLayerAngle = sessionSet.Profile.InfillFRhombicFirstRibAngle;
-			double secondLayerAngle = sessionSet.Profile.InfillFRhombicSecondRibAngle;
+			int fillDensity = sessionSet.Profile.InfillFRhombicFillDensity;
+			int firstLayerAngle = sessionSet.Profile.InfillFRhombicFirstRibAngle;
+			int secondLayerAngle = sessionSet.Profile.InfillFRhombicSecondRibAngle;
 
 			// A zero density means no rhombic grid, so the result matches the empty-area case and
 			// the caller gets (null, null).

@@ -1,7 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura.Engine.Util.GeometryBasics.InfillHelper;
 using EntityFiller.MicroLayer;
 using LayersStruct;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using Slicer;
@@ -73,15 +75,15 @@ namespace EntityFiller
             // producer it selects.
             switch (fiberType)
             {
-                case FiberInfillType.Solid:
+                case FiberInfillType.SOLID:
                     return entityFillerFactory.CreateFiberInfillProducerSolid(sessionSet, layerStructFactory, helpers, absoluteZUM, layerIndex, fiberType);
-                case FiberInfillType.Rhombic:
+                case FiberInfillType.CELLULAR_RHOMBIC:
                     return entityFillerFactory.CreateFiberInfillProducerCellularRhombic(sessionSet, layerStructFactory, helpers, absoluteZUM, layerIndex, fiberType);
-                case FiberInfillType.Isogrid:
+                case FiberInfillType.CELLULAR_ISOGRID:
                     return entityFillerFactory.CreateFiberInfillProducerCellularIsogrid(sessionSet, layerStructFactory, helpers, absoluteZUM, layerIndex, fiberType);
-                case FiberInfillType.Anisogrid:
+                case FiberInfillType.CELLULAR_ANISOGRID:
                     return entityFillerFactory.CreateFiberInfillProducerCellularAnisogrid(sessionSet, layerStructFactory, helpers, absoluteZUM, layerIndex, fiberType);
-                case FiberInfillType.Tetragrid:
+                case FiberInfillType.CELLULAR_TETRAGRID:
                     return entityFillerFactory.CreateFiberInfillProducerCellularTetragrid(sessionSet, layerStructFactory, helpers, absoluteZUM, layerIndex, fiberType);
                 // Any other fiber type gives null, so callers must treat null as no fiber infill.
                 default:
@@ -98,13 +100,13 @@ namespace EntityFiller
 
             switch (infillType)
             {
-                case InfillType.Line:
+                case InfillType.LINE:
                     return new CellularInfillProducerLine(infillHelper);
-                case InfillType.Grid:
+                case InfillType.GRID:
                     return new CellularInfillProducerGrid(infillHelper);
-                case InfillType.Triangle:
+                case InfillType.TRIANGLES:
                     return new CellularInfillProducerTriangle(infillHelper);
-                case InfillType.ZigZag:
+                case InfillType.ZIGZAG:
                     return new CellularInfillProducerZigZag(infillHelper);
                 case InfillType.Concentric:
                     return new CellularInfillProducerConcentric(infillHelper);

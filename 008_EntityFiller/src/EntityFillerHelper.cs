@@ -256,7 +256,7 @@ namespace EntityFiller
             {
                 foreach (List<Segment> polygon in inset)
                 {
-                    List<List<IntPoint>> toDifference = PolygonHelper.SegmentsToPoints(polygon);
+                    List<IntPoint> toDifference = PolygonHelper.SegmentsToPoints(polygon);
 
                     var intersect = PolygonHelper.DifferenceForContour(toDifference, border, true);
 
@@ -644,7 +644,10 @@ namespace EntityFiller
                     }
                 }
 
-                var supportLayer = new SupportLayerData(firstLayer.LayerIndex, firstLayer.AbsoluteZUM, firstLayer.LayerEntity, borders, blockAreas, enforceAreas);
+                var supportLayer = new SupportLayerData(firstLayer.LayerIndex, firstLayer.AbsoluteZUM, firstLayer.LayerEntity, borders, blockAreas, enforceAreas)
+                {
+                    BorderInset1 = PolygonHelper.Difference(new List<List<IntPoint>> { CreateBoundingSquare() }, blockAreas, 10, true)
+                };
                 supportLayers.Add(supportLayer);
             }
 
@@ -653,7 +656,7 @@ namespace EntityFiller
 
             supportLayers = supportLayers.Skip(1).ToList();
             List<List<SupportLayerData>> otherGroups = LayerEntityExtension.GetMacroGroups(supportLayers,
-                layer => layer.LayerEntity.HasFlag(LayerEntity.Macro));
+                layer => layer.LayerEntity.HasFlag(LayerEntity.MACRO));
             macroGroups.AddRange(otherGroups);
 
             return macroGroups;
@@ -1270,7 +1273,7 @@ namespace EntityFiller
                 var circPolPoints = PolygonHelper.SegmentsToPoints(cirPolygon);
                 var anti = PolygonHelper.Orientation(circPolPoints);
 
-                if (anti == PolygonHelper.ClockWise.CounterClockWise)
+                if (anti == PolygonHelper.ClockWise.CCW)
                 {
                     brimLoops.Add(cirPolygon);
 
@@ -1293,7 +1296,7 @@ namespace EntityFiller
                     var orientation =
                         PolygonHelper.Orientation(PolygonHelper.SegmentsToPoints(brimLoops[k]));
 
-                    if (orientation == PolygonHelper.ClockWise.CounterClockWise)
+                    if (orientation == PolygonHelper.ClockWise.CCW)
                     {
                         break;
                     }

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura.Engine.Util.GeometryBasics.InfillHelper;
 using LayersStruct;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;
@@ -42,7 +44,7 @@ namespace EntityFiller
             anisogridRibsAngle = sessionSet.Profile.InfillFAnisogridRibsAngle;
             // Only the Zigzag placement sets this flag; every other rib placement value passes
             // false.
-            ribPlacement = sessionSet.Profile.InfillFAnisogridRibPlacement == AnisogridRibPlacement.Zigzag;
+            ribPlacement = sessionSet.Profile.InfillFAnisogridRibPlacement == AnisogridRibPlacement.NEAR_APEX;
             InfillHelper.AnisogridFiberInfillData anisogridData = new InfillHelper.AnisogridFiberInfillData(fiberParams, density, anisogridFillAngle, anisogridRibsAngle, ribPlacement);
             return _helpers.FiberInfillHelper.GetAnisogridInfill(area, anisogridData);
         }

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura.Engine.Util.GeometryBasics.InfillHelper;
 using LayersStruct;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;

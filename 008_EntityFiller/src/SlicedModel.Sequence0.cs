@@ -9,7 +9,7 @@ using Aura.Engine.Util.Services;
 using MSClipperLib;
 using Slicer;
 using EntityFiller.MicroLayer;
-using EntityFillerHelper;
+using static EntityFiller.EntityFillerHelper;
 using LayersStruct.PrintLayer.ModelPrintLayer;
 using SettingsDB.Models;
 
@@ -91,7 +91,7 @@ namespace EntityFiller
             // no work.
             Task task = Task.Run(delegate
             {
-               item.OfType<MicroLayerMacro>().ToList().ForEach(i => i.CalculateTime());
+               item.OfType<MicroLayerMacro>().ToList().ForEach(i => i.CalculateTime(item));
             }, token);
             tablet.Add(task);
          }

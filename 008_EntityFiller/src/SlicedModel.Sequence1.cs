@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.Services;
 using EntityFiller.MicroLayer;
-using EntityFillerHelper;
+using static EntityFiller.EntityFillerHelper;
 using LayersStruct;
 using MSClipperLib;
 
@@ -49,7 +49,7 @@ namespace EntityFiller
             int index = i;
             Task<SIAAreasByMacroLayersFP> task = Task.Run(() =>
             {
-               return entityFillerHelper.GetSIAParallel(macroLayers, index, topLayerCount, bottomLayerCount);
+               return entityFillerHelper.CreateSIA(index, macroLayers, topLayerCount, bottomLayerCount);
             }, token);
             tasks.Add(task);
          }
@@ -86,7 +86,7 @@ namespace EntityFiller
             int index = i;
             var task = Task.Run(() =>
             {
-               MarkSegmentsWithSolidInfillBelowFlexfill(index);
+               entityFillerHelper.SumSIA(index, SIA, macroLayers, sessionSet.Profile.InfillSTopLayerCount, sessionSet.Profile.InfillSBottomLayerCount);
             }, token);
             tasks.Add(task);
          }
@@ -103,7 +103,7 @@ namespace EntityFiller
                int index = i;
                var task = Task.Run(() =>
                {
-                  MarkSegmentsWithSolidInfillBelowFlexfill(index);
+                  entityFillerHelper.RemoveSpecialSIAFromSIA(index, SIASpecial, SIA);
                }, token);
                tasks.Add(task);
             }
@@ -138,7 +138,7 @@ namespace EntityFiller
             // No token is given here, so this step cannot be cancelled before its tasks start.
             var task = Task.Run(() =>
             {
-               item.InsetXF();
+               item.GenerateInsetXF();
             });
             tasks.Add(task);
          }
@@ -155,11 +155,11 @@ namespace EntityFiller
          foreach (var item in macroLayers)
          {
             // Entries of macroLayers may still lack the Macro flag, and those are skipped.
-            if (item.LayerEntity.HasFlag(LayerEntity.Macro))
+            if (item.LayerEntity.HasFlag(LayerEntity.MACRO))
             {
                var task = Task.Run(() =>
                {
-                  item.MergeClosePlasticInsets(item.SessionSet.Profile.MergeMaximumGapUM);
+                  item.MergeCloseInsets(item.SessionSet);
                }, token);
                tasksMacro.Add(task);
             }

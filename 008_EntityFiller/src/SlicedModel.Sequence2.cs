@@ -26,7 +26,7 @@ namespace EntityFiller
          // after all of them finish.
          Task[] tasks = MicroLayers.Select(x => Task.Run(() =>
          {
-            x.GenerateMarkerInset0();
+            x.GenerateInset0();
          }, token)).ToArray();
 
          await Task.WhenAll(tasks);
@@ -47,14 +47,14 @@ namespace EntityFiller
          int lastAbsoluteZUM = -1;
          foreach (MicroLayerBase item in MicroLayers)
          {
-            if (item.LayerEntity.HasFlag(LayerEntity.Plastic))
+            if (item.LayerEntity.HasFlag(LayerEntity.INSET0))
             {
                // The area below is read here, outside the task, because lastAbsoluteZUM changes on
                // the next loop step before the task runs.
                List<List<List<IntPoint>>> areaBelow = areasInset0.ContainsKey(lastAbsoluteZUM) ? areasInset0[lastAbsoluteZUM] : null;
                Task task = Task.Run(() =>
                {
-                  item.MicroInfill(areaBelow);
+                  item.GenerateMicroinfill(areaBelow);
                }, token);
                listMicroInfillTask.Add(task);
                // Only plastic layers move the reference, so each plastic layer is given the inset
@@ -81,7 +81,7 @@ namespace EntityFiller
          {
             foreach (MicroLayerBase item in MicroLayers)
             {
-               if (item.LayerEntity.HasFlag(LayerEntity.Plastic))
+               if (item.LayerEntity.HasFlag(LayerEntity.INSET0))
                {
                   if (areasInset0.ContainsKey(lastMacroAbsoluteZUM))
                   {
@@ -95,7 +95,7 @@ namespace EntityFiller
 
                // A non-plastic layer resets the reference to -1, so the next plastic layer
                // directly above a fiber layer is not marked.
-               lastMacroAbsoluteZUM = item.LayerEntity.HasFlag(LayerEntity.Plastic) ? item.AbsoluteZUM : -1;
+               lastMacroAbsoluteZUM = item.LayerEntity.HasFlag(LayerEntity.INSET0) ? item.AbsoluteZUM : -1;
             }
          }
 
@@ -105,12 +105,12 @@ namespace EntityFiller
             // The group's last entry stands for the macro layer, and its Z becomes the reference
             // for the group above.
             var lastLayer = item.Last();
-            var insetX = item.FirstOrDefault(i => i.LayerEntity.HasFlag(LayerEntity.Macro));
+            var insetX = item.FirstOrDefault(i => i.LayerEntity.HasFlag(LayerEntity.MACRO));
             if (insetX != null)
             {
                if (areasInset0.ContainsKey(lastMacroAbsoluteZUM))
                {
-                  if (insetX.LayerEntity.HasFlag(LayerEntity.Plastic))
+                  if (insetX.LayerEntity.HasFlag(LayerEntity.INSET0))
                   {
                      // The macro's own Z must also have an inset 0, not only the layer below.
                      if (areasInset0.ContainsKey(insetX.AbsoluteZUM))
@@ -121,7 +121,7 @@ namespace EntityFiller
                   }
                }
             }
-            lastMacroAbsoluteZUM = lastLayer.LayerEntity.HasFlag(LayerEntity.Plastic) ? lastLayer.AbsoluteZUM : -1;
+            lastMacroAbsoluteZUM = lastLayer.LayerEntity.HasFlag(LayerEntity.INSET0) ? lastLayer.AbsoluteZUM : -1;
          }
          // Blocking wait, so this method holds its thread until all mark tasks end.
          Task.WaitAll(tasks.ToArray());
@@ -134,7 +134,7 @@ namespace EntityFiller
       {
          var listArrayTask = macroLayers.Select(x => Task.Run(() =>
          {
-            x.InsetXPFirstPart();
+            x.GenerateInsetXPFirstPart();
          }, token)).ToArray();
 
          await Task.WhenAll(listArrayTask);
@@ -146,7 +146,7 @@ namespace EntityFiller
       {
          var listArrayTask = macroLayers.Select(x => Task.Run(() =>
          {
-            x.InsetXPSecondPart();
+            x.GenerateInsetXPSecondPart();
          }, token)).ToArray();
 
          await Task.WhenAll(listArrayTask);

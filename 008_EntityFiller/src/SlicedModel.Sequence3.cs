@@ -52,26 +52,26 @@ namespace EntityFiller
          foreach (var layerGroup in listLayers)
          {
             // -1 marks a group with no plastic or no fiber layer.
-            int firstPlasticLayerIndex = layerGroup.FirstOrDefault(i => i.LayerEntity.HasFlag(LayerEntity.Plastic))?.LayerIndex ?? -1;
-            int firstFiberLayerIndex = layerGroup.FirstOrDefault(i => i.LayerEntity.HasFlag(LayerEntity.Fiber))?.LayerIndex ?? -1;
+            int firstPlasticLayerIndex = layerGroup.FirstOrDefault(i => i.LayerEntity.HasFlag(LayerEntity.INSET0))?.LayerIndex ?? -1;
+            int firstFiberLayerIndex = layerGroup.FirstOrDefault(i => i.LayerEntity.HasFlag(LayerEntity.INFILL_P))?.LayerIndex ?? -1;
             foreach (var item in layerGroup)
             {
                // Fiber layers always get solid infill; plastic layers only when thin top layers
                // are on.
-               if (item.LayerEntity.HasFlag(LayerEntity.Fiber)
-                  || (item.LayerEntity.HasFlag(LayerEntity.Plastic) && item.SessionSet.Profile.InfillPSolidDoThinLayersOnTop))
+               if (item.LayerEntity.HasFlag(LayerEntity.INFILL_P)
+                  || (item.LayerEntity.HasFlag(LayerEntity.INSET0) && item.SessionSet.Profile.InfillPSolidDoThinLayersOnTop))
                {
                   List<List<List<IntPoint>>> areaBelow = areasInset0.ContainsKey(lastAbsoluteZUM) ? areasInset0[lastAbsoluteZUM] : null;
                   Task task = Task.Run(() =>
                   {
-                     item.GenerateSolidInfill(areaBelow, firstPlasticLayerIndex, firstFiberLayerIndex);
+                     item.GenerateSolidInfill(areaBelow, firstPlasticLayerIndex, firstFiberLayerIndex, item.SessionSet, item.LayerEntity);
                   }, token);
                   tasks.Add(task);
                }
 
                // The area below moves only on layers flagged both plastic and fiber; until one is
                // seen the first layers get a null area.
-               if (item.LayerEntity.HasFlag(LayerEntity.Plastic) && item.LayerEntity.HasFlag(LayerEntity.Fiber))
+               if (item.LayerEntity.HasFlag(LayerEntity.INSET0) && item.LayerEntity.HasFlag(LayerEntity.INFILL_P))
                {
                   lastAbsoluteZUM = item.AbsoluteZUM;
                }
@@ -111,7 +111,7 @@ namespace EntityFiller
             {
                // The group lookup runs inside each task over the shared listLayers, which is only
                // read here.
-               item.GenerateInsetDef(listLayers.FirstOrDefault(i => i.Contains(item)));
+               item.GenerateInfill(listLayers.First(i => i.Contains(item)).Last().MacroLayerIndex);
             }, token);
             tasks.Add(task);
          }

@@ -2,7 +2,7 @@ using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.Services;
 using EntityFiller.Mask;
 using EntityFiller.MicroLayer;
-using EntityFillerHelper;
+using static EntityFiller.EntityFillerHelper;
 using LayersStruct.PrintLayer.ModelPrintLayer;
 using MSClipperLib;
 using SettingsDB.Models;
@@ -72,7 +72,7 @@ namespace EntityFiller
          });
 
          var items = MicroLayers.Skip(1).ToList();
-         var layers = items.GetMacroGroups(i => i.LayerEntity.HasFlag(LayerEntity.Layer));
+         var layers = items.GetMacroGroups(i => i.LayerEntity.HasFlag(LayerEntity.MACRO));
          listLayers.AddRange(layers);
 
          this.macroLayers = this.MicroLayers.OfType<MicroLayerMacro>().ToList();
@@ -91,7 +91,7 @@ namespace EntityFiller
 
             item.OfType<MicroLayerRegular>().ToList().ForEach(i =>
             {
-               i.AddInfillInSIAViaGridTetragridFiber(layer);
+               i.FillMicroFromMacro(layer);
             });
          }
       }

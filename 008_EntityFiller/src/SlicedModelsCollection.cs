@@ -8,6 +8,7 @@ using LayersStruct.PrintLayer;
 using LayersStruct.PrintLayer.ModelPrintLayer;
 using LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using Slicer;
@@ -74,7 +75,7 @@ namespace EntityFiller
                 foreach (var zUmValue in zUms)
                 {
                     // The layer is marked sparse when the entity flags for this Z include Sparse.
-                    var macro = _layerStructFactory.CreatePrintLayer(zUmValue.Key, macroLayerIndex, zUmValue.Value.Item1, zUmValue.Value.Item2.HasFlag(LayerEntity.Sparse), _sessionSet, _blocksBuilderHelper, _layerStructFactory, wipeTower);
+                    var macro = _layerStructFactory.CreatePrintLayer(zUmValue.Key, macroLayerIndex, zUmValue.Value.Item1, zUmValue.Value.Item2.HasFlag(LayerEntity.MACRO), _sessionSet, _blocksBuilderHelper, _layerStructFactory, wipeTower);
                     printLayers.Add(macro);
                     macroLayerIndex++;
                 }
@@ -102,12 +103,12 @@ namespace EntityFiller
                 {
                     foreach (var supportData in mlSupports)
                     {
-                        // Each support entry must match exactly one print layer by macro index;
-                        // Single throws when none or several layers share that index.
+                        // Each support entry belongs to the one print layer at its height; the
+                        // layers of one macro layer share its index, so the height is the key.
                         var layerToEdit =
-                            printLayers.Single(p => p.MacroLayerIndex == supportData.MacroIndex);
+                            printLayers.Single(p => p.AbsoluteZUM == supportData.AbsoluteZUM);
                         var supportIslandsData =
-                            mlSupports.FirstOrDefault(t => t.MacroIndex == layerToEdit.MacroLayerIndex)
+                            mlSupports.FirstOrDefault(t => t.AbsoluteZUM == layerToEdit.AbsoluteZUM)
                             ?? throw new InvalidOperationException();
 
                         if (supportIslandsData.SupportIslandThick.TrueAny()) layerToEdit.SetSupportThick(supportIslandsData.SupportIslandThick);
@@ -129,7 +130,7 @@ namespace EntityFiller
                     // chosen set is empty.
                     if ((_sessionSet.Profile.GenerateBrimInHoles ? fullFirstIsland : outerOnFL).TrueAny())
                     {
-                        var modelBrim = _entityFillerHelper.GenerateBrim(_sessionSet, () => printLayers[0].ModelBrim, _sessionSet.Profile.GenerateBrimInHoles ? fullFirstIsland : outerOnFL);
+                        var modelBrim = _entityFillerHelper.GenerateBrim(_sessionSet, () => _layerStructFactory.CreateModelBrim(_sessionSet, printLayers[0].AbsoluteZUM), _sessionSet.Profile.GenerateBrimInHoles ? fullFirstIsland : outerOnFL);
                         printLayers[0].ModelBrim = modelBrim;
                     }
                 }
@@ -139,7 +140,7 @@ namespace EntityFiller
                 {
                     if (outerOnFL.TrueAny())
                     {
-                        var modelSkirt = _entityFillerHelper.GenerateSkirt(_sessionSet, () => printLayers[0].ModelSkirt, outerOnFL);
+                        var modelSkirt = _entityFillerHelper.GenerateSkirt(_sessionSet, () => _layerStructFactory.CreateModelSkirt(_sessionSet, printLayers[0].AbsoluteZUM), outerOnFL);
                         if (modelSkirt != null)
                         {
                             var loops = modelSkirt.SkirtLoops;
@@ -223,7 +224,7 @@ namespace EntityFiller
                 generationData.IncrementTick();
                 return;
             }
-            var layers = supportLayers.SelectMany(t => t).Where(t => t.LayerEntity.HasFlag(LayerEntity.Solid)).ToList();
+            var layers = supportLayers.SelectMany(t => t).Where(t => t.LayerEntity.HasFlag(LayerEntity.SUPPORT_THICK)).ToList();
             //--Prepare--
             var supportFigureResult = await _supportHelper.GenerateSupportAreasAsync(layers, supportLayers, stlBytes, centerPoint, _sessionSet, token);
             var res =
@@ -253,7 +254,7 @@ namespace EntityFiller
             {//single island for first layer
                 var SupportIslandGen = layers.FirstOrDefault();
                 
-                if (SupportIslandGen.LayerEntity.HasFlag(LayerEntity.Solid))
+                if (SupportIslandGen.LayerEntity.HasFlag(LayerEntity.SUPPORT_THICK))
                 {
                     var microlayer = microlayerSupportData[SupportIslandGen];
                     thickSupportArea = PolygonHelper.UnionPoly(thickSupportArea, microlayer.Item2);
@@ -269,7 +270,7 @@ namespace EntityFiller
                 }
                 SupportIslandGen.SupportIslandThick = _entityFillerHelper.GetSupportIslands(_sessionSet, thickSupportArea, layers.Last().AbsoluteZUM, layers.Last().LayerIndex, SupportIslandType.FirstLayer);
             }
-            else if (_sessionSet.Profile.SupportFillType == SupportInfillType.Linear)
+            else if (_sessionSet.Profile.SupportFillType == SupportInfillType.LINEAR)
             {
                 foreach (SupportLayerData supportLayerData in layers)
                 {
@@ -278,7 +279,8 @@ namespace EntityFiller
                         supportLayerData.SupportIslandThick = _entityFillerHelper.GetSupportIslands(_sessionSet, thickSupportArea,
                             supportLayerData.AbsoluteZUM, supportLayerData.LayerIndex, SupportIslandType.Thick);
                     }
-                    if (supportLayerData != null)
+                    // Only the support layers have support data of their own.
+                    if (supportLayerData != null && supportLayerData.LayerEntity.HasFlag(LayerEntity.SUPPORT_THICK))
                     {
                         var interfaces = microlayerSupportData[supportLayerData].Item2;
                         if (interfaces != null && interfaces.Count > 0)
@@ -300,7 +302,7 @@ namespace EntityFiller
 
                 foreach (SupportLayerData supportLayerData in layers)
                 {
-                    if (supportLayerData.LayerEntity.HasFlag(LayerEntity.Solid))
+                    if (supportLayerData.LayerEntity.HasFlag(LayerEntity.SUPPORT_THICK))
                     {
                         var microlayer = microlayerSupportData[supportLayerData];
                         var interfaces = microlayer.Item2;
@@ -315,7 +317,7 @@ namespace EntityFiller
 
                     }
                     //Islands are same as regarding lastlayer
-                    if (supportLayerData.LayerEntity.HasFlag(LayerEntity.Macro) && supportLayerData != lastlayer)
+                    if (supportLayerData.LayerEntity.HasFlag(LayerEntity.MACRO) && supportLayerData != lastlayer)
                     {
                         if (supportLayerData.SupportIslandThick == null)
                             supportLayerData.SupportIslandThick = new List<ISupportIsland>();

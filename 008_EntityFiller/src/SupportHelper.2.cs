@@ -3,7 +3,6 @@ using Aura.Engine.Util.GeometryBasics;
 using MSClipperLib;
 using SettingsDB.Models;
 using SettingsDB.Settings;
-using SliCer;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -23,7 +22,7 @@ namespace EntityFiller
             // Microlayers missing from the dictionary are dropped, and the rest are sorted by
             // Index so First() is the lowest and Last() the highest. The unfiltered group is what
             // gets returned.
-            List<SupportLayerData> microLayerGroupOrdered = microLayerGroup.Where(x => microlayersData.ContainsKey(x)).OrderBy(z => z.Index).ToList();
+            List<SupportLayerData> microLayerGroupOrdered = microLayerGroup.Where(x => microlayersData.ContainsKey(x)).OrderBy(z => z.LayerIndex).ToList();
 
             // With no known microlayers, an empty macro slice is returned and no dictionary lookup
             // is made.
@@ -84,8 +83,8 @@ namespace EntityFiller
             if (threadsCount == 1)
             {
                 List<(List<SupportLayerData>, List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)> result = new List<(List<SupportLayerData>, List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)>();
-                int interfaceTop = sessionSet.ContactSupportInterface.Top;
-                int interfaceBottom = sessionSet.ContactSupportInterface.Bottom;
+                int interfaceTop = sessionSet.Profile.SupportTopInterfaceLayerCount;
+                int interfaceBottom = sessionSet.Profile.SupportBottomInterfaceLayerCount;
 
                 for (int i = 0; i < macrolayersData.Count; i++)
                 {
@@ -107,8 +106,8 @@ namespace EntityFiller
                 // last task does everything.
                 int step = macrolayersData.Count / threadsCount;
 
-                int interfaceTop = sessionSet.ContactSupportInterface.Top;
-                int interfaceBottom = sessionSet.ContactSupportInterface.Bottom;
+                int interfaceTop = sessionSet.Profile.SupportTopInterfaceLayerCount;
+                int interfaceBottom = sessionSet.Profile.SupportBottomInterfaceLayerCount;
 
                 for (int thr = 0; thr < threadsCount; thr++)
                 {
@@ -185,14 +184,14 @@ namespace EntityFiller
             int threadsCount = Environment.ProcessorCount / 3;
             // Integer result. A Density of 0 means no extension, and a Density above 100 divides
             // by 1. For example, ArcDistance 400 with Density 4 gives 100.
-            int interfaceExtensionDistance = sessionSet.ContactSupportInterface.Density == 0 ? 0 : sessionSet.ContactSupportInterface.ArcDistance / (sessionSet.ContactSupportInterface.Density > 100 ? 1 : sessionSet.ContactSupportInterface.Density);
+            int interfaceExtensionDistance = sessionSet.Profile.SupportInterfaceFillDensity == 0 ? 0 : sessionSet.Profile.SupportEWUMInterface / (sessionSet.Profile.SupportInterfaceFillDensity > 100 ? 1 : sessionSet.Profile.SupportInterfaceFillDensity);
             if (threadsCount == 0)
             {
                 Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)> result = new Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)>();
 
                 foreach (var microlayerGroup in macrolayersData)
                 {
-                    foreach (var microlayer in microlayerGroup.Item1)
+                    foreach (var microlayer in microlayerGroup.Item1.Where(x => microlayersData.ContainsKey(x)))
                     {
                         var res = SplitSupportArea(microlayer, microlayersData[microlayer], microlayerGroup.Item2, microlayerGroup.Item3, interfaceExtensionDistance);
                         // Dictionary.Add throws if one microlayer appears in more than one group.
@@ -218,7 +217,7 @@ namespace EntityFiller
                         for (int i = thr * step; i < (thr == threadsCount - 1 ? macrolayersData.Count : thr * step + step); i++)
                         {
                             var microlayerGroup = macrolayersData[i];
-                            foreach (var microlayer in microlayerGroup.Item1)
+                            foreach (var microlayer in microlayerGroup.Item1.Where(x => microlayersData.ContainsKey(x)))
                             {
                                 var res = SplitSupportArea(microlayer, microlayersData[microlayer], microlayerGroup.Item2, microlayerGroup.Item3, interfaceExtensionDistance);
                                 threadResults.Add((res.Item1, res.Item2, res.Item3));

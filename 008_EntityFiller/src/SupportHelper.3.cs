@@ -5,6 +5,7 @@ using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura.Engine.Util;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 
@@ -85,7 +86,7 @@ namespace EntityFiller
         /// </summary>
         public static SupportIslandContent GenerateSupportIslandContent(SessionSet sessionSet, List<List<IntPoint>> supportIsland, bool isInterface, InsetPlasticHelper insetPlasticHelper, InfillHelperPlastic infillHelper)
         {
-            if (sessionSet.Profile.SupportFillType == SupportInfillType.Tree)
+            if (sessionSet.Profile.SupportFillType == SupportInfillType.TREE)
             {
                 SupportIslandContent supportIslandContentTree = new SupportIslandContent
                 {
@@ -161,18 +162,18 @@ namespace EntityFiller
         }
 
         /// <summary>
-        /// Maps a regular support fill type to an infill generator. Only Default (grid) and
-        /// Reserved (line) are handled; any other value, including Tree, throws
-        /// ArgumentOutOfRangeException. Tree never reaches this call because
+        /// Maps a regular support fill type to an infill generator. Only GRID and LINEAR are
+        /// handled; any other value, including TREE, throws
+        /// ArgumentOutOfRangeException. TREE never reaches this call because
         /// GenerateSupportIslandContent returns earlier for it.
         /// </summary>
         private static Func<List<List<List<IntPoint>>>, long, int, double, long, List<List<Segment>>> GetSupportInfillPattern(SupportInfillType supportInfillType, InfillHelperPlastic infillHelper)
         {
             switch (supportInfillType)
             {
-                case SupportInfillType.Default:
+                case SupportInfillType.GRID:
                     return infillHelper.GetGridInfill;
-                case SupportInfillType.Reserved:
+                case SupportInfillType.LINEAR:
                     return infillHelper.GetLineInfill;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(supportInfillType), supportInfillType, null);
@@ -180,14 +181,14 @@ namespace EntityFiller
         }
 
         /// <summary>
-        /// Maps an interface fill type to an infill generator. Only Default (zigzag) is handled;
+        /// Maps an interface fill type to an infill generator. Only ZIGZAG is handled;
         /// every other value throws ArgumentOutOfRangeException.
         /// </summary>
         private static Func<List<List<List<IntPoint>>>, long, int, double, long, List<List<Segment>>> GetSupportInterfaceInfillPattern(InterfaceSupportInfillType supportInfillType, InfillHelperPlastic infillHelper)
         {
             switch (supportInfillType)
             {
-                case InterfaceSupportInfillType.Default:
+                case InterfaceSupportInfillType.ZIGZAG:
                     return infillHelper.GetZigZagInfill;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(supportInfillType), supportInfillType, null);

@@ -39,14 +39,14 @@ namespace EntityFiller
           (int LayerIndex, List<List<List<IntPoint>>> LocalBottom) CaclBottom()
           {
             // Layers flagged ModelPolysChanged use UnitedModel in place of OriginalModel.
-            var bottomLearAreas = calculatedAreas.Skip(j - 1).Take(2).Select(i => i.Data.LayerEntity.HasFlag(LayerEntity.ModelPolysChanged) ? i.Data.UnitedModel : i.Data.OriginalModel).ToList();
+            var bottomLearAreas = calculatedAreas.Skip(j - 1).Take(2).Select(i => i.Data.LayerEntity.HasFlag(LayerEntity.MODEL_POLYS_CHANGED) ? i.Data.UnitedModel : i.Data.OriginalModel).ToList();
 
             var localBottom = PolygonHelper.Difference(
-              PolygonHelper.Intersection(
+              PolygonHelper.Intersect(
               calculatedAreas[j].Data.BorderInset1,
               bottomLearAreas[0]),
               PolygonHelper.OffsetSquare(
-              PolygonHelper.Intersection(
+              PolygonHelper.Intersect(
                 bottomLearAreas[0],
                 bottomLearAreas[1]), selfSupportDistanceUM, 10, false));
 
@@ -92,14 +92,14 @@ namespace EntityFiller
 
           (int LayerIndex, List<List<List<IntPoint>>> LocalTop) CalcTop()
           {
-            var topLearAreas = calculatedAreas.Skip(j).Take(2).Select(i => i.Data.LayerEntity.HasFlag(LayerEntity.ModelPolysChanged) ? i.Data.UnitedModel : i.Data.OriginalModel).ToList();
+            var topLearAreas = calculatedAreas.Skip(j).Take(2).Select(i => i.Data.LayerEntity.HasFlag(LayerEntity.MODEL_POLYS_CHANGED) ? i.Data.UnitedModel : i.Data.OriginalModel).ToList();
 
             var localTop = PolygonHelper.Difference(
-              PolygonHelper.Intersection(
+              PolygonHelper.Intersect(
               calculatedAreas[j].Data.BorderInset1,
               topLearAreas[1]),
               PolygonHelper.OffsetSquare(
-              PolygonHelper.Intersection(
+              PolygonHelper.Intersect(
               topLearAreas[0],
               topLearAreas[1]), selfSupportDistanceUM, 10, false));
 
@@ -117,14 +117,14 @@ namespace EntityFiller
 
           (int LayerIndex, List<List<List<IntPoint>>> LocalTop) CalcTop()
           {
-            var areas = calculatedAreas.Skip(i1).Take(2).Select(i => i.Data.LayerEntity.HasFlag(LayerEntity.ModelPolysChanged) ? i.Data.UnitedModel : i.Data.OriginalModel).ToList();
+            var areas = calculatedAreas.Skip(i1).Take(2).Select(i => i.Data.LayerEntity.HasFlag(LayerEntity.MODEL_POLYS_CHANGED) ? i.Data.UnitedModel : i.Data.OriginalModel).ToList();
 
-            var part1 = PolygonHelper.Intersection(
+            var part1 = PolygonHelper.Intersect(
               calculatedAreas[j].Data.BorderInset1,
               areas[1]);
 
             var part2 = PolygonHelper.OffsetSquare(
-              PolygonHelper.Intersection(
+              PolygonHelper.Intersect(
               areas[0],
               areas[1]), selfSupportDistanceUM, 10, false);
 

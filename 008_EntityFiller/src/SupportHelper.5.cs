@@ -48,7 +48,7 @@ namespace EntityFiller
             // are returned.
             var results = await Task.WhenAll(tasks);
             // Sorting by OrderId makes the output order independent of the input order.
-            var ordered = results.OrderBy(res => res.LayerData.OrderId).ToList();
+            var ordered = results.OrderBy(res => res.LayerData.LayerIndex).ToList();
             return ordered;
         }
 

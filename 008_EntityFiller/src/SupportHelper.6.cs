@@ -1,18 +1,14 @@
 using Aura.Models.Entities;
-using HelperLibs.LayerStruct;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using Slicer;
-using Slicer.DebugSetting;
-using Slicer.Helpers;
-using Slicer.Rust;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Ext = Aura.Models.Core.Extentions.FloatExtentions;
 
 namespace EntityFiller
 {
@@ -25,7 +21,7 @@ namespace EntityFiller
         static NativeMethods.SupportParamsC GetLibSupportData(SessionSet session)
         {
             NativeMethods.SupportParamsC paramC = new NativeMethods.SupportParamsC();
-            paramC.support_type = session.Profile.SupportFillType == SupportInfillType.Tree ? 1 : 0;
+            paramC.support_type = session.Profile.SupportFillType == SupportInfillType.TREE ? 1 : 0;
             paramC.tree_support_branch_diameter = (float)session.Profile.TreeSupportBranchDiameter;
             paramC.tree_support_branch_diameter_angle = (float)session.Profile.TreeSupportBranchDiameterAngle;
             paramC.tree_support_branch_distance = (float)session.Profile.TreeSupportBranchDistance;
@@ -48,7 +44,7 @@ namespace EntityFiller
                 case TreeSupportStyle.Hybrid:
                     supportStyle = 5;
                     break;
-                case TreeSupportStyle.Organic:
+                case TreeSupportStyle.ORGANIC:
                     supportStyle = 6;
                     break;
             }
@@ -70,7 +66,7 @@ namespace EntityFiller
         public static async Task<Dictionary<SupportLayerData, (List<List<List<IntPoint>>> support, List<List<List<IntPoint>>> interfaceSupport)>> GenerateSupportAsync(List<SupportLayerData> supportLayers,
             List<List<SupportLayerData>> macroLayers, SessionSet session, Point3D originPoint, byte[] meshData, CancellationToken ct)
         {
-            if (session.Profile.SupportFillType == SupportInfillType.Tree)
+            if (session.Profile.SupportFillType == SupportInfillType.TREE)
             {
                 var treeSupport = new Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)>();
                 NativeMethods.SupportParamsC paramC = GetLibSupportData(session);
@@ -97,7 +93,7 @@ namespace EntityFiller
                     foreach (var key in layerKeys)
                     {
                         // Keys with no readable value are skipped.
-                        if (!NativeMethods.GetExPolygonsLayerMapCValue(supportMap, key, ref layerC))
+                        if (!NativeMethods.GetExPolygonsLayerMapCValue(supportMap, key, out layerC))
                             continue;
                         // Native layers with no matching SupportLayerData are dropped, so the
                         // result may hold fewer layers than the library produced.
@@ -109,13 +105,13 @@ namespace EntityFiller
                         // callers of the tree path always get both lists.
                         if (layerC.regular_support != IntPtr.Zero && layerC.regularSupportCount > 0)
                         {
-                            regularSupport = ConvertNativeExPolygons(layerC.regular_support, originPoint);
+                            regularSupport = ConvertExPolygons(layerC.regular_support, originPoint);
                         }
 
                         var interfaceSupport = new List<List<List<IntPoint>>>();
                         if (layerC.interface_support != IntPtr.Zero && layerC.interfaceSupportCount > 0)
                         {
-                            interfaceSupport = ConvertNativeExPolygons(layerC.interface_support, originPoint);
+                            interfaceSupport = ConvertExPolygons(layerC.interface_support, originPoint);
                         }
 
                         treeSupport.Add(layer, (regularSupport, interfaceSupport));
@@ -155,11 +151,11 @@ namespace EntityFiller
             // The bottom interface is built before trimming so the trim also applies to it.
             if (session.Profile.GenerateSupportBottomInterface == true)
             {
-                await FillBottomContactAreaAsync(supportData, session, ct);
+                await HorisontalElectricUnifier(supportData, session, ct);
                 ct.ThrowIfCancellationRequested();
             }
 
-            await TrimSupportsAsync(supportData, session, ct);
+            await GenerateWholeSupportAreasAsync(supportData, session, ct);
             ct.ThrowIfCancellationRequested();
 
             Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)> supportAreas = new Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)>();
@@ -167,8 +163,8 @@ namespace EntityFiller
             // the supports are first regrouped per macro layer for that.
             if (session.Profile.GenerateSupportBottomInterface || session.Profile.GenerateSupportTopInterface)
             {
-                var supportsForMacroLayers = TransformSupportDataForUniteContactArea(supportData);
-                var unitedContact = await UniteContactAreaAsync(supportsForMacroLayers, macroLayers, session, ct);
+                var supportsForMacroLayers = ToDictionary(supportData);
+                var unitedContact = await ProcessMacrolayersSupportAreasAsync(supportsForMacroLayers, macroLayers, session, ct);
                 ct.ThrowIfCancellationRequested();
                 var seperatedSupport = await GenerateInterfaceAreaAsync(unitedContact, session, ct);
                 ct.ThrowIfCancellationRequested();

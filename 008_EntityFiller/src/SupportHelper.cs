@@ -68,9 +68,9 @@ namespace EntityFiller
 
         public static (SupportLayerData layer, SupportMicroLayerAreas areas) GenerateLayerOffsetsForSupports(SupportLayerData layer, int selfSupportDistance, int xyDistance)
         {
-            List<List<IntPoint>> currentArea = sl(layer);
-            List<List<IntPoint>> selfSupportedArea = OffsetSquare(currentArea, selfSupportDistance);
-            List<List<IntPoint>> xyDistance1 = OffsetSquare(currentArea, xyDistance);
+            List<List<IntPoint>> currentArea = FsFl(layer);
+            List<List<IntPoint>> selfSupportedArea = PolygonHelper.OffsetSquare(currentArea, selfSupportDistance);
+            List<List<IntPoint>> xyDistance1 = PolygonHelper.OffsetSquare(currentArea, xyDistance);
             SupportMicroLayerAreas tuple = new SupportMicroLayerAreas() { SelfSupportedArea = selfSupportedArea, XyDistanceArea = xyDistance1 };
             return (layer, tuple);
         }
@@ -83,7 +83,7 @@ namespace EntityFiller
                 // area with its own outline, so the loop must run in list order; the first layer
                 // starts from null.
                 List<List<List<IntPoint>>> area = i == 0 ? null : microlayersData[i - 1].areas.AbovePartArea;
-                microlayersData[i].areas.AbovePartArea = UnionPoly(area, sl(microlayersData[i].layer), true);
+                microlayersData[i].areas.AbovePartArea = PolygonHelper.UnionPoly(area, FsFl(microlayersData[i].layer), true);
             }
         }
 
@@ -98,28 +98,28 @@ namespace EntityFiller
             // keeps the neighbour area that lies under the forced region.
             if (forceArea.TrueAny())
             {
-                List<List<List<IntPoint>>> difference = Difference(currentArea, forceArea, 10, true);
+                List<List<List<IntPoint>>> difference = PolygonHelper.Difference(currentArea, forceArea, 10, true);
                 currentArea = difference.SelectMany(x => x).ToList();
             }
 
             // Contact area is the part of the neighbour layer not covered by the current contour,
             // less any excluded area, before it is widened by the join distance.
             List<List<List<IntPoint>>> bottomMicrolayerAreaWithoutEdges
-                = Difference(neighbourMicrolayerContour, currentArea, 0, true, true);
+                = PolygonHelper.Difference(neighbourMicrolayerContour, currentArea, 0, true, true);
             if (excludeArea.TrueAny())
-                bottomMicrolayerAreaWithoutEdges = Difference(bottomMicrolayerAreaWithoutEdges, excludeArea, 0, false, true);
+                bottomMicrolayerAreaWithoutEdges = PolygonHelper.Difference(bottomMicrolayerAreaWithoutEdges, excludeArea, 0, false, true);
 
-            List<List<List<IntPoint>>> extendedMicrolayer = OffsetSquare(bottomMicrolayerAreaWithoutEdges, supportJoinDistance);
+            List<List<List<IntPoint>>> extendedMicrolayer = PolygonHelper.OffsetSquare(bottomMicrolayerAreaWithoutEdges, supportJoinDistance);
             // The mask is applied after the join offset but before the extend offset, so the
             // extension may reach beyond the mask.
             if (intersectWithMask)
             {
-                extendedMicrolayer = Intersect(extendedMicrolayer, maskArea);
+                extendedMicrolayer = PolygonHelper.Intersect(extendedMicrolayer, maskArea);
             }
 
             if (supportExtendDistance > 0)
             {
-                extendedMicrolayer = OffsetSquare(extendedMicrolayer, supportExtendDistance);
+                extendedMicrolayer = PolygonHelper.OffsetSquare(extendedMicrolayer, supportExtendDistance);
             }
 
             return (index, extendedMicrolayer);
@@ -128,7 +128,7 @@ namespace EntityFiller
         public static (int index, List<List<List<IntPoint>>> resultMicrolayer) TrimSupports(int index,
             List<(SupportLayerData layer, SupportMicroLayerAreas areas)> microlayersData, int airgapTop, int airgapBottom)
         {
-            List<List<List<IntPoint>>> supportArea = Difference(microlayersData[index].areas.WholeSupportArea, microlayersData[index].areas.XyDistanceArea, true);
+            List<List<List<IntPoint>>> supportArea = PolygonHelper.Difference(microlayersData[index].areas.WholeSupportArea, microlayersData[index].areas.XyDistanceArea, true);
 
             // Layer index 0 skips both air gaps, and its support is only kept clear of its own
             // side-clearance area.
@@ -140,14 +140,14 @@ namespace EntityFiller
                 {
                     if (i >= microlayersData.Count)
                         break;
-                    supportArea = Difference(supportArea, microlayersData[i].areas.XyDistanceArea, false);
+                    supportArea = PolygonHelper.Difference(supportArea, microlayersData[i].areas.XyDistanceArea, false);
                 }
 
                 for (int i = index - 1; i >= index - airgapBottom; i--)
                 {
                     if (i < 0)
                         break;
-                    supportArea = Difference(supportArea, microlayersData[i].areas.XyDistanceArea, false);
+                    supportArea = PolygonHelper.Difference(supportArea, microlayersData[i].areas.XyDistanceArea, false);
                 }
             }
 

@@ -7,13 +7,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using Aura.Engine.Util;
 using Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura.Models.Entities;
 using LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
-using LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland.EntityTypes;
 using MSClipperLib;
 using SettingsDB.Models;
 using Slicer;
-using Slicer.Utility;
 
 namespace EntityFiller
 {
@@ -50,7 +49,7 @@ namespace EntityFiller
                     // that finished.
                     var task = Task.Run(() =>
                     {
-                        var supportAreaWhole = GenerateSupportArea(microLayerAreas[index], airGapTop, airGapBot);
+                        var supportAreaWhole = TrimSupports(index, microLayerAreas, airGapTop, airGapBot).resultMicrolayer;
                         return (index, supportAreaWhole);
                     }, token);
                     tasks.Add(task);
@@ -95,7 +94,7 @@ namespace EntityFiller
                 {
                     // Every group task reads the same dictionary at the same time. It must not be
                     // changed while these tasks run.
-                    var macroLayerAreas = GenerateMacroLayerAreas(microLayersGroup[index], microlayersSupportArea, generateTopInterface, generateBottomInterface);
+                    var macroLayerAreas = GenerateUnitedContactArea(microlayersSupportArea, microLayersGroup[index], null, generateTopInterface, generateBottomInterface).Item2;
                     return (microLayersGroup[index], macroLayerAreas);
                 }, token);
                 tasks.Add(task);
@@ -129,7 +128,7 @@ namespace EntityFiller
             List<List<SupportLayerData>> microLayerGroups,
             byte[] stlBytes, Point3D centerPoint, SessionSet sessionSet, CancellationToken token)
         {
-            return SupportHelper.GenerateSupportAreaAsync(microlayers, microLayerGroups, stlBytes, centerPoint, sessionSet, token);
+            return SupportHelper.GenerateSupportAsync(microlayers, microLayerGroups, sessionSet, centerPoint, stlBytes, token);
         }
 
         public Task<Dictionary<List<SupportLayerData>, (List<List<List<IntPoint>>>, Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)>)>> ProcessMacrolayersSupportAreasAsync(
@@ -281,6 +280,29 @@ namespace EntityFiller
                 _supportIslandInterface = value;
             }
         }
+
+        /// <summary>
+        /// The area of this layer where support may meet the model: everything but the support
+        /// blockers.
+        /// </summary>
+        public List<List<List<IntPoint>>> BorderInset1 { get; set; }
+
+        /// <summary>
+        /// The layer's model borders as they were sliced, one entry per island.
+        /// </summary>
+        public List<List<List<IntPoint>>> OriginalModel => BorderInset0;
+
+        private List<List<List<IntPoint>>> _unitedModel;
+
+        /// <summary>
+        /// The layer's model borders united into non-overlapping islands.
+        /// </summary>
+        public List<List<List<IntPoint>>> UnitedModel => _unitedModel ??= PolygonHelper.UnionPoly(BorderInset0, BorderInset0, true);
+
+        /// <summary>
+        /// The layer's model borders as one list of polygons, outers and holes together.
+        /// </summary>
+        public List<List<IntPoint>> Outline => BorderInset0.TrueAny() ? BorderInset0.MakeAHugeMess() : new List<List<IntPoint>>();
 
         #endregion
 

@@ -26,7 +26,7 @@ namespace SlicingEngine
 
             // Only island layers and layer zero are sliced, so sliceData has entries only at these
             // heights.
-            var layersUmz = microLayers.Where(x => x.LayerEntity.HasFlag(LayerEntity.EntityIsland) || x.LayerIndex == 0).Select(x => x.AbsoluteZUM).ToList();
+            var layersUmz = microLayers.Where(x => x.LayerEntity.HasFlag(LayerEntity.MACRO) || x.LayerIndex == 0).Select(x => x.AbsoluteZUM).ToList();
 
             foreach (var mask in masks)
             {
@@ -59,7 +59,7 @@ namespace SlicingEngine
                     //First entity
                     if (microLayer is MicroLayerFirst)
                     {
-                        island = sliceData.First(x => x.BaseZUM == microLayer.AbsoluteZUM).PolygonList.ProcessIntoSeparateIsland();
+                        island = sliceData.First(x => x.Z == microLayer.AbsoluteZUM).PolygonList.ProcessIntoSeparateIsland();
 
                         island = SlicerHelper.ProcessIslandExpansion(island, outerContourEx, holesEx);
 
@@ -68,7 +68,7 @@ namespace SlicingEngine
                     //Other entity
                     else if (microLayer is MicroLayerMacro)
                     {
-                        var island2 = sliceData.First(x => x.BaseZUM == microLayer.AbsoluteZUM).PolygonList.ProcessIntoSeparateIsland();
+                        var island2 = sliceData.First(x => x.Z == microLayer.AbsoluteZUM).PolygonList.ProcessIntoSeparateIsland();
 
                         island2 = SlicerHelper.ProcessIslandExpansion(island2, outerContourEx, holesEx);
 

@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using Aura.Engine.PostProcessor.Blocks;
 using Aura.Models.Entities;
 using LayersStruct.PrintLayer;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;
+using SlotPrintData = Aura.Models.Entities.PrintData.SlotPrintData;
 
 namespace SlicingEngine
 {

@@ -5,6 +5,7 @@ using Aura.Models.Entities;
 using Slicer;
 using SettingsDB.Enums;
 using g3;
+using Triangle = Slicer.Triangle;
 
 namespace SlicingEngine
 {

@@ -29,6 +29,9 @@ using SettingsDB.Helpers;
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;
 using Unity.Interception.Utilities;
+using EntityPrintData = SettingsDB.Settings.PrintSettings.EntityPrintData;
+using ExtruderPrintData = Aura.Models.Entities.PrintData.ExtruderPrintData;
+using MaterialPrintData = Aura.Models.Entities.PrintData.MaterialPrintData;
 
 namespace SlicingEngine
 {
@@ -263,9 +266,9 @@ namespace SlicingEngine
             var macroMicroLayers = new List<MicroLayerBase>();
 
             layerData = layerData.OrderBy(x => x.AbsoluteZUM).ToList();
-            // If any layer is Macro, the first SupportFL layer is used, or null if none exists.
+            // If any layer is Macro, the first SUPPORT_THICK layer is used, or null if none exists.
             // Otherwise the lowest layer is used.
-            var flData = (layerData.Any(x => x.LayerEntity.HasFlag(LayerEntity.Macro))) ? layerData.FirstOrDefault(x => x.LayerEntity.HasFlag(LayerEntity.SupportFL)) : layerData.First();
+            var flData = (layerData.Any(x => x.LayerEntity.HasFlag(LayerEntity.MACRO))) ? layerData.FirstOrDefault(x => x.LayerEntity.HasFlag(LayerEntity.SUPPORT_THICK)) : layerData.First();
 
             // Keeps only this model's heights that are also in the shared list, so each slice
             // below has an index in absoluteZUMsRef.
@@ -290,7 +293,7 @@ namespace SlicingEngine
                 // Index 0 always takes the first-layer branch, even when it carries the Macro
                 // flag. The macro counter advances only for first and macro layers. Regular layers
                 // get the current count, which ties them to the macro layer they follow.
-                if (layerEntity.HasFlag(LayerEntity.Macro) && layerIndex != 0)
+                if (layerEntity.HasFlag(LayerEntity.MACRO) && layerIndex != 0)
                 {
                     micrLayer = _entityFillerFactory.CreateMicroLayerMacro(mpl.Z, layerIndex, macroLayerIndex++, layerEntity, _layerStructFactory, currentLayerData.SessionSet, _utilHelpers, _entityFillerHelper, _entityFillerFactory);
                 }
@@ -361,10 +364,10 @@ namespace SlicingEngine
                 {
                     microLayer.SetInfillAngles(infillAngle, infillSAngle, infillGAngle);
 
-                    // The solid angle advances only after a layer with the InfillSolid flag, so
+                    // The solid angle advances only after a layer with the INFILL_P flag, so
                     // layers without it do not consume a rotation step. The step size follows the
                     // same top/bottom rule as the starting angle.
-                    if (((ILayerEntity)microLayer).LayerEntity.HasFlag(LayerEntity.InfillSolid))
+                    if (((ILayerEntity)microLayer).LayerEntity.HasFlag(LayerEntity.INFILL_P))
                     {
                         if ((el.Key.Profile.InfillSTopLayerCount | el.Key.Profile.InfillSBottomLayerCount) > 0)
                         {
@@ -379,7 +382,7 @@ namespace SlicingEngine
                     // Cellular layers advance the main angle by the solid step and the cellular
                     // angle by the cellular step. Both values pass through RecalculateAngle after
                     // the addition.
-                    if (((ILayerEntity)microLayer).LayerEntity.HasFlag(LayerEntity.InfillPlasticCellular))
+                    if (((ILayerEntity)microLayer).LayerEntity.HasFlag(LayerEntity.INFILL_P))
                     {
                         infillAngle = InfillHelperUtil.RecalculateAngle(infillAngle+el.Key.Profile.InfillPSolidFillAngleStep);
                         infillGAngle = InfillHelperUtil.RecalculateAngle(infillGAngle + el.Key.Profile.InfillPCellularFillAngleStep);
@@ -485,13 +488,13 @@ namespace SlicingEngine
 
             models.ForEach(x => entities.Add((false, x)));
 
-            // Only masks of type Support count as extra entities. Every mask, whatever its type,
+            // Only masks of type FULL_MASK count as extra entities. Every mask, whatever its type,
             // still adds one tick further down.
             if (models.Any(x => x.Masks != null && x.Masks.Count > 0))
             {
                 models.Where(x => x.Masks != null)
                       .SelectMany(x => x.Masks)
-                      .Where(x => x.MaskRule.MaskType.Total == MaskType.Support)
+                      .Where(x => x.MaskRule.MaskType.Total == MaskType.FULL_MASK)
                       .ForEach(x => entities.Add((true, x)));
             }
 
@@ -542,7 +545,7 @@ namespace SlicingEngine
 
             foreach (var slotData in slotsData)
             {
-                if (slotData.SlicingType == SlotSlicingType.SlotPlastic)
+                if (slotData.SlicingType == SlotSlicingType.PLASTIC)
                 {
                     if (slotData.Consumption.TotalAmountPlastic > 0)
                     {
@@ -553,7 +556,7 @@ namespace SlicingEngine
                 }
 
                 // Slot types other than plastic and composite do not affect the warning.
-                if (slotData.SlicingType != SlotSlicingType.SlotComposite)
+                if (slotData.SlicingType != SlotSlicingType.COMPOSITE)
                 {
                     continue;
                 }
@@ -622,7 +625,7 @@ namespace SlicingEngine
                     var extruder = new ExtruderInfo();
                     foreach (var material in slot.Materials)
                     {
-                        if (material.MaterialType == MaterialType.Plastic)
+                        if (material.MaterialType == MaterialType.PLASTIC)
                         {
                             var plastic = new PlasticConsumptionInfo();
                             plastic.MaterialName = material.Name;
@@ -634,7 +637,7 @@ namespace SlicingEngine
                             extruder.NozzleDiameter = plasticSem.ExtruderP.NozzleDiameter.Total;
                         }
 
-                        if (material.MaterialType == MaterialType.Fiber)
+                        if (material.MaterialType == MaterialType.FIBER)
                         {
                             var fiber = new FiberConsumptionInfo();
                             fiber.MaterialName = material.Name;
@@ -668,7 +671,7 @@ namespace SlicingEngine
                         consumption.ConsumptionM = Math.Round(material.Length, 3);
                         consumption.ConsumptionG = Math.Round(material.Mass, 1);
 
-                        if (material.MaterialType == MaterialType.Plastic)
+                        if (material.MaterialType == MaterialType.PLASTIC)
                         {
                             // In the legacy form, Consumption holds mass for plastic and length
                             // for fiber.
@@ -676,7 +679,7 @@ namespace SlicingEngine
                             extruder.Plastic = consumption;
                         }
 
-                        if (material.MaterialType == MaterialType.Fiber)
+                        if (material.MaterialType == MaterialType.FIBER)
                         {
                             consumption.Consumption = consumption.ConsumptionM;
                             extruder.Fiber = consumption;
@@ -770,58 +773,58 @@ namespace SlicingEngine
                 // infill.
                 if (set.Inset0Slot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.Inset0, new EntityPrintData(EntityType.Inset0, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.Inset0], timeConsumption.Inset0Consumption));
-                    result.Add(EntityType.MicroInfill, new EntityPrintData(EntityType.MicroInfill, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.MicroInfill], timeConsumption.MicroInfillConsumption));
-                    result.Add(EntityType.WipeTower, new EntityPrintData(EntityType.WipeTower, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.WipeTower], timeConsumption.WipeTowerConsumption));
-                    result.Add(EntityType.InfillOverhangMicro, new EntityPrintData(EntityType.InfillOverhangMicro, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.InfillOverhangMicro], timeConsumption.OverhangMicroInfillConsumption));
+                    result.Add(EntityType.INSET0, new EntityPrintData(EntityType.INSET0, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.INSET0], timeConsumption.Inset0Consumption));
+                    result.Add(EntityType.MICRO_INFILL_P, new EntityPrintData(EntityType.MICRO_INFILL_P, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.MICRO_INFILL_P], timeConsumption.MicroInfillConsumption));
+                    result.Add(EntityType.WIPE_TOWER, new EntityPrintData(EntityType.WIPE_TOWER, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.WIPE_TOWER], timeConsumption.WipeTowerConsumption));
+                    result.Add(EntityType.OVERHANG_MICRO_INFILL, new EntityPrintData(EntityType.OVERHANG_MICRO_INFILL, set.Inset0Slot.Plastic, slotData.Consumption, slotData.Index, set.Inset0Slot.Extruder.Name.Total, sizes[EntityType.OVERHANG_MICRO_INFILL], timeConsumption.OverhangMicroInfillConsumption));
                 }
 
                 if ( set.InsetPlasticSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.InsetXPlastic, new EntityPrintData(EntityType.InsetXPlastic, set.InsetPlasticSlot.Plastic, slotData.Consumption, slotData.Index, set.InsetPlasticSlot.Extruder.Name.Total, sizes[EntityType.InsetXPlastic], timeConsumption.InsetXPConsumption));
+                    result.Add(EntityType.INSET_XP, new EntityPrintData(EntityType.INSET_XP, set.InsetPlasticSlot.Plastic, slotData.Consumption, slotData.Index, set.InsetPlasticSlot.Extruder.Name.Total, sizes[EntityType.INSET_XP], timeConsumption.InsetXPConsumption));
                 }
 
                 if (set.InfillSolidSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.InfillPlasticSolid, new EntityPrintData(EntityType.InfillPlasticSolid, set.InfillSolidSlot.Plastic, slotData.Consumption, slotData.Index, set.InfillSolidSlot.Extruder.Name.Total, sizes[EntityType.InfillPlasticSolid], timeConsumption.InfillSolidPlasticConsumption));
-                    result.Add(EntityType.InfillOverhangSolid, new EntityPrintData(EntityType.InfillOverhangSolid, set.InfillSolidSlot.Plastic, slotData.Consumption, slotData.Index, set.InfillSolidSlot.Extruder.Name.Total, sizes[EntityType.InfillOverhangSolid], timeConsumption.OverhangSolidInfillConsumption));
+                    result.Add(EntityType.INFILL_SOLID_P, new EntityPrintData(EntityType.INFILL_SOLID_P, set.InfillSolidSlot.Plastic, slotData.Consumption, slotData.Index, set.InfillSolidSlot.Extruder.Name.Total, sizes[EntityType.INFILL_SOLID_P], timeConsumption.InfillSolidPlasticConsumption));
+                    result.Add(EntityType.OVERHANG_SOLID_INFILL, new EntityPrintData(EntityType.OVERHANG_SOLID_INFILL, set.InfillSolidSlot.Plastic, slotData.Consumption, slotData.Index, set.InfillSolidSlot.Extruder.Name.Total, sizes[EntityType.OVERHANG_SOLID_INFILL], timeConsumption.OverhangSolidInfillConsumption));
                 }
 
                 if (set.InfillPlasticCellularSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.InfillPlasticCellular, new EntityPrintData(EntityType.InfillPlasticCellular, set.InfillPlasticCellularSlot.Plastic, slotData.Consumption, slotData.Index, set.InfillPlasticCellularSlot.Extruder.Name.Total, sizes[EntityType.InfillPlasticCellular], timeConsumption.InfillCellularPlasticConsumption));
+                    result.Add(EntityType.INFILL_CELLULAR_P, new EntityPrintData(EntityType.INFILL_CELLULAR_P, set.InfillPlasticCellularSlot.Plastic, slotData.Consumption, slotData.Index, set.InfillPlasticCellularSlot.Extruder.Name.Total, sizes[EntityType.INFILL_CELLULAR_P], timeConsumption.InfillCellularPlasticConsumption));
                 }
 
                 if (set.SupportSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.SupportThick, new EntityPrintData(EntityType.SupportThick, set.SupportSlot.Plastic, slotData.Consumption, slotData.Index, set.SupportSlot.Extruder.Name.Total, sizes[EntityType.SupportThick], timeConsumption.SupportThickConsumption));
-                    result.Add(EntityType.SupportThin, new EntityPrintData(EntityType.SupportThin, set.SupportSlot.Plastic, slotData.Consumption, slotData.Index, set.SupportSlot.Extruder.Name.Total, sizes[EntityType.SupportThin], timeConsumption.SupportThinConsumption));
+                    result.Add(EntityType.SUPPORT_THICK, new EntityPrintData(EntityType.SUPPORT_THICK, set.SupportSlot.Plastic, slotData.Consumption, slotData.Index, set.SupportSlot.Extruder.Name.Total, sizes[EntityType.SUPPORT_THICK], timeConsumption.SupportThickConsumption));
+                    result.Add(EntityType.SUPPORT_THIN, new EntityPrintData(EntityType.SUPPORT_THIN, set.SupportSlot.Plastic, slotData.Consumption, slotData.Index, set.SupportSlot.Extruder.Name.Total, sizes[EntityType.SUPPORT_THIN], timeConsumption.SupportThinConsumption));
                 }
 
                 if (set.InterfaceSupportSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.SupportInterface, new EntityPrintData(EntityType.SupportInterface, set.InterfaceSupportSlot.Plastic, slotData.Consumption, slotData.Index, set.InterfaceSupportSlot.Extruder.Name.Total, sizes[EntityType.SupportInterface], timeConsumption.SupportInterfaceConsumption));
+                    result.Add(EntityType.SUPPORT_INTERFACE, new EntityPrintData(EntityType.SUPPORT_INTERFACE, set.InterfaceSupportSlot.Plastic, slotData.Consumption, slotData.Index, set.InterfaceSupportSlot.Extruder.Name.Total, sizes[EntityType.SUPPORT_INTERFACE], timeConsumption.SupportInterfaceConsumption));
                 }
 
                 if (set.BrimSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.Brim, new EntityPrintData(EntityType.Brim, set.BrimSlot.Plastic, slotData.Consumption, slotData.Index, set.BrimSlot.Extruder.Name.Total, sizes[EntityType.Brim], timeConsumption.BrimConsumption));
+                    result.Add(EntityType.BRIM, new EntityPrintData(EntityType.BRIM, set.BrimSlot.Plastic, slotData.Consumption, slotData.Index, set.BrimSlot.Extruder.Name.Total, sizes[EntityType.BRIM], timeConsumption.BrimConsumption));
                 }
 
                 if (set.SkirtSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.Skirt, new EntityPrintData(EntityType.Skirt, set.SkirtSlot.Plastic, slotData.Consumption, slotData.Index, set.SkirtSlot.Extruder.Name.Total,sizes[EntityType.Skirt], timeConsumption.SkirtConsumption));
+                    result.Add(EntityType.SKIRT, new EntityPrintData(EntityType.SKIRT, set.SkirtSlot.Plastic, slotData.Consumption, slotData.Index, set.SkirtSlot.Extruder.Name.Total,sizes[EntityType.SKIRT], timeConsumption.SkirtConsumption));
                 }
 
                 if (set.InsetFiberSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.InsetXFiber, new EntityPrintData(EntityType.InsetXFiber, set.InsetFiberSlot.Composite, slotData.Consumption, slotData.Index, set.InsetFiberSlot.Extruder.Name.Total, sizes[EntityType.InsetXFiber], timeConsumption.InsetXFConsumption));
-                    result.Add(EntityType.FiberPreparation, new EntityPrintData(EntityType.FiberPreparation, set.InsetFiberSlot.Composite, slotData.Consumption, slotData.Index, set.InsetFiberSlot.Extruder.Name.Total, sizes[EntityType.FiberPreparation], timeConsumption.FiberPreparationConsumption));
+                    result.Add(EntityType.INSET_XF, new EntityPrintData(EntityType.INSET_XF, set.InsetFiberSlot.Composite, slotData.Consumption, slotData.Index, set.InsetFiberSlot.Extruder.Name.Total, sizes[EntityType.INSET_XF], timeConsumption.InsetXFConsumption));
+                    result.Add(EntityType.FIBER_PREPARATION, new EntityPrintData(EntityType.FIBER_PREPARATION, set.InsetFiberSlot.Composite, slotData.Consumption, slotData.Index, set.InsetFiberSlot.Extruder.Name.Total, sizes[EntityType.FIBER_PREPARATION], timeConsumption.FiberPreparationConsumption));
                 }
 
                 if (set.InfillFiberSlot?.SlotIndex == slotData.Index)
                 {
-                    result.Add(EntityType.InfillFiberComposite, new EntityPrintData(EntityType.InfillFiberComposite, set.InfillFiberSlot.Composite, slotData.Consumption, slotData.Index, set.InfillFiberSlot.Extruder.Name.Total, sizes[EntityType.InfillFiberComposite], timeConsumption.InfillCompositeConsumption));
+                    result.Add(EntityType.INFILL_FIBER, new EntityPrintData(EntityType.INFILL_FIBER, set.InfillFiberSlot.Composite, slotData.Consumption, slotData.Index, set.InfillFiberSlot.Extruder.Name.Total, sizes[EntityType.INFILL_FIBER], timeConsumption.InfillCompositeConsumption));
                 }
             }
 
@@ -838,21 +841,21 @@ namespace SlicingEngine
 
             foreach (var slot in slotsData)
             {
-                if (slot.SlicingType == SlotSlicingType.SlotPlastic)
+                if (slot.SlicingType == SlotSlicingType.PLASTIC)
                 {
                     var el = sessionSetPlasticsEMPs.First(x => x.SlotIndex == slot.Index);
                     var extruder = new ExtruderPrintData(el.SlotIndex, el.ExtruderP.Name.Total);
-                    var material = new MaterialPrintData(el.Plastic.Name.Total, MaterialType.Plastic, slot.Consumption.TotalAmountPlastic, el.Plastic.FilamentDiameter.Total, el.Plastic.Density.Total, el.Plastic.SpoolWeight.Total, el.Plastic.CostPerSpool.Total);
+                    var material = new MaterialPrintData(el.Plastic.Name.Total, MaterialType.PLASTIC, slot.Consumption.TotalAmountPlastic, el.Plastic.FilamentDiameter.Total, el.Plastic.Density.Total, el.Plastic.SpoolWeight.Total, el.Plastic.CostPerSpool.Total);
 
                     buffer.Add(new SlotPrintData(slot.SlicingType, extruder, new List<MaterialPrintData> { material }));
                 }
 
-                if (slot.SlicingType == SlotSlicingType.SlotComposite)
+                if (slot.SlicingType == SlotSlicingType.COMPOSITE)
                 {
                     var el = sessionSetCompositeEMPs.First(x => x.SlotIndex == slot.Index);
-                    var plaMaterial = new MaterialPrintData(el.Composite.PlasticName.Total, MaterialType.Plastic, slot.Consumption.TotalAmountPlastic, el.Composite.PlasticDiameter.Total,
+                    var plaMaterial = new MaterialPrintData(el.Composite.PlasticName.Total, MaterialType.PLASTIC, slot.Consumption.TotalAmountPlastic, el.Composite.PlasticDiameter.Total,
                         el.Composite.PlasticDensity.Total, el.Composite.PlasticSpoolWeight.Total, el.Composite.PlasticCostPerSpool.Total);
-                    var fibMaterial = new MaterialPrintData(el.Composite.FiberName.Total, MaterialType.Fiber, slot.Consumption.TotalAmountFiber, el.Composite.FiberDiameter.Total, el.Composite.LinearDensity.Total,
+                    var fibMaterial = new MaterialPrintData(el.Composite.FiberName.Total, MaterialType.FIBER, slot.Consumption.TotalAmountFiber, el.Composite.FiberDiameter.Total, el.Composite.LinearDensity.Total,
                         el.Composite.FiberSpoolLength.Total, el.Composite.CostPerSpool.Total);
                     var extruder = new ExtruderPrintData(el.SlotIndex, el.ExtruderC.Name.Total);
 
@@ -877,14 +880,14 @@ namespace SlicingEngine
 
             foreach (var slot in slotsData)
             {
-                if (slot.SlicingType == SlotSlicingType.SlotPlastic)
+                if (slot.SlicingType == SlotSlicingType.PLASTIC)
                 {
                     var el = plastics.First(x => x.SlotIndex == slot.Index);
                     var crossSectionArea = Math.Pow(el.Plastic.FilamentDiameter.Total / 2, 2) * Math.PI;
                     mass += el.Plastic.Density.Total * crossSectionArea * slot.Consumption.GetComsumptionPlasticWithoutHelpers() / 1000;
                 }
 
-                if (slot.SlicingType == SlotSlicingType.SlotComposite)
+                if (slot.SlicingType == SlotSlicingType.COMPOSITE)
                 {
                     composite = composites.First(x => x.SlotIndex == slot.Index);
                     crossSection = Math.Pow(composite.Composite.PlasticDiameter.Total / 2, 2) * Math.PI;

@@ -7,7 +7,6 @@ namespace Aura.CLI
         /// <inheritdoc/>
         public T DeserializeObject<T>(string filepath)
         {
-            // Whatever string arrives is forwarded as a file path to ImportFromFile.
             return SettingsSerializer.ImportFromFile<T>(filepath);
         }
     }

@@ -128,10 +128,7 @@ namespace Aura.CLI
                 throw new Exception("Invalid path to input data file");
             }
 
-            // Despite the parameter name, DeserializeObject receives the file's text rather than
-            // its path, and JsonService passes that text straight to ImportFromFile.
-            var data = this._jsonService.DeserializeObject<ModelsInputData>(
-              this._fileService.ReadAllText(inputFilePath));
+            var data = this._jsonService.DeserializeObject<ModelsInputData>(inputFilePath);
 
             var meshesTuple = await this._meshService.LoadMeshesAsync(
               data.Models.Select(a => a.Filepath).ToList());

@@ -1,5 +1,6 @@
 // Stands in for devDept Eyeshot's block reference (a CAD library, not served): one placement of a
 // named block at a point, turned by an angle. Only the members the callers use.
+using System.Collections.Generic;
 using devDept.Geometry;
 
 namespace devDept.Eyeshot.Entities
@@ -16,5 +17,7 @@ namespace devDept.Eyeshot.Entities
             BlockName = blockName;
             Rotation = rotation;
         }
+
+        protected override IEnumerable<Point3D> Points => new[] { InsertionPoint };
     }
 }

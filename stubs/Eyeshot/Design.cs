@@ -1,8 +1,11 @@
 // Stands in for devDept Eyeshot's model space and layers (a CAD library and viewer, not served):
-// a Design holds entities and a collection of named layers that starts with one layer. Nothing
-// is drawn.
+// a Design holds entities, blocks and a collection of named layers that starts with one layer,
+// the mouse action in force, the display mode and the views shown. Nothing is drawn.
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Collections.ObjectModel;
+using System.Drawing;
 using devDept.Eyeshot.Entities;
 
 namespace devDept.Eyeshot
@@ -11,9 +14,27 @@ namespace devDept.Eyeshot
     {
         public string Name { get; }
 
+        /// <summary>
+        /// Colour of the entities on the layer that take their colour from it.
+        /// </summary>
+        public Color Color { get; set; }
+
+        public float LineWeight { get; set; }
+
+        /// <summary>
+        /// Whether the entities on the layer are shown.
+        /// </summary>
+        public bool Visible { get; set; } = true;
+
         public Layer(string name)
         {
             Name = name;
+        }
+
+        public Layer(string name, Color color)
+        {
+            Name = name;
+            Color = color;
         }
     }
 
@@ -35,12 +56,168 @@ namespace devDept.Eyeshot
     }
 }
 
+namespace devDept.Eyeshot
+{
+    /// <summary>
+    /// What a drag of the mouse does in the viewport.
+    /// </summary>
+    public enum actionType
+    {
+        None,
+        Magnifier,
+        ZoomWindow,
+        Zoom,
+        Pan,
+        Rotate
+    }
+
+    /// <summary>
+    /// How entities are drawn.
+    /// </summary>
+    public enum displayType
+    {
+        Rendered,
+        Wireframe
+    }
+
+    /// <summary>
+    /// The entities of a design.
+    /// </summary>
+    public class EntityList : List<Entity>
+    {
+        /// <summary>
+        /// Rebuilds the drawing data of every entity; nothing is tessellated here, so the
+        /// tolerance does not matter.
+        /// </summary>
+        public void Regen()
+        {
+            foreach (var entity in this)
+                entity.Regen(0);
+        }
+    }
+
+    /// <summary>
+    /// One of the viewport's lights.
+    /// </summary>
+    public class Light
+    {
+        public bool Active { get; set; } = true;
+    }
+
+    public class WorkCompletedEventArgs : EventArgs
+    {
+        public WorkUnit WorkUnit { get; }
+
+        public WorkCompletedEventArgs(WorkUnit workUnit)
+        {
+            WorkUnit = workUnit;
+        }
+    }
+
+    /// <summary>
+    /// A direction the camera looks from.
+    /// </summary>
+    public enum viewType
+    {
+        Isometric
+    }
+}
+
 namespace devDept.Eyeshot.Control
 {
     public class Design
     {
-        public List<Entity> Entities { get; } = new List<Entity>();
+        private readonly List<viewType> _views = new List<viewType>();
+        private int _currentView = -1;
+
+        public EntityList Entities { get; } = new EntityList();
+
+        /// <summary>
+        /// Entities drawn over the scene without being part of it.
+        /// </summary>
+        public List<Entity> TempEntities { get; } = new List<Entity>();
+
+        /// <summary>
+        /// The eight lights of the viewport, all on at the start.
+        /// </summary>
+        public Light[] Lights { get; } = { new Light(), new Light(), new Light(), new Light(), new Light(), new Light(), new Light(), new Light() };
+
+        public bool Shadows { get; set; } = true;
 
         public LayerKeyedCollection Layers { get; } = new LayerKeyedCollection(new Layer("Default"));
+
+        public BlockKeyedCollection Blocks { get; } = new BlockKeyedCollection();
+
+        public actionType ActionMode { get; set; }
+
+        public displayType DisplayMode { get; set; }
+
+        /// <summary>
+        /// Whether the labels in the viewport are shown.
+        /// </summary>
+        public bool LabelsVisible { get; set; } = true;
+
+        /// <summary>
+        /// The view shown, from the views set by SetView and walked by PreviousView and NextView.
+        /// </summary>
+        public viewType? View => _currentView < 0 ? (viewType?)null : _views[_currentView];
+
+        /// <summary>
+        /// Shows the view and puts it after the current one in the list of views shown, dropping
+        /// those that came after.
+        /// </summary>
+        public void SetView(viewType view)
+        {
+            _views.RemoveRange(_currentView + 1, _views.Count - _currentView - 1);
+            _views.Add(view);
+            _currentView = _views.Count - 1;
+        }
+
+        public void PreviousView()
+        {
+            if (_currentView > 0)
+                _currentView--;
+        }
+
+        public void NextView()
+        {
+            if (_currentView < _views.Count - 1)
+                _currentView++;
+        }
+
+        /// <summary>
+        /// Fits the camera to the visible entities; nothing is drawn here, so there is no camera
+        /// to move.
+        /// </summary>
+        public void ZoomFit()
+        {
+        }
+
+        /// <summary>
+        /// Redraws the viewport; nothing is drawn here.
+        /// </summary>
+        public void Invalidate()
+        {
+        }
+
+        /// <summary>
+        /// Raised on the starting thread when a work unit has run to its end or was cancelled.
+        /// </summary>
+        public event EventHandler<WorkCompletedEventArgs> WorkCompleted;
+
+        /// <summary>
+        /// Runs the work unit on a background worker that reports progress and can be cancelled.
+        /// </summary>
+        public void StartWork(WorkUnit workUnit)
+        {
+            var worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            worker.DoWork += (sender, args) => workUnit.DoWork(worker, args);
+            worker.RunWorkerCompleted += (sender, args) =>
+            {
+                worker.Dispose();
+                WorkCompleted?.Invoke(this, new WorkCompletedEventArgs(workUnit));
+            };
+            worker.RunWorkerAsync();
+        }
     }
 }

@@ -2,6 +2,7 @@
 // motions, each from a start point to an end point on a print layer, with the code line it came
 // from. Only the members the callers use; nothing is drawn.
 using System.Collections.Generic;
+using System.Linq;
 using devDept.Geometry;
 
 namespace devDept.Eyeshot.Entities
@@ -58,5 +59,7 @@ namespace devDept.Eyeshot.Entities
         {
             MotionList = new List<Motion>(motionList);
         }
+
+        protected override IEnumerable<Point3D> Points => MotionList.SelectMany(m => new[] { m.StartPoint, m.EndPoint });
     }
 }

@@ -1,6 +1,7 @@
-// Stands in for devDept Eyeshot's STL export (a CAD library, not served). It writes the meshes it
-// is given, triangle by triangle, as binary or ASCII STL; each facet normal is worked out from
-// the triangle's corners (right-hand rule), and the mesh's own normal indices are not used.
+// Stands in for devDept Eyeshot's STL export and import (a CAD library, not served). It writes the
+// meshes it is given, triangle by triangle, as binary or ASCII STL; each facet normal is worked out
+// from the triangle's corners (right-hand rule), and the mesh's own normal indices are not used.
+// It reads binary or ASCII STL back into one mesh.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -111,6 +112,74 @@ namespace devDept.Eyeshot.Translators
             double nx = uy * vz - uz * vy, ny = uz * vx - ux * vz, nz = ux * vy - uy * vx;
             double length = Math.Sqrt(nx * nx + ny * ny + nz * nz);
             return length == 0 ? new Point3D(0, 0, 0) : new Point3D(nx / length, ny / length, nz / length);
+        }
+    }
+
+    /// <summary>
+    /// Reads an STL file (binary, or ASCII when it starts with "solid" and its size does not fit
+    /// the binary layout) from the stream into one mesh, the only entity. Corners are shared only
+    /// within a facet; the normal indices repeat the vertex indices.
+    /// </summary>
+    public class ReadSTL
+    {
+        private readonly Stream _stream;
+
+        public Entity[] Entities { get; private set; }
+
+        public ReadSTL(Stream stream)
+        {
+            _stream = stream;
+        }
+
+        public void DoWork()
+        {
+            byte[] data;
+            using (var copy = new MemoryStream())
+            {
+                _stream.CopyTo(copy);
+                data = copy.ToArray();
+            }
+
+            var corners = IsBinary(data) ? ReadBinary(data) : ReadAscii(data);
+            var mesh = new Mesh(corners.Count, corners.Count / 3, Mesh.natureType.Plain);
+            corners.CopyTo(mesh.Vertices);
+            for (int i = 0; i < mesh.Triangles.Length; i++)
+                mesh.Triangles[i] = new SmoothTriangle(3 * i, 3 * i + 1, 3 * i + 2, 3 * i, 3 * i + 1, 3 * i + 2);
+            mesh.UpdateBoundingBox(new TraversalParams());
+            Entities = new Entity[] { mesh };
+        }
+
+        private static bool IsBinary(byte[] data)
+        {
+            if (data.Length >= 84 && 84 + 50L * BitConverter.ToUInt32(data, 80) == data.Length)
+                return true;
+            return !Encoding.ASCII.GetString(data, 0, Math.Min(5, data.Length)).Equals("solid", StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static List<Point3D> ReadBinary(byte[] data)
+        {
+            var corners = new List<Point3D>();
+            uint count = BitConverter.ToUInt32(data, 80);
+            for (int f = 0; f < count; f++)
+            {
+                // 12 bytes of normal, then three corners of three floats each.
+                int offset = 84 + 50 * f + 12;
+                for (int c = 0; c < 3; c++, offset += 12)
+                    corners.Add(new Point3D(BitConverter.ToSingle(data, offset), BitConverter.ToSingle(data, offset + 4), BitConverter.ToSingle(data, offset + 8)));
+            }
+            return corners;
+        }
+
+        private static List<Point3D> ReadAscii(byte[] data)
+        {
+            var corners = new List<Point3D>();
+            foreach (var line in Encoding.ASCII.GetString(data).Split('\n'))
+            {
+                var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 4 && words[0] == "vertex")
+                    corners.Add(new Point3D(double.Parse(words[1], CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture), double.Parse(words[3], CultureInfo.InvariantCulture)));
+            }
+            return corners;
         }
     }
 }

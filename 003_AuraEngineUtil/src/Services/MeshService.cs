@@ -59,8 +59,8 @@ namespace Aura.Engine.Util.Services
                     // start, so the reader gets a complete, seekable buffer.
                     decompressionStream.CopyTo(memStr);
                     memStr.Seek(0, SeekOrigin.Begin);
-                    decompressionStream.Close();
                     decompressionStream.Flush();
+                    decompressionStream.Close();
 
                     modelMeshes = LoadMesh(memStr, modelType).meshes;
                 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Aura.Engine.Util.GeometryBasics;
-using EntityFiller.Helpers;
 using EntityFiller.MicroLayer;
 using MSClipperLib;
 using SettingsDB.Models;

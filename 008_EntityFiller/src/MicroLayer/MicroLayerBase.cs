@@ -13,6 +13,7 @@ using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
 using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset;
 using MSClipperLib;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Models;
 using SettingsDB.Settings;
@@ -304,7 +305,7 @@ namespace EntityFiller.MicroLayer
         public void GenerateInset0()
         {
             // Does nothing unless the layer has the Inset0 flag.
-            if (!LayerEntity.HasFlag(LayerEntity.Inset0)) return;
+            if (!LayerEntity.HasFlag(LayerEntity.INSET0)) return;
             // For an empty layer area, the post-Inset0 area is the same empty list and no insets
             // are made.
             if (!AllArea.TrueAny())
@@ -680,7 +681,7 @@ namespace EntityFiller.MicroLayer
                 currWidth = inset0Count * sessionSet.Profile.Inset0EWUM + insetXpCount * sessionSet.Profile.InsetXPEWUM;
             }
 
-            if (layer.HasFlag(LayerEntity.InfillP))
+            if (layer.HasFlag(LayerEntity.INFILL_P))
             {
                 // Overhang splitting is done only on the first InfillP layer, and never on layer
                 // 0. All other layers fill the whole SIA as regular solid infill.
@@ -699,7 +700,7 @@ namespace EntityFiller.MicroLayer
                 else this.GenerateSolidInfill(this.SIA, sessionSet);
             }
 
-            if (layer.HasFlag(LayerEntity.Inset0))
+            if (layer.HasFlag(LayerEntity.INSET0))
             {
                 // Same first-layer rule for micro-infill, keyed to the first Inset0 layer and the
                 // SIAForMicro area.
@@ -885,14 +886,14 @@ namespace EntityFiller.MicroLayer
             // Fibre infill takes priority: when it is enabled and the layer has the InfillF flag,
             // no plastic infill is made.
             var fiberInfill = sessionSet.Profile.GenerateFiberInfill;
-            if (fiberInfill && layerEntity.HasFlag(LayerEntity.InfillF))
+            if (fiberInfill && layerEntity.HasFlag(LayerEntity.FIBER))
             {
                 this.GenerateFiberInfill(areaRes, macroLayerIndex, sessionSet,
                     fiberInfillProducer);
                 return;
             }
 
-            if (!layerEntity.HasFlag(LayerEntity.InfillP)) return;
+            if (!layerEntity.HasFlag(LayerEntity.INFILL_P)) return;
             // Cellular plastic infill is made only when fibre infill is disabled in the profile.
             if (!fiberInfill)
             {
@@ -913,7 +914,7 @@ namespace EntityFiller.MicroLayer
             {
                 // Solid or cellular fibre entity is chosen by the profile's fibre infill type.
                 var fiberInfill =
-                    sessionSet.Profile.InfillFType == FiberInfillType.Solid
+                    sessionSet.Profile.InfillFType == FiberInfillType.SOLID
                         ? _layerStructFactory.CreateFiberInfillSolid(sessionSet, _helpers.PolygonOptimizer, AbsoluteZUM,
                             LayerIndex)
                         : _layerStructFactory.CreateFiberInfillCellular(sessionSet, _helpers.PolygonOptimizer, AbsoluteZUM,
@@ -950,7 +951,7 @@ namespace EntityFiller.MicroLayer
         )
         {
             // Zero cellular density means no cellular infill at all.
-            if (!layerEntity.HasFlag(LayerEntity.InfillP) ||
+            if (!layerEntity.HasFlag(LayerEntity.INFILL_P) ||
                 !areaRes.TrueAny() || sessionSet.Profile.InfillPCellularFillDensity == 0) return;
             var infillPCellularEwum = sessionSet.Profile.InfillPCellularEWUM;
             var infillPCellularFillDensity = sessionSet.Profile.InfillPCellularFillDensity;
@@ -1040,14 +1041,14 @@ namespace EntityFiller.MicroLayer
 
             switch (maskType)
             {
-                case MaskType.Block:
+                case MaskType.SUPPORT_BLOCKER:
                     var supportMask = new BlockSupportMask(priority, maskArea, sessionSet, layerEntity);
 
                     SupportBlockMasks.Add(supportMask);
 
                     break;
 
-                case MaskType.Enforce:
+                case MaskType.SUPPORT_ENFORCER:
                     var supportMask1 = new EnforceSupportMask(priority, maskArea, sessionSet, layerEntity);
 
                     SupportEnforceMasks.Add(supportMask1);
@@ -1056,7 +1057,7 @@ namespace EntityFiller.MicroLayer
                     break;
 
 
-                case MaskType.Internal:
+                case MaskType.INTERNAL_MASK:
 
                     var supportMask2 = new InternalMask(priority, maskArea, sessionSet, layerEntity, this, _entityFillerFactory
                      , _helpers, _layerStructFactory
@@ -1068,14 +1069,14 @@ namespace EntityFiller.MicroLayer
                         // Existing internal masks whose entity flags include Inset0 together with
                         // InfillP or InfillS are corrected with the mask area minus the new mask's
                         // AreaRes.
-                        if (m.LayerEntity.HasFlag(LayerEntity.InfillP) &&
-                            m.LayerEntity.HasFlag(LayerEntity.Inset0))
+                        if (m.LayerEntity.HasFlag(LayerEntity.INFILL_P) &&
+                            m.LayerEntity.HasFlag(LayerEntity.INSET0))
                         {
                             m.CorrectAreaRes(
                                 maskArea.Difference(supportMask2.AreaRes, SPLIT_ISLAND_MIN_DISTANCE, true));
                         }
-                        else if (m.LayerEntity.HasFlag(LayerEntity.InfillS) &&
-                                 m.LayerEntity.HasFlag(LayerEntity.Inset0))
+                        else if (m.LayerEntity.HasFlag(LayerEntity.INFILL_P) &&
+                                 m.LayerEntity.HasFlag(LayerEntity.INSET0))
                         {
                             m.CorrectAreaRes(
                                 maskArea.Difference(supportMask2.AreaRes, SPLIT_ISLAND_MIN_DISTANCE, true));
@@ -1089,25 +1090,24 @@ namespace EntityFiller.MicroLayer
                     break;
 
 
-                case MaskType.Full:
+                case MaskType.FULL_MASK:
                     var supportMask3 = new FullMask(priority, maskArea, sessionSet, layerEntity);
 
                     foreach (var l in InternalMasks)
                     {
-                        if (l.LayerEntity.HasFlag(LayerEntity.InfillP) &&
-                            l.LayerEntity.HasFlag(LayerEntity.Inset0))
+                        if (l.LayerEntity.HasFlag(LayerEntity.INFILL_P) &&
+                            l.LayerEntity.HasFlag(LayerEntity.INSET0))
                         {
-                            // This branch subtracts the full mask's AllArea, while the InfillS
-                            // branch below subtracts its AreaRes.
+                            // Both branches subtract the full mask's area.
                             l.CorrectAreaRes(maskArea.Difference(supportMask3.AllArea,
                                 SPLIT_ISLAND_MIN_DISTANCE,
                                 true));
                         }
-                        else if (l.LayerEntity.HasFlag(LayerEntity.InfillS) &&
-                                 l.LayerEntity.HasFlag(LayerEntity.Inset0))
+                        else if (l.LayerEntity.HasFlag(LayerEntity.INFILL_P) &&
+                                 l.LayerEntity.HasFlag(LayerEntity.INSET0))
                         {
                             l.CorrectAreaRes(
-                                maskArea.Difference(supportMask3.AreaRes, SPLIT_ISLAND_MIN_DISTANCE, true));
+                                maskArea.Difference(supportMask3.AllArea, SPLIT_ISLAND_MIN_DISTANCE, true));
                         }
                     }
 
@@ -1193,69 +1193,69 @@ namespace EntityFiller.MicroLayer
                     if (_insets0Plastic != null)
                     {
                         newPrintIs.Insets0Plastic = _insets0Plastic
-                            .Select(a => a.Clone(extendedIsland))
+                            .Select(a => a.TakeInset0ByArea(extendedIsland))
                             .Where(i => i.Outers.Count > 0 || i.Inners.Count > 0).ToList();
                     }
 
                     if (_insetsXPlastic != null)
                     {
                         newPrintIs.InsetsXPlastic = _insetsXPlastic
-                            .Select(a => a.Clone(extendedIsland))
+                            .Select(a => a.TakeInsetXPByArea(extendedIsland))
                             .Where(i => i.Outers.Count > 0 || i.Inners.Count > 0).ToList();
                     }
 
                     if (_insetsXFiber != null)
                     {
                         newPrintIs.InsetsXFiber = _insetsXFiber
-                            .Select(a => a.Clone(extendedIsland)).Where(i => i.Polygons.Count > 0).ToList();
+                            .Select(a => a.TakeInsetXFByArea(extendedIsland)).Where(i => i.Polygons.Count > 0).ToList();
                     }
 
                     if (_solidInfills != null)
                     {
-                        newPrintIs.SolidInfills = _solidInfills.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.SolidInfills = _solidInfills.Select(i => i.TakeSolidInfillByArea(extendedIsland))
                             .Where(i => i.SegmentPolygons.Count > 0).ToList();
                     }
 
                     if (_fiberInfill != null)
                     {
-                        newPrintIs.FiberInfill = _fiberInfill.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.FiberInfill = _fiberInfill.Select(i => i.TakeFiberInfillByArea(extendedIsland))
                             .Where(i => i.Polygons.Count > 0).ToList();
                     }
 
                     if (_microInfill != null)
                     {
-                        newPrintIs.MicroInfill = _microInfill.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.MicroInfill = _microInfill.Select(i => i.TakeMicroInfillByArea(extendedIsland))
                             .Where(i => i.SegmentPolygons.Count > 0).ToList();
                     }
 
                     if (_overhangMicroInfill != null)
                     {
-                        newPrintIs.OverhangMicroInfill = _overhangMicroInfill.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.OverhangMicroInfill = _overhangMicroInfill.Select(i => i.TakeOverhangMicroInfillByArea(extendedIsland))
                             .Where(i => i.SegmentPolygons.Count > 0).ToList();
                     }
 
                     if (_overhangSolidInfill != null)
                     {
-                        newPrintIs.OverhangSolidInfill = _overhangSolidInfill.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.OverhangSolidInfill = _overhangSolidInfill.Select(i => i.TakeOverhangSolidInfillByArea(extendedIsland))
                             .Where(i => i.SegmentPolygons.Count > 0).ToList();
                     }
 
                     if (_solidMicroInfills != null)
                     {
-                        newPrintIs.SolidMicroInfills = _solidMicroInfills.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.SolidMicroInfills = _solidMicroInfills.Select(i => i.TakeMicroInfillByArea(extendedIsland))
                             .Where(i => i.SegmentPolygons.Count > 0).ToList();
                     }
 
                     if (_cellularInfills != null)
                     {
-                        newPrintIs.CellularInfills = _cellularInfills.Select(i => i.Clone(extendedIsland))
+                        newPrintIs.CellularInfills = _cellularInfills.Select(i => i.TakeCellularInfillByArea(extendedIsland))
                             .Where(i => i.SegmentPolygons.Count > 0).ToList();
                     }
 
                     if (_cellularInfillsInFiber != null)
                     {
                         var cellularInfillsInFiber = _cellularInfillsInFiber
-                            .Select(i => i.Clone(extendedIsland)).Where(i => i.SegmentPolygons.Count > 0)
+                            .Select(i => i.TakeCellularInfillByArea(extendedIsland)).Where(i => i.SegmentPolygons.Count > 0)
                             .ToList();
                         // Cellular infill generated inside fibre regions is merged into the same
                         // CellularInfills list of the island as ordinary cellular infill.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Aura.Engine.Util;
 using Aura.Engine.Util.GeometryBasics;
-using Aura.Engine.Util.GeometryExtentions;
 using LayersStruct;
 using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset;
 using EntityFiller.Mask;
@@ -26,7 +25,7 @@ namespace EntityFiller.MicroLayer
         public void AddGapsToSIA()
         {
             var gaps = new List<List<List<IntPoint>>>();
-            var nozzleWidth = SessionSet.InfillPlasticCellularSlot.Extruder.NozzleDiameterUM;
+            var nozzleWidth = SessionSet.InfillPlasticCellularSlot.ExtruderP.NozzleDiameterUM;
 
             if (AreaRes != null)
             {
@@ -64,6 +63,32 @@ namespace EntityFiller.MicroLayer
             }
         }
 
+        /// <summary>
+        /// Works out this macro layer's area from the layers of its group: the area that every
+        /// inset-0 layer of the group keeps inside its inset 0, so that the macro-height insets and
+        /// infill fit in each of them. The macro layer starts its AreaRes from it and every layer
+        /// of the group takes it as its macro layer area. Without inset-0 layers the macro layer's
+        /// own area is used.
+        /// </summary>
+        public void CalculateTime(List<MicroLayerBase> microLayers)
+        {
+            var areasAfterInset0 = microLayers
+                .Where(i => i.LayerEntity.HasFlag(LayerEntity.INSET0))
+                .Select(i => i.AreaAfterInsetP0)
+                .ToList();
+
+            var areaMacroLayer = areasAfterInset0.Any()
+                ? _entityFillerHelper.GenerateAreaRes(areasAfterInset0)
+                : PolygonHelper.Clone(AllArea);
+
+            ChangeAreaRes(PolygonHelper.Clone(areaMacroLayer));
+
+            foreach (var microLayer in microLayers)
+            {
+                microLayer.SetAreaMacroLayer(areaMacroLayer);
+            }
+        }
+
         public void GenerateInsetXF()
         {
             List<List<List<IntPoint>>> island;
@@ -80,7 +105,7 @@ namespace EntityFiller.MicroLayer
 
             // Only areas whose entity carries the fiber mask flag get fiber loops. All other areas
             // pass into the new AreaRes unchanged.
-            if (LayerEntity.HasFlag(LayerEntity.FiberInternalMask))
+            if (LayerEntity.HasFlag(LayerEntity.FIBER))
             {
                 allIslands.Add((island, SessionSet));
             }
@@ -91,7 +116,7 @@ namespace EntityFiller.MicroLayer
 
             foreach (var mask in InternalMasks)
             {
-                if (mask.LayerEntity.HasFlag(LayerEntity.FiberInternalMask))
+                if (mask.LayerEntity.HasFlag(LayerEntity.FIBER))
                 {
                     allIslands.Add((mask.AreaRes, mask.SessionSet));
                 }
@@ -245,7 +270,7 @@ namespace EntityFiller.MicroLayer
 
             var changedIsland = new List<List<List<IntPoint>>>();
 
-            if (LayerEntity.HasFlag(LayerEntity.PlasticInternalMask))
+            if (LayerEntity.HasFlag(LayerEntity.INSET_XP))
             {
                 allIslands.Add((island, SessionSet));
             }
@@ -256,7 +281,7 @@ namespace EntityFiller.MicroLayer
 
             foreach (var mask in InternalMasks)
             {
-                if (mask.LayerEntity.HasFlag(LayerEntity.PlasticInternalMask))
+                if (mask.LayerEntity.HasFlag(LayerEntity.INSET_XP))
                 {
                     allIslands.Add((mask.AreaRes, mask.SessionSet));
                 }
@@ -286,7 +311,7 @@ namespace EntityFiller.MicroLayer
 
             // The second plastic pass applies only where both the plastic and fiber mask flags are
             // set.
-            if (LayerEntity.HasFlag(LayerEntity.PlasticInternalMask) && LayerEntity.HasFlag(LayerEntity.FiberInternalMask))
+            if (LayerEntity.HasFlag(LayerEntity.INSET_XP) && LayerEntity.HasFlag(LayerEntity.FIBER))
             {
                 allIslands.Add((island, SessionSet));
             }
@@ -297,7 +322,7 @@ namespace EntityFiller.MicroLayer
 
             foreach (var mask in InternalMasks)
             {
-                if (mask.LayerEntity.HasFlag(LayerEntity.PlasticInternalMask) && mask.LayerEntity.HasFlag(LayerEntity.FiberInternalMask))
+                if (mask.LayerEntity.HasFlag(LayerEntity.INSET_XP) && mask.LayerEntity.HasFlag(LayerEntity.FIBER))
                 {
                     allIslands.Add((mask.AreaRes, mask.SessionSet));
                 }
@@ -418,7 +443,7 @@ namespace EntityFiller.MicroLayer
             // Two loops count as too close when the spare room exceeds 1.7 nozzle widths minus one
             // extrusion width. For example, a 400 um nozzle with a 450 um width gives 680 - 450 =
             // 230 um.
-            var criticalDiff = x.InsetPlasticSlot.Extruder.NozzleDiameterUM * 1.7 - xPlasticEWUM;
+            var criticalDiff = x.InsetPlasticSlot.ExtruderP.NozzleDiameterUM * 1.7 - xPlasticEWUM;
             // Outers and Inners can differ in length, so the walk starts at the longer list's last
             // index and each side is looked up only while idx is within its own count.
             var idx = Math.Max(i.Outers.Count, i.Inners.Count) - 1;

@@ -38,7 +38,7 @@ namespace EntityFiller.MicroLayer
 
             // A null parent collection is skipped; the local list is created lazily, so it stays
             // null when nothing is copied.
-            if ((LayerEntity.HasFlag(LayerEntity.Insets) || isls.Any(i => i.HasFlag(LayerEntity.Insets))) && macroLayer._insetsXPlastic != null)
+            if ((LayerEntity.HasFlag(LayerEntity.INSET_XP) || isls.Any(i => i.HasFlag(LayerEntity.INSET_XP))) && macroLayer._insetsXPlastic != null)
             {
                 // Each item is cloned with this layer's height and index so that the copies print
                 // at this layer's Z rather than the parent's.
@@ -52,7 +52,7 @@ namespace EntityFiller.MicroLayer
                 _insetsXPlastic.AddRange(insetsXPlastic);
             }
 
-            if ((LayerEntity.HasFlag(LayerEntity.FiberInfill) || isls.Any(i => i.HasFlag(LayerEntity.FiberInfill))) && macroLayer._fiberInfill != null)
+            if ((LayerEntity.HasFlag(LayerEntity.FIBER) || isls.Any(i => i.HasFlag(LayerEntity.FIBER))) && macroLayer._fiberInfill != null)
             {
                 IEnumerable<IFiberInfill> fiberInfill = macroLayer._fiberInfill
                     .Select(i => i.CloneWithAbsoluteZUM(AbsoluteZUM, LayerIndex));
@@ -65,7 +65,7 @@ namespace EntityFiller.MicroLayer
             }
 
             // Fiber insets are gated by the fiber infill flag, not by the insets flag.
-            if ((LayerEntity.HasFlag(LayerEntity.FiberInfill) || isls.Any(i => i.HasFlag(LayerEntity.FiberInfill))) && macroLayer._insetsXFiber != null)
+            if ((LayerEntity.HasFlag(LayerEntity.FIBER) || isls.Any(i => i.HasFlag(LayerEntity.FIBER))) && macroLayer._insetsXFiber != null)
             {
                 IEnumerable<IInsetXFiber> insetsXFiber = macroLayer._insetsXFiber
                     .Select(i => i.CloneWithAbsoluteZUM(AbsoluteZUM, LayerIndex));
@@ -77,7 +77,7 @@ namespace EntityFiller.MicroLayer
                 _insetsXFiber.AddRange(insetsXFiber);
             }
 
-            if ((LayerEntity.HasFlag(LayerEntity.CellularInfills) || isls.Any(i => i.HasFlag(LayerEntity.CellularInfills))) && macroLayer._cellularInfillsInFiber != null)
+            if ((LayerEntity.HasFlag(LayerEntity.INFILL_P) || isls.Any(i => i.HasFlag(LayerEntity.INFILL_P))) && macroLayer._cellularInfillsInFiber != null)
             {
                 IEnumerable<ICellularInfill> cellularInfillsInFiber = macroLayer._cellularInfillsInFiber
                     .Select(i => i.CloneWithAbsoluteZUM(AbsoluteZUM, LayerIndex));
@@ -104,12 +104,23 @@ namespace EntityFiller.MicroLayer
             }
         }
 
+        /// <summary>
+        /// Takes the solid infill areas of the macro layer this layer belongs to, so that solid
+        /// infill is laid at this layer's height as well: the SIA where this layer carries plastic
+        /// infill, the micro SIA where it carries inset 0.
+        /// </summary>
+        public void AddInfillInSIAViaGridTetragridFiber(MicroLayerMacro macroLayer)
+        {
+            SetSIAFromMacroIsland(macroLayer, LayerEntity);
+            SetSIAForMicroFromMacroIsland(macroLayer, LayerEntity);
+        }
+
         public void SetSIAFromMacroIsland(MicroLayerMacro macroLayer, LayerEntity layerEntity)
         {
             // Always reset first, so a layer without the cellular flag or with an empty parent
             // region keeps an empty list, never a stale or null one.
             SIA = new List<List<List<IntPoint>>>();
-            if (!layerEntity.HasFlag(LayerEntity.CellularInfills))
+            if (!layerEntity.HasFlag(LayerEntity.INFILL_P))
             {
                 return;
             }
@@ -127,7 +138,7 @@ namespace EntityFiller.MicroLayer
             // Reset first; the parent's list may be null here, which leaves this layer with an
             // empty list.
             SIAForMicro = new List<List<List<IntPoint>>>();
-            if (!layerEntity.HasFlag(LayerEntity.Micro))
+            if (!layerEntity.HasFlag(LayerEntity.INSET0))
             {
                 return;
             }

@@ -833,6 +833,13 @@ namespace SettingsDB.Settings
         }
 
         /// <summary>
+        /// A rule read from an input file gets its values enabled by edition, as a rule read from
+        /// the database does.
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context) => SyncEdition();
+
+        /// <summary>
         /// Starts every setting from the profile's current values. Each one is cloned so that later
         /// edits to the rule do not change the profile, and edits to the profile do not change the
         /// rule.

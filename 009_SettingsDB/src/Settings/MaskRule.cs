@@ -421,6 +421,13 @@ namespace SettingsDB.Settings {
         {
         }
 
+        /// <summary>
+        /// A rule read from an input file gets its values enabled by edition, as a rule read from
+        /// the database does.
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context) => SyncEdition();
+
         public MaskRule(int priority, int layerIndex, ProfileSettings profile, Guid parentGuid, bool isTemp) : base(parentGuid, isTemp) {
             Priority = priority;
             LayerIndex = layerIndex;

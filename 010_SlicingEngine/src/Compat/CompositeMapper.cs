@@ -20,7 +20,7 @@ namespace SlicingEngine.Compat
             // Argument order here and below is stored value, override, maximum, minimum, default;
             // Version has no override and runs from 0 to 214748364 with default 1.
             Version = new SettingsDB.ValueGeneric.ValueMaxMin<int>(dto.Version, null, 214748364, 0, 1);
-            EditionPackage = dto.Edition;
+            EditionPackage = (LM.Enums.EditionPackage)dto.Edition;
             // Approval takes no override, so only the stored flag counts.
             IsBelmetoApproved = new SettingsDB.ValueGeneric.ValueSimple<bool>(dto.IsBelmetoApproved, null);
             FinishIroningDistance = new SettingsDB.ValueGeneric.ValueMaxMin<double>(dto.FinishIroningDistance, dto.FinishIroningDistanceOver, 1000, 0, 2);

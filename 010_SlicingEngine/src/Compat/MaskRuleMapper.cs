@@ -1,4 +1,5 @@
 using Aura.Models.DTO.Project;
+using Aura.Models.Enums;
 using SettingsDB.Enums;
 using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;

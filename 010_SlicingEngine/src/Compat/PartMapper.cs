@@ -2,8 +2,6 @@ using Aura.Engine.PostProcessor;
 using Aura.Engine.Util.Services;
 using Aura.Models.DTO.Project;
 using Aura.Models.Enums;
-using MathGeoLibNetStd;
-using MyToolPath;
 using SettingsDB.Settings;
 using SettingsDB.Settings.Profile;
 using SettingsDB.ValueGeneric;
@@ -63,7 +61,7 @@ namespace SlicingEngine.Compat
             Color = new ValueSimple<string>(dto.Color, dto.ColorOver);
             // Version has no override, accepts 0 to int.MaxValue and defaults to 1.
             Version = new ValueMaxMin<int>(dto.Version, null, int.MaxValue, 0, 1);
-            EditionPackage = dto.Edition;
+            EditionPackage = (LM.Enums.EditionPackage)dto.Edition;
             // The approval flag takes no override, so it always carries the incoming value alone.
             IsBelmetoApproved = new ValueSimple<bool>(dto.IsBelmetoApproved, null);
             FilamentDiameter = new ValueMaxMin<double>(dto.FilamentDiameter, dto.FilamentDiameterOver, 10,0.1,1.75);

@@ -7,7 +7,6 @@ using devDept;
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using devDept.Graphics;
 using LayersStruct.PrintLayer;
 using System;
 using System.Collections.Concurrent;

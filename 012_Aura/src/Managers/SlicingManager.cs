@@ -119,7 +119,7 @@ namespace Aura.Managers
             Aura.Models.Entities.Point3D entityCenterPoint = new Aura.Models.Entities.Point3D(0, 0, 0);
 
             //Create STL bytes to calculate support
-            if (sessionSet.Profile.SupportFillType == SettingsDB.Enums.SupportInfillType.RoofedSupport)
+            if (sessionSet.Profile.SupportFillType == Aura.Models.Enums.SupportInfillType.TREE)
             {
                 //Only supports single entity
                 foreach (var eassembly in entityWithDataItems)

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Aura.CLI;
+using LM;
+using Xunit;
+
+namespace Aura.Tests
+{
+    /// <summary>
+    /// The command-line jobs on the shipped example inputs: SlicingProcessor as Program creates it,
+    /// and the built program itself for the exit codes.
+    /// </summary>
+    [Collection("SettingsDB")]
+    public class CliTests : IDisposable
+    {
+        private static readonly string Root = FindRoot();
+        private static readonly string Examples = Path.Combine(Root, "015_AuraCLI", "examples");
+        private readonly string _folder = Directory.CreateTempSubdirectory("cli-").FullName;
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        private static string FindRoot()
+        {
+            var folder = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(folder, "015_AuraCLI"))) folder = Path.GetDirectoryName(folder);
+            return folder;
+        }
+
+        private static string Example(string name) => Path.Combine(Examples, name);
+
+        private string Slice(IEnumerable<string> models = null, string input = null, string session = null, string project = null, bool center = false)
+        {
+            var output = Path.Combine(_folder, Guid.NewGuid() + ".gcode");
+            var options = new Program.Options(models ?? new List<string>(), input, session, project, output, center, false);
+            var cwd = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Examples);
+            try
+            {
+                Assert.True(new SlicingProcessor().Process(options, new LicenseManager()));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(cwd);
+            }
+
+            return File.ReadAllText(output);
+        }
+
+        private static double Coordinate(string line, char axis)
+        {
+            var word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).FirstOrDefault(w => w[0] == axis);
+            return word == null ? double.NaN : double.Parse(word.Substring(1), CultureInfo.InvariantCulture);
+        }
+
+        private static List<string> Moves(string gcode) => gcode.Split('\n').Where(l => l.StartsWith("G1 X")).ToList();
+
+        /// <summary>Extruding moves per layer, the layers split by their M117 lines.</summary>
+        private static List<int> ExtrusionsPerLayer(string gcode) =>
+            gcode.Split("M117 Layer").Skip(1).Select(layer => layer.Split('\n').Count(l => l.StartsWith("G1 X") && l.Contains(" E"))).ToList();
+
+        [Fact]
+        public void ModelWithSessionGivesLayersInsideTheBedWithGrowingExtrusion()
+        {
+            var gcode = Slice(new[] { Example("part.stl") }, session: Example("settings.aus.json"), center: true);
+
+            var layers = int.Parse(gcode.Split('\n').First(l => l.StartsWith("; Layer count:")).Split(':')[1]);
+            Assert.Equal(layers, ExtrusionsPerLayer(gcode).Count);
+            var top = gcode.Split('\n').Where(l => l.StartsWith("G1") && l.Contains(" Z")).Max(l => Coordinate(l, 'Z'));
+            Assert.InRange(top, 19.7, 20.0);
+            var moves = Moves(gcode);
+            Assert.All(moves, m => Assert.InRange(Coordinate(m, 'X'), 80, 120));
+            Assert.All(moves.Where(m => m.Contains(" Y")), m => Assert.InRange(Coordinate(m, 'Y'), 80, 120));
+            var e = moves.Where(m => m.Contains(" E")).Take(200).Select(m => Coordinate(m, 'E')).ToList();
+            Assert.Equal(e.OrderBy(v => v), e);
+        }
+
+        [Fact]
+        public void TwoModelsArePrintedInOneGCode()
+        {
+            var gcode = Slice(new[] { Example("part.stl"), Example("block.stl") }, session: Example("settings.aus.json"));
+
+            var moves = Moves(gcode);
+            Assert.Contains(moves, m => Coordinate(m, 'X') < 20 && Coordinate(m, 'Y') < 20);
+            Assert.Contains(moves, m => Coordinate(m, 'X') > 40 && Coordinate(m, 'X') < 50 && Coordinate(m, 'Y') > 40);
+        }
+
+        [Fact]
+        public void InputFileAppliesItsLayupRuleOverItsHeightRange()
+        {
+            var withRule = ExtrusionsPerLayer(Slice(input: Example("parts.json"), session: Example("settings.aus.json")));
+            var plainInput = Path.Combine(_folder, "parts.json");
+            File.WriteAllText(plainInput, File.ReadAllText(Example("parts.json")).Replace("\"InsetXPCount\": 4", "\"InsetXPCount\": 2"));
+            var plain = ExtrusionsPerLayer(Slice(input: plainInput, session: Example("settings.aus.json")));
+
+            // The rule and the mask raise the inner wall count from 2 to 4 in the first layers.
+            Assert.Equal(plain.Count, withRule.Count);
+            Assert.NotEqual(plain.Take(10), withRule.Take(10));
+        }
+
+        [Fact]
+        public void ProjectIsSlicedWithItsOwnSession()
+        {
+            var root = SettingsDB.Global.CommonApplicationData;
+            SettingsDB.Global.CommonApplicationData = _folder;
+            string gcode;
+            try
+            {
+                gcode = Slice(project: Example("part.auprojx"));
+            }
+            finally
+            {
+                SettingsDB.Global.CommonApplicationData = root;
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            }
+
+            Assert.Contains("; Export type: MARLIN", gcode);
+            Assert.NotEmpty(Moves(gcode));
+        }
+
+        [Fact]
+        public void FiberSessionGivesReinforcedMoves()
+        {
+            var plastic = Slice(new[] { Example("part.stl") }, session: Example("settings.aus.json"), center: true);
+            var fiber = Slice(new[] { Example("part.stl") }, session: Example("fiber.aus.json"), center: true);
+
+            Assert.DoesNotContain(";TYPE:REINFORCE", plastic);
+            Assert.Contains(";TYPE:REINFORCE_CONTOUR", fiber);
+        }
+
+        private (int code, string error) Run(params string[] args)
+        {
+            var program = Directory.GetFiles(Path.Combine(Root, "015_AuraCLI", "bin"), "aura.cli.dll", SearchOption.AllDirectories).First();
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardError = true, RedirectStandardOutput = true, WorkingDirectory = Examples };
+            start.ArgumentList.Add(program);
+            foreach (var arg in args) start.ArgumentList.Add(arg);
+            using var process = Process.Start(start);
+            var error = process.StandardError.ReadToEndAsync();
+            process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return (process.ExitCode, error.Result);
+        }
+
+        [Fact]
+        public void BadCallsAreRefusedWithTheirExitCodes()
+        {
+            var existing = Path.Combine(_folder, "existing.gcode");
+            File.WriteAllText(existing, "");
+            var empty = Path.Combine(_folder, "empty.json");
+            File.WriteAllText(empty, "");
+            var malformed = Path.Combine(_folder, "malformed.json");
+            File.WriteAllText(malformed, "{\"Session\": [");
+            var output = Path.Combine(_folder, "out.gcode");
+
+            var (code, error) = Run("-m", "part.stl", "-s", "settings.aus.json");
+            Assert.Equal(1, code);
+            Assert.Contains("--output", error);
+
+            (code, error) = Run("-m", "part.stl", "-s", "settings.aus.json", "-o", existing);
+            Assert.Equal(2, code);
+            Assert.Contains("exists", error);
+
+            (code, error) = Run("-m", "missing.stl", "-s", "settings.aus.json", "-o", output);
+            Assert.Equal(2, code);
+            Assert.Contains("missing.stl", error);
+
+            foreach (var session in new[] { "missing.json", empty, malformed })
+            {
+                (code, error) = Run("-m", "part.stl", "-s", session, "-o", output);
+                Assert.Equal(2, code);
+                Assert.NotEmpty(error.Trim());
+            }
+
+            Assert.False(File.Exists(output));
+        }
+    }
+}
