@@ -76,6 +76,11 @@ namespace Aura.Tests
             Assert.All(moves.Where(m => m.Contains(" Y")), m => Assert.InRange(Coordinate(m, 'Y'), 80, 120));
             var e = moves.Where(m => m.Contains(" E")).Take(200).Select(m => Coordinate(m, 'E')).ToList();
             Assert.Equal(e.OrderBy(v => v), e);
+
+            // The example printer's start code asks for the print job's time and material.
+            var info = Newtonsoft.Json.Linq.JObject.Parse(gcode.Split('\n').Single(l => l.StartsWith("; PRINT_JOB_INFO: ")).Substring(18));
+            Assert.True((double)info["time"] > 0);
+            Assert.True((double)info["extruders"]["0"]["p"]["cons-g"] > 0);
         }
 
         [Fact]
