@@ -165,6 +165,29 @@ namespace Aura.Tests
             Assert.All(Points(lines.SelectMany(l => l)), p => Assert.True(Inside(p, 0, 0, 20000, 20000)));
         }
 
+        [Theory]
+        [InlineData(FiberInfillType.SOLID)]
+        [InlineData(FiberInfillType.CELLULAR_RHOMBIC)]
+        [InlineData(FiberInfillType.CELLULAR_ISOGRID)]
+        [InlineData(FiberInfillType.CELLULAR_ANISOGRID)]
+        [InlineData(FiberInfillType.CELLULAR_TETRAGRID)]
+        public void EachFiberPatternFillsASquareWithPathsInsideIt(FiberInfillType type)
+        {
+            var engine = new Engine();
+            var set = Session(p =>
+            {
+                p.AllowGenerateFiber.Total = true;
+                p.GenerateFiberInfill.Total = true;
+                p.InfillFType.Total = type;
+            });
+            var producer = engine.Factory.CreateFiberInfillProducer(set, engine.Factory, engine.LayerStructFactory, engine.Helpers, 1000, 3);
+
+            var (polygons, _) = producer.GetInfills(Islands(Rect(0, 0, 60000, 60000)), set, 3);
+
+            Assert.NotEmpty(polygons);
+            Assert.All(Points(polygons.SelectMany(p => p.Polygon)), p => Assert.True(Inside(p, 0, 0, 60000, 60000)));
+        }
+
         /// <summary>
         /// A T: a 10 mm stem for the first ten layers, then a bar that reaches 10 mm past the stem
         /// on both sides. Every layer is a macro layer of its own.

@@ -20,7 +20,8 @@ namespace Aura.Engine.Util.GeometryBasics
 
     /// <summary>
     /// A straight piece of a path, in micrometres. The end points are fields so callers can change
-    /// one coordinate in place; equality stays by reference.
+    /// one coordinate in place. Equals compares the end points (a copy equals its original);
+    /// `==` keeps reference meaning.
     /// </summary>
     public class Segment : ICloneable
     {
@@ -119,6 +120,16 @@ namespace Aura.Engine.Util.GeometryBasics
             return CopyWith(EndPoint, StartPoint);
         }
 
+        public override bool Equals(object obj)
+        {
+            return obj is Segment other && StartPoint == other.StartPoint && EndPoint == other.EndPoint;
+        }
+
+        public override int GetHashCode()
+        {
+            return HashCode.Combine(StartPoint, EndPoint);
+        }
+
         public object Clone()
         {
             return new Segment(StartPoint, EndPoint, _extrusionWidthCorrection, _speed) { ExtrusionWidth = ExtrusionWidth };
@@ -140,7 +151,9 @@ namespace Aura.Engine.Util.GeometryBasics
         }
 
         /// <summary>
-        /// Distance in XY from the point to the line through this segment.
+        /// Distance in XY from the point to the line through this segment, signed by the side the
+        /// point lies on (positive on the left of the segment's direction), so that parallel lines
+        /// sort across an area in order.
         /// </summary>
         public long GetDistance(IntPoint point)
         {
@@ -150,7 +163,7 @@ namespace Aura.Engine.Util.GeometryBasics
             if (length == 0)
                 return IntPointHelper.LengthXY(point - StartPoint);
             double cross = dx * (point.Y - StartPoint.Y) - dy * (point.X - StartPoint.X);
-            return (long)Math.Round(Math.Abs(cross) / length);
+            return (long)Math.Round(cross / length);
         }
 
         /// <summary>
