@@ -96,14 +96,18 @@ namespace Aura.Tests
         [Fact]
         public void InputFileAppliesItsLayupRuleOverItsHeightRange()
         {
-            var withRule = ExtrusionsPerLayer(Slice(input: Example("parts.json"), session: Example("settings.aus.json")));
+            var ruleGCode = Slice(input: Example("parts.json"), session: Example("settings.aus.json"));
+            var withRule = ExtrusionsPerLayer(ruleGCode);
             var plainInput = Path.Combine(_folder, "parts.json");
             File.WriteAllText(plainInput, File.ReadAllText(Example("parts.json")).Replace("\"InsetXPCount\": 4", "\"InsetXPCount\": 2"));
-            var plain = ExtrusionsPerLayer(Slice(input: plainInput, session: Example("settings.aus.json")));
+            var plainGCode = Slice(input: plainInput, session: Example("settings.aus.json"));
+            var plain = ExtrusionsPerLayer(plainGCode);
 
             // The rule and the mask raise the inner wall count from 2 to 4 in the first layers.
             Assert.Equal(plain.Count, withRule.Count);
             Assert.NotEqual(plain.Take(10), withRule.Take(10));
+            // The block under its full mask (X 95..110) is printed with the mask's settings, not cut away.
+            Assert.All(new[] { ruleGCode, plainGCode }, g => Assert.Contains(Moves(g.Split("M117 Layer")[1]), m => m.Contains(" E") && Coordinate(m, 'X') > 95));
         }
 
         [Fact]

@@ -1111,13 +1111,13 @@ namespace EntityFiller.MicroLayer
                         }
                     }
 
-                    // Full mask area is removed from the layer area before the mask is clipped to
-                    // the remaining area.
+                    // The mask is clipped to the layer area before its area is removed from the
+                    // layer area.
+                    supportMask3.TrimByLayerArea(AllArea);
                     AllArea = AllArea.Difference(supportMask3.AllArea, SPLIT_ISLAND_MIN_DISTANCE, true);
 
 
                     _fullMasks.Add(supportMask3);
-                    supportMask3.TrimByLayerArea(AllArea);
                     break;
 
 
