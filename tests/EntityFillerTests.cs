@@ -300,5 +300,33 @@ namespace Aura.Tests
             Assert.Contains(points, p => p.Y < -2000);
             Assert.Contains(points, p => p.X > 10000);
         }
+        [Fact]
+        public void BrimAndSkirtSurroundASquareAtTheirDistances()
+        {
+            var set = Session(p =>
+            {
+                p.GenerateBrim.Total = true;
+                p.BrimLoops.Total = 2;
+                p.BrimDistanceToPart.Total = 1;
+                p.GenerateSkirt.Total = true;
+                p.SkirtLoops.Total = 1;
+                p.SkirtDistance.Total = 5;
+            });
+            var square = Islands(Rect(0, 0, 20000, 20000));
+
+            var brim = EntityFillerHelper.GenerateBrim(set, () => new LayersStruct.PrintLayerFirst.ModelBrim(set, 0), square);
+            var skirt = EntityFillerHelper.GenerateSkirt(set, () => new LayersStruct.PrintLayerFirst.ModelSkirt(set, 0), square);
+
+            // The first brim loop's centre line lies the brim distance plus half a width from the
+            // square; the skirt lies past the whole brim by its own distance plus half its width.
+            var brimWidth = set.Profile.BrimEWUM;
+            var brimLeft = brim.BrimLoops.SelectMany(l => l).Select(loop => loop.Min(s => s.StartPoint.X)).OrderByDescending(x => x).ToList();
+            Assert.Equal(2, brimLeft.Count);
+            Assert.InRange(brimLeft[0], -1000 - brimWidth / 2 - 10, -1000 - brimWidth / 2 + 10);
+            Assert.InRange(brimLeft[1], -1000 - brimWidth * 3 / 2 - 10, -1000 - brimWidth * 3 / 2 + 10);
+            var skirtLeft = skirt.SkirtLoops.SelectMany(l => l).Single().Min(s => s.StartPoint.X);
+            var expected = -(brimWidth * 2 + 1000 + 5000 + set.Profile.SkirtEWUM / 2);
+            Assert.InRange(skirtLeft, expected - 10, expected + 10);
+        }
     }
 }
