@@ -300,6 +300,31 @@ namespace Aura.Tests
             Assert.Contains(points, p => p.Y < -2000);
             Assert.Contains(points, p => p.X > 10000);
         }
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AChunksTopInterfaceTakesTheChunksAboveOnlyWhileTheTopInterfaceIsOn(bool topInterface)
+        {
+            var set = Session(p =>
+            {
+                p.GenerateSupportTopInterface.Total = topInterface;
+                p.SupportTopInterfaceLayerCount.Total = 1;
+            });
+            var chunks = new List<(List<SupportLayerData>, SupportHelper.SupportMacroLayerAreas)>
+            {
+                (new List<SupportLayerData>(), new SupportHelper.SupportMacroLayerAreas { TopContactArea = Islands(Rect(0, 0, 1000, 1000)) }),
+                (new List<SupportLayerData>(), new SupportHelper.SupportMacroLayerAreas { TopContactArea = Islands(Rect(5000, 0, 6000, 1000)) }),
+            };
+
+            var optimized = SupportHelper.OptimizeByChunks(chunks, set, CancellationToken.None).Result;
+
+            // The lower chunk always keeps its own contact; the contact of the chunk above joins
+            // it only as an interface layer, and a disabled interface counts as zero layers.
+            var lower = Points(optimized[0].LayersAreas).ToList();
+            Assert.Contains(lower, p => p.X <= 1000);
+            Assert.Equal(topInterface, lower.Any(p => p.X >= 5000));
+        }
+
         [Fact]
         public void BrimAndSkirtSurroundASquareAtTheirDistances()
         {

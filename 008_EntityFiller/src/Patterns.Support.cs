@@ -32,13 +32,13 @@ namespace EntityFiller
 
 			foreach (var item in list)
 			{
-				// Only layers with raft layers and at least one path group whose contours total
+				// Only layers with support areas and at least one model island whose contours total
 				// more than two points are processed.
-				foreach (SupportLayerData data in item.layers.Where(x => x.Paths.TrueAny() && x.Paths.TrueAny(y => y.Paths.TrueAny(z => z.Sum(w => w.Count) > 2)) && x.RaftLayers.TrueAny()).ToList())
+				foreach (SupportLayerData data in item.layers.Where(x => x.BorderInset0.TrueAny() && x.BorderInset0.Any(z => z.Sum(w => w.Count) > 2) && slsbmaa.ContainsKey(x)).ToList())
 				{
 					// The token only stops tasks that have not started yet; a cancelled task makes
 					// the await throw.
-					innerListTask.Add(Task.Run(() => LoneAndStackAreas(data, item, slsbmaa, layerStart_Position), cTokenMain));
+					innerListTask.Add(Task.Run(() => SplitSupportArea(data, slsbmaa[data], item.MV, item.CV, (int)layerStart_Position), cTokenMain));
 				}
 			}
 
@@ -69,7 +69,7 @@ namespace EntityFiller
 				// A local copy is needed because lambdas capture the shared for variable and could
 				// see a later value.
 				int index = i;
-				innerListTask.Add(Task.Run(() => StackGroupAreas(index, areas, groups), cTokenMain));
+				innerListTask.Add(Task.Run(() => GenerateThickSupportArea(areas, groups[index]), cTokenMain));
 			}
 
 			(List<SupportLayerData>, List<List<List<IntPoint>>>, Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)>)[] groupAreas = await Task.WhenAll(innerListTask);
@@ -81,6 +81,14 @@ namespace EntityFiller
 			}
 
 			return results;
+		}
+
+		/// <summary>
+		/// A stack group is ordered by the index of its lowest layer, so groups come bottom to top.
+		/// </summary>
+		private static int StackGroupOrder((List<SupportLayerData> layers, List<List<List<IntPoint>>> MV, Dictionary<SupportLayerData, (List<List<List<IntPoint>>>, List<List<List<IntPoint>>>)> CV) group)
+		{
+			return group.layers.Min(x => x.LayerIndex);
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace EntityFiller
                 var layerId = i; // to avoid a sneaky side effect in Task.Run()
                 var task = Task.Run(() =>
                 {
-                    var areas = Support.GetOptimizedSupportAreas(layersData, layerId, xyDistance, selfSupportDistance);
+                    var areas = GenerateLayerOffsetsForSupports(layersData[layerId], selfSupportDistance, xyDistance).areas;
                     return (layersData[layerId], areas);
                 }, token);
                 tasks.Add(task);
@@ -85,12 +85,10 @@ namespace EntityFiller
 
                 var task = Task.Run(() =>
                     {
-                        // Only the areas are needed here; the layer data is attached again after
-                        // all tasks finish.
-                        var (_, layerAreas) = chunksDataSet[chunkId];
-
-                        var optimized = layerAreas.GetOptimizedByChunks(topInterface, bottomInterface);
-                        return (chunkId, optimized.LayersAreas, optimized.LayersRects);
+                        // The chunk's own areas are merged with those of the chunks above and
+                        // below; the layer data is attached again after all tasks finish.
+                        var optimized = GenerateInterfaceArea(chunkId, chunksDataSet, topInterface, bottomInterface);
+                        return (chunkId, optimized.Item2, optimized.Item3);
                     }, token);
                 tasks.Add(task);
             }
