@@ -541,23 +541,6 @@ namespace Settings.Memento
             return Name != null ? Name.GetHashCode() : 0;
         }
 
-        /// <summary>
-        /// Compares mementos with Equals: same name, version, approval and values.
-        /// </summary>
-        public static IEqualityComparer<PrinterMemento> PrinterMementoComparer { get; } = new PrinterMementoEqualityComparer();
-
-        private sealed class PrinterMementoEqualityComparer : IEqualityComparer<PrinterMemento>
-        {
-            public bool Equals(PrinterMemento x, PrinterMemento y)
-            {
-                if (ReferenceEquals(x, y)) return true;
-                if (x is null || y is null) return false;
-                return x.Equals(y);
-            }
-
-            public int GetHashCode(PrinterMemento obj) => obj.GetHashCode();
-        }
-
         public event PropertyChangedEventHandler PropertyChanged;
         public event PropertyChangingEventHandler PropertyChanging;
 
