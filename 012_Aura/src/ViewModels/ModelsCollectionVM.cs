@@ -30,6 +30,14 @@ namespace Aura.ViewModels
             _modelManager.Models.CollectionChanged += OnModelsCollectionChanged;
         }
 
+        /// <summary>
+        /// Leaving the models tab ends the editing of layup rules.
+        /// </summary>
+        public void OnUnload()
+        {
+            _modelManager.IsLayupMode = false;
+        }
+
         private void OnModelsCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
             switch (args.Action)
