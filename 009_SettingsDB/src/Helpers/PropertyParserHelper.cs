@@ -56,6 +56,11 @@ namespace SettingsDB.Helpers
                 }
             }
 
+            // An enum setting's override becomes that enum, as the base does below, so that an
+            // override equal to the base is dropped.
+            if (overValueObject is int && property.PropertyType.IsGenericType && property.PropertyType.GenericTypeArguments[0].IsEnum)
+                overValueObject = Enum.ToObject(property.PropertyType.GenericTypeArguments[0], overValueObject);
+
             if (property.PropertyType == typeof(ValueSimple<string>))
             {
                 property.SetValue(entity, new ValueSimple<string>((string) valueObject, overValueObject), null);
