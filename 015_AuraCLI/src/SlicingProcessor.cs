@@ -12,6 +12,7 @@ namespace Aura.CLI
     using SettingsDB.Enums;
     using SettingsDB.Factory;
     using SettingsDB.Models;
+    using SettingsDB.Settings;
     using SettingsDB.StoreManager;
     using SettingsJson;
 
@@ -86,7 +87,8 @@ namespace Aura.CLI
 
         /// <summary>
         /// Opens the project through the settings store, with the licence manager's edition
-        /// package; the store leaves the project's session in its SessionModel.
+        /// package; the store leaves the project's session in its SessionModel. The codes it returns
+        /// leave out the masks and reset the settings that the edition disables to their base.
         /// </summary>
         private static (ISessionModel session, List<SlicingEngine.Part> parts) OpenProject(string path, LicenseManager licenseManager, PartHelper partHelper)
         {
@@ -102,11 +104,22 @@ namespace Aura.CLI
             if (code.HasFlag(LicenseErrorCode.DISABLED_MASKS))
             {
                 Console.Error.WriteLine("Masks are not available with this licence and are left out.");
+                foreach (var entity in entities)
+                {
+                    entity.MaskRules.Clear();
+                }
             }
 
             if (code.HasFlag(LicenseErrorCode.RESET_TO_BASE))
             {
                 Console.Error.WriteLine("Settings not available with this licence are reset to their base values.");
+                var session = store.SessionModel;
+                var items = new IBaseSettings[] { session.Printer, session.Profile }
+                    .Concat(session.CurrentSessionSEMs.SelectMany(sem => new IBaseSettings[] { sem.Slot, sem.Extruder, sem.Material }));
+                foreach (var item in items.OfType<BaseSettings>())
+                {
+                    item.ResetDowngradeSettings();
+                }
             }
 
             return (store.SessionModel, entities.Where(e => e.IsEnabled).Select(partHelper.CreatePart).ToList());

@@ -476,6 +476,20 @@ namespace SettingsDB.Settings
             return false;
         }
 
+        /// <summary>
+        /// Resets to their base the overrides of the options that the current licence disables,
+        /// the ones CheckDowngradeSettings reports.
+        /// </summary>
+        public virtual void ResetDowngradeSettings()
+        {
+            foreach (var property in GetType().GetProperties().Where(e => e.GetCustomAttributes(typeof(DataNameAttribute), true).Any() && e.GetCustomAttribute(typeof(EditionAttribute)) != null))
+            {
+                var o = (IValue)property.GetValue(this);
+                if (!o.IsEnabled && o.HasOverride)
+                    o.ResetToBase();
+            }
+        }
+
         public virtual int GetVersion()
         {
             // -1 means the record does not report a version unless a derived class overrides this.
