@@ -20,8 +20,17 @@ namespace Aura.Tests
         private static readonly string Root = FindRoot();
         private static readonly string Examples = Path.Combine(Root, "015_AuraCLI", "examples");
         private readonly string _folder = Directory.CreateTempSubdirectory("cli-").FullName;
+        private readonly string _root = SettingsDB.Global.CommonApplicationData;
 
-        public void Dispose() => Directory.Delete(_folder, true);
+        /// <summary>Projects open through a settings store under the temporary folder.</summary>
+        public CliTests() => SettingsDB.Global.CommonApplicationData = _folder;
+
+        public void Dispose()
+        {
+            SettingsDB.Global.CommonApplicationData = _root;
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            Directory.Delete(_folder, true);
+        }
 
         private static string FindRoot()
         {
@@ -113,8 +122,9 @@ namespace Aura.Tests
         [Fact]
         public void ProjectIsSlicedWithItsOwnSession()
         {
-            var root = SettingsDB.Global.CommonApplicationData;
-            SettingsDB.Global.CommonApplicationData = _folder;
+            var error = new StringWriter();
+            var console = Console.Error;
+            Console.SetError(error);
             string gcode;
             try
             {
@@ -122,12 +132,32 @@ namespace Aura.Tests
             }
             finally
             {
-                SettingsDB.Global.CommonApplicationData = root;
-                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                Console.SetError(console);
             }
 
             Assert.Contains("; Export type: MARLIN", gcode);
             Assert.NotEmpty(Moves(gcode));
+            // The store wrote every override column, the enum ones too; none differs from its base.
+            Assert.DoesNotContain("reset to their base", error.ToString());
+        }
+
+        [Fact]
+        public void ProjectUnderTheRefusingLicenceIsSlicedWithoutItsOpenOverrideAndMask()
+        {
+            // The example project exported again by the store, with the OPEN-only layer height
+            // overridden (0.2 over 0.3) and a full mask that adds inner walls to the whole part.
+            SettingsDB.DataBase.InitialDataBase.InitDataBase();
+            var store = new SettingsDB.StoreManager.StoreManager(new SettingsDB.Factory.StoreFactory(new SettingsDB.Factory.AdapterFactory((sender, e) => throw e)), new LicenseManager());
+            var entity = store.OpenDBProject(Example("part.auprojx"), LM.Enums.EditionPackage.OPEN, true).Entities.Single();
+            store.SessionModel.Profile.MacroLayerHeight.Total = 0.2;
+            var mask = new SettingsDB.Settings.MaskRule(1, 0, store.SessionModel.Profile, entity.GUID, false) { ModelName = "mask", ModelType = "STL", Model = entity.Model };
+            mask.MaskType.Total = Aura.Models.Enums.MaskType.FULL_MASK;
+            mask.InsetXPCount.Total = 4;
+            entity.MaskRules.Add(mask);
+            var project = Path.Combine(_folder, "project.auprojx");
+            store.ExportProject(project, new List<SettingsDB.Settings.ProjectSettings.EntityWithLayupData> { entity }, store.GetProjectInfo(Example("part.auprojx")));
+
+            Assert.Equal(Moves(Slice(project: Example("part.auprojx"))), Moves(Slice(project: project)));
         }
 
         [Fact]
