@@ -12,7 +12,6 @@ namespace Aura.CLI
     using SettingsDB.Enums;
     using SettingsDB.Factory;
     using SettingsDB.Models;
-    using SettingsDB.Settings;
     using SettingsDB.StoreManager;
     using SettingsJson;
 
@@ -113,13 +112,7 @@ namespace Aura.CLI
             if (code.HasFlag(LicenseErrorCode.RESET_TO_BASE))
             {
                 Console.Error.WriteLine("Settings not available with this licence are reset to their base values.");
-                var session = store.SessionModel;
-                var items = new IBaseSettings[] { session.Printer, session.Profile }
-                    .Concat(session.CurrentSessionSEMs.SelectMany(sem => new IBaseSettings[] { sem.Slot, sem.Extruder, sem.Material }));
-                foreach (var item in items.OfType<BaseSettings>())
-                {
-                    item.ResetDowngradeSettings();
-                }
+                store.ResetDowngradeSettings();
             }
 
             return (store.SessionModel, entities.Where(e => e.IsEnabled).Select(partHelper.CreatePart).ToList());

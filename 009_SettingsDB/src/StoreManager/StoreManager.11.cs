@@ -208,6 +208,20 @@ namespace SettingsDB.StoreManager
 
 
 
+        /// <summary>
+        /// Resets to their base the overrides that the edition disables in the session's printer,
+        /// profile, slots, extruders and materials, as a RESET_TO_BASE result of a project asks.
+        /// </summary>
+        public virtual void ResetDowngradeSettings()
+        {
+            var items = new IBaseSettings[] { SessionModel.Printer, SessionModel.Profile }
+                .Concat(SessionModel.CurrentSessionSEMs.SelectMany(sem => new IBaseSettings[] { sem.Slot, sem.Extruder, sem.Material }));
+            foreach (var item in items.OfType<BaseSettings>())
+            {
+                item.ResetDowngradeSettings();
+            }
+        }
+
         public virtual PMSettings GetPMSettings(ProfileSettings profileSettings, IMaterial material)
         {
             // SingleOrDefault gives null when nothing matches and throws when more than one PM
