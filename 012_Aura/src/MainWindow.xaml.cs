@@ -69,7 +69,7 @@ namespace Aura
             composites.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
             printers.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
             profiles.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
-            Session = new SessionVM();
+            Session = new SessionVM(_storeManager, _licenseManager, _modelManager, _viewportManager, _slicingManager, _codeViewerManager, PrintInformation);
             Report = new SendReportVM();
 
             Tabs = new TabsVM(_licenseManager);
