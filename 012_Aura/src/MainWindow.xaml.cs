@@ -107,6 +107,7 @@ namespace Aura
             BindGesture(_hotkeysManager.ModelsGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.MODELS);
 
             Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
+            InitSession();
         }
 
         private void AddTab(TabsVM.ViewModels viewModel, System.ComponentModel.INotifyPropertyChanged vm)
