@@ -14,8 +14,12 @@ namespace Aura.Views
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Leaving the tab disposes the view, which leaves the code viewer.
+        /// </summary>
         public void Dispose()
         {
+            (DataContext as ViewModels.SessionVM.SessionVM)?.OnUnload();
             BindingOperations.ClearAllBindings(this);
         }
     }
