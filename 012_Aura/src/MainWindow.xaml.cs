@@ -69,7 +69,7 @@ namespace Aura
             composites.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
             printers.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
             profiles.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
-            Session = new SessionVM();
+            Session = new SessionVM(_storeManager, _licenseManager, _modelManager, _viewportManager, _slicingManager, _codeViewerManager, PrintInformation);
             Report = new SendReportVM();
 
             Tabs = new TabsVM(_licenseManager);
@@ -107,6 +107,7 @@ namespace Aura
             BindGesture(_hotkeysManager.ModelsGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.MODELS);
 
             Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
+            InitSession();
         }
 
         private void AddTab(TabsVM.ViewModels viewModel, System.ComponentModel.INotifyPropertyChanged vm)
