@@ -1,6 +1,6 @@
 // Stand-in for the Cell output type of the BoostVoronoi library (see BoostVoronoi.cs): a cell of the
-// diagram around one input site, a segment or a point, with the edges that bound it in order. The
-// stand-in builds no diagram, so no cells are made by it.
+// diagram around one input site, a segment or a point, with the edges that bound it in order.
+// BoostVoronoi.Construct makes one for each cell of the diagram that Boost.Polygon builds.
 using System.Collections.Generic;
 using MSClipperLib;
 
