@@ -52,7 +52,7 @@ namespace Aura.Engine.Util.GeometryBasics
                 }
                 if (wideRegions.Count > 0)
                 {
-                    var mergedSegments = wideRegions.Select(a => PointsToSegments(a.Points.Select(IntPointHelper.ToIntPoint).ToList(), true, tryingEWUM)).ToList();
+                    var mergedSegments = wideRegions.Select(a => PointsToSegments(a.Points.Select(IntPointHelper.ToIntPoint).ToList(), true)).ToList();
                     paths.AddRange(mergedPoints);
                     umergedContours.AddRange(mergedSegments);
                 }
