@@ -140,6 +140,38 @@ namespace Aura.Tests
             Assert.Contains(";TYPE:REINFORCE_CONTOUR", fiber);
         }
 
+        [Fact]
+        public void AThinWalledPartGetsThinLinesAlongItsWall()
+        {
+            // A wall 20 mm long, 1.2 mm thick and 3 mm high: inset 0 leaves a strip too narrow for
+            // the inner walls along its middle.
+            var corners = new[] { "0 0 0", "20 0 0", "20 1.2 0", "0 1.2 0", "0 0 3", "20 0 3", "20 1.2 3", "0 1.2 3" };
+            var faces = new[] { 0, 2, 1, 0, 3, 2, 4, 5, 6, 4, 6, 7, 0, 1, 5, 0, 5, 4, 2, 3, 7, 2, 7, 6, 3, 0, 4, 3, 4, 7, 1, 2, 6, 1, 6, 5 };
+            var stl = Path.Combine(_folder, "wall.stl");
+            File.WriteAllText(stl, "solid wall\n" + string.Concat(faces.Chunk(3).Select(f =>
+                "facet normal 0 0 0\nouter loop\n" + string.Concat(f.Select(i => "vertex " + corners[i] + "\n")) + "endloop\nendfacet\n")) + "endsolid wall\n");
+
+            var gcode = Slice(new[] { stl }, session: Example("settings.aus.json"), center: true);
+
+            // Lines of solid fill that run along the wall's middle (Y 100 once centred).
+            var thinLines = 0;
+            double x = 0, y = 0;
+            var type = "";
+            foreach (var line in gcode.Split('\n'))
+            {
+                if (line.StartsWith(";TYPE:")) type = line.Trim();
+                if (!line.StartsWith("G1")) continue;
+                double nx = Coordinate(line, 'X'), ny = Coordinate(line, 'Y');
+                nx = double.IsNaN(nx) ? x : nx;
+                ny = double.IsNaN(ny) ? y : ny;
+                if (type == ";TYPE:SOLID_FILL" && line.Contains(" E") && Math.Abs(y - 100) < 0.05 && Math.Abs(ny - 100) < 0.05 && Math.Abs(nx - x) > 15)
+                    thinLines++;
+                (x, y) = (nx, ny);
+            }
+
+            Assert.True(thinLines >= 5, $"{thinLines} thin lines");
+        }
+
         private (int code, string error) Run(params string[] args)
         {
             var program = Directory.GetFiles(Path.Combine(Root, "015_AuraCLI", "bin"), "aura.cli.dll", SearchOption.AllDirectories).First();

@@ -149,6 +149,69 @@ namespace Aura.Tests
             Assert.NotEmpty(Island(layers.Count - 1).SolidInfills);
         }
 
+        /// <summary>
+        /// The middle macro layer's island of a 20 mm wall of the given thickness, sliced as a
+        /// first layer and five macro layers with one regular layer below each.
+        /// </summary>
+        private static (SessionSet set, IPrintIsland island) MiddleOfAWall(long width)
+        {
+            var engine = new Engine();
+            var set = Session(p =>
+            {
+                p.InfillSTopLayerCount.Total = 1;
+                p.InfillSBottomLayerCount.Total = 1;
+            });
+            var part = Islands(Rect(0, 0, 20000, width));
+            var layers = new List<MicroLayerBase> { engine.Layer(set, 0, 0, 200, AllEntities, part) };
+            for (var k = 1; k <= 5; k++)
+            {
+                layers.Add(engine.Layer(set, 2 * k - 1, k, 200 + 300 * k - 150, LayerEntity.INSET0, part));
+                layers.Add(engine.Layer(set, 2 * k, k, 200 + 300 * k, AllEntities | LayerEntity.MACRO, part));
+            }
+
+            var model = new SlicedModel(layers, set, engine.FillerHelper);
+            var generation = new GenerationService();
+            var inset0 = model.GenerateInset0Async(generation, CancellationToken.None).Result;
+            var printLayers = model.GeneratePrintLayersAsync(inset0, generation, CancellationToken.None).Result;
+            return (set, Assert.Single(printLayers[6].Islands));
+        }
+
+        [Theory]
+        [InlineData(1200, true)]
+        [InlineData(20000, false)]
+        public void AWallThinnerThanTwoInsetWidthsGetsAThinLineAlongItsMiddleAndAWideSquareNone(long width, bool thin)
+        {
+            var (set, island) = MiddleOfAWall(width);
+            var middle = island.SolidInfills?.SelectMany(i => i.SegmentPolygons).ToList() ?? new List<List<Segment>>();
+
+            if (!thin)
+            {
+                // Inside the inset loops of a wide square the middle layer has sparse infill only.
+                Assert.Empty(middle);
+                return;
+            }
+
+            // Inset 0 leaves a strip narrower than one plastic inset: a single line along the
+            // wall's middle fills it, extruded at the strip's own width.
+            var line = Assert.Single(middle);
+            Assert.All(Points(line), p => Assert.InRange(p.Y, width / 2 - 1, width / 2 + 1));
+            Assert.True(line.Sum(s => s.LengthUM) > 15000);
+            var strip = width - 2 * set.Profile.Inset0EWUM;
+            Assert.All(line, s => Assert.InRange(s.ExtrusionWidthCorrection * set.Profile.GetInfillPSolidEWUM(6), strip - 20, strip + 20));
+        }
+
+        [Fact]
+        public void AnInnerInsetLoopThatNearlyClosesBecomesOneLineAtItsOwnWidth()
+        {
+            // Inset 0 leaves 660 µm: the 480 µm inner inset's loop would run twice along a
+            // 180 µm strip, so it is merged into one line along the wall's middle.
+            var (_, island) = MiddleOfAWall(1500);
+            var paths = island.InsetsXPlastic.SelectMany(i => i.Outers).SelectMany(o => o).ToList();
+            var line = Assert.Single(paths, p => p.Sum(s => s.LengthUM) > 15000);
+            Assert.All(Points(line), p => Assert.InRange(p.Y, 749, 751));
+            Assert.All(line, s => Assert.Equal(1.0, s.ExtrusionWidthCorrection));
+        }
+
         [Theory]
         [InlineData(InfillType.LINE)]
         [InlineData(InfillType.GRID)]
