@@ -259,12 +259,14 @@ namespace Aura.ViewModels
         }
 
         /// <summary>
-        /// Dispose only detaches the handlers, so the child view models stop holding references
-        /// back to this item.
+        /// Dispose detaches the handlers, so the child view models stop holding references back
+        /// to this item, and the slot and extruder lists leave the store's collection events.
         /// </summary>
         public override void Dispose()
         {
             Unsubscribe();
+            SlotsVM.Undiscribe();
+            ExtrudersVM.Unsubscribe();
         }
     }
 }
