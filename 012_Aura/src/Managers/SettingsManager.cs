@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using SettingsDB;
+using SettingsDB.Settings;
+using SettingsDB.Settings.Profile;
 
 namespace Aura.Managers
 {
@@ -127,9 +131,25 @@ namespace Aura.Managers
         public string ExportDirectory { get => (string)this[nameof(ExportDirectory)]; set => this[nameof(ExportDirectory)] = value; }
 
         /// <summary>
-        /// The store exports and imports settings as database files.
+        /// The older settings file of each kind, which the converter reads on import.
         /// </summary>
-        public string GetExportFilter<T>() => $"{typeof(T).Name} (*{Global.FileSettingsExtension})|*{Global.FileSettingsExtension}";
+        private static readonly Dictionary<Type, string> OlderExtensions = new Dictionary<Type, string>
+        {
+            { typeof(PrinterSettings), ".aup" },
+            { typeof(ProfileSettings), ".aupr" },
+            { typeof(PlasticSettings), ".aump" },
+            { typeof(CompositeSettings), ".aumf" },
+        };
+
+        /// <summary>
+        /// The store exports and imports settings as database files; the older files of the same
+        /// kind are offered beside them.
+        /// </summary>
+        public string GetExportFilter<T>()
+        {
+            var filter = $"{typeof(T).Name} (*{Global.FileSettingsExtension})|*{Global.FileSettingsExtension}";
+            return OlderExtensions.TryGetValue(typeof(T), out var older) ? $"{filter}|{typeof(T).Name} (*{older})|*{older}" : filter;
+        }
 
         public void ResetPreferencesToDefault()
         {

@@ -12,6 +12,8 @@ using Aura.Util;
 using Aura.Views;
 using LM.Enums;
 using Prism.Commands;
+using SettingsConverter;
+using SettingsDB;
 using SettingsDB.Enums;
 using SettingsDB.Settings;
 using SettingsDB.StoreManager;
@@ -153,7 +155,8 @@ namespace Aura.ViewModels
 
         /// <summary>
         /// Items of the chosen file that clash with stored ones are resolved by the user in the
-        /// conflict dialog; the rest are added as they are.
+        /// conflict dialog; the rest are added as they are. A file that is not a settings database
+        /// is an older settings file, which the converter reads.
         /// </summary>
         private void Import()
         {
@@ -166,7 +169,9 @@ namespace Aura.ViewModels
             var path = paths[0];
             _settingsManager.ExportDirectory = Path.GetDirectoryName(path);
 
-            var (items, conflicts) = _storeManager.ImportSettingsFromDb<T>(path);
+            var fromDb = Path.GetExtension(path) == Global.FileSettingsExtension;
+            var list = fromDb ? null : ImportMemento.ImportItemSettingsFromJson(path);
+            var (items, conflicts) = fromDb ? _storeManager.ImportSettingsFromDb<T>(path) : _storeManager.ImportItemSettingsFromJson<T>(list);
             var resolved = new Dictionary<T, ConflictMode>();
             if (conflicts.Count > 0)
             {
@@ -179,7 +184,14 @@ namespace Aura.ViewModels
                 resolved = dialog.GetConflicts<T>();
             }
 
-            _storeManager.ProcessConflictAndClearsFromDB(resolved, items, path);
+            if (fromDb)
+            {
+                _storeManager.ProcessConflictAndClearsFromDB(resolved, items, path);
+            }
+            else
+            {
+                _storeManager.ProcessConflictAndClearsFromJSON(list, resolved, items);
+            }
         }
 
         /// <summary>
