@@ -70,7 +70,7 @@ namespace Aura
             printers.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
             profiles.Initialize(_storeManager, _settingsManager, _licenseManager, OpenErrorLicenseWindow);
             Session = new SessionVM();
-            Report = new SendReportVM();
+            Report = new SendReportVM(_licenseManager, _storeManager, _modelManager);
 
             Tabs = new TabsVM(_licenseManager);
             AddTab(TabsVM.ViewModels.SUPPORT, Report);
