@@ -27,7 +27,7 @@ namespace Aura.ViewModels.WelcomeWindowVMs
         /// </summary>
         private void OpenLinkCommandExecute(string uri)
         {
-            System.Diagnostics.Process.Start(uri);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(uri) { UseShellExecute = true });
         }
     }
 }

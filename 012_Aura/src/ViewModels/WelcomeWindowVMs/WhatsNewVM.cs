@@ -66,7 +66,7 @@ namespace Aura.ViewModels.WelcomeWindowVMs {
         /// null or empty string throws.
         /// </summary>
         private void OpenLinkCommandExecute(string uri) {
-            Process.Start(uri);
+            Process.Start(new ProcessStartInfo(uri) { UseShellExecute = true });
         }
     }
 }
