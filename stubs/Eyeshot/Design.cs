@@ -201,6 +201,14 @@ namespace devDept.Eyeshot.Control
         }
 
         /// <summary>
+        /// A picture of the viewport at the given size; nothing is drawn here, so it is blank.
+        /// </summary>
+        public Bitmap RenderToBitmap(Size size)
+        {
+            return new Bitmap(size.Width, size.Height);
+        }
+
+        /// <summary>
         /// Raised on the starting thread when a work unit has run to its end or was cancelled.
         /// </summary>
         public event EventHandler<WorkCompletedEventArgs> WorkCompleted;
