@@ -107,6 +107,7 @@ namespace Aura
             BindGesture(_hotkeysManager.ModelsGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.MODELS);
 
             Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
+            InitProjects();
         }
 
         private void AddTab(TabsVM.ViewModels viewModel, System.ComponentModel.INotifyPropertyChanged vm)
@@ -143,14 +144,6 @@ namespace Aura
                 ? new UpdateWindowVM(_updateManager, SaveProjectIfChanged)
                 : new UpdateWindowVM(GUILib.Localization.LocalizationProvider.Instance.GetString("Update", "NoUpdate"));
             ShowDialog(new UpdateWindow(), vm);
-        }
-
-        /// <summary>
-        /// Asks to save the project when it changed; false cancels what was about to happen.
-        /// </summary>
-        private bool SaveProjectIfChanged()
-        {
-            return true;
         }
     }
 }
