@@ -196,8 +196,12 @@ namespace Aura.CORE {
       return result;
     }
 
+    /// <summary>
+    /// The masks after it move up one priority, so the priorities stay 1 to the count.
+    /// </summary>
     public void RemoveMask( MaskRuleExt mask ) {
       MaskRulesExt.Remove( mask );
+      MaskRulesExt.Where( a => a.Priority > mask.Priority ).ForEach( a => { a.Priority--; } );
     }
 
     /// <summary>

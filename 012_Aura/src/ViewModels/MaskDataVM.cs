@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using Aura.CORE;
 using Aura.Managers.Model;
 using GUILib.Localization;
 using LM;
@@ -33,6 +35,8 @@ namespace Aura.ViewModels
 
         public DelegateCommand UpCommand { get; private set; }
         public DelegateCommand DownCommand { get; private set; }
+        public DelegateCommand CloneCommand { get; private set; }
+        public DelegateCommand RemoveCommand { get; private set; }
 
         public MaskDataVM(CORE.MaskRuleExt model, ModelManager modelManager, ProfileSettings profile, LicenseManager licenseManager)
         {
@@ -48,7 +52,13 @@ namespace Aura.ViewModels
                 () => ! _isDisposed && model.Priority > 1);
             DownCommand = new DelegateCommand(() => { _modelManager.DownPriorityToMask(model); },
                 () => !_isDisposed && !_modelManager.IsMaxPriority(model));
+            // The part that holds the mask makes the copy, which goes last, or takes the mask off.
+            CloneCommand = new DelegateCommand(() => Part.MaskRulesExt.Add(Part.CloneMask(model)));
+            RemoveCommand = new DelegateCommand(() => Part.RemoveMask(model));
+            model.PropertyChanged += (s, e) => OnPropertyChanged(nameof(PriorityString));
         }
+
+        private EntityAssembly Part => _modelManager.Models.First(a => a.MaskRulesExt.Contains(Model));
         /// <summary>
         /// Moves the fibre listener from the old profile to the new one, so only the current
         /// profile's changes refresh the row.
