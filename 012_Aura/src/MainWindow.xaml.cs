@@ -108,6 +108,7 @@ namespace Aura
 
             Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
             InitSession();
+            InitProjects();
         }
 
         private void AddTab(TabsVM.ViewModels viewModel, System.ComponentModel.INotifyPropertyChanged vm)
@@ -144,14 +145,6 @@ namespace Aura
                 ? new UpdateWindowVM(_updateManager, SaveProjectIfChanged)
                 : new UpdateWindowVM(GUILib.Localization.LocalizationProvider.Instance.GetString("Update", "NoUpdate"));
             ShowDialog(new UpdateWindow(), vm);
-        }
-
-        /// <summary>
-        /// Asks to save the project when it changed; false cancels what was about to happen.
-        /// </summary>
-        private bool SaveProjectIfChanged()
-        {
-            return true;
         }
     }
 }
