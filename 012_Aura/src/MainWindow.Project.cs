@@ -44,14 +44,17 @@ namespace Aura
         /// </summary>
         private List<EntityAssembly> _savedModels = new List<EntityAssembly>();
 
-        // Made on each read: the menu binds them before InitProjects runs, and each reader reads once.
-        public DelegateCommand NewProjectCommand => new DelegateCommand(() => { if (SaveProjectIfChanged()) NewProject(); });
-        public DelegateCommand OpenProjectCommand => new DelegateCommand(() => { var path = PickProject(); if (path != null) OpenProject(path); });
-        public DelegateCommand SaveProjectCommand => new DelegateCommand(() => SaveProject());
-        public DelegateCommand OpenModelCommand => new DelegateCommand(() => { var (ok, paths) = PickModels(); if (ok) OpenModels(paths); });
+        public DelegateCommand NewProjectCommand { get; private set; }
+        public DelegateCommand OpenProjectCommand { get; private set; }
+        public DelegateCommand SaveProjectCommand { get; private set; }
+        public DelegateCommand OpenModelCommand { get; private set; }
 
         private void InitProjects()
         {
+            NewProjectCommand = new DelegateCommand(() => { if (SaveProjectIfChanged()) NewProject(); });
+            OpenProjectCommand = new DelegateCommand(() => { var path = PickProject(); if (path != null) OpenProject(path); });
+            SaveProjectCommand = new DelegateCommand(() => SaveProject());
+            OpenModelCommand = new DelegateCommand(() => { var (ok, paths) = PickModels(); if (ok) OpenModels(paths); });
             BindGesture(_hotkeysManager.NewProjectGesture, NewProjectCommand);
             BindGesture(_hotkeysManager.OpenProjectGesture, OpenProjectCommand);
             BindGesture(_hotkeysManager.SaveProjectGesture, SaveProjectCommand);

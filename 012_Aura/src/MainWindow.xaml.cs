@@ -94,6 +94,8 @@ namespace Aura
             OpenPreferencesCommand = new DelegateCommand(() => ShowDialog(new PreferencesWindow(), new PreferencesVM(_hotkeysManager, _settingsManager)));
             ExitCommand = new DelegateCommand(Close);
 
+            InitSession();
+            InitProjects();
             DataContext = this;
             InitializeComponent();
             CommandBindings.Add(new CommandBinding(AuraCommands.OpenAbout, (s, e) => ShowDialog(new AboutWindow(), null)));
@@ -107,8 +109,6 @@ namespace Aura
             BindGesture(_hotkeysManager.ModelsGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.MODELS);
 
             Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
-            InitSession();
-            InitProjects();
         }
 
         private void AddTab(TabsVM.ViewModels viewModel, System.ComponentModel.INotifyPropertyChanged vm)
