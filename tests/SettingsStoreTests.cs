@@ -248,6 +248,26 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void AProjectWithAnOlderVersionOfAStoredPrinterIsOfferedTheUpdate()
+        {
+            var (store, _) = OpenStore();
+            var printer = AddSession(store);
+            var table = new DataTable();
+            foreach (var column in new[] { "GUID", "ProjectName", "Thumbnail56", "Thumbnail80", "Thumbnail256", "Description" })
+                table.Columns.Add(column);
+            var info = new ProjectInfo(table.Rows.Add(Guid.NewGuid().ToString(), "Old", "", "", "", ""));
+            var project = Path.Combine(_root, "old" + Global.ExtensionProject);
+            store.ExportProject(project, new List<EntityWithLayupData>(), info);
+            printer.Version.Total = printer.Version.Total + 1;
+            store.FixChanges(printer);
+
+            store.OpenDBProject(project, EditionPackage.OPEN, true);
+            var (needUpdate, printers, _, _, _) = store.CheckForUpdateTempSettings();
+            Assert.True(needUpdate);
+            Assert.Single(printers);
+        }
+
+        [Fact]
         public void MissingFilesAreRefused()
         {
             var (store, _) = OpenStore();

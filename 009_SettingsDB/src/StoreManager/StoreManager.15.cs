@@ -206,8 +206,8 @@ namespace SettingsDB.StoreManager
                 int ownVersion;
                 string name;
 
-                ownTemp = settingStore.Settings.First(a => a.GUID == SettingGUID);
-                currentTemp = settingStore.Settings.First(a => a.GUID == SettingGUID);
+                ownTemp = settingStore.Settings.First(a => a.GUID == SettingGUID && !a.IsTemp);
+                currentTemp = settingStore.Settings.First(a => a.GUID == SettingGUID && a.IsTemp);
                 lastVersion = ((IBaseSettingsUpdate)ownTemp).GetVersion();
                 ownVersion = ((IBaseSettingsUpdate)currentTemp).GetVersion();
 
