@@ -55,10 +55,6 @@ namespace Aura
             OpenProjectCommand = new DelegateCommand(() => { var path = PickProject(); if (path != null) OpenProject(path); });
             SaveProjectCommand = new DelegateCommand(() => SaveProject());
             OpenModelCommand = new DelegateCommand(() => { var (ok, paths) = PickModels(); if (ok) OpenModels(paths); });
-            BindGesture(_hotkeysManager.NewProjectGesture, NewProjectCommand);
-            BindGesture(_hotkeysManager.OpenProjectGesture, OpenProjectCommand);
-            BindGesture(_hotkeysManager.SaveProjectGesture, SaveProjectCommand);
-            BindGesture(_hotkeysManager.OpenModelGesture, OpenModelCommand);
             // A dialog needs its owner shown, so the welcome window waits for the main window.
             if (Preferences.Default.ShowWelcomeOnStart)
                 ContentRendered += (s, e) => ShowWelcomeWindow();

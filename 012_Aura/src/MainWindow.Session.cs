@@ -15,7 +15,7 @@ namespace Aura
 {
     /// <summary>
     /// The slicing tab's wiring: the code viewer's styles and finished work, the printer's bed, the
-    /// profile handed to the parts, the jump to a material's tab and the slicing hotkeys.
+    /// profile handed to the parts and the jump to a material's tab.
     /// </summary>
     public partial class MainWindow
     {
@@ -36,10 +36,6 @@ namespace Aura
             SetPlatformFrame(_storeManager.SessionModel.Printer);
             Session.EditMaterialRaised += (s, material) => Tabs.SelectViewModelCommand.Execute(
                 material is CompositeSettings ? TabsVM.ViewModels.COMPOSITES : TabsVM.ViewModels.PLASTICS);
-
-            BindGesture(_hotkeysManager.GenerateGesture, Session.GenerateCommand);
-            BindGesture(_hotkeysManager.SaveCodeToFileGesture, Session.SaveCodeCommand);
-            BindGesture(_hotkeysManager.OpenGCodeGesture, Session.OpenGCodeCommand);
         }
 
         /// <summary>

@@ -81,17 +81,23 @@ namespace Aura
             AddTab(TabsVM.ViewModels.MODELS, Models);
             AddTab(TabsVM.ViewModels.SLICING, Session);
 
-            _licenseManager.LicenseChanged += (s, e) =>
+            // The licence library calls back from its own thread; views are made on the window's.
+            _licenseManager.LicenseChanged += (s, e) => Dispatcher.Invoke(() =>
             {
                 _storeManager.SetNewEdition(_licenseManager.Edition, _licenseManager.EditionPackage);
                 _storeManager.UpdateSettingsByLicense(_licenseManager.EditionPackage);
                 Tabs.EditionChanged();
-            };
-            _licenseManager.LicenseManagerMessageSent = (s, message) => ShowDialog(new LicenseWindow(), new LicenseVM(_licenseManager, message));
+            });
+            _licenseManager.LicenseManagerMessageSent = (s, message) =>
+                Dispatcher.Invoke(() => ShowDialog(new LicenseWindow(), new LicenseVM(_licenseManager, message)));
 
             OpenLicenseCommand = new DelegateCommand(OpenLicenseWindow);
             OpenUpdateCommand = new DelegateCommand(OpenUpdateWindow);
-            OpenPreferencesCommand = new DelegateCommand(() => ShowDialog(new PreferencesWindow(), new PreferencesVM(_hotkeysManager, _settingsManager)));
+            OpenPreferencesCommand = new DelegateCommand(() =>
+            {
+                ShowDialog(new PreferencesWindow(), new PreferencesVM(_hotkeysManager, _settingsManager));
+                BindGestures();
+            });
             ExitCommand = new DelegateCommand(Close);
 
             InitSession();
@@ -99,6 +105,18 @@ namespace Aura
             DataContext = this;
             InitializeComponent();
             CommandBindings.Add(new CommandBinding(AuraCommands.OpenAbout, (s, e) => ShowDialog(new AboutWindow(), null)));
+            BindGestures();
+
+            Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
+        }
+
+        /// <summary>
+        /// The key bindings, made from the current gestures at start and again when the
+        /// preferences window closes.
+        /// </summary>
+        private void BindGestures()
+        {
+            InputBindings.Clear();
             BindGesture(_hotkeysManager.ExitGesture, ExitCommand);
             BindGesture(_hotkeysManager.PlasticsGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.PLASTICS);
             BindGesture(_hotkeysManager.FibersGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.COMPOSITES);
@@ -107,8 +125,13 @@ namespace Aura
             BindGesture(_hotkeysManager.SlicingGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.SLICING);
             BindGesture(_hotkeysManager.SupportGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.SUPPORT);
             BindGesture(_hotkeysManager.ModelsGesture, Tabs.SelectViewModelCommand, TabsVM.ViewModels.MODELS);
-
-            Tabs.SelectViewModelCommand.Execute(TabsVM.ViewModels.SLICING);
+            BindGesture(_hotkeysManager.NewProjectGesture, NewProjectCommand);
+            BindGesture(_hotkeysManager.OpenProjectGesture, OpenProjectCommand);
+            BindGesture(_hotkeysManager.SaveProjectGesture, SaveProjectCommand);
+            BindGesture(_hotkeysManager.OpenModelGesture, OpenModelCommand);
+            BindGesture(_hotkeysManager.GenerateGesture, Session.GenerateCommand);
+            BindGesture(_hotkeysManager.SaveCodeToFileGesture, Session.SaveCodeCommand);
+            BindGesture(_hotkeysManager.OpenGCodeGesture, Session.OpenGCodeCommand);
         }
 
         private void AddTab(TabsVM.ViewModels viewModel, System.ComponentModel.INotifyPropertyChanged vm)
