@@ -139,6 +139,8 @@ namespace Aura.Tests
             Assert.NotEmpty(Moves(gcode));
             // The store wrote every override column, the enum ones too; none differs from its base.
             Assert.DoesNotContain("reset to their base", error.ToString());
+            // The project has no mask, so none is left out.
+            Assert.DoesNotContain("Masks are not available", error.ToString());
         }
 
         [Fact]

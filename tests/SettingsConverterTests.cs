@@ -42,7 +42,7 @@ namespace Aura.Tests
         /// <summary>
         /// The memento with its defaults set (each memento class has its own SetDefault).
         /// </summary>
-        private static T Default<T>(T memento)
+        internal static T Default<T>(T memento)
         {
             ((dynamic)memento).SetDefault();
             return memento;
@@ -80,6 +80,22 @@ namespace Aura.Tests
             File.Delete(path);
         }
 
+        /// <summary>
+        /// An older project of one tetrahedron with a layup over its first 2 mm.
+        /// </summary>
+        internal static string WriteOldProject(SessionMemento session)
+        {
+            var region = new RegionData { StartHeightMM = 0, EndHeightMM = 2, Priority = 0 };
+            var model = new SettingsConverter.EntityWithLayupData
+            {
+                ModelName = "Tetra",
+                Points = new List<SerializationPoint3D> { new(0, 0, 0), new(10, 0, 0), new(0, 10, 0), new(0, 0, 10) },
+                Triangles = new List<SmoothTriangle> { new(0, 2, 1, 0, 0, 0), new(0, 1, 3, 0, 0, 0), new(0, 3, 2, 0, 0, 0), new(1, 2, 3, 0, 0, 0) },
+                LayupDatas = new List<LayupDataLayerIndex> { new LayupDataLayerIndex(region, 3) },
+            };
+            return WriteOldFile(new AuraMainFile { Session = session, ModelsAndLayups = new List<SettingsConverter.EntityWithLayupData> { model } }, ".aupj");
+        }
+
         [Fact]
         public void OldProjectFileGivesSessionSettingsAndStlModels()
         {
@@ -94,15 +110,7 @@ namespace Aura.Tests
                 Profile = Default(new ProfileMemento()),
                 ExtrudersPMaterials = new List<ExtruderPMaterial> { new ExtruderPMaterial { Index = 0, Material = plastic } },
             };
-            var region = new RegionData { StartHeightMM = 0, EndHeightMM = 2, Priority = 0 };
-            var model = new SettingsConverter.EntityWithLayupData
-            {
-                ModelName = "Tetra",
-                Points = new List<SerializationPoint3D> { new(0, 0, 0), new(10, 0, 0), new(0, 10, 0), new(0, 0, 10) },
-                Triangles = new List<SmoothTriangle> { new(0, 2, 1, 0, 0, 0), new(0, 1, 3, 0, 0, 0), new(0, 3, 2, 0, 0, 0), new(1, 2, 3, 0, 0, 0) },
-                LayupDatas = new List<LayupDataLayerIndex> { new LayupDataLayerIndex(region, 3) },
-            };
-            var path = WriteOldFile(new AuraMainFile { Session = session, ModelsAndLayups = new List<SettingsConverter.EntityWithLayupData> { model } }, ".aupj");
+            var path = WriteOldProject(session);
 
             var (settings, _, models) = ImportMemento.OpenJsonProject(path);
 

@@ -248,6 +248,23 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void AConvertedOlderProjectKeepsItsLayupRulesWhenSavedAndOpenedAgain()
+        {
+            var (store, _) = OpenStore();
+            AddSession(store);
+            var (_, _, entities) = SettingsConverter.ImportMemento.OpenJsonProject(SettingsConverterTests.WriteOldProject(
+                new Settings.Memento.SessionMemento { Profile = SettingsConverterTests.Default(new Settings.Memento.ProfileMemento()) }));
+            var table = new DataTable();
+            foreach (var column in new[] { "GUID", "ProjectName", "Thumbnail56", "Thumbnail80", "Thumbnail256", "Description" })
+                table.Columns.Add(column);
+            var project = Path.Combine(_root, "converted" + Global.ExtensionProject);
+            store.ExportProject(project, entities, new ProjectInfo(table.Rows.Add(Guid.NewGuid().ToString(), "Tetra", "", "", "", "")));
+
+            var opened = Assert.Single(store.OpenDBProject(project, EditionPackage.OPEN, true).Entities);
+            Assert.Equal(2.0, Assert.Single(opened.LayupRules).EndHeightMM);
+        }
+
+        [Fact]
         public void AProjectWithAnOlderVersionOfAStoredPrinterIsOfferedTheUpdate()
         {
             var (store, _) = OpenStore();

@@ -49,18 +49,15 @@ namespace SettingsConverter
 
         public static SettingsDB.Settings.ProjectSettings.EntityWithLayupData ConvertOldModel(devDept.Eyeshot.Layer layer, EntityWithLayupData entityLayupData, devDept.Eyeshot.Entities.Entity entity)
         {
-            // Every conversion gets fresh identifiers, so converting the same data twice gives
-            // different Guids.
+            // Every conversion gets a fresh entity Guid, so converting the same data twice gives
+            // different Guids; the rules take the entity's Guid as their parent.
             Guid parentGuid = Guid.NewGuid();
             List<SettingsDB.Settings.LayupRule> newLayupDatas = new List<SettingsDB.Settings.LayupRule>();
             if (entityLayupData.LayupDatas!=null)
             {
                 foreach (LayupDataLayerIndex item in entityLayupData.LayupDatas)
                 {
-                    // Each rule gets its own new Guid; parentGuid above is not passed to the
-                    // rules.
-                    Guid guid = Guid.NewGuid();
-                    SettingsDB.Settings.LayupRule dataToCopy = CreateLayupRule(item.LayerIndex, item.RegionData.TruePriority, item.RegionData.StartHeightMM, item.RegionData.EndHeightMM, item.RegionData.LayupRule, guid);
+                    SettingsDB.Settings.LayupRule dataToCopy = CreateLayupRule(item.LayerIndex, item.RegionData.TruePriority, item.RegionData.StartHeightMM, item.RegionData.EndHeightMM, item.RegionData.LayupRule, parentGuid);
                     newLayupDatas.Add(dataToCopy);
                 }
 

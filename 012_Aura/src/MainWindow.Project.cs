@@ -18,6 +18,7 @@ using GUILib.Localization;
 using Prism.Commands;
 using SettingsDB;
 using SettingsDB.Enums;
+using SettingsDB.Settings;
 using SettingsDB.Settings.ProjectSettings;
 
 namespace Aura
@@ -39,8 +40,8 @@ namespace Aura
         private string _projectPath;
 
         /// <summary>
-        /// The parts as last opened or saved: copies that share each part's mesh and rules, with
-        /// the mesh and the rule lists written into them at that time.
+        /// The parts as last opened or saved: copies that share each part's mesh, with copies of
+        /// its rules, the mesh and the rule lists written into them at that time.
         /// </summary>
         private List<EntityAssembly> _savedModels = new List<EntityAssembly>();
 
@@ -93,25 +94,38 @@ namespace Aura
             KeepSavedModels();
         }
 
+        /// <summary>
+        /// The plate and the session change only once the file is read and may be opened; a
+        /// project that is not opened leaves the error status.
+        /// </summary>
         private void OpenProject(string path)
         {
+            var opened = false;
             FileOperation(FileStatus.OPENING_PROJECT, FileStatus.OPENING_PROJECT_COMPLETE, () =>
             {
-                NewProject();
                 var entities = Path.GetExtension(path) == Global.ExtensionProject ? OpenDBProject(path) : OpenJsonProject(path);
                 if (entities == null)
                     return;
+                _modelManager.Models.Clear();
                 _storeManager.UpdateRecentlyProjectsByOpenProjectPath(path);
                 foreach (var entity in entities)
                     _modelManager.Models.Add(new EntityAssembly(entity, _viewportLayout.Layers.First()));
                 _projectPath = path;
                 KeepSavedModels();
+                opened = true;
             });
+            if (!opened)
+                StatusBar.SetStatus(FileStatus.ERROR);
         }
 
+        /// <summary>
+        /// The store clears a previous project's temporary settings itself when it opens a
+        /// project file; a converted one replaces them here, once read.
+        /// </summary>
         private IList<EntityWithLayupData> OpenJsonProject(string path)
         {
             var (settings, slotIndexes, entities) = SettingsConverter.ImportMemento.OpenJsonProject(path);
+            _storeManager.ClearTempSettings();
             _storeManager.SetSessionForJson(settings, slotIndexes);
             return entities;
         }
@@ -161,8 +175,13 @@ namespace Aura
             var (ok, path) = DialogHelper.SaveFileDialog(null, ProjectFilter, Path.GetFileNameWithoutExtension(_projectPath));
             return ok == true && FileOperation(FileStatus.SAVING_PROJECT, FileStatus.SAVING_PROJECT_COMPLETE, () =>
             {
-                var info = new ProjectInfo(Guid.NewGuid(), Thumbnail(56), Thumbnail(80), Thumbnail(256),
-                    Path.GetFileNameWithoutExtension(path), "", RepeatQuestion.ASK);
+                // The opened project's info, with its remembered answers, is written back with new
+                // thumbnails; a new project gets a new one.
+                var info = _storeManager.GetProjectInfo(_projectPath)
+                    ?? new ProjectInfo(Guid.NewGuid(), null, null, null, Path.GetFileNameWithoutExtension(path), "", RepeatQuestion.ASK);
+                info.ThumbnailBitmap56 = Thumbnail(56);
+                info.ThumbnailBitmap80 = Thumbnail(80);
+                info.ThumbnailBitmap256 = Thumbnail(256);
                 _storeManager.ExportProject(path, _modelManager.Models.Select(a => a.ToEntityWithLayupData()).ToList(), info);
                 _storeManager.UpdateRecentlyProjectsByOpenProjectPath(path);
                 _projectPath = path;
@@ -194,8 +213,8 @@ namespace Aura
             {
                 var saved = new EntityAssembly(a.EntityModel, a.IsEnabled, a.IsSelected, false, false) { IsFrozen = a.IsFrozen };
                 saved.SetGuid(a.GUID);
-                saved.SetLayupRules(a.LayupRulesExt.ToList());
-                saved.MaskRulesExt.AddRange(a.MaskRulesExt);
+                saved.SetLayupRules(a.LayupRulesExt.Select(r => { var rule = new LayupRule(r); rule.SetGuid(r.GUID); return rule; }).ToList());
+                saved.MaskRulesExt.AddRange(a.MaskRulesExt.Select(m => new MaskRuleExt(m)));
                 saved.EnableLayupData = a.EnableLayupData;
                 saved.EnableMaskData = a.EnableMaskData;
                 saved.ToEntityWithLayupData();

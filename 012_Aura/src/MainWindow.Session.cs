@@ -59,8 +59,7 @@ namespace Aura
             if (e.PropertyName == nameof(ISessionModel.Printer))
                 SetPlatformFrame(_storeManager.SessionModel.Printer);
             if (e.PropertyName == nameof(ISessionModel.Profile))
-                foreach (var model in Models)
-                    model.SetProfile(_storeManager.SessionModel.Profile);
+                Models.SetProfile(_storeManager.SessionModel.Profile);
         }
 
         /// <summary>

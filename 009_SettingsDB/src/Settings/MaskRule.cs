@@ -472,11 +472,11 @@ namespace SettingsDB.Settings {
         #endregion
 
         /// <summary>
-        /// Enablement is recomputed only when the change is reported as "ValueMaskType". Other
-        /// notifications from the MaskType value object leave the enabled flags as they are.
+        /// Enablement is recomputed when the MaskType value object reports its value changed.
+        /// Its other notifications leave the enabled flags as they are.
         /// </summary>
         protected void OnMaskTypeOnPropertyChanged(object o, PropertyChangedEventArgs e) {
-            if (e.PropertyName == "ValueMaskType") {
+            if (e.PropertyName == nameof(IValue.Value)) {
                 SyncEdition();
             }
         }

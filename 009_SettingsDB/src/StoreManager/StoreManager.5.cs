@@ -70,6 +70,8 @@ namespace SettingsDB.StoreManager
                 if (trial.HasFlag(ProjectLicenseCheckResultFlags.INVALID_LICENSE))
                     return (null, LicenseErrorCode.INVALID_LICENSE);
 
+                // The project may be opened: the previous project's temporary settings go first.
+                ClearTempSettings();
                 AddTempItems(printers);
                 AddTempItems(extrudersC);
                 AddTempItems(extrudersP);
@@ -89,9 +91,9 @@ namespace SettingsDB.StoreManager
 
                 if (!isPremium)
                 {
-                    // Without premium, any entity carrying a Guid raises DISABLED_MASKS, and every
-                    // entity is marked temporary.
-                    if (entities.Any(e => e.GUID != null))
+                    // Without premium, any entity carrying mask rules raises DISABLED_MASKS, and
+                    // every entity is marked temporary.
+                    if (entities.Any(e => e.MaskRules.Any()))
                         trial |= ProjectLicenseCheckResultFlags.DISABLED_MASKS;
 
                     entities.ForEach(e => e.IsTemp = true);

@@ -197,11 +197,12 @@ namespace Aura.CORE {
     }
 
     /// <summary>
-    /// The masks after it move up one priority, so the priorities stay 1 to the count.
+    /// The masks after it move up one priority, so the priorities stay 1 to the count; they move
+    /// first, so those who follow the removal see the new priorities.
     /// </summary>
     public void RemoveMask( MaskRuleExt mask ) {
-      MaskRulesExt.Remove( mask );
       MaskRulesExt.Where( a => a.Priority > mask.Priority ).ForEach( a => { a.Priority--; } );
+      MaskRulesExt.Remove( mask );
     }
 
     /// <summary>

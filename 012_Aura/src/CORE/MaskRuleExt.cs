@@ -24,6 +24,16 @@ namespace Aura.CORE
 			// Copies deep-clone the EntityModel so the two rules never share one mesh.
 			this.EntityModel = (EntityModel)maskRuleExt.EntityModel.Clone();
 		}
+		/// <summary>
+		/// A copy of the rule's settings, identity and selection that shares its mesh, as a part's
+		/// saved copy shares the part's mesh.
+		/// </summary>
+		public MaskRuleExt(MaskRuleExt maskRuleExt) : base(maskRuleExt)
+		{
+			this.EntityModel = maskRuleExt.EntityModel;
+			base.GUID = maskRuleExt.GUID;
+			this.IsSelected = maskRuleExt.IsSelected;
+		}
 		public MaskRuleExt(EntityModel entityModel, int layerIndex, int priority, ProfileSettings profile, Guid parentGuid, bool isTemp) : base(priority, layerIndex, profile, parentGuid, isTemp)
 		{
 			this.EntityModel = (EntityModel)entityModel.Clone();

@@ -16,7 +16,7 @@ namespace Aura.ViewModels
     public class ModelsCollectionVM : ObservableCollection<ModelVM>
     {
         private readonly ModelManager _modelManager;
-        private readonly ProfileSettings _profile;
+        private ProfileSettings _profile;
         private readonly LicenseManager _licenseManager;
 
         public ModelsCollectionVM(ModelManager modelManager, ProfileSettings profile, LicenseManager licenseManager)
@@ -28,6 +28,16 @@ namespace Aura.ViewModels
             foreach (var model in _modelManager.Models)
                 Add(new ModelVM(model, _modelManager, _profile, _licenseManager));
             _modelManager.Models.CollectionChanged += OnModelsCollectionChanged;
+        }
+
+        /// <summary>
+        /// The parts' view models, and those made later, take the session's new profile.
+        /// </summary>
+        public void SetProfile(ProfileSettings profile)
+        {
+            _profile = profile;
+            foreach (var model in this)
+                model.SetProfile(profile);
         }
 
         /// <summary>
