@@ -156,7 +156,8 @@ namespace Aura.ViewModels
         /// <summary>
         /// Items of the chosen file that clash with stored ones are resolved by the user in the
         /// conflict dialog; the rest are added as they are. A file that is not a settings database
-        /// is an older settings file, which the converter reads.
+        /// is an older settings file, which the converter reads. A file that neither can read is
+        /// refused with the error's message.
         /// </summary>
         private void Import()
         {
@@ -169,28 +170,35 @@ namespace Aura.ViewModels
             var path = paths[0];
             _settingsManager.ExportDirectory = Path.GetDirectoryName(path);
 
-            var fromDb = Path.GetExtension(path) == Global.FileSettingsExtension;
-            var list = fromDb ? null : ImportMemento.ImportItemSettingsFromJson(path);
-            var (items, conflicts) = fromDb ? _storeManager.ImportSettingsFromDb<T>(path) : _storeManager.ImportItemSettingsFromJson<T>(list);
-            var resolved = new Dictionary<T, ConflictMode>();
-            if (conflicts.Count > 0)
+            try
             {
-                var dialog = new ConflictDialogNew(conflicts, true) { Owner = Application.Current?.MainWindow };
-                if (dialog.ShowDialog() != true)
+                var fromDb = string.Equals(Path.GetExtension(path), Global.FileSettingsExtension, StringComparison.OrdinalIgnoreCase);
+                var list = fromDb ? null : ImportMemento.ImportItemSettingsFromJson(path);
+                var (items, conflicts) = fromDb ? _storeManager.ImportSettingsFromDb<T>(path) : _storeManager.ImportItemSettingsFromJson<T>(list);
+                var resolved = new Dictionary<T, ConflictMode>();
+                if (conflicts.Count > 0)
                 {
-                    return;
+                    var dialog = new ConflictDialogNew(conflicts, true) { Owner = Application.Current?.MainWindow };
+                    if (dialog.ShowDialog() != true)
+                    {
+                        return;
+                    }
+
+                    resolved = dialog.GetConflicts<T>();
                 }
 
-                resolved = dialog.GetConflicts<T>();
+                if (fromDb)
+                {
+                    _storeManager.ProcessConflictAndClearsFromDB(resolved, items, path);
+                }
+                else
+                {
+                    _storeManager.ProcessConflictAndClearsFromJSON(list, resolved, items);
+                }
             }
-
-            if (fromDb)
+            catch (Exception e)
             {
-                _storeManager.ProcessConflictAndClearsFromDB(resolved, items, path);
-            }
-            else
-            {
-                _storeManager.ProcessConflictAndClearsFromJSON(list, resolved, items);
+                MessageBox.Show(e.Message);
             }
         }
 
