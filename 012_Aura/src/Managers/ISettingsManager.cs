@@ -62,6 +62,11 @@ namespace Aura.Managers
         /// </summary>
         string GetExportFilter<T>();
 
+        /// <summary>
+        /// The open-dialog filter for importing settings of type T.
+        /// </summary>
+        string GetImportFilter<T>();
+
         void ResetPreferencesToDefault();
     }
 }

@@ -142,12 +142,20 @@ namespace Aura.Managers
         };
 
         /// <summary>
-        /// The store exports and imports settings as database files; the older files of the same
-        /// kind are offered beside them.
+        /// The store exports settings as database files only.
         /// </summary>
         public string GetExportFilter<T>()
         {
-            var filter = $"{typeof(T).Name} (*{Global.FileSettingsExtension})|*{Global.FileSettingsExtension}";
+            return $"{typeof(T).Name} (*{Global.FileSettingsExtension})|*{Global.FileSettingsExtension}";
+        }
+
+        /// <summary>
+        /// The store imports database files; the older files of the same kind, which the converter
+        /// reads, are offered beside them.
+        /// </summary>
+        public string GetImportFilter<T>()
+        {
+            var filter = GetExportFilter<T>();
             return OlderExtensions.TryGetValue(typeof(T), out var older) ? $"{filter}|{typeof(T).Name} (*{older})|*{older}" : filter;
         }
 

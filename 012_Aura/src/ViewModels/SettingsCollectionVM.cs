@@ -161,7 +161,7 @@ namespace Aura.ViewModels
         /// </summary>
         private void Import()
         {
-            var (succ, paths) = DialogHelper.OpenFileDialog(_settingsManager.ExportDirectory, _settingsManager.GetExportFilter<T>(), false);
+            var (succ, paths) = DialogHelper.OpenFileDialog(_settingsManager.ExportDirectory, _settingsManager.GetImportFilter<T>(), false);
             if (succ != true || paths.Length == 0)
             {
                 return;
