@@ -12,14 +12,14 @@ namespace Aura.ViewModels
 {
     /// <summary>
     /// The conflict dialog's rows: one per settings item that clashes with a stored one, each with
-    /// the resolution the user picks. Every row starts as FILL_OLD_FROM_NEW; the copy options are
-    /// offered only when ShowSaveCopy is set.
+    /// the resolution the user picks. Every row starts as FILL_OLD_FROM_NEW; only the modes in
+    /// Modes, those the caller's store path acts on, are offered.
     /// </summary>
     public class ConflictCollectionVM : INotifyPropertyChanged, IDialogResultVMHelper
     {
         public ObservableCollection<EssenseConflict> Conflicts { get; } = new ObservableCollection<EssenseConflict>();
 
-        public bool ShowSaveCopy { get; private set; }
+        public IReadOnlyList<ConflictMode> Modes { get; private set; }
 
         public DelegateCommand<string> SetConflictModeCommand { get; }
         public DelegateCommand ApplyCommand { get; }
@@ -29,7 +29,7 @@ namespace Aura.ViewModels
 
         public ConflictCollectionVM()
         {
-            // The parameter names a ConflictMode member; it is applied to every row.
+            // The parameter names a ConflictMode member; it is applied to every row, if offered.
             SetConflictModeCommand = new DelegateCommand<string>(mode =>
             {
                 var conflictMode = (ConflictMode) Enum.Parse(typeof(ConflictMode), mode);
@@ -37,21 +37,21 @@ namespace Aura.ViewModels
                 {
                     conflict.ConflictMode = conflictMode;
                 }
-            }, mode => mode != null);
+            }, mode => mode != null && Modes.Contains((ConflictMode) Enum.Parse(typeof(ConflictMode), mode)));
             ApplyCommand = new DelegateCommand(() => RequestCloseDialog?.Invoke(this, new RequestCloseDialogEventArgs(true)), () => true);
             CancelCommand = new DelegateCommand(() => RequestCloseDialog?.Invoke(this, new RequestCloseDialogEventArgs(false)), () => true);
         }
 
-        public void Initialize(IEnumerable<IBaseSettings> conflicts, bool showSaveCopy)
+        public void Initialize(IEnumerable<IBaseSettings> conflicts, IReadOnlyList<ConflictMode> modes)
         {
-            ShowSaveCopy = showSaveCopy;
+            Modes = modes;
             Conflicts.Clear();
             foreach (var item in conflicts.OfType<IBaseSettingsWithName>())
             {
                 Conflicts.Add(new EssenseConflict { ConflictMode = ConflictMode.FILL_OLD_FROM_NEW, Essence = item });
             }
 
-            OnPropertyChanged(nameof(ShowSaveCopy));
+            OnPropertyChanged(nameof(Modes));
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using SettingsConverter;
 using SettingsDB;
 using SettingsDB.Enums;
 using SettingsDB.Settings;
+using SettingsDB.Settings.Profile;
 using SettingsDB.StoreManager;
 using LicenseManager = LM.LicenseManager;
 
@@ -178,7 +179,7 @@ namespace Aura.ViewModels
                 var resolved = new Dictionary<T, ConflictMode>();
                 if (conflicts.Count > 0)
                 {
-                    var dialog = new ConflictDialogNew(conflicts, true) { Owner = Application.Current?.MainWindow };
+                    var dialog = new ConflictDialogNew(conflicts, ImportConflictModes()) { Owner = Application.Current?.MainWindow };
                     if (dialog.ShowDialog() != true)
                     {
                         return;
@@ -203,9 +204,22 @@ namespace Aura.ViewModels
         }
 
         /// <summary>
-        /// Asks the user how to resolve the items that clash with stored ones. Keeping a copy is
-        /// offered only with the full package, as only that package may save duplicates. Nothing
-        /// to resolve, or a cancelled dialog, gives an empty dictionary.
+        /// The modes the store acts on when importing: it fills stored plastics and composites
+        /// from the file, and stored printers and profiles too, or keeps the file's as a copy.
+        /// </summary>
+        private static ConflictMode[] ImportConflictModes()
+        {
+            return typeof(T) == typeof(PrinterSettings) || typeof(T) == typeof(ProfileSettings)
+                ? new[] { ConflictMode.FILL_OLD_FROM_NEW, ConflictMode.SAVE_OLD_AS_COPY }
+                : new[] { ConflictMode.FILL_OLD_FROM_NEW };
+        }
+
+        /// <summary>
+        /// Asks the user how to resolve the items that clash with stored ones. The store fills the
+        /// stored item from the temporary one, or keeps a copy: it overwrites a printer or profile
+        /// and clones the temporary one, and saves a plastic or composite as a copy. Keeping a copy
+        /// is offered only with the full package, as only that package may save duplicates.
+        /// Nothing to resolve, or a cancelled dialog, gives an empty dictionary.
         /// </summary>
         public static Dictionary<T, ConflictMode> GetConflictsAndClears(List<T> originals, EditionPackage editionPackage)
         {
@@ -214,7 +228,9 @@ namespace Aura.ViewModels
                 return new Dictionary<T, ConflictMode>();
             }
 
-            var dialog = new ConflictDialogNew(originals, editionPackage.HasFlag(EditionPackage.OPEN)) { Owner = Application.Current?.MainWindow };
+            var copyMode = typeof(T) == typeof(PrinterSettings) || typeof(T) == typeof(ProfileSettings) ? ConflictMode.OVERWRITE_OLD_CLONE_NEW : ConflictMode.SAVE_OLD_AS_COPY;
+            var modes = editionPackage.HasFlag(EditionPackage.OPEN) ? new[] { ConflictMode.FILL_OLD_FROM_NEW, copyMode } : new[] { ConflictMode.FILL_OLD_FROM_NEW };
+            var dialog = new ConflictDialogNew(originals, modes) { Owner = Application.Current?.MainWindow };
             if (dialog.ShowDialog() != true)
             {
                 return new Dictionary<T, ConflictMode>();

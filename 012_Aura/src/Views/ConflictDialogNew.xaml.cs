@@ -13,14 +13,14 @@ namespace Aura.Views
     public partial class ConflictDialogNew : Window
     {
         /// <summary>
-        ///  Set the datacontext -> ConflictCollectionVM(conflicts, showSaveCopy)
+        ///  Set the datacontext -> ConflictCollectionVM(conflicts, modes)
         /// </summary>
-        public ConflictDialogNew(IEnumerable<IBaseSettings> conflicts, bool showSaveCopy)
+        public ConflictDialogNew(IEnumerable<IBaseSettings> conflicts, IReadOnlyList<ConflictMode> modes)
         {
             // The view model is created and wired before InitializeComponent, so bindings find
             // their data context as soon as the XAML loads.
             var cVM = new ConflictCollectionVM();
-            cVM.Initialize(conflicts, showSaveCopy);
+            cVM.Initialize(conflicts, modes);
             cVM.RequestCloseDialog += CdVMOnRequestCloseDialog;
             DataContext = cVM;
             InitializeComponent();
