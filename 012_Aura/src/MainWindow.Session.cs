@@ -34,8 +34,15 @@ namespace Aura
 
             _storeManager.SessionModel.PropertyChanged += OnSessionModelChanged;
             SetPlatformFrame(_storeManager.SessionModel.Printer);
-            Session.EditMaterialRaised += (s, material) => Tabs.SelectViewModelCommand.Execute(
-                material is CompositeSettings ? TabsVM.ViewModels.COMPOSITES : TabsVM.ViewModels.PLASTICS);
+            Session.EditMaterialRaised += (s, material) =>
+            {
+                // The material's tab, if the edition opens it, expands the material's item.
+                Tabs.SelectViewModelCommand.Execute(material is CompositeSettings ? TabsVM.ViewModels.COMPOSITES : TabsVM.ViewModels.PLASTICS);
+                if (Tabs.SelectedTabItem.VM is SettingsCollectionPlasticVM plastics)
+                    plastics.SelectedItem = plastics.Items.FirstOrDefault(a => ReferenceEquals(a.Model, material));
+                else if (Tabs.SelectedTabItem.VM is SettingsCollectionCompositeVM composites)
+                    composites.SelectedItem = composites.Items.FirstOrDefault(a => ReferenceEquals(a.Model, material));
+            };
 
             BindGesture(_hotkeysManager.GenerateGesture, Session.GenerateCommand);
             BindGesture(_hotkeysManager.SaveCodeToFileGesture, Session.SaveCodeCommand);
