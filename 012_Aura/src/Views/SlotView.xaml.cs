@@ -39,6 +39,9 @@ namespace Aura.Views
 		public void InitView(SlotsVM datacontext)
 		{
 			DataContext = datacontext;
+			// The slot controls' menu resets and saves the value in their Tag through this view
+			// model's commands, since each control's own DataContext is its slot.
+			((ContextMenu)Resources["ValueMenu"]).DataContext = datacontext;
 			_slotVMs = new ObservableCollection<SlotVM>();
 			lbSlots.ItemsSource = _slotVMs;
 			datacontext.SlotVMs.CollectionChanged += SlotVMsOnCollectionChanged;
