@@ -16,6 +16,7 @@ using SettingsConverter;
 using SettingsDB;
 using SettingsDB.Enums;
 using SettingsDB.Settings;
+using SettingsDB.Settings.Profile;
 using SettingsDB.StoreManager;
 using LicenseManager = LM.LicenseManager;
 
@@ -156,11 +157,12 @@ namespace Aura.ViewModels
         /// <summary>
         /// Items of the chosen file that clash with stored ones are resolved by the user in the
         /// conflict dialog; the rest are added as they are. A file that is not a settings database
-        /// is an older settings file, which the converter reads.
+        /// is an older settings file, which the converter reads. A file that neither can read is
+        /// refused with the error's message.
         /// </summary>
         private void Import()
         {
-            var (succ, paths) = DialogHelper.OpenFileDialog(_settingsManager.ExportDirectory, _settingsManager.GetExportFilter<T>(), false);
+            var (succ, paths) = DialogHelper.OpenFileDialog(_settingsManager.ExportDirectory, _settingsManager.GetImportFilter<T>(), false);
             if (succ != true || paths.Length == 0)
             {
                 return;
@@ -169,35 +171,55 @@ namespace Aura.ViewModels
             var path = paths[0];
             _settingsManager.ExportDirectory = Path.GetDirectoryName(path);
 
-            var fromDb = Path.GetExtension(path) == Global.FileSettingsExtension;
-            var list = fromDb ? null : ImportMemento.ImportItemSettingsFromJson(path);
-            var (items, conflicts) = fromDb ? _storeManager.ImportSettingsFromDb<T>(path) : _storeManager.ImportItemSettingsFromJson<T>(list);
-            var resolved = new Dictionary<T, ConflictMode>();
-            if (conflicts.Count > 0)
+            try
             {
-                var dialog = new ConflictDialogNew(conflicts, true) { Owner = Application.Current?.MainWindow };
-                if (dialog.ShowDialog() != true)
+                var fromDb = string.Equals(Path.GetExtension(path), Global.FileSettingsExtension, StringComparison.OrdinalIgnoreCase);
+                var list = fromDb ? null : ImportMemento.ImportItemSettingsFromJson(path);
+                var (items, conflicts) = fromDb ? _storeManager.ImportSettingsFromDb<T>(path) : _storeManager.ImportItemSettingsFromJson<T>(list);
+                var resolved = new Dictionary<T, ConflictMode>();
+                if (conflicts.Count > 0)
                 {
-                    return;
+                    var dialog = new ConflictDialogNew(conflicts, ImportConflictModes()) { Owner = Application.Current?.MainWindow };
+                    if (dialog.ShowDialog() != true)
+                    {
+                        return;
+                    }
+
+                    resolved = dialog.GetConflicts<T>();
                 }
 
-                resolved = dialog.GetConflicts<T>();
+                if (fromDb)
+                {
+                    _storeManager.ProcessConflictAndClearsFromDB(resolved, items, path);
+                }
+                else
+                {
+                    _storeManager.ProcessConflictAndClearsFromJSON(list, resolved, items);
+                }
             }
-
-            if (fromDb)
+            catch (Exception e)
             {
-                _storeManager.ProcessConflictAndClearsFromDB(resolved, items, path);
-            }
-            else
-            {
-                _storeManager.ProcessConflictAndClearsFromJSON(list, resolved, items);
+                MessageBox.Show(e.Message);
             }
         }
 
         /// <summary>
-        /// Asks the user how to resolve the items that clash with stored ones. Keeping a copy is
-        /// offered only with the full package, as only that package may save duplicates. Nothing
-        /// to resolve, or a cancelled dialog, gives an empty dictionary.
+        /// The modes the store acts on when importing: it fills stored plastics and composites
+        /// from the file, and stored printers and profiles too, or keeps the file's as a copy.
+        /// </summary>
+        private static ConflictMode[] ImportConflictModes()
+        {
+            return typeof(T) == typeof(PrinterSettings) || typeof(T) == typeof(ProfileSettings)
+                ? new[] { ConflictMode.FILL_OLD_FROM_NEW, ConflictMode.SAVE_OLD_AS_COPY }
+                : new[] { ConflictMode.FILL_OLD_FROM_NEW };
+        }
+
+        /// <summary>
+        /// Asks the user how to resolve the items that clash with stored ones. The store fills the
+        /// stored item from the temporary one, or keeps a copy: it overwrites a printer or profile
+        /// and clones the temporary one, and saves a plastic or composite as a copy. Keeping a copy
+        /// is offered only with the full package, as only that package may save duplicates.
+        /// Nothing to resolve, or a cancelled dialog, gives an empty dictionary.
         /// </summary>
         public static Dictionary<T, ConflictMode> GetConflictsAndClears(List<T> originals, EditionPackage editionPackage)
         {
@@ -206,7 +228,9 @@ namespace Aura.ViewModels
                 return new Dictionary<T, ConflictMode>();
             }
 
-            var dialog = new ConflictDialogNew(originals, editionPackage.HasFlag(EditionPackage.OPEN)) { Owner = Application.Current?.MainWindow };
+            var copyMode = typeof(T) == typeof(PrinterSettings) || typeof(T) == typeof(ProfileSettings) ? ConflictMode.OVERWRITE_OLD_CLONE_NEW : ConflictMode.SAVE_OLD_AS_COPY;
+            var modes = editionPackage.HasFlag(EditionPackage.OPEN) ? new[] { ConflictMode.FILL_OLD_FROM_NEW, copyMode } : new[] { ConflictMode.FILL_OLD_FROM_NEW };
+            var dialog = new ConflictDialogNew(originals, modes) { Owner = Application.Current?.MainWindow };
             if (dialog.ShowDialog() != true)
             {
                 return new Dictionary<T, ConflictMode>();
