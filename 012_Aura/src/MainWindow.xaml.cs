@@ -41,6 +41,11 @@ namespace Aura
         public SendReportVM Report { get; }
         public TabsVM Tabs { get; }
 
+        /// <summary>
+        /// The viewport, shown beside the selected tab's view.
+        /// </summary>
+        public AuraViewportLayout Viewport => _viewportLayout;
+
         public DelegateCommand OpenLicenseCommand { get; }
         public DelegateCommand OpenUpdateCommand { get; }
         public DelegateCommand OpenPreferencesCommand { get; }

@@ -1,6 +1,7 @@
 // Stands in for devDept Eyeshot's model space and layers (a CAD library and viewer, not served):
 // a Design holds entities, blocks and a collection of named layers that starts with one layer,
-// the mouse action in force, the display mode and the views shown. Nothing is drawn.
+// the mouse action in force, the display mode and the views shown. Nothing is drawn. In the Windows
+// build, Control/Design.cs makes the Design a WPF control.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -125,7 +126,7 @@ namespace devDept.Eyeshot
 
 namespace devDept.Eyeshot.Control
 {
-    public class Design
+    public partial class Design
     {
         private readonly List<viewType> _views = new List<viewType>();
         private int _currentView = -1;
