@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using Aura.CORE;
 using Aura.GuiModels.Enums;
 using Aura.Managers.Model;
 using devDept;
@@ -22,12 +24,35 @@ namespace Aura.Managers
         private readonly AuraViewportLayout _viewportLayout;
         private readonly ModelManager _modelManager;
         private readonly Dictionary<WorkUnit, WorkerType> _runningWork = new Dictionary<WorkUnit, WorkerType>();
+        private List<EntityAssembly> _parts = new List<EntityAssembly>();
+        private List<Entity> _partEntities = new List<Entity>();
 
         public AuraViewportManager(AuraViewportLayout viewportLayout, ModelManager modelManager)
         {
             _viewportLayout = viewportLayout;
             _modelManager = modelManager;
             _viewportLayout.WorkCompleted += OnWorkCompleted;
+            _modelManager.Models.CollectionChanged += OnModelsChanged;
+        }
+
+        /// <summary>
+        /// The scene holds each part's entity and its masks' entities while the part is in the
+        /// model manager's models; each part's masks are followed as they are added and removed.
+        /// </summary>
+        private void OnModelsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            _parts.ForEach(a => a.MaskRulesExt.CollectionChanged -= OnMasksChanged);
+            _parts = _modelManager.Models.ToList();
+            _parts.ForEach(a => a.MaskRulesExt.CollectionChanged += OnMasksChanged);
+            OnMasksChanged(sender, e);
+        }
+
+        private void OnMasksChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            RemoveEntityRange(_partEntities);
+            _partEntities = _parts.SelectMany(a => a.MaskRulesExt.Select(m => m.EntityModel.Entity).Prepend(a.EntityModel.Entity)).ToList();
+            _viewportLayout.Entities.AddRange(_partEntities);
+            _viewportLayout.Invalidate();
         }
 
         /// <summary>
@@ -173,6 +198,12 @@ namespace Aura.Managers
         public void AddEntityRange(IEnumerable<Entity> entities)
         {
             _viewportLayout.Entities.AddRange(entities);
+        }
+
+        public void RemoveEntityRange(IEnumerable<Entity> entities)
+        {
+            var removed = new HashSet<Entity>(entities);
+            _viewportLayout.Entities.RemoveAll(removed.Contains);
         }
 
         public void RegenEntities()
