@@ -295,14 +295,30 @@ namespace Aura.Managers
             _viewportLayout.Shadows = doShadows;
         }
 
+        /// <summary>
+        /// The scene shows the models: the layers after the first (the models'), which the code
+        /// viewer adds, are hidden.
+        /// </summary>
         public void GoToStandardView()
         {
             IsStandardView = true;
+            SetCodeLayersVisibility(false);
         }
 
+        /// <summary>
+        /// The scene shows the code viewer's layers again.
+        /// </summary>
         public void GoToNonStandardView()
         {
             IsStandardView = false;
+            SetCodeLayersVisibility(true);
+        }
+
+        private void SetCodeLayersVisibility(bool isVisible)
+        {
+            foreach (var layer in _viewportLayout.Layers.Skip(1))
+                layer.Visible = isVisible;
+            _viewportLayout.Invalidate();
         }
 
         public void CreatePlatformFrame()

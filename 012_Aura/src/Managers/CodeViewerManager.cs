@@ -46,10 +46,32 @@ namespace Aura.Managers
         internal void Initialize(AuraViewportManager auraViewportManager)
         {
             _auraViewportManager = auraViewportManager;
+            CreateViewerLayers();
             CreateBlockTypeMarkerMeshes();
             CreateNozzleMesh(sceneHeight: 40);
         }
         
+        /// <summary>
+        /// The layers the viewer draws on, all shown: one per feature type for the toolpaths (the
+        /// fiber ones blue, the others orange, as the simulation's moves), one per marker, and one
+        /// for the simulation mesh and the nozzle.
+        /// </summary>
+        private void CreateViewerLayers()
+        {
+            var fiber = new[] { EntityType.INSET_XF, EntityType.INFILL_FIBER, EntityType.FIBER_PREPARATION };
+            CreateGeometryLayers(Enum.GetValues<EntityType>().Select(type => new LayerGeometryEntity
+                { Type = type, Name = type.ToString(), Color = fiber.Contains(type) ? ColorHelper.BLUE : ColorHelper.ORANGE, Visibility = true }).ToList());
+            var markers = new Dictionary<BlockType, Color>
+            {
+                [BlockType.ExtrudeP] = ColorHelper.GREEN,
+                [BlockType.ExtrudePF] = ColorHelper.BLUE_GREEN,
+                [BlockType.Retract] = ColorHelper.YELLOW,
+                [BlockType.Cut] = ColorHelper.RED
+            };
+            CreateBlockLayers(markers.Select(a => new LayerCodeEntity { Type = a.Key, Name = a.Key.ToString(), Color = a.Value, Visibility = true }).ToList());
+            CreateLayers(new[] { (BlockType.ToolPathSimulator.ToString(), ColorHelper.LIGHT_GRAY) });
+        }
+
         #region CustomMeshCreations
 
         private void CreateBlockTypeMarkerMeshes()
@@ -291,6 +313,12 @@ namespace Aura.Managers
             }
 
             _nozzleLatestPosition = null;
+
+            // The previous fill's toolpaths, markers and simulation mesh leave the scene.
+            if (_microLayersVisualData != null)
+                _auraViewportManager.RemoveEntityRange(_microLayersVisualData
+                    .SelectMany(layer => layer.GetAllGeometryToolpaths().Concat<Entity>(layer.CodeBlockNonMotionList.BlockReferenceList))
+                    .Append(PrintSimulationMesh));
 
             _layerDataDict = new ConcurrentDictionary<int, FastCheckLayerData>();
             _microLayersVisualData = slicedDataForVisualization.SelectMany(macroLayer => macroLayer.MicroLayers).ToList();
