@@ -54,8 +54,17 @@ namespace Aura
                 return;
             }
             var layers = workUnit is CodeViewerWorkUnit generated ? generated.MacroLayerVisualData : ((GroupCodeBlocksWorkUnit)workUnit).MacroLayerVisualData;
-            _codeViewerManager.SetVisualData(layers, BlockModes.GEOMETRY);
-            Session.ShowCodeLayers();
+            // A G-code file without layer lines gives no layers, and the viewer throws: its message
+            // is shown, as for the file operations.
+            try
+            {
+                _codeViewerManager.SetVisualData(layers, BlockModes.GEOMETRY);
+                Session.ShowCodeLayers();
+            }
+            catch (System.Exception e)
+            {
+                System.Windows.MessageBox.Show(e.Message);
+            }
         }
 
         private void OnSessionModelChanged(object sender, PropertyChangedEventArgs e)

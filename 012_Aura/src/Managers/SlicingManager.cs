@@ -110,34 +110,42 @@ namespace Aura.Managers
 
         public async System.Threading.Tasks.Task<(GenerationResult, System.Exception)> GenerateAsync(List<EntityAssembly> entityWithDataItems, SettingsDB.Models.ISessionModel session, LM.Enums.Edition edition, Aura.Engine.Util.Services.GenerationService generationData, System.Threading.CancellationToken ct)
         {
-            var parts = await CreatePartsAsync(entityWithDataItems);
-            var sl = new SlicingEngine.SlicingEngine();
-            var sessionSet = new SettingsDB.Models.SessionSet(session, edition);
-            // Without roofed support the engine gets an empty byte array and the origin rather
-            // than null.
-            var stlBytes = System.Array.Empty<byte>();
-            Aura.Models.Entities.Point3D entityCenterPoint = new Aura.Models.Entities.Point3D(0, 0, 0);
-
-            //Create STL bytes to calculate support
-            if (sessionSet.Profile.SupportFillType == Aura.Models.Enums.SupportInfillType.TREE)
+            try
             {
-                //Only supports single entity
-                foreach (var eassembly in entityWithDataItems)
-                {
-                    var entity = eassembly.EntityModel.Entity;
-                    stlBytes = _viewportManager.SaveToStlAsByteArrayBinary(entity);
-                    // The box midpoint is taken in model space, for example BoxMin (0,0,2) and
-                    // BoxMax (10,20,8) give (5,10,5). Z is then set to 0 so the centre lies on the
-                    // build plate.
-                    var centerBox = (entity.BoxMax + entity.BoxMin) / 2;
-                    entityCenterPoint = new Aura.Models.Entities.Point3D(centerBox.X, centerBox.Y, 0);
-                }
-            }
+                var parts = await CreatePartsAsync(entityWithDataItems);
+                var sl = new SlicingEngine.SlicingEngine();
+                var sessionSet = new SettingsDB.Models.SessionSet(session, edition);
+                // Without roofed support the engine gets an empty byte array and the origin rather
+                // than null.
+                var stlBytes = System.Array.Empty<byte>();
+                Aura.Models.Entities.Point3D entityCenterPoint = new Aura.Models.Entities.Point3D(0, 0, 0);
 
-            var (result, ex) = await System.Threading.Tasks.Task.Run(() => sl.GenerateAsync(sessionSet, parts, stlBytes, entityCenterPoint, generationData, ct, null));
-            // The engine's exception is passed back, not thrown. The result is null when
-            // generation produced nothing.
-            return (result != null ? (GenerationResult)result : null, ex);
+                //Create STL bytes to calculate support
+                if (sessionSet.Profile.SupportFillType == Aura.Models.Enums.SupportInfillType.TREE)
+                {
+                    //Only supports single entity
+                    foreach (var eassembly in entityWithDataItems)
+                    {
+                        var entity = eassembly.EntityModel.Entity;
+                        stlBytes = _viewportManager.SaveToStlAsByteArrayBinary(entity);
+                        // The box midpoint is taken in model space, for example BoxMin (0,0,2) and
+                        // BoxMax (10,20,8) give (5,10,5). Z is then set to 0 so the centre lies on the
+                        // build plate.
+                        var centerBox = (entity.BoxMax + entity.BoxMin) / 2;
+                        entityCenterPoint = new Aura.Models.Entities.Point3D(centerBox.X, centerBox.Y, 0);
+                    }
+                }
+
+                var (result, ex) = await System.Threading.Tasks.Task.Run(() => sl.GenerateAsync(sessionSet, parts, stlBytes, entityCenterPoint, generationData, ct, null));
+                // The engine's exception is passed back, not thrown, as is one from the steps before
+                // it (the parts, the session set, the support type, the STL), for instance with no
+                // printer in the session. The result is null when generation produced nothing.
+                return (result != null ? (GenerationResult)result : null, ex);
+            }
+            catch (System.Exception ex)
+            {
+                return (null, ex);
+            }
         }
     }
 }
