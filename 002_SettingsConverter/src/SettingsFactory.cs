@@ -320,6 +320,7 @@ namespace SettingsConverter
             item.FiberSpoolLength.Total = fiber.TrueLengthPerSpool;
             item.Description.Total = fiber.Description ?? "";
             item.Version.Total = fiber.TrueVersion;
+            item.RegularFanSpeed.Total = fiber.TrueFanSpeed;
             item.IsBelmetoApproved.Total = fiber.TrueIsBelmetoApproved;
 
             // When the fiber disables plastic retraction, all plastic retract and extra-length
