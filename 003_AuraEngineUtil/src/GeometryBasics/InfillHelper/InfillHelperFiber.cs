@@ -976,8 +976,15 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
 
                         // Both ends link cleanly, so the line is added to the previous line's node
                         // with inner transitions at both ends, and the search for this line stops.
+                        // A line that already has a node of its own is not linked to this one: it
+                        // cannot join a second node, and a connection at each end would make a loop.
                         if (areSegmentsIntersects && needParityCheck1 && !additional2Checks && !additional1Checks)
                         {
+                            if (newInfillNode != null)
+                            {
+                                continue;
+                            }
+
                             segmentNodeDictionary[previousLine].AddLine(line);
                             segmentNodeDictionary[previousLine].AddInnerConnectionToStart(previousLine, line,
                                 connectionSegmentsPrevLine);
