@@ -481,7 +481,7 @@ namespace Aura.Engine.Util.GeometryBasics
 				// below see the processed list.
 				gr.ProcessPaths(ref bestPaths, container.LayerIndex, container.EWUM, container.LengthOfCutExtended);
 
-				List<PolygonPath> bestPaths2 = bestPaths.Where(a => a.Polygon.Count > 2).ToList();
+				List<PolygonPath> bestPaths2 = bestPaths.Where(a => a.Polygon.Count > 2 && (long)PolygonHelper.GetLength(a.Polygon, true) > container.LengthOfCutExtended).ToList();
 
 
 				List<List<List<IntPoint>>> areaFibers = new();
