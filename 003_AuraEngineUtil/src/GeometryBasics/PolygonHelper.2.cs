@@ -86,10 +86,8 @@ namespace Aura.Engine.Util.GeometryBasics
             {
                 if (other != null && other.Any())
                 {
-                    // The loose paths in other are wrapped as one island, unsplit. A hole in other
-                    // that has no shell of its own there stays in that island as it is.
-                    return new List<List<List<IntPoint>>>{
-                        alwaysClonePolys ? Clone(other) : other};
+                    // The loose paths in other are split into islands of shells and holes.
+                    return (alwaysClonePolys ? Clone(other) : other).ProcessIntoSeparateIsland();
                 }
             }
 
@@ -168,9 +166,9 @@ namespace Aura.Engine.Util.GeometryBasics
             {
                 if (other != null && other.Any())
                 {
-                    // The non-empty side is returned as a single island without a union or a
-                    // split. Overlapping or separate outlines in it stay as they were given.
-                    return new List<List<List<IntPoint>>>{ alwaysClonePolys ? Clone(other) : other };
+                    // The non-empty side is only split into islands of shells and holes, without
+                    // the nonzero union and the cleaning below.
+                    return (alwaysClonePolys ? Clone(other) : other).ProcessIntoSeparateIsland();
                 }
             }
 
@@ -178,7 +176,7 @@ namespace Aura.Engine.Util.GeometryBasics
             {
                 if (one != null && one.Any())
                 {
-                    return new List<List<List<IntPoint>>>{ alwaysClonePolys ? Clone(one) : one };
+                    return (alwaysClonePolys ? Clone(one) : one).ProcessIntoSeparateIsland();
                 }
             }
 
