@@ -338,6 +338,12 @@ namespace Aura.Engine.Util.GeometryBasics
             {
                 polylines.Add(polyline);
             }
+            // A closed loop's last polyline continues into the first one, so they are joined.
+            if (polylines.Count > 1 && polylines.Last().Last().EndPoint == polylines[0][0].StartPoint)
+            {
+                polylines[0].InsertRange(0, polylines.Last());
+                polylines.RemoveAt(polylines.Count - 1);
+            }
             return polylines;
         }
 
