@@ -216,20 +216,20 @@ namespace Aura.Engine.Util.GeometryBasics
                         // polyline's last point meets the other polyline's first point, so its
                         // segments can be appended in order. For example, if both polylines end at
                         // the same point, only the other one is reversed.
-                        if (pEnd.Value == ppEnd.Value)
+                        if (pEnd.Value == ppEnd.Value && !currentPoly.EndBlock && !compPoly.EndBlock)
                         {
                             compPoly.Reverse();
                         }
-                        else if (pStart.Value == ppEnd.Value)
+                        else if (pStart.Value == ppEnd.Value && !currentPoly.StartBlock && !compPoly.EndBlock)
                         {
                             currentPoly.Reverse();
                             compPoly.Reverse();
                         }
-                        else if (pStart.Value == ppStart.Value)
+                        else if (pStart.Value == ppStart.Value && !currentPoly.StartBlock && !compPoly.StartBlock)
                         {
                             currentPoly.Reverse();
                         }
-                        else if (pEnd.Value != ppStart.Value)
+                        else if (pEnd.Value != ppStart.Value || currentPoly.EndBlock || compPoly.StartBlock)
                         {
                             continue;
                         }
@@ -296,9 +296,11 @@ namespace Aura.Engine.Util.GeometryBasics
                         if (currentMatch == PointSegmentEndPointMatch.NoMatch)
                             continue;
 
-                        // and the polyline to join as well
+                        // and the polyline to join as well, at the other end of the connector
                         var polygonMatch = IsLinesParallelInTolerance(polygonStart.Value, polygonEnd.Value, segmentStart.Value, segmentEnd.Value);
-                        if (polygonMatch == PointSegmentEndPointMatch.NoMatch)
+                        var currentAtConnectorStart = currentMatch == PointSegmentEndPointMatch.SegmentStartPoint || currentMatch == PointSegmentEndPointMatch.SegmentEndPoint;
+                        var polygonAtConnectorStart = polygonMatch == PointSegmentEndPointMatch.SegmentStartPoint || polygonMatch == PointSegmentEndPointMatch.SegmentEndPoint;
+                        if (polygonMatch == PointSegmentEndPointMatch.NoMatch || currentAtConnectorStart == polygonAtConnectorStart)
                             continue;
 
                         foundPoly = segment;
