@@ -94,7 +94,7 @@ namespace Aura.Engine.Util.PolygonOptimizer
             foreach (var mPoint in source)
             {
                 var item = clone.FirstOrDefault(x => x == mPoint);
-                if (clone.IndexOf(item) == -1)
+                if (!clone.Any(x => x == mPoint))
                 {
                     isTheSamePoly = false;
                     break;
