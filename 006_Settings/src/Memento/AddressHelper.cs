@@ -47,6 +47,8 @@ namespace Settings.Memento
             {
                 u.ManagedAddress.Address = address;
                 answer = (T) u.ManagedObject.Object;
+                // Clears the field so the shared slot holds no stale address.
+                u.ManagedAddress.Address = IntPtr.Zero;
             }
             return answer;
         }
