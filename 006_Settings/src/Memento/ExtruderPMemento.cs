@@ -525,7 +525,7 @@ namespace Settings.Memento
         }
 
         [JsonIgnore]
-        public bool TrueIsBelmetoApproved => _trueIsBelmetoApproved;
+        public bool TrueIsBelmetoApproved => _isBelmetoApproved ?? _trueIsBelmetoApproved;
         #endregion // Methods
     }
 }
