@@ -15,7 +15,11 @@ namespace Settings.Memento
         public bool Generate
         {
             get => _generate;
-            set => _generate = value;
+            set
+            {
+                _generate = value;
+                OnPropertyChanged();
+            }
         }
 
         /// <summary>
