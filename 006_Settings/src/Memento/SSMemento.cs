@@ -64,7 +64,7 @@ namespace Settings.Memento
 			get => TrueTopInterfaceLayerCount;
 			set
 			{
-				if (!ValidateTopInterfaceLayerCount(value, out int validTopInterfaceLayerCount))
+				if (ValidateTopInterfaceLayerCount(value, out int validTopInterfaceLayerCount))
 					return;
 
 				TrueTopInterfaceLayerCount = validTopInterfaceLayerCount;
@@ -96,7 +96,7 @@ namespace Settings.Memento
 			get => TrueBottomInterfaceLayerCount;
 			set
 			{
-				if (!ValidateBottomInterfaceLayerCount(value, out int validBottomInterfaceLayerCount))
+				if (ValidateBottomInterfaceLayerCount(value, out int validBottomInterfaceLayerCount))
 					return;
 
 				TrueBottomInterfaceLayerCount = validBottomInterfaceLayerCount;
@@ -125,7 +125,7 @@ namespace Settings.Memento
 			get => TrueInterfaceExtrusionMultiplierP;
 			set
 			{
-				if (!ValidateInterfaceExtrusionMultiplier(value, out double validInterfaceExtrusionMultiplier))
+				if (ValidateInterfaceExtrusionMultiplier(value, out double validInterfaceExtrusionMultiplier))
 					return;
 
 				TrueInterfaceExtrusionMultiplierP = validInterfaceExtrusionMultiplier;
@@ -156,7 +156,7 @@ namespace Settings.Memento
 			get => TrueExtrusionMultiplierP;
 			set
 			{
-				if (!ValidateExtrusionMultiplier(value, out double validExtrusionMultiplier))
+				if (ValidateExtrusionMultiplier(value, out double validExtrusionMultiplier))
 					return;
 
 				TrueExtrusionMultiplierP = validExtrusionMultiplier;
@@ -203,7 +203,7 @@ namespace Settings.Memento
 			get => TrueShellLoopsCount;
 			set
 			{
-				if (!ValidateShellLoopsCount(value, out int validShellLoopsCount))
+				if (ValidateShellLoopsCount(value, out int validShellLoopsCount))
 					return;
 
 				TrueShellLoopsCount = validShellLoopsCount;
@@ -233,7 +233,7 @@ namespace Settings.Memento
 			get => TrueInterfaceShellLoopsCount;
 			set
 			{
-				if (!ValidateInterfaceShellLoopsCount(value, out int validInterfaceShellLoopsCount))
+				if (ValidateInterfaceShellLoopsCount(value, out int validInterfaceShellLoopsCount))
 					return;
 
 				TrueInterfaceShellLoopsCount = validInterfaceShellLoopsCount;
@@ -276,7 +276,7 @@ namespace Settings.Memento
 			get => TrueAirGapToUp;
 			set
 			{
-				if (!ValidateAirGapToUp(value, out int validAirGapToUp))
+				if (ValidateAirGapToUp(value, out int validAirGapToUp))
 					return;
 				TrueAirGapToUp = validAirGapToUp;
 				NotifyChanges();
@@ -305,7 +305,7 @@ namespace Settings.Memento
 			get => TrueAirGapToBottom;
 			set
 			{
-				if (!ValidateAirGapToBottom(value, out int validAirGapToBottom))
+				if (ValidateAirGapToBottom(value, out int validAirGapToBottom))
 					return;
 
 				TrueAirGapToBottom = validAirGapToBottom;
@@ -331,7 +331,7 @@ namespace Settings.Memento
 			get => TrueSelfSupportDistanceCoeff;
 			set
 			{
-				if (!ValidateSelfSupportDistanceCoeff(value, out double validSelfSupportDistanceCoeff))
+				if (ValidateSelfSupportDistanceCoeff(value, out double validSelfSupportDistanceCoeff))
 					return;
 
 				TrueSelfSupportDistanceCoeff = validSelfSupportDistanceCoeff;
@@ -360,7 +360,7 @@ namespace Settings.Memento
 			get => TrueEWCoeff;
 			set
 			{
-				if (!ValidateEWCoeff(value, out double validEWCoeff))
+				if (ValidateEWCoeff(value, out double validEWCoeff))
 					return;
 
 				TrueEWCoeff = validEWCoeff;
@@ -386,7 +386,7 @@ namespace Settings.Memento
 			get => TrueInterfaceEWCoeff;
 			set
 			{
-				if (!ValidateInterfaceEWCoeff(value, out double validInterfaceEWCoeff))
+				if (ValidateInterfaceEWCoeff(value, out double validInterfaceEWCoeff))
 					return;
 
 				TrueInterfaceEWCoeff = validInterfaceEWCoeff;
@@ -412,7 +412,7 @@ namespace Settings.Memento
 			get => TrueInfillPercent;
 			set
 			{
-				if (!ValidateInfillPercent(value, out int validInfillPercent))
+				if (ValidateInfillPercent(value, out int validInfillPercent))
 					return;
 
 				TrueInfillPercent = validInfillPercent;
@@ -442,7 +442,7 @@ namespace Settings.Memento
 			get => TrueInterfaceInfillPercent;
 			set
 			{
-				if (!ValidateInterfaceInfillPercent(value, out int validInterfaceInfillPercent))
+				if (ValidateInterfaceInfillPercent(value, out int validInterfaceInfillPercent))
 					return;
 
 				TrueInterfaceInfillPercent = validInterfaceInfillPercent;
@@ -497,7 +497,7 @@ namespace Settings.Memento
 			get => TrueXYDistanceFromObject;
 			set
 			{
-				if (!ValidateXYDistanceFromObject(value, out double validXYDistanceFromObject))
+				if (ValidateXYDistanceFromObject(value, out double validXYDistanceFromObject))
 					return;
 
 				TrueXYDistanceFromObject = validXYDistanceFromObject;
