@@ -322,14 +322,14 @@ namespace Settings.Printer
         [ExcludeFromCodeCoverage]
         protected bool Equals(ExtruderPF other)
         {
-            // CutCode is dereferenced here, so a null CutCode on this instance throws.
+            // CutCode is compared with string.Equals, so a null CutCode compares without throwing.
             return _extruderIndex == other._extruderIndex && Equals(_materialP, other._materialP) &&
                    Equals(_materialF, other._materialF) && OffsetX.Equals(other.OffsetX) &&
                    OffsetY.Equals(other.OffsetY) && OffsetZ.Equals(other.OffsetZ) &&
                    HeatupSpeed.Equals(other.HeatupSpeed) &&
                    CutDistance.Equals(other.CutDistance) && ExtraLengthF.Equals(other.ExtraLengthF) &&
                    FiberDelay.Equals(other.FiberDelay) &&
-                   CutCode.Equals(other.CutCode) && HasFan == other.HasFan && Math.Abs(NozzleContactRadius - other.NozzleContactRadius) < 0.0001 &&
+                   string.Equals(CutCode, other.CutCode) && HasFan == other.HasFan && Math.Abs(NozzleContactRadius - other.NozzleContactRadius) < 0.0001 &&
                    FanIndex == other.FanIndex && Math.Abs(NozzleContactRadiusExtended - other.NozzleContactRadiusExtended) < 0.0001;
         }
 
@@ -363,8 +363,8 @@ namespace Settings.Printer
                 hashCode = (hashCode * 397) ^ CutDistance.GetHashCode();
                 hashCode = (hashCode * 397) ^ ExtraLengthF.GetHashCode();
                 hashCode = (hashCode * 397) ^ FiberDelay.GetHashCode();
-                // Throws when CutCode is null.
-                hashCode = (hashCode * 397) ^ CutCode.GetHashCode();
+                // A null CutCode contributes 0.
+                hashCode = (hashCode * 397) ^ (CutCode != null ? CutCode.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ HasFan.GetHashCode();
                 hashCode = (hashCode * 397) ^ NozzleContactRadius.GetHashCode();
                 hashCode = (hashCode * 397) ^ NozzleContactRadiusExtended.GetHashCode();
