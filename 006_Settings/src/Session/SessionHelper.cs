@@ -417,10 +417,10 @@ namespace Settings.Session
                         var defaultProfile = profileStore.Defaults.FirstOrDefault(x => x.Name != null && x.Name.Contains(profileName));
                         if (defaultProfile != null)
                         {
-                            // Here the default's Version is compared with the session profile's
+                            // Here the default's TrueVersion is compared with the session profile's
                             // TrueVersion. On equal values the default replaces the session
                             // profile.
-                            if (defaultProfile.Version >= session.Profile.TrueVersion)
+                            if (defaultProfile.TrueVersion >= session.Profile.TrueVersion)
                             {
                                 session.Profile = defaultProfile;
                             }
