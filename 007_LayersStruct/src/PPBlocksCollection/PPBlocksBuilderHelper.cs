@@ -292,10 +292,9 @@ namespace LayersStruct.PPBlocksCollection
             var replacingSecond = SplitSegmentAndGetSubstitutions( endSegment, end.Item1 );
             newPolygon.InsertRange( secondSegmentIndex, replacingSecond );
 
-            // Relies on Segment equality: the piece of the split start segment that equals
-            // start.Item2 is used as the rotation point. If no piece matches, IndexOf(null) yields
-            // -1.
-            var startSegmentIndex = newPolygon.IndexOf( newPolygon.SingleOrDefault( seg => start.Item2 == seg ) );
+            // The segment that begins at the start point is used as the rotation point. If none
+            // matches, FindIndex yields -1.
+            var startSegmentIndex = newPolygon.FindIndex( seg => seg.StartPoint.Equals( start.Item1 ) );
 
             var newReorderedList = newPolygon.ReorderList( startSegmentIndex );
             return GetShortPath( newReorderedList, end.Item1 );
