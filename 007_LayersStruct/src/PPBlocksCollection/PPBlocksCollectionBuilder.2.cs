@@ -67,7 +67,7 @@ namespace LayersStruct.PPBlocksCollection
         {
             if (!session.Printer.HasHeatedChamber.Total) return;
             
-            var block = blockFactory.CreateHeatupChamberSlow(temperature, session.Printer.HeatedChamberIndex.Total, PrinterState.BedTemperature, heatupSpeed);
+            var block = blockFactory.CreateHeatupChamberSlow(temperature, session.Printer.HeatedChamberIndex.Total, PrinterState.ChamberTemperature, heatupSpeed);
             PrinterState.UpdateChamberTemperature(temperature);
             AddBlock(block);
         }
