@@ -991,9 +991,11 @@ namespace EntityFiller.MicroLayer
                     this.AbsoluteZUM, this.LayerIndex);
                 microInfill.SegmentPolygons.AddRange(cellularInfill);
                 microInfill.AreaOccupied.AddRange(areaRes);
-                // This assignment replaces the whole micro-infill list instead of appending, so an
-                // earlier call's micro-infill entity is no longer kept in _microInfill.
-                this._microInfill = new List<IMicroInfill> {microInfill};
+                // The micro-infill entity is appended, so entities from earlier calls stay in
+                // _microInfill.
+                if (this._microInfill == null)
+                    this._microInfill = new List<IMicroInfill>();
+                this._microInfill.Add(microInfill);
             }
         }
 
