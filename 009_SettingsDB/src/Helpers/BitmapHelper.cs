@@ -18,9 +18,11 @@ namespace SettingsDB.Helpers
                 return null;
             byte[] imageBytes = Convert.FromBase64String(base64String);
             MemoryStream ms = new MemoryStream(imageBytes, 0, imageBytes.Length);
-            Bitmap image = new Bitmap(ms);
+            Bitmap image;
+            using (Bitmap decoded = new Bitmap(ms))
+                image = new Bitmap(decoded);
             // The GDI+ documentation requires the stream to stay open for the bitmap's lifetime,
-            // so closing it here relies on the image data already being decoded.
+            // so the returned bitmap is a copy that no longer depends on the stream.
             ms.Close();
             return image;
         }
