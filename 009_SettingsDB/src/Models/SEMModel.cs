@@ -213,6 +213,10 @@ namespace SettingsDB.Models
 			{
 				// Equality uses the slot index alone, so models with different extruders or
 				// materials in the same slot count as equal.
+				if (x.Slot == null || y.Slot == null)
+				{
+					return x.Slot == y.Slot;
+				}
 				return x.Slot.SlotIndex.Total == y.Slot.SlotIndex.Total;
 			}
 
