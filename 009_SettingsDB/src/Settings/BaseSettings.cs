@@ -190,6 +190,7 @@ namespace SettingsDB.Settings
         {
             IsTemp = settings.IsTemp;
             CopyFrom(settings);
+            IsOverriden = CalculteIsOverriden();
             SetPropertyChangedReference();
             // Copying runs the IBelmetoApproved check after CopyFrom and
             // SetPropertyChangedReference, so the reset acts on the cloned value and the change is
@@ -350,9 +351,9 @@ namespace SettingsDB.Settings
             }
             if (!IsTemp)
             {
-                // Temporary records raise no notification. A null argument is passed instead of
-                // event args.
-                PropertyChanged?.Invoke(this, null);
+                // Temporary records raise no notification. An empty property name tells listeners
+                // that all properties may have changed.
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(""));
             }
         }
 
