@@ -24,13 +24,12 @@ namespace SettingsDB.Settings.ProjectSettings
 
         public Bitmap ThumbnailBitmap56
         {
-            // Decodes once and caches; the decoded image has its colors inverted, so the bitmap
-            // read back is not the bitmap stored.
+            // Decodes once and caches; the bitmap read back matches the bitmap stored.
             get
             {
                 if (Thumbnail56 != null && _ThumbnailBitmap56 == null)
                 {
-                    _ThumbnailBitmap56 = BitmapHelper.InvertBitmapColors(BitmapHelper.Base64ToBitmap(Thumbnail56));
+                    _ThumbnailBitmap56 = BitmapHelper.Base64ToBitmap(Thumbnail56);
                 }
                 return _ThumbnailBitmap56;
             }
@@ -53,12 +52,12 @@ namespace SettingsDB.Settings.ProjectSettings
 
         public Bitmap ThumbnailBitmap80
         {
-            // Same lazy decode and color inversion as the 56 size.
+            // Same lazy decode as the 56 size.
             get
             {
                 if (Thumbnail80 != null && _ThumbnailBitmap80 == null)
                 {
-                    _ThumbnailBitmap80 = BitmapHelper.InvertBitmapColors(BitmapHelper.Base64ToBitmap(Thumbnail80));
+                    _ThumbnailBitmap80 = BitmapHelper.Base64ToBitmap(Thumbnail80);
                 }
                 return _ThumbnailBitmap80;
             }
@@ -79,12 +78,12 @@ namespace SettingsDB.Settings.ProjectSettings
 
         public Bitmap ThumbnailBitmap256
         {
-            // Same lazy decode and color inversion as the 56 size.
+            // Same lazy decode as the 56 size.
             get
             {
                 if (Thumbnail256 != null && _ThumbnailBitmap256 == null)
                 {
-                    _ThumbnailBitmap256 = BitmapHelper.InvertBitmapColors(BitmapHelper.Base64ToBitmap(Thumbnail256));
+                    _ThumbnailBitmap256 = BitmapHelper.Base64ToBitmap(Thumbnail256);
                 }
                 return _ThumbnailBitmap256;
             }
