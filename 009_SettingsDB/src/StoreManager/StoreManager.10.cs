@@ -154,7 +154,7 @@ namespace SettingsDB.StoreManager
         private void SyncProfileMaterials(ProfileSettings clone, ProfileSettings updated, IList<PMSettings> pmsInDB, IList<PMSettings> pms)
         {
             if (clone != null && updated != null && ((IBelmetoApproved)clone).IsBelmetoApproved.Total) return;
-            if (clone != null && updated != null)
+            if (clone != null && updated != null && pms != null)
             {
                 // The temp list is pruned in place, so callers see the removals.
                 RemoveUnresolvedPMs(pms);
