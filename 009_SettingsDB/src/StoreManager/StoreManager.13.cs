@@ -34,7 +34,7 @@ namespace SettingsDB.StoreManager
 
 			// Session SEMs lose only their extruder reference, so the slot and material pairing
 			// stays in place.
-			SessionModel.CurrentSessionSEMs.Where(s => s.Extruder.GUID.Equals(oldExtruder.GUID)).ForEach(s => s.Extruder = null);
+			SessionModel.CurrentSessionSEMs.Where(s => s.Extruder != null && s.Extruder.GUID.Equals(oldExtruder.GUID)).ForEach(s => s.Extruder = null);
 		}
 		#endregion
 
@@ -50,7 +50,7 @@ namespace SettingsDB.StoreManager
 			deleteSEMS.ForEach(s => s.Clear());
 			deleteSEMS.ForEach(_factory.GetSettingStore<SlotExtruderMaterialSetting>().Remove);
 
-			SessionModel.CurrentSessionSEMs.Where(s => s.Material.GUID.Equals(oldMaterial.GUID)).ForEach(s => s.Material = null);
+			SessionModel.CurrentSessionSEMs.Where(s => s.Material != null && s.Material.GUID.Equals(oldMaterial.GUID)).ForEach(s => s.Material = null);
 		}
 		#endregion
 
@@ -186,10 +186,10 @@ namespace SettingsDB.StoreManager
 		{
 			if (SessionModel.Profile is null || !SessionModel.Profile.GenerateSkirt.Total)
 				return 0;
-			// A skirt is measured only when no brim slot is set, so a set brim slot always gives 0
-			// here. Because of this, the GenerateBrim branch further down only runs while BrimSlot
-			// is null.
-			if (SessionModel.BrimSlot is not null)
+			// With brim generation on, a skirt is measured only when a brim slot is set, so a
+			// missing brim slot gives 0 here. Because of this, the GenerateBrim branch further
+			// down only runs while BrimSlot is set.
+			if (SessionModel.Profile.GenerateBrim.Total && SessionModel.BrimSlot is null)
 				return 0;
 			if (SessionModel.SkirtSlot is null)
 				return 0;
