@@ -65,7 +65,7 @@ namespace SettingsDB.StoreManager
                 // import. The material query below joins against that earlier state.
                 source = this._factory.GetSettingStore<SlotSettings>().ReadByParent(p.GUID, false).ToList<SlotSettings>();
                 this.UpdateToNew<SlotSettings>(toBeAdded, source, true);
-                list7 = listOfScopesM.Single(g => g.Printer == p).Materials.ToList<SlotExtruderMaterialSetting>();
+                list7 = listOfScopesM.SingleOrDefault(g => g.Printer == p)?.Materials.ToList<SlotExtruderMaterialSetting>() ?? new List<SlotExtruderMaterialSetting>();
                 // Only materials belonging to this printer's stored slots take part in the
                 // material merge.
                 List<SlotExtruderMaterialSetting> leftSettings = (from m in this._factory.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll()
