@@ -101,10 +101,11 @@ namespace SettingsDB.StoreManager
                 foreach (var prop in x.currentsetting.GetType().GetProperties())
                 {
                     // Reference-type properties other than string are skipped, so nested objects
-                    // and collections keep the target's own instances. GUID is skipped so the pair
-                    // stays matched.
+                    // and collections keep the target's own instances. GUID and IsTemp are skipped
+                    // so the pair stays matched and the target stays temporary.
                     if (prop.PropertyType.IsClass && prop.PropertyType != typeof(string) ||
-                        prop.Name == nameof(IBaseSettings.GUID)) continue;
+                        prop.Name == nameof(IBaseSettings.GUID) ||
+                        prop.Name == nameof(IBaseSettings.IsTemp)) continue;
                     prop.SetValue(x.currentsetting, prop.GetValue(x.newsetting));
                 }
             });
