@@ -209,14 +209,11 @@ namespace SettingsDB.StoreManager
             {
                 var allSlot = _factory.GetSettingStore<SlotSettings>().ReadByParent(slotSett.ParentGUID, slotSett.IsTemp).ToList();
 
-                // With no slots left under the parent there are no indices to recalculate and no
-                // links are cleared.
-                if (allSlot.Count == 0)
-                    return;
-
+                // With no slots left under the parent there are no indices to recalculate.
                 // The remaining slot indices are recalculated before the removed slot's links are
                 // cleared.
-                RecalculateSlotsIndices(slotSett, allSlot);
+                if (allSlot.Count != 0)
+                    RecalculateSlotsIndices(slotSett, allSlot);
 
                 var allSems = _factory.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll();
 
