@@ -116,7 +116,7 @@ namespace SettingsDB.StoreManager
                 var storeItem = st.Read(it.GUID, false);
                 if (storeItem != null)
                 {
-                    if (storeItem.EqualsWithoutTemp(it))
+                    if (!storeItem.EqualsWithoutTemp(it))
                     {
                         conflicts.Add(it);
                     }
@@ -152,7 +152,7 @@ namespace SettingsDB.StoreManager
                 {
                     // Any one of the four checks places the printer in the first list. The checks
                     // stop at the first true one, so later child stores are not read.
-                    if (storeItem.EqualsWithoutTemp(it) ||
+                    if (!storeItem.EqualsWithoutTemp(it) ||
                         CheckChildItemsForConflict(epl, it.GUID) ||
                         CheckChildItemsForConflict(en, it.GUID) ||
                         CheckChildItemsForConflict(p, it.GUID))
@@ -210,10 +210,11 @@ namespace SettingsDB.StoreManager
             var join = from i in itemsL
                 join s in storeSettings on i.GUID equals s.GUID
                 select new {item = i, storeItem = s};
-            // Children whose GUID has no stored counterpart drop out of the join silently. With
-            // equal counts, such a child always means some stored child is unmatched too, yet only
-            // the GUID pairs found are compared.
-            return join.Any(r => !r.item.EqualsWithoutTemp(r.storeItem));
+            // Children whose GUID has no stored counterpart drop out of the join. With equal
+            // counts, such a child always means some stored child is unmatched too, so it is
+            // reported as a conflict before the GUID pairs found are compared.
+            return itemsL.Any(i => storeSettings.All(s => s.GUID != i.GUID)) ||
+                   join.Any(r => !r.item.EqualsWithoutTemp(r.storeItem));
         }
     }
 }
