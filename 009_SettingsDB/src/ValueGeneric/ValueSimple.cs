@@ -7,14 +7,14 @@ namespace SettingsDB.ValueGeneric
     public class ValueSimple<T> : Value<T>
     {
         /// <summary>
-        /// An override equal to the base is stored as null; a null base throws on Equals when an
-        /// override is given.
+        /// An override equal to the base is stored as null; a null base is compared without
+        /// throwing.
         /// </summary>
         public ValueSimple(T baseValue, object overrideValue)
         {
             BaseValue = baseValue;
 
-            if (overrideValue != null && BaseValue.Equals(overrideValue))
+            if (overrideValue != null && Equals(BaseValue, overrideValue))
             {
                 OverrideValue = null;
             }
