@@ -15,7 +15,7 @@ namespace SlicingEngine
         {
             var triangles = new List<Triangle>();
 
-            for (var i = 0; i < rawMesh.TriangleCount; i++)
+            for (var i = 0; i < rawMesh.MaxTriangleID; i++)
             {
                 // Indices of removed triangles are skipped, since the index range can have gaps.
                 if (!rawMesh.IsTriangle(i))

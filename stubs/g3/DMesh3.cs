@@ -7,12 +7,13 @@ namespace g3
 {
     /// <summary>
     /// Read access to an indexed triangle mesh. Vertex and triangle IDs run from 0 up to
-    /// MaxVertexID and TriangleCount; IsVertex and IsTriangle tell which IDs are in use.
+    /// MaxVertexID and MaxTriangleID; IsVertex and IsTriangle tell which IDs are in use.
     /// </summary>
     public interface IMesh
     {
         int MaxVertexID { get; }
         int TriangleCount { get; }
+        int MaxTriangleID { get; }
         bool HasVertexNormals { get; }
 
         bool IsVertex(int vID);
@@ -51,6 +52,8 @@ namespace g3
         public int MaxVertexID => vertices.Count / 3;
 
         public int TriangleCount => triangles.Count / 3;
+
+        public int MaxTriangleID => TriangleCount;
 
         public bool HasVertexNormals => normals != null;
 
