@@ -596,10 +596,6 @@ namespace SlicingEngine
                 var printJob = new PrintJobInfo();
 
                 printJob.ModelInfo = new ModelInfo();
-                // Nozzle diameters are taken from the first plastic and the first composite entry
-                // of the session, whatever slot the material belongs to.
-                var plasticSem = set.CurrentSessionPSEMs.FirstOrDefault();
-                var compositeSem = set.CurrentSessionCSEMs.FirstOrDefault();
                 printJob.ModelInfo.TotalLayers = totalMcrolayers;
                 // TotalHeight is the highest Z of any model's box, measured from zero, not the max
                 // minus the min.
@@ -623,6 +619,10 @@ namespace SlicingEngine
                 foreach (var slot in slotsData)
                 {
                     var extruder = new ExtruderInfo();
+                    // Nozzle diameters are taken from the session entry whose SlotIndex matches the
+                    // slot the material belongs to.
+                    var slotPlasticSem = set.CurrentSessionPSEMs.FirstOrDefault(x => x.SlotIndex == slot.Extruder.Index);
+                    var slotCompositeSem = set.CurrentSessionCSEMs.FirstOrDefault(x => x.SlotIndex == slot.Extruder.Index);
                     foreach (var material in slot.Materials)
                     {
                         if (material.MaterialType == MaterialType.PLASTIC)
@@ -634,7 +634,7 @@ namespace SlicingEngine
                             plastic.Volume = Math.Round(material.Volume, 3);
                             plastic.Cost = Math.Round(material.Cost, 2);
                             extruder.Plastic = plastic;
-                            extruder.NozzleDiameter = plasticSem.ExtruderP.NozzleDiameter.Total;
+                            extruder.NozzleDiameter = slotPlasticSem != null ? slotPlasticSem.ExtruderP.NozzleDiameter.Total : slotCompositeSem.ExtruderC.NozzleCDiameter.Total;
                         }
 
                         if (material.MaterialType == MaterialType.FIBER)
@@ -645,7 +645,7 @@ namespace SlicingEngine
                             fiber.Weight = Math.Round(material.Mass, 1);
                             fiber.Cost = Math.Round(material.Cost, 2);
                             extruder.Fiber = fiber;
-                            extruder.NozzleDiameter = compositeSem.ExtruderC.NozzleCDiameter.Total;
+                            extruder.NozzleDiameter = slotCompositeSem.ExtruderC.NozzleCDiameter.Total;
                         }
                     }
                     // When a slot holds both materials, the nozzle diameter ends up as the value
