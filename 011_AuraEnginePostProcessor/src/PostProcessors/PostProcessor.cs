@@ -257,7 +257,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
                 blockCode = String.Format(blockCode, timeLeft.ToString());
             }
 
-            return blockCode.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            return blockCode.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         /// <summary>
