@@ -236,9 +236,9 @@ namespace Aura.Engine.PostProcessor.PostProcessors
         protected override string GetBlockCode(Home block)
         {
             // Only the tracked position is updated to the homing end point. The emitted G28 homes
-            // X alone.
+            // all axes.
             _printerState.UpdatePosition(block.ToHome.EndPoint);
-            return "G28 X";
+            return "G28";
         }
 
         protected override string GetBlockCode(CurrentLayer block)
