@@ -95,13 +95,14 @@ namespace Aura.CORE
 			catch (OperationCanceledException e)
 			{
 				this.DownloadComplete(this, new AsyncCompletedEventArgs(e, true, null));
+				return;
 			}
 			catch (Exception e2)
 			{
 				this.DownloadComplete(this, new AsyncCompletedEventArgs(e2, false, null));
+				return;
 			}
-			// This runs after the catch blocks too, so a failed download raises DownloadComplete
-			// twice.
+			// Only a download that finished without error reaches this point.
 			this.DownloadComplete(this, new AsyncCompletedEventArgs(null, false, null));
 		}
 		public void CancelDownload()
