@@ -404,7 +404,7 @@ namespace Aura.Managers
 
         public bool HasAnyFiber()
         {
-            return _microLayersVisualData.Select(layer =>
+            return _microLayersVisualData.SelectMany(layer =>
                     layer.MotionIntervalList.Where(s => s.StyleName == BlockType.ToolPathRapidToNext.ToString()))
                 .Any();
         }
@@ -455,7 +455,7 @@ namespace Aura.Managers
             {
                 if (entity.Visible)
                 {
-                    return;
+                    continue;
                 }
 
                 entity.Visible = true;
@@ -822,12 +822,14 @@ namespace Aura.Managers
             // Creation of print simulation mesh
             PrintSimulationMesh = new PrintSimulationMesh(SimToolpath, intervals, Styles, Plane.XY, 0.05f);
             PrintSimulationMesh.Selectable = false;
+            PrintSimulationMesh.Visible = isVisible;
 
             // Adding the geometry to the scene
             _auraViewportManager.AddEntity(PrintSimulationMesh, BlockType.ToolPathSimulator.ToString());
             List<BlockReference> nonMotionBlocks = _microLayersVisualData.SelectMany(layer => layer.CodeBlockNonMotionList.BlockReferenceList)
                 .ToList();
 
+            nonMotionBlocks.ForEach(blockRef => blockRef.Visible = isVisible);
             _auraViewportManager.AddEntityRange(nonMotionBlocks);
 
             // Applied last so the saved per style visibility is reapplied onto the newly created
