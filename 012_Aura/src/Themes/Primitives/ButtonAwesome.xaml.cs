@@ -96,9 +96,10 @@ namespace Aura.Themes.Primitives
         {
             if (e.OldValue == e.NewValue)
                 return;
-            // The new value is written straight to Visibility whatever the current enabled state.
+            // The new value is written to Visibility only while the button is disabled.
             // The next enable sets Visible again.
-            SetValue(VisibilityProperty, e.NewValue);
+            if (Button == null || !Button.IsEnabled)
+                SetValue(VisibilityProperty, e.NewValue);
         }
 
         #endregion
