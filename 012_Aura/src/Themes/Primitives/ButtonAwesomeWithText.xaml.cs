@@ -90,6 +90,11 @@ namespace Aura.Themes.Primitives
         {
             // A null or non-notifying parameter is not observed, but CanExecute is still
             // re-queried below on every change, including a change to null.
+            if (e.OldValue is System.ComponentModel.INotifyPropertyChanged oldArgument)
+            {
+                oldArgument.PropertyChanged -= CommandParameter_PropertyChanged;
+            }
+
             if (e.NewValue != null)
             {
                 // If the parameter raises PropertyChanged, any property change re-queries
@@ -99,16 +104,18 @@ namespace Aura.Themes.Primitives
 
                 {
                     //Observe changes to CommandParameter
-                    newArgument.PropertyChanged += (sender, args) =>
-                    {
-                        //If CommandParameter changes then check the Command.CanExecute
-                        Command?.RaiseCanExecuteChanged();
-                    };
+                    newArgument.PropertyChanged += CommandParameter_PropertyChanged;
 
                 }
             }
 
             //Call Command.CanExecute
+            Command?.RaiseCanExecuteChanged();
+        }
+
+        private void CommandParameter_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
+        {
+            //If CommandParameter changes then check the Command.CanExecute
             Command?.RaiseCanExecuteChanged();
         }
 
