@@ -100,14 +100,15 @@ namespace Aura.Themes.Primitives
             //
             // Don't process modifier-only key strokes
             //
-            if ((e.Key == Key.LeftAlt) ||
-                (e.Key == Key.RightAlt) ||
-                (e.Key == Key.LeftShift) ||
-                (e.Key == Key.RightShift) ||
-                (e.Key == Key.LeftCtrl) ||
-                (e.Key == Key.RightCtrl) ||
-                (e.Key == Key.LWin) ||
-                (e.Key == Key.RWin))
+            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
+            if ((key == Key.LeftAlt) ||
+                (key == Key.RightAlt) ||
+                (key == Key.LeftShift) ||
+                (key == Key.RightShift) ||
+                (key == Key.LeftCtrl) ||
+                (key == Key.RightCtrl) ||
+                (key == Key.LWin) ||
+                (key == Key.RWin))
             {
                 return;
             }
@@ -127,7 +128,7 @@ namespace Aura.Themes.Primitives
             if (Keyboard.IsKeyDown(Key.LWin) || Keyboard.IsKeyDown(Key.RWin))
                 modifiers |= ModifierKeys.Windows;
 
-            var newValue = new Gesture(e.Key, modifiers);
+            var newValue = new Gesture(key, modifiers);
             DisplayValue = newValue;
             // One key press ends listening.
             IsListening = false;
