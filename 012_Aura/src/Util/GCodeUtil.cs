@@ -57,7 +57,7 @@ namespace Aura.Util
             // X and Y are both optional, may carry "=", and must follow "G0 " or "G1 " with a
             // single space; a missing axis keeps the previous coordinate, so "G1 Y5" moves along Y
             // only.
-            Match match = Regex.Match(command, @"(?:G[01] )(?:X=?(\d+\.?\d*))?[\s]*(?:Y=?(\d+\.?\d*))?");
+            Match match = Regex.Match(command, @"(?:G[01] )(?:X=?(-?\d+\.?\d*))?[\s]*(?:Y=?(-?\d+\.?\d*))?");
             int newX = previousPoint.xMM.ToUM(),
                 newY = previousPoint.yMM.ToUM();
             // An empty group means the axis was absent or the regex failed, and then the previous
