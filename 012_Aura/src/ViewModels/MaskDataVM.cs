@@ -43,6 +43,8 @@ namespace Aura.ViewModels
             _modelManager = modelManager;
             _licenseManager = licenseManager;
             _profile = profile;
+            if (_profile != null)
+                _profile.AllowGenerateFiber.PropertyChanged += AllowGenerateFiberOnPropertyChanged;
             Model = model;
  
 
