@@ -19,7 +19,11 @@ namespace Aura.ViewModels {
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
-			return parameter;
+			if (value is bool isChecked && isChecked) {
+				return parameter == null ? null : (object)System.Convert.ToBoolean(parameter);
+			}
+
+			return Binding.DoNothing;
 		}
 	}
 }
