@@ -21,6 +21,8 @@ namespace Aura.ViewModels
 
         private Task _clearFileStatus;
 
+        private System.Threading.CancellationTokenSource _clearFileStatusCts;
+
 		string _fileOperations;
 
         public bool HasText
@@ -55,7 +57,7 @@ namespace Aura.ViewModels
                     {
                         if (!_clearFileStatus.IsCanceled || !_clearFileStatus.IsCompleted)
                         {
-                            _clearFileStatus.Dispose();
+                            _clearFileStatusCts?.Cancel();
                         }
                     }
 
@@ -96,11 +98,15 @@ namespace Aura.ViewModels
                     // The clear starts before the new text is set, and the 3 s sleep puts it
                     // after. It runs on a thread-pool thread, so this PropertyChanged is raised
                     // off the calling thread.
-                    Task.Run(() =>
+                    _clearFileStatusCts?.Cancel();
+                    var clearCts = new System.Threading.CancellationTokenSource();
+                    _clearFileStatusCts = clearCts;
+                    _clearFileStatus = Task.Run(() =>
                     {
                         System.Threading.Thread.Sleep(TIMEOUT_BEFORE_CLEAR);
-                        FileOperations = "";
-                    });
+                        if (!clearCts.IsCancellationRequested)
+                            FileOperations = "";
+                    }, clearCts.Token);
 
                     switch (fileStatus)
                     {
