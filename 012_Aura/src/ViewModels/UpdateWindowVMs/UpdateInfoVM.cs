@@ -131,6 +131,7 @@ namespace Aura.ViewModels.UpdateWindowVMs {
                 await _updateManager.DownloadUpdateAsync(WebClientDownloadFileCompleted, WebClientDownloadProgressChanged);
             }
             catch (Exception ex) {
+                IsDownloading = false;
                 IsError = true;
                 ErrorMessage = ex.Message;
             }
