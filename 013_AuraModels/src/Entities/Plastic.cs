@@ -159,7 +159,6 @@ namespace Aura.Models.Entities {
 		/// <summary>
 		/// The filament diameter in mm to override.
 		/// </summary>
-		[Required]
 		public virtual double? FilamentDiameterOver { get; set; }
 		
 		/// <summary>
