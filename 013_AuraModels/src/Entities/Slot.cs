@@ -42,7 +42,7 @@ namespace Aura.Models.Entities {
 		/// Names of the override properties; kept as literal strings, so renaming a property does
 		/// not update them.
 		/// </summary>
-		public static readonly List<string> OverPropertyNames = new List<string>() { "SlotIndexOver", "TypeOver" };
+		public static readonly List<string> OverPropertyNames = new List<string>() { "IndexOver", "TypeOver" };
 
 		/// <summary>
 		/// Copies each pending override into its base value, skipping nulls, then clears both
