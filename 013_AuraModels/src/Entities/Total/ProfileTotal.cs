@@ -342,8 +342,8 @@ namespace Aura.Models.Entities.Total {
             InsetXPEWUM = ExtrusionCalculator.GetEWPlasticUM(InsetXPEWCoeff, extruder.NozzleDiameter.ToUM());
             InsetXPEWUMFL = ExtrusionCalculator.GetEWUMFL(FLEWCoeff, InsetXPEWUM);
             InsetXPExtrusionFilamentPerMM     = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(MacroLayerHeight.ToUM() / InsetXPRatioToMacro, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * InsetXPExtrusionMultP, InsetXPEWUM);
-            InsetXPExtrusionFilamentNoSolidPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * InsetXPExtrusionMultP, InsetXPEWUM);
-            InsetXPExtrusionFilamentPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * InsetXPExtrusionMultP, InsetXPEWUMFL);
+            InsetXPExtrusionFilamentNoSolidPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * FLExtrusionMultP, InsetXPEWUM);
+            InsetXPExtrusionFilamentPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * FLExtrusionMultP, InsetXPEWUMFL);
         }
 
         [NotMapped]
