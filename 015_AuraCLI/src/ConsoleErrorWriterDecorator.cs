@@ -22,8 +22,8 @@ namespace Aura.CLI
         /// <param name="consoleTextWriter">The target console text writer to decorate.</param>
         public ConsoleErrorWriterDecorator(TextWriter consoleTextWriter)
         {
-            // Only WriteLine(string) is overridden; other write calls fall through to the
-            // TextWriter base, which does not forward to this stream.
+            // WriteLine(string), Write(string) and Write(char) are overridden; other write
+            // calls in the TextWriter base route through Write(char).
             this.m_OriginalConsoleStream = consoleTextWriter;
         }
 
@@ -42,6 +42,30 @@ namespace Aura.CLI
             this.m_OriginalConsoleStream.WriteLine(value);
 
             // reset to the previous color for further operations
+            Console.ForegroundColor = previousColor;
+        }
+
+        /// <summary>
+        /// Writes a string with <see cref="F:System.ConsoleColor.Red" /> foreground
+        /// </summary>
+        /// <param name="value">The string</param>
+        public override void Write(string value)
+        {
+            var previousColor = Console.ForegroundColor;
+            Console.ForegroundColor = ConsoleColor.Red;
+            this.m_OriginalConsoleStream.Write(value);
+            Console.ForegroundColor = previousColor;
+        }
+
+        /// <summary>
+        /// Writes a character with <see cref="F:System.ConsoleColor.Red" /> foreground
+        /// </summary>
+        /// <param name="value">The character</param>
+        public override void Write(char value)
+        {
+            var previousColor = Console.ForegroundColor;
+            Console.ForegroundColor = ConsoleColor.Red;
+            this.m_OriginalConsoleStream.Write(value);
             Console.ForegroundColor = previousColor;
         }
 
