@@ -468,7 +468,7 @@ namespace Settings.Memento
 			get => TrueInfillStartingAngle;
 			set
 			{
-				if (!ValidateInfillStartingAngle(value, out int validInfillStartingAngle))
+				if (ValidateInfillStartingAngle(value, out int validInfillStartingAngle))
 					return;
 
 				TrueInfillStartingAngle = validInfillStartingAngle;
@@ -523,7 +523,7 @@ namespace Settings.Memento
 			get => TrueSpeed;
 			set
 			{
-				if (!ValidateSpeed(value, out int validSpeed))
+				if (ValidateSpeed(value, out int validSpeed))
 					return;
 
 				TrueSpeed = validSpeed;
@@ -549,7 +549,7 @@ namespace Settings.Memento
 			get => TrueInterfaceSpeed;
 			set
 			{
-				if (!ValidateInterfaceSpeed(value, out int validInterfaceSpeed))
+				if (ValidateInterfaceSpeed(value, out int validInterfaceSpeed))
 					return;
 
 				TrueInterfaceSpeed = validInterfaceSpeed;
