@@ -73,7 +73,7 @@ namespace Settings.Memento
 		
 		[JsonIgnore] public string Name { get; set; }
 		[JsonIgnore] public bool? IsBelmetoApproved { get; set; }
-		[JsonIgnore] public bool TrueIsBelmetoApproved { get; }
+		[JsonIgnore] public bool TrueIsBelmetoApproved => IsBelmetoApproved ?? false;
 
 		[ExcludeFromCodeCoverage]
 		public ExtruderPFMemento()
