@@ -80,6 +80,21 @@ namespace Aura.Tests
             File.Delete(path);
         }
 
+        [Fact]
+        public void OldFiberFileKeepsItsFanSpeedInTheComposite()
+        {
+            var fiber = Default(new MaterialFMemento());
+            fiber.Name = "CF";
+            fiber.FanSpeed = 30;
+            var path = TempFile(".aumf");
+            new SettingsFileSerializer().ExportMementos(new[] { fiber }, path);
+
+            var composite = Assert.IsType<CompositeSettings>(Assert.Single(ImportMemento.ImportItemSettingsFromJson(path)));
+
+            Assert.Equal(30, composite.RegularFanSpeed.Total);
+            File.Delete(path);
+        }
+
         /// <summary>
         /// An older project of one tetrahedron with a layup over its first 2 mm.
         /// </summary>
