@@ -95,6 +95,22 @@ namespace Aura.Tests
             File.Delete(path);
         }
 
+        [Fact]
+        public void OldProfileFileKeepsItsSupportSettings()
+        {
+            var profile = Default(new ProfileMemento());
+            profile.Name = "Fine";
+            profile.SSMemento.InfillPercent = 30;
+            profile.SSMemento.Speed = 25;
+            var path = TempFile(".aupr");
+            new SettingsFileSerializer().ExportMementos(new[] { profile }, path);
+
+            var newProfile = Assert.IsType<ProfileSettings>(Assert.Single(ImportMemento.ImportItemSettingsFromJson(path)));
+
+            Assert.Equal((30, 25), (newProfile.SupportFillDensity.Total, newProfile.SupportSpeed.Total));
+            File.Delete(path);
+        }
+
         /// <summary>
         /// An older project of one tetrahedron with a layup over its first 2 mm.
         /// </summary>
