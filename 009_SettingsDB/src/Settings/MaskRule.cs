@@ -456,6 +456,10 @@ namespace SettingsDB.Settings {
             InfillFAnisogridRibsAngle = (ValueMaxMin<int>)profile.InfillFAnisogridRibsAngle.Clone();
             InfillFIsogridFillDensity = (ValueMaxMin<int>)profile.InfillFIsogridFillDensity.Clone();
             InfillFIsogridFillAngle = (ValueMaxMin<int>)profile.InfillFIsogridFillAngle.Clone();
+            InfillFTetragridFillDensity = (ValueMaxMin<int>)profile.InfillFTetragridFillDensity.Clone();
+            InfillFTetragridFillAngle = (ValueMaxMin<int>)profile.InfillFTetragridFillAngle.Clone();
+            InfillFTetragridRibsAngle = (ValueMaxMin<int>)profile.InfillFTetragridRibsAngle.Clone();
+            InfillFTetragridSideAngle = (ValueMaxMin<int>)profile.InfillFTetragridSideAngle.Clone();
             InfillFSolidAngleList = (ValueSimple<string>)profile.InfillFSolidAngleList.Clone();
             InfillPCellularFillDensity = (ValueMaxMin<int>)profile.InfillPCellularFillDensity.Clone();
             InfillPCellularFillType = (ValueSimple<InfillType>)profile.InfillPCellularFillType.Clone();
