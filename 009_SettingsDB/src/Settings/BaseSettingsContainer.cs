@@ -167,7 +167,7 @@ namespace SettingsDB.Settings
         p.SetValue(this, secondVal);
       }
       // Update the dependency properties (since this is a complete container object, no external setter will be fired
-      PropertyChanged?.Invoke(this, null);
+      PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(""));
     }
 
     /// <summary>
