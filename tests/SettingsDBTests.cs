@@ -98,6 +98,20 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void FillingAStoredRecordTellsListenersWhichPropertiesChanged()
+        {
+            // As when a stored plastic takes the values of its newer factory version while the
+            // settings window listens to it.
+            var stored = new PlasticSettings(false);
+            string changed = null;
+            stored.PropertyChanged += (sender, e) => changed = e.PropertyName;
+
+            stored.FillFrom(new PlasticSettings(true));
+
+            Assert.Equal("", changed);
+        }
+
+        [Fact]
         public void SemTakenOutOfTheSessionNoLongerUpdatesIt()
         {
             var printer = new PrinterSettings(true);
