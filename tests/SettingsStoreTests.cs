@@ -285,6 +285,33 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void SavingTempMaterialsOfAProjectReportsOnlyTheChangedOneAsAConflict()
+        {
+            var (store, _) = OpenStore();
+            AddSession(store);
+            var table = new DataTable();
+            foreach (var column in new[] { "GUID", "ProjectName", "Thumbnail56", "Thumbnail80", "Thumbnail256", "Description" })
+                table.Columns.Add(column);
+            var project = Path.Combine(_root, "bracket" + Global.ExtensionProject);
+            store.ExportProject(project, new List<EntityWithLayupData>(), new ProjectInfo(table.Rows.Add(Guid.NewGuid().ToString(), "Bracket", "", "", "", "")));
+            var plastic = store.GetItemSettings<PlasticSettings>().Single();
+            plastic.Name.Total = "Changed";
+            store.FixChanges(plastic);
+
+            store.OpenDBProject(project, EditionPackage.OPEN, true);
+            var tempPlastic = (PlasticSettings)store.SessionModel.Inset0Slot.Material;
+            var tempComposite = (CompositeSettings)store.SessionModel.InfillFiberSlot.Material;
+
+            var (conflicts, added) = store.SaveTempSettings(tempPlastic);
+            Assert.Same(tempPlastic, Assert.Single(conflicts));
+            Assert.Empty(added);
+            // The unchanged composite needs no saving: it is in neither list.
+            var (compositeConflicts, compositesAdded) = store.SaveTempSettings(tempComposite);
+            Assert.Empty(compositeConflicts);
+            Assert.Empty(compositesAdded);
+        }
+
+        [Fact]
         public void MissingFilesAreRefused()
         {
             var (store, _) = OpenStore();
