@@ -188,8 +188,8 @@ namespace SettingsDB.Models
             InsetXPEWUM = ExtrusionUtil.GetEWPlasticUM(InsetXPEWCoeff, extruder.NozzleDiameterUM);
             InsetXPEWUMFL = (int)(FLEWCoeffToNormal * InsetXPEWUM);
             InsetXPExtrusionFilamentPerMM = ExtrusionUtil.GetExtrusionPlasticPerMMPlasticExtruder(MacroLayerHeightUM / InsetXPRatioToMacro, ToUM(material.FilamentDiameter.Total), material.ExtrusionMultiplierP.Total * InsetXPExtrusionMultP, InsetXPEWUM);
-            InsetXPExtrusionFilamentNoSolidPerMMFL = ExtrusionUtil.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, ToUM(material.FilamentDiameter.Total), material.ExtrusionMultiplierP.Total * InsetXPExtrusionMultP, InsetXPEWUM);
-            InsetXPExtrusionFilamentPerMMFL = ExtrusionUtil.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, ToUM(material.FilamentDiameter.Total), material.ExtrusionMultiplierP.Total * InsetXPExtrusionMultP, InsetXPEWUMFL);
+            InsetXPExtrusionFilamentNoSolidPerMMFL = ExtrusionUtil.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, ToUM(material.FilamentDiameter.Total), material.ExtrusionMultiplierP.Total * FLExtrusionMultP, InsetXPEWUM);
+            InsetXPExtrusionFilamentPerMMFL = ExtrusionUtil.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, ToUM(material.FilamentDiameter.Total), material.ExtrusionMultiplierP.Total * FLExtrusionMultP, InsetXPEWUMFL);
         }
 
         protected virtual void SkirtCalculate(ISEMPPPlastic skirtSEM)
