@@ -141,7 +141,7 @@ namespace SettingsDB.StoreManager
             // An all-material slot offers only the extruder already assigned to it. Composite
             // slots offer composite extruders, and every other slot type offers plastic extruders.
             if (sem.Slot.SlotType.Total == SlotType.AllMaterial)
-                return GetAllExtruders().Where(x => x.GUID == sem.Extruder.GUID).ToList();
+                return GetAllExtruders().Where(x => sem.Extruder != null && x.GUID == sem.Extruder.GUID).ToList();
 
             if (sem.Slot.SlotType.Total == SlotType.Composite)
                 return GetAllExtruders().Where(x => x is ExtruderCSettings).ToList();
