@@ -277,8 +277,8 @@ namespace LayersStruct.PPBlocksCollection
                 return new List<Segment>( );
 
             var newPolygon = polygon.Clone( );
-            var startSegment = newPolygon.SingleOrDefault( seg => start.Item2 == seg );
-            var endSegment = newPolygon.SingleOrDefault( seg => end.Item2 == seg );
+            var startSegment = newPolygon.SingleOrDefault( seg => start.Item2.Equals( seg ) );
+            var endSegment = newPolygon.SingleOrDefault( seg => end.Item2.Equals( seg ) );
 
             var firstSegmentIndex = newPolygon.IndexOf( startSegment );
             newPolygon.Remove( startSegment );
