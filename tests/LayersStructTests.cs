@@ -168,6 +168,34 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void TravelAcrossAnIslandGoesAroundItWhenAvoidingCrossings()
+        {
+            var profile = new ProfileSettings(true);
+            profile.DoAvoidCrossingPerimeters.Total = true;
+            var set = Session(profile);
+            var part = Square(10000, 10000, 20000);
+            var builder = Builder(set, part);
+            builder.AddStartPreparation();
+            var left = Square(0, 18000, 4000).PointsToSegments(true);
+            var right = Square(36000, 18000, 4000).PointsToSegments(true);
+            left.ForEach(s => s.SetZFastWay(200));
+            right.ForEach(s => s.SetZFastWay(200));
+            builder.AddMovePolygon(set.Inset0Slot, left, 0.05, 40);
+            var start = builder.GetBlocks().Count;
+
+            builder.AddMovePolygon(set.Inset0Slot, right, 0.05, 40);
+
+            // The straight way from (0, 18000) to (36000, 18000) crosses the island inside its left
+            // and right edges; the travel follows its outline instead.
+            var travels = builder.GetBlocks().Skip(start).TakeWhile(b => !(b is Move)).OfType<Travel>().ToList();
+            Assert.Contains(travels, t => t.Segment.EndPoint.Y == 10000 || t.Segment.EndPoint.Y == 30000);
+            Assert.All(travels, t => Assert.False(t.Segment.EndPoint.X > 10000 && t.Segment.EndPoint.X < 30000
+                                                  && t.Segment.EndPoint.Y > 10000 && t.Segment.EndPoint.Y < 30000));
+            Assert.Equal(right[0].StartPoint.X, travels.Last().Segment.EndPoint.X);
+            Assert.Equal(right[0].StartPoint.Y, travels.Last().Segment.EndPoint.Y);
+        }
+
+        [Fact]
         public void EveryLayerPrintsItsWipeTowerAtItsOwnHeight()
         {
             var profile = new ProfileSettings(true);
