@@ -79,6 +79,17 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void MarlinHomesAllAxes()
+        {
+            var blocks = new List<PPBlock> { new Home(new IntPoint(50000, 50000, 5000), 0, 0, 0) };
+
+            var code = new PostProcessorMarlin().GetCode(blocks, State(), 0).Item1;
+
+            // The tracked position becomes the home point on every axis, so every axis is homed.
+            Assert.Equal("G28", code.TrimEnd());
+        }
+
+        [Fact]
         public void Sk3WritesDeltasInRelativeAndTotalsInAbsoluteMode()
         {
             var relative = Lines(new PostProcessorSk3(), CoordinateMode.Relative);
