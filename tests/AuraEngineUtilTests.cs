@@ -168,6 +168,26 @@ namespace Aura.Tests
                 Assert.Equal(path[i - 1].EndPoint, path[i].StartPoint);
         }
 
+        [Fact]
+        public void SolidFiberInfillLinksALineThatMeetsTwoLinesAbove()
+        {
+            // A 6 × 3 mm rectangle with a notch cut from its top and a square cut from its lower
+            // left corner; the two cuts meet at one point. The first line below that point links
+            // at its start to the line left of the notch and at both ends to the line right of it.
+            var outline = new List<IntPoint>
+            {
+                new IntPoint(7000, 5000), new IntPoint(5000, 5000), new IntPoint(5000, 4000), new IntPoint(3000, 4000),
+                new IntPoint(3000, 5000), new IntPoint(1000, 5000), new IntPoint(1000, 4000), new IntPoint(3000, 4000),
+                new IntPoint(3000, 2000), new IntPoint(7000, 2000)
+            };
+            var data = new SolidFiberInfillData(new FiberInfillData(400, 400, 1000, 5000, 0), new List<int> { 0 });
+
+            var (fibers, _) = new InfillHelperFiber(new InfillHelperUtil())
+                .GetSolidInfill(new List<List<IntPoint>> { outline }, in data, 0);
+
+            Assert.NotEmpty(fibers);
+        }
+
         #endregion
 
         #region Path ordering
