@@ -36,7 +36,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             if (subject.Any())
                 if (clip == null || !clip.Any())
-                    return new List<List<List<IntPoint>>> { alwaysCloneSubject ? Clone(subject) : subject };
+                    return (alwaysCloneSubject ? Clone(subject) : subject).ProcessIntoSeparateIsland();
 
             var result = new List<List<List<IntPoint>>>();
             var cli = clip.MakeAHugeMess();
@@ -53,7 +53,7 @@ namespace Aura.Engine.Util.GeometryBasics
             if (subject != null)
                 if (subject.Any())
                     if (clip == null || !clip.Any())
-                        return new List<List<List<IntPoint>>> { alwaysCloneSubject ? Clone(subject) : subject };
+                        return (alwaysCloneSubject ? Clone(subject) : subject).ProcessIntoSeparateIsland();
 
             var result = new List<List<List<IntPoint>>>();
             var cli = clip.MakeAHugeMess();
@@ -92,7 +92,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             if (subject.Any())
                 if (clip == null || !clip.Any())
-                    return new List<List<List<IntPoint>>> { alwaysCloneSubject ? Clone(subject) : subject };
+                    return (alwaysCloneSubject ? Clone(subject) : subject).ProcessIntoSeparateIsland();
 
             var result = new List<List<IntPoint>>();
             var clipper = new Clipper();
