@@ -111,6 +111,25 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void SeparateOutlinesMetByNothingComeBackAsSeparateIslands()
+        {
+            var twoSquares = new List<List<IntPoint>> { Square(0, 0, 10000), Square(20000, 0, 10000) };
+
+            // The support code unites the first layer's outline with no area yet.
+            var united = PolygonHelper.UnionPoly((List<List<List<IntPoint>>>)null, twoSquares, true);
+            Assert.Equal(2, united.Count);
+            Assert.All(united, island => Assert.Single(island));
+
+            var unitedPaths = new List<List<IntPoint>>().UnionPoly(twoSquares);
+            Assert.Equal(2, unitedPaths.Count);
+            Assert.All(unitedPaths, island => Assert.Single(island));
+
+            var lessNothing = twoSquares.Difference(new List<List<IntPoint>>());
+            Assert.Equal(2, lessNothing.Count);
+            Assert.All(lessNothing, island => Assert.Single(island));
+        }
+
+        [Fact]
         public void DifferenceKeepsTheSameAreasWhateverTheCloneFlag()
         {
             // A 300 µm square is small enough for the small-area rule.
