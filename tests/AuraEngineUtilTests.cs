@@ -188,6 +188,24 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void MergingTheWallsOfANeckKeepsTheRestOfTheLoopWhole()
+        {
+            // Two 5 mm squares joined by a 300 µm wide neck, listed from the corner just below the
+            // neck. The neck's walls merge into one centre line; what is left of each square stays
+            // one polyline, including the 300 µm before the neck where the list starts.
+            var loop = new List<IntPoint>
+            {
+                new IntPoint(5000, 0), new IntPoint(5000, 300), new IntPoint(10000, 300), new IntPoint(10000, 0),
+                new IntPoint(15000, 0), new IntPoint(15000, 5000), new IntPoint(10000, 5000), new IntPoint(10000, 600),
+                new IntPoint(5000, 600), new IntPoint(5000, 5000), new IntPoint(0, 5000), new IntPoint(0, 0)
+            }.PointsToSegments(true);
+
+            var polylines = PolygonHelper.MergeOverlappingLines(loop, 400);
+
+            Assert.Equal(new[] { 5000, 19700, 19700 }, polylines.Select(p => p.Sum(s => s.LengthUM)).OrderBy(l => l));
+        }
+
+        [Fact]
         public void SolidFiberInfillLinksALineThatMeetsTwoLinesAbove()
         {
             // A 6 × 3 mm rectangle with a notch cut from its top and a square cut from its lower
