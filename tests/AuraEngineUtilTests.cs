@@ -111,6 +111,25 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void SeparateOutlinesMetByNothingComeBackAsSeparateIslands()
+        {
+            var twoSquares = new List<List<IntPoint>> { Square(0, 0, 10000), Square(20000, 0, 10000) };
+
+            // The support code unites the first layer's outline with no area yet.
+            var united = PolygonHelper.UnionPoly((List<List<List<IntPoint>>>)null, twoSquares, true);
+            Assert.Equal(2, united.Count);
+            Assert.All(united, island => Assert.Single(island));
+
+            var unitedPaths = new List<List<IntPoint>>().UnionPoly(twoSquares);
+            Assert.Equal(2, unitedPaths.Count);
+            Assert.All(unitedPaths, island => Assert.Single(island));
+
+            var lessNothing = twoSquares.Difference(new List<List<IntPoint>>());
+            Assert.Equal(2, lessNothing.Count);
+            Assert.All(lessNothing, island => Assert.Single(island));
+        }
+
+        [Fact]
         public void DifferenceKeepsTheSameAreasWhateverTheCloneFlag()
         {
             // A 300 µm square is small enough for the small-area rule.
@@ -166,6 +185,44 @@ namespace Aura.Tests
             Assert.Equal(new long[] { 2000, 4000, 6000, 8000, 10000 }, across.Select(s => s.StartPoint.Y).OrderBy(y => y));
             for (var i = 1; i < path.Count; i++)
                 Assert.Equal(path[i - 1].EndPoint, path[i].StartPoint);
+        }
+
+        [Fact]
+        public void MergingTheWallsOfANeckKeepsTheRestOfTheLoopWhole()
+        {
+            // Two 5 mm squares joined by a 300 µm wide neck, listed from the corner just below the
+            // neck. The neck's walls merge into one centre line; what is left of each square stays
+            // one polyline, including the 300 µm before the neck where the list starts.
+            var loop = new List<IntPoint>
+            {
+                new IntPoint(5000, 0), new IntPoint(5000, 300), new IntPoint(10000, 300), new IntPoint(10000, 0),
+                new IntPoint(15000, 0), new IntPoint(15000, 5000), new IntPoint(10000, 5000), new IntPoint(10000, 600),
+                new IntPoint(5000, 600), new IntPoint(5000, 5000), new IntPoint(0, 5000), new IntPoint(0, 0)
+            }.PointsToSegments(true);
+
+            var polylines = PolygonHelper.MergeOverlappingLines(loop, 400);
+
+            Assert.Equal(new[] { 5000, 19700, 19700 }, polylines.Select(p => p.Sum(s => s.LengthUM)).OrderBy(l => l));
+        }
+
+        [Fact]
+        public void SolidFiberInfillLinksALineThatMeetsTwoLinesAbove()
+        {
+            // A 6 × 3 mm rectangle with a notch cut from its top and a square cut from its lower
+            // left corner; the two cuts meet at one point. The first line below that point links
+            // at its start to the line left of the notch and at both ends to the line right of it.
+            var outline = new List<IntPoint>
+            {
+                new IntPoint(7000, 5000), new IntPoint(5000, 5000), new IntPoint(5000, 4000), new IntPoint(3000, 4000),
+                new IntPoint(3000, 5000), new IntPoint(1000, 5000), new IntPoint(1000, 4000), new IntPoint(3000, 4000),
+                new IntPoint(3000, 2000), new IntPoint(7000, 2000)
+            };
+            var data = new SolidFiberInfillData(new FiberInfillData(400, 400, 1000, 5000, 0), new List<int> { 0 });
+
+            var (fibers, _) = new InfillHelperFiber(new InfillHelperUtil())
+                .GetSolidInfill(new List<List<IntPoint>> { outline }, in data, 0);
+
+            Assert.NotEmpty(fibers);
         }
 
         #endregion
