@@ -102,7 +102,7 @@ namespace Aura.Engine.PostProcessor.Blocks
 		/// </summary>
 		public virtual (double x, double y, double z) GetMoveDelta()
 		{
-			return ((double)(Segment.EndPoint.X - Segment.StartPoint.X) / 1000.0, (double)(Segment.EndPoint.Y - Segment.StartPoint.Y) / 1000.0, (double)(Segment.EndPoint.Z - Segment.StartPoint.Z) / 1000.0);
+			return ((Segment.EndPoint.X - Segment.StartPoint.X) / 1000.0, (Segment.EndPoint.Y - Segment.StartPoint.Y) / 1000.0, (Segment.EndPoint.Z - Segment.StartPoint.Z) / 1000.0);
 		}
 
 		public virtual (double plastic, double fiber) GetExtrusionDelta()

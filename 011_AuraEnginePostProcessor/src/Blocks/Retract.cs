@@ -30,8 +30,7 @@ namespace Aura.Engine.PostProcessor.Blocks
 		public override double GetSeconds()
 		{
 			// Rounded to two decimals, unlike the three used for moves, e.g. 1.5 / 30 gives 0.05.
-			// Integer speed is cast so the division keeps its fraction.
-			return Math.Round(RetractDelta / (double)Speed, 2);
+			return Math.Round(RetractDelta / Speed, 2);
 		}
 
 		public (double x, double y, double z) GetMoveDelta()

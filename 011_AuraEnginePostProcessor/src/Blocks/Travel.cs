@@ -43,7 +43,7 @@ namespace Aura.Engine.PostProcessor.Blocks
 		public (double x, double y, double z) GetMoveDelta()
 		{
 			// Same scaling as a printing move: integer coordinates are divided by 1000.
-			return ((double)(Segment.EndPoint.X - Segment.StartPoint.X) / 1000.0, (double)(Segment.EndPoint.Y - Segment.StartPoint.Y) / 1000.0, (double)(Segment.EndPoint.Z - Segment.StartPoint.Z) / 1000.0);
+			return ((Segment.EndPoint.X - Segment.StartPoint.X) / 1000.0, (Segment.EndPoint.Y - Segment.StartPoint.Y) / 1000.0, (Segment.EndPoint.Z - Segment.StartPoint.Z) / 1000.0);
 		}
 
 		public virtual (double plastic, double fiber) GetExtrusionDelta()
