@@ -56,7 +56,7 @@ namespace Aura.Engine.Util.GeometryBasics
         {
             var cos = Math.Cos(angle);
             var sin = Math.Sin(angle);
-            return new IntPoint(Math.Round(point.X * cos - point.Y * sin), Math.Round(point.X * sin + point.Y * cos), (double)point.Z);
+            return new IntPoint(Math.Round(point.X * cos - point.Y * sin), Math.Round(point.X * sin + point.Y * cos), point.Z);
         }
 
         /// <summary>

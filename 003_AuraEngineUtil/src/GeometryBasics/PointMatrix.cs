@@ -21,7 +21,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
         public IntPoint Apply(IntPoint point)
         {
-            return new IntPoint(Math.Round(point.X * _cos - point.Y * _sin), Math.Round(point.X * _sin + point.Y * _cos), (double)point.Z);
+            return new IntPoint(Math.Round(point.X * _cos - point.Y * _sin), Math.Round(point.X * _sin + point.Y * _cos), point.Z);
         }
 
         /// <summary>

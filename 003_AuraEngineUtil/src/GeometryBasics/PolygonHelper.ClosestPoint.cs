@@ -84,7 +84,7 @@ namespace Aura.Engine.Util.GeometryBasics {
       }
       // Null when no nested result was found, so a real distance of long.MaxValue cannot be told
       // apart from having no result.
-      return closestResult.Item2 == long.MaxValue ? null : ((IntPoint, long)?)closestResult;
+      return closestResult.Item2 == long.MaxValue ? null : closestResult;
     }
 
     public static (IntPoint, long)? GetClosestPoint(this List<List<IntPoint>> polygons, IntPoint pointFrom) {
@@ -95,7 +95,7 @@ namespace Aura.Engine.Util.GeometryBasics {
         if (result == null) continue;
         if (result.Value.Item2 < closestResult.Item2) closestResult = (result.Value.Item1, result.Value.Item2);
       }
-      return closestResult.Item2 == long.MaxValue ? null : ((IntPoint, long)?)closestResult;
+      return closestResult.Item2 == long.MaxValue ? null : closestResult;
     }
 
     public static (IntPoint closesetPoint, long distance, int idPoly, int idLine)? GetClosestPoint(this List<List<Segment>> one, IntPoint pointFrom) {
@@ -120,7 +120,7 @@ namespace Aura.Engine.Util.GeometryBasics {
         if (item2 < closestResult.Item2) closestResult = (item1, item2, i);
       }
       // Null only for an empty polygon; the earliest segment wins ties.
-      return closestResult.Item3 == -1 ? null : ((IntPoint, long, int)?)closestResult;
+      return closestResult.Item3 == -1 ? null : closestResult;
     }
 
     public static (IntPoint, long)? GetClosestPoint(this List<IntPoint> closedPolygon, IntPoint pointFrom) {
@@ -134,7 +134,7 @@ namespace Aura.Engine.Util.GeometryBasics {
         var (closestPoint, distanceUM) = IntPointHelper.GetClosestPointBounded(pointFrom, a, b);
         if (distanceUM < closestResult.Item2) closestResult = (closestPoint, distanceUM);
       }
-      return closestResult.Item2 == long.MaxValue ? null : ((IntPoint, long)?)closestResult;
+      return closestResult.Item2 == long.MaxValue ? null : closestResult;
     }
 
     #endregion GetClosestPoint

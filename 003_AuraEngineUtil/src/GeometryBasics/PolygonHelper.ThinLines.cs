@@ -220,7 +220,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
         public static double SegmentOrientation(Segment segment)
         {
-            var atan = Math.Atan2((double) (segment.EndPoint.Y - segment.StartPoint.Y), (double) (segment.EndPoint.X - segment.StartPoint.X));
+            var atan = Math.Atan2(segment.EndPoint.Y - segment.StartPoint.Y, segment.EndPoint.X - segment.StartPoint.X);
             if (atan < 0.0) atan = Math.PI * 2 + atan;
             return atan;
         }
