@@ -40,10 +40,10 @@ namespace LayersStruct.PrintLayer
 		void _fillBaseData() {
 			// Profile millimetres are scaled by 1000 and truncated to integer micrometres, e.g.
 			// 12.3456 mm becomes 12345.
-			int startPosX = (int)(((ProfileTotal)_sessionSet.Profile).WipeTowerPosX * 1000.0);
-			int startPosY = (int)(((ProfileTotal)_sessionSet.Profile).WipeTowerPosY * 1000.0);
-			int width = (int)(((ProfileTotal)_sessionSet.Profile).WipeTowerWidth * 1000.0);
-			int height = (int)(((ProfileTotal)_sessionSet.Profile).WipeTowerLength * 1000.0);
+			int startPosX = (int)(_sessionSet.Profile.WipeTowerPosX * 1000.0);
+			int startPosY = (int)(_sessionSet.Profile.WipeTowerPosY * 1000.0);
+			int width = (int)(_sessionSet.Profile.WipeTowerWidth * 1000.0);
+			int height = (int)(_sessionSet.Profile.WipeTowerLength * 1000.0);
 
 			var towerPolygon = new List<IntPoint> {
 				new IntPoint(startPosX + width, startPosY + height),
@@ -55,7 +55,7 @@ namespace LayersStruct.PrintLayer
 			// tower outline; each later loop grows outward by one width.
 			int offset = -_sessionSet.Profile.Inset0EWUM / 2;
 
-			for (int i = 0; i < ((ProfileTotal)_sessionSet.Profile).WipeTowerLoopsCount; i++, offset += _sessionSet.Profile.Inset0EWUM)
+			for (int i = 0; i < _sessionSet.Profile.WipeTowerLoopsCount; i++, offset += _sessionSet.Profile.Inset0EWUM)
 			{
 				PrintPolygons.Add(towerPolygon.Offset(offset).First().PointsToSegments(true));
 			}
@@ -64,7 +64,7 @@ namespace LayersStruct.PrintLayer
 
 			// The brim continues from the offset the print loops ended on, so it starts just
 			// outside the last tower loop.
-			for (int i = ((ProfileTotal)_sessionSet.Profile).WipeTowerBrimLoopsCount; i > 0; i--, offset += _sessionSet.Profile.Inset0EWUM)
+			for (int i = _sessionSet.Profile.WipeTowerBrimLoopsCount; i > 0; i--, offset += _sessionSet.Profile.Inset0EWUM)
 			{
 				Brim.Add(towerPolygon.OffsetRound(offset).First().PointsToSegments(true));
 			}

@@ -24,12 +24,12 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
          if (layerIndex == 0)
          {
             _filamentPerMM = SessionSet.Profile.SupportExtrusionFilamentPerMMFL;
-            _speed = ((ProfileTotal) SessionSet.Profile).FLSpeed;
+            _speed = SessionSet.Profile.FLSpeed;
          }
          else
          {
             _filamentPerMM = SessionSet.Profile.SupportExtrusionFilamentInterfacePerMM;
-            _speed = ((ProfileTotal) SessionSet.Profile).SupportInterfaceSpeed;
+            _speed = SessionSet.Profile.SupportInterfaceSpeed;
          }
       }
    }

@@ -25,12 +25,12 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
          if (layerIndex == 0)
          {
             _filamentPerMM = SessionSet.Profile.SupportExtrusionFilamentPerMMFL;
-            _speed = ((ProfileTotal) SessionSet.Profile).FLSpeed;
+            _speed = SessionSet.Profile.FLSpeed;
          }
          else
          {
             _filamentPerMM = SessionSet.Profile.SupportExtrusionFilamentThickPerMM;
-            _speed = ((ProfileTotal) SessionSet.Profile).SupportSpeed;
+            _speed = SessionSet.Profile.SupportSpeed;
          }
       }
 

@@ -81,7 +81,7 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill
             // The target is the slot's base temperature plus the shift, not the current
             // temperature plus the shift. The restoring call therefore lands on the base
             // temperature only because it passes the negated shift.
-            p.AddExtruderHeatupSlow(SlotP, ((SettingsDB.Settings.PrintSettings.ISEMPP) SlotP).Temperature + temperatureShift);
+            p.AddExtruderHeatupSlow(SlotP, SlotP.Temperature + temperatureShift);
             p.AddUnparking();
             p.AddExtrusionP(SlotP, SlotP.Plastic.ExtrusionSpeedP.Total, retractLength);
         }

@@ -85,7 +85,7 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset
             collectionBuilder.AddMovePolygons(_printSettings, _optimizedPolygons,
                 extrusionFilament,
                 extrusionFiber,
-                ((ProfileTotal) _sessionSet.Profile).InsetXFSpeedCoeff);
+                _sessionSet.Profile.InsetXFSpeedCoeff);
         }
 
         public double Prepare(IPPBlocksCollectionBuilder collectionBuilder, ref IntPoint lastPointRef,
@@ -107,7 +107,7 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset
             var selOptimizedSegments = _optimizedPolygons.Select(p => p.Polygon).ToList();
             // The preview estimate uses the fibre maximum speed, not the speed coefficient used
             // when emitting moves.
-            int commonSpeed = ((ProfileTotal) _sessionSet.Profile).FiberNormalMaxSpeed;
+            int commonSpeed = _sessionSet.Profile.FiberNormalMaxSpeed;
 
             return collectionBuilder.GetTimeForSegments(selOptimizedSegments, commonSpeed);
         }
