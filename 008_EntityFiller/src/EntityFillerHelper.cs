@@ -979,15 +979,15 @@ namespace EntityFiller
 
             List<List<List<IntPoint>>> outers = new List<List<List<IntPoint>>>();
             // Generate brims
-            if ((((ProfileTotal)sessionSet.Profile).GenerateBrim && !((ProfileTotal)sessionSet.Profile).GenerateBrimInHoles)
-                || ((ProfileTotal)sessionSet.Profile).GenerateSkirt)
+            if ((sessionSet.Profile.GenerateBrim && !sessionSet.Profile.GenerateBrimInHoles)
+                || sessionSet.Profile.GenerateSkirt)
             {
                 // Find outer 
                 foreach (IModelPrintLayer m in fl.Models)
                 {
                     foreach (LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.IPrintIsland island in m.Islands)
                     {
-                        if (((ProfileTotal)sessionSet.Profile).GenerateBrimInHoles)
+                        if (sessionSet.Profile.GenerateBrimInHoles)
                         {
                             outers = PolygonHelper.UnionPoly(outers, island.GetFullIsland(), false);
                         }
@@ -995,7 +995,7 @@ namespace EntityFiller
                         outers = PolygonHelper.UnionPoly(outers, island.GetOuter(), false);
                     }
                 }
-                if (((ProfileTotal)sessionSet.Profile).GenerateSupport)
+                if (sessionSet.Profile.GenerateSupport)
                 {
                     if (fl.SupportThick.TrueAny())
                     {
@@ -1032,7 +1032,7 @@ namespace EntityFiller
         {
             List<List<List<IntPoint>>> outers = new List<List<List<IntPoint>>>();
             // Generate brims
-            if (((ProfileTotal)sessionSet.Profile).GenerateBrim && ((ProfileTotal)sessionSet.Profile).GenerateBrimInHoles)
+            if (sessionSet.Profile.GenerateBrim && sessionSet.Profile.GenerateBrimInHoles)
             {
                 // Find outer 
                 foreach (IModelPrintLayer m in fl.Models)
@@ -1042,7 +1042,7 @@ namespace EntityFiller
                         outers = PolygonHelper.UnionPoly(outers, island.GetFullIsland(), false);
                     }
                 }
-                if (((ProfileTotal)sessionSet.Profile).GenerateSupport)
+                if (sessionSet.Profile.GenerateSupport)
                 {
                     if (fl.SupportThick.TrueAny())
                     {
@@ -1078,12 +1078,12 @@ namespace EntityFiller
         public static IModelBrim GenerateBrim(SessionSet sessionSet, Func<IModelBrim> createBrim, List<List<List<IntPoint>>> outers)
         {
             int currentZUM = sessionSet.Profile.BrimEWUM
-                             + (((ProfileTotal)sessionSet.Profile).BrimDistanceToPart).ToUM();
+                             + sessionSet.Profile.BrimDistanceToPart.ToUM();
 
             IModelBrim brim = createBrim();
             List<List<List<Segment>>> allLoops = new List<List<List<Segment>>>();
             {
-                for (int brimIndex = 0; brimIndex < ((ProfileTotal)sessionSet.Profile).BrimLoops; brimIndex++)
+                for (int brimIndex = 0; brimIndex < sessionSet.Profile.BrimLoops; brimIndex++)
                 {
                     List<List<Segment>> loops = new List<List<Segment>>();
                     
@@ -1101,7 +1101,7 @@ namespace EntityFiller
 
                     foreach (List<List<IntPoint>> geomLoop in outersGrowSegunds)
                     {
-                        if (!((ProfileTotal)sessionSet.Profile).GenerateBrimInHoles)
+                        if (!sessionSet.Profile.GenerateBrimInHoles)
                         {
                             // Without brim-in-holes only each island's outer contour is used. Hole
                             // contours are ignored.
@@ -1323,16 +1323,16 @@ namespace EntityFiller
         {
             IModelSkirt skirt = null;
 
-            var currentZUM = ((ProfileTotal)sessionSet.Profile).GenerateBrim
-                ? sessionSet.Profile.BrimEWUM * ((ProfileTotal)sessionSet.Profile).BrimLoops +
-                  (((ProfileTotal)sessionSet.Profile).BrimDistanceToPart).ToUM() + ((ProfileTotal)sessionSet.Profile).SkirtDistanceUM
-                : ((ProfileTotal)sessionSet.Profile).SkirtDistanceUM;
+            var currentZUM = sessionSet.Profile.GenerateBrim
+                ? sessionSet.Profile.BrimEWUM * sessionSet.Profile.BrimLoops +
+                  sessionSet.Profile.BrimDistanceToPart.ToUM() + sessionSet.Profile.SkirtDistanceUM
+                : sessionSet.Profile.SkirtDistanceUM;
 
             {
                 var lineOffset = sessionSet.Profile.SkirtEWUM / 2;
                 currentZUM += lineOffset;
 
-                for (var skirtIndex = 0; skirtIndex < ((ProfileTotal)sessionSet.Profile).SkirtLoops; skirtIndex++)
+                for (var skirtIndex = 0; skirtIndex < sessionSet.Profile.SkirtLoops; skirtIndex++)
                 {
                     skirt ??= createSkirt();
                     List<List<Segment>> loops = new List<List<Segment>>();

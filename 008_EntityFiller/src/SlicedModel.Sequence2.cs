@@ -88,7 +88,7 @@ namespace EntityFiller
                      // The area below is shrunk by half the inset 0 width and grown by the
                      // self-support distance; with width 400 and distance 150 the net offset is
                      // -200+150 = -50 µm.
-                     var union = PolygonHelper.Offset(areasInset0[lastMacroAbsoluteZUM], (long)((-sessionSet.Profile.Inset0EWUM / 2) + sessionSet.Profile.SelfSupportDistanceUM), 10, false);
+                     var union = PolygonHelper.Offset(areasInset0[lastMacroAbsoluteZUM], (-sessionSet.Profile.Inset0EWUM / 2) + sessionSet.Profile.SelfSupportDistanceUM, 10, false);
                      tasks.AddRange(item.GetTasksForMarkSegmentsAsOverhangInset0(union, token));
                   }
                }
@@ -115,7 +115,7 @@ namespace EntityFiller
                      // The macro's own Z must also have an inset 0, not only the layer below.
                      if (areasInset0.ContainsKey(insetX.AbsoluteZUM))
                      {
-                        var union = PolygonHelper.Offset(areasInset0[lastMacroAbsoluteZUM], (long)((-sessionSet.Profile.Inset0EWUM / 2) + sessionSet.Profile.SelfSupportDistanceUM), 10, false);
+                        var union = PolygonHelper.Offset(areasInset0[lastMacroAbsoluteZUM], (-sessionSet.Profile.Inset0EWUM / 2) + sessionSet.Profile.SelfSupportDistanceUM, 10, false);
                         tasks.AddRange(insetX.GetTasksForMarkSegmentsAsOverhangInsetXP(union, token));
                      }
                   }

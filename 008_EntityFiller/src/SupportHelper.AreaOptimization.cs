@@ -28,7 +28,7 @@ namespace EntityFiller
             if (!layersData.TrueAny()) return new List<(SupportLayerData LayerData, SupportMicroLayerAreas LayerAreas)>();
 
             var selfSupportDistance = session.Profile.SelfSupportDistanceUM;
-            var xyDistance = ((ProfileTotal)session.Profile).SupportXYDistance.ToUM();
+            var xyDistance = session.Profile.SupportXYDistance.ToUM();
             var tasks = new List<Task<(SupportLayerData LayerData, SupportMicroLayerAreas LayerAreas)>>();
 
             for (var i = 0; i < layersData.Count; i++)
@@ -70,8 +70,8 @@ namespace EntityFiller
             if (!chunksDataSet.TrueAny()) return chunksAreasOptimized;
 
             // A disabled interface counts as zero layers, whatever layer count the profile holds.
-            var topInterface = ((ProfileTotal)session.Profile).GenerateSupportTopInterface ? ((ProfileTotal)session.Profile).SupportTopInterfaceLayerCount : 0;
-            var bottomInterface = ((ProfileTotal)session.Profile).GenerateSupportBottomInterface ? ((ProfileTotal)session.Profile).SupportBottomInterfaceLayerCount : 0;
+            var topInterface = session.Profile.GenerateSupportTopInterface ? session.Profile.SupportTopInterfaceLayerCount : 0;
+            var bottomInterface = session.Profile.GenerateSupportBottomInterface ? session.Profile.SupportBottomInterfaceLayerCount : 0;
 
             var tasks = new List<Task<(int chunkId,
                 List<List<List<IntPoint>>> LayersAreas,

@@ -60,9 +60,9 @@ namespace EntityFiller.Mask
             // A cellular producer is always created; a fiber producer only when the profile
             // enables fiber infill, so FiberInfillProducer may be null.
             CellularInfillProducer = eff.CreateCellularInfillProducer(helpers.InfillHelperPlastic,
-                ((ProfileTotal) sessionSet.Profile).InfillPCellularFillType);
+                sessionSet.Profile.InfillPCellularFillType);
 
-            if (((ProfileTotal) sessionSet.Profile).GenerateFiberInfill)
+            if (sessionSet.Profile.GenerateFiberInfill)
             {
                 FiberInfillProducer = eff.CreateFiberInfillProducer(
                     sessionSet,

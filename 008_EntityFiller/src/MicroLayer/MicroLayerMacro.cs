@@ -385,7 +385,7 @@ namespace EntityFiller.MicroLayer
                 return new List<List<List<IntPoint>>>();
             }
 
-            var xPlasticEWUM = (int)sessionSet.Profile.GetInsetXPlasticEWUM(LayerIndex);
+            var xPlasticEWUM = sessionSet.Profile.GetInsetXPlasticEWUM(LayerIndex);
             insetXPlastic = _layerStructFactory.CreateInsetXPlastic(sessionSet, _helpers.PolygonOptimizer, AbsoluteZUM, -1);
 
             var (insetXpOuters, sparseXpOuters, sparseXpInners, xPlasticGaps) = _helpers.InsetPlasticHelper.GenerateInsets(xPlasticEWUM, insetLoopsCount, islands, true, true, true);
@@ -439,7 +439,7 @@ namespace EntityFiller.MicroLayer
                 return;
             }
 
-            var xPlasticEWUM = (int)x.Profile.GetInsetXPlasticEWUM(LayerIndex);
+            var xPlasticEWUM = x.Profile.GetInsetXPlasticEWUM(LayerIndex);
             // Two loops count as too close when the spare room exceeds 1.7 nozzle widths minus one
             // extrusion width. For example, a 400 um nozzle with a 450 um width gives 680 - 450 =
             // 230 um.

@@ -33,7 +33,7 @@ namespace EntityFiller.MicroLayer
         /// </summary>
         public void FillMicroFromMacro(MicroLayerMacro macroLayer)
         {
-            bool generateFiberInfill = ((ProfileTotal)SessionSet.Profile).GenerateFiberInfill;
+            bool generateFiberInfill = SessionSet.Profile.GenerateFiberInfill;
             var isls = InternalMasks.Select(i => i.LayerEntity);
 
             // A null parent collection is skipped; the local list is created lazily, so it stays
