@@ -140,7 +140,7 @@ namespace SettingsDB.Helpers
             {
                 // Colours are stored as HTML strings such as "#FF0000", and a null override stays
                 // null.
-                property.SetValue(entity, new ValueSimple<Color>(ColorTranslator.FromHtml((string) valueObject), overValueObject != null ? (object) ColorTranslator.FromHtml((string) overValueObject) : null), null);
+                property.SetValue(entity, new ValueSimple<Color>(ColorTranslator.FromHtml((string) valueObject), overValueObject != null ? ColorTranslator.FromHtml((string) overValueObject) : null), null);
                 return;
             }
 

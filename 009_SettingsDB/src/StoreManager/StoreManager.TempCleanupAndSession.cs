@@ -82,7 +82,7 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<PlasticSettings>()
-                        .Settings.FirstOrDefault(x => ((BaseSettings)x).GUID.Equals(plasticSettings.GUID));
+                        .Settings.FirstOrDefault(x => x.GUID.Equals(plasticSettings.GUID));
 
                 // Before removal, every session SEM whose material has this GUID is pointed at the
                 // instance currently in the store, so no SEM keeps a stale reference.
@@ -102,7 +102,7 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<CompositeSettings>()
-                        .Settings.FirstOrDefault(x => ((BaseSettings)x).GUID.Equals(compositeSettings.GUID));
+                        .Settings.FirstOrDefault(x => x.GUID.Equals(compositeSettings.GUID));
 
                 if (isInSessionSettings != null)
                     SessionModel.CurrentSessionSEMs.Where(y => ((BaseSettings) y.Material).GUID.Equals(compositeSettings.GUID))
@@ -139,7 +139,7 @@ namespace SettingsDB.StoreManager
             {
                 var isInSessionSettings =
                     _factory.GetSettingStore<PrinterSettings>()
-                        .Settings.FirstOrDefault(x => ((BaseSettings) x).GUID.Equals(printerSetting.GUID));
+                        .Settings.FirstOrDefault(x => x.GUID.Equals(printerSetting.GUID));
 
                 if (isInSessionSettings != null)
                     SessionModel.Printer = isInSessionSettings;
