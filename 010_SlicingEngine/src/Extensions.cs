@@ -34,9 +34,9 @@ namespace SlicingEngine
 
                 // Expansions are multiplied by 1000 to match the integer units used by the clipper
                 // points; 0.2 becomes 200.
-                var outerContourEx = (int)(((ProfileTotal)mask.Value.sessionSet.Profile).OuterContourExpansion * 1000);
+                var outerContourEx = (int)(mask.Value.sessionSet.Profile.OuterContourExpansion * 1000);
 
-                var holesEx = (int)(((ProfileTotal)mask.Value.sessionSet.Profile).HolesExpansion * 1000);
+                var holesEx = (int)(mask.Value.sessionSet.Profile.HolesExpansion * 1000);
 
                 var sliceData = SlicerHelper.SliceModel(mask.Key, layersUmz, generationData);
 

@@ -228,7 +228,7 @@ namespace SlicingEngine.Compat
             // The cast drops any fractional part of AbsoluteZUM if that value is floating point.
             return new PrintLayerModelDTO(
                 printLayerModel.Islands.Select(Map),
-                (long)printLayerModel.AbsoluteZUM
+                printLayerModel.AbsoluteZUM
             );
         }
         public static BrimDTO Map(IModelBrim brim)
