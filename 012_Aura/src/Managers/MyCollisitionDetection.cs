@@ -16,11 +16,11 @@ namespace Aura.Managers
         /// Each getter reads the printer setting on every call, so a change to the session's
         /// printer shows up without rebuilding this object.
         /// </summary>
-        public double TableWidth => ((Value<double>)Session.Printer.AreaSizeX).Total;
+        public double TableWidth => Session.Printer.AreaSizeX.Total;
 
-        public double TableLength => ((Value<double>)Session.Printer.AreaSizeY).Total;
+        public double TableLength => Session.Printer.AreaSizeY.Total;
 
-        public double TableHeight => ((Value<double>)Session.Printer.AreaSizeZ).Total;
+        public double TableHeight => Session.Printer.AreaSizeZ.Total;
 
         /// <summary>
         /// Neither constructor checks session for null; the table getters then throw when read.

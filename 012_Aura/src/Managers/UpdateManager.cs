@@ -74,7 +74,7 @@ namespace Aura.Managers
                 using (var response = httpClient.Send(request))
                 {
                     var length = response.Content.Headers.ContentLength;
-                    return length.HasValue ? length.Value / 1048576.0 : (double?) null;
+                    return length.HasValue ? length.Value / 1048576.0 : null;
                 }
             }
             catch (HttpRequestException)

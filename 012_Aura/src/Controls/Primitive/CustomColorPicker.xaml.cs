@@ -112,7 +112,7 @@ namespace Aura.Controls.Primitive
         {
             var colorObject = obj as ColorObject;
             
-            if ((object) colorObject == null)
+            if (colorObject == null)
             {
                 return false;
             }

@@ -32,7 +32,7 @@ namespace Aura.Controls.Primitive
 	    = DependencyProperty.Register("StartValue",
 					  typeof(int),
 					  typeof(RangeSlider),
-					  new PropertyMetadata((int)10, StartValueChangedCallback));
+					  new PropertyMetadata(10, StartValueChangedCallback));
 
 	public static readonly DependencyProperty IsStartEnabledProperty
 	    = DependencyProperty.Register("IsStartEnabled",
@@ -43,7 +43,7 @@ namespace Aura.Controls.Primitive
 	    DependencyProperty.Register("EndValue",
 					typeof(int),
 					typeof(RangeSlider),
-					new PropertyMetadata((int)10, EndValueChangedCallback));
+					new PropertyMetadata(10, EndValueChangedCallback));
 
 	public static readonly DependencyProperty MinimumProperty =
 	    DependencyProperty.Register("Minimum",
@@ -55,7 +55,7 @@ namespace Aura.Controls.Primitive
 	    DependencyProperty.Register("Maximum",
 					typeof(int),
 					typeof(RangeSlider),
-					new PropertyMetadata((int)10));
+					new PropertyMetadata(10));
 
 	public static readonly DependencyProperty OrientationProperty
 	    = DependencyProperty.Register("Orientation",
