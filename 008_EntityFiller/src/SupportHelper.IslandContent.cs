@@ -105,7 +105,6 @@ namespace EntityFiller
 
             var perimeters = new List<List<Segment>>();
             var polygonsListForInfill = new List<List<List<IntPoint>>>();
-            List<List<List<Segment>>> infills;
 
             List<List<List<IntPoint>>> innerInsets;
             List<List<List<IntPoint>>> outerInsets;
