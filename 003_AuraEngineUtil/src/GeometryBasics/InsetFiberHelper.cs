@@ -12,12 +12,12 @@ namespace Aura.Engine.Util.GeometryBasics
 	/// </summary>
 	public class InsetFiberHelper
 	{
-		private readonly PolygonOptimizer.PolygonOptimizer gr;
+		private readonly PolygonOptimizer.PolygonOptimizer polygonOptimizer;
 
 		#region Ctors
 		public InsetFiberHelper(PolygonOptimizer.PolygonOptimizer polygonOptimizer)
 		{
-			gr = polygonOptimizer;
+			this.polygonOptimizer = polygonOptimizer;
 		}
 		#endregion
 
@@ -479,7 +479,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
 				// Paths are processed before filtering, so the cut-length and short-node checks
 				// below see the processed list.
-				gr.ProcessPaths(ref bestPaths, container.LayerIndex, container.EWUM, container.LengthOfCutExtended);
+				polygonOptimizer.ProcessPaths(ref bestPaths, container.LayerIndex, container.EWUM, container.LengthOfCutExtended);
 
 				List<PolygonPath> bestPaths2 = bestPaths.Where(a => a.Polygon.Count > 2 && (long)PolygonHelper.GetLength(a.Polygon, true) > container.LengthOfCutExtended).ToList();
 
@@ -489,7 +489,7 @@ namespace Aura.Engine.Util.GeometryBasics
 				{
 					foreach (PolygonPath path in bestPaths2)
 					{
-						PolygonFiber polygonFiber = path.JoinToPolygon(container.EWUM, needReverse, gr);
+						PolygonFiber polygonFiber = path.JoinToPolygon(container.EWUM, needReverse, polygonOptimizer);
 						polygonFiber.Polygon = PolygonPath.StraightCurvesAfterCut(polygonFiber.Polygon, container.MinPerimeterLength, minStraightSegmentLengthUM, minTrueCurveLengthUM);
 						paths.Add(polygonFiber);
 						List<List<List<IntPoint>>> areaFiber = new List<List<List<IntPoint>>> { path.GetArea() };

@@ -13,13 +13,13 @@ namespace Aura.Engine.Util.GeometryBasics
         /// Backing field for MiddleSegments; it stays null until the property is set, as
         /// GetInsetPsFromIslands always does.
         /// </summary>
-        private List<Segment> hl;
+        private List<Segment> middleSegments;
 
         public List<Segment> MiddleSegments
         {
 
-            get => hl;
-            set => hl = value;
+            get => middleSegments;
+            set => middleSegments = value;
         }
     }
 

@@ -104,8 +104,8 @@ namespace Aura.Engine.Util.GeometryBasics {
       for (var i = 0; i < one.Count; i++) {
         var result = GetClosestPoint(one[i], pointFrom);
         if (result == null) continue;
-        var (item1, item2, item3) = result.Value;
-        if (item2 < closestResult.Item2) closestResult = (item1, item2, i, item3);
+        var (point, distance, lineIndex) = result.Value;
+        if (distance < closestResult.Item2) closestResult = (point, distance, i, lineIndex);
       }
       // Returns the closest point, its distance, the polygon index and the segment index within
       // that polygon.
@@ -116,8 +116,8 @@ namespace Aura.Engine.Util.GeometryBasics {
       if (polygon == null) return null;
       var closestResult = (new IntPoint(), long.MaxValue, -1);
       for (var i = 0; i < polygon.Count; i++) {
-        var (item1, item2) = polygon[i].GetClosestPoint(pointFrom);
-        if (item2 < closestResult.Item2) closestResult = (item1, item2, i);
+        var (point, distance) = polygon[i].GetClosestPoint(pointFrom);
+        if (distance < closestResult.Item2) closestResult = (point, distance, i);
       }
       // Null only for an empty polygon; the earliest segment wins ties.
       return closestResult.Item3 == -1 ? null : closestResult;

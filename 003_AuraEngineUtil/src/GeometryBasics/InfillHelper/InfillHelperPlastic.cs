@@ -8,11 +8,11 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
 {
     public class InfillHelperPlastic
     {
-        private readonly InfillHelperUtil sv;
+        private readonly InfillHelperUtil infillHelperUtil;
 
         protected InfillHelperPlastic() { }
 
-        public InfillHelperPlastic(InfillHelperUtil infillHelperUtil) { sv = infillHelperUtil; }
+        public InfillHelperPlastic(InfillHelperUtil infillHelperUtil) { this.infillHelperUtil = infillHelperUtil; }
 
         public List<List<Segment>> GetZigZagInfill(List<List<IntPoint>> areaOutlines, long ewum, int infillPercent,
             double angle, long infillExtendIntoPerimeters)
@@ -67,15 +67,15 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
             var m1 = new PointMatrix(-(angle + 90));
             PolygonHelper.ApplyMatrix(polys1, m1);
 
-            var rotatedLines = sv.GetInfillPathsPoints(polys1, lineSpacing, offset, ewum);
+            var rotatedLines = infillHelperUtil.GetInfillPathsPoints(polys1, lineSpacing, offset, ewum);
             var linesAll = rotatedLines.Select(x => new Segment(x[0], x[1])).ToList();
-            var verticalLines = sv.SortLines(linesAll, lineSpacing);
+            var verticalLines = infillHelperUtil.SortLines(linesAll, lineSpacing);
 
             var initialPoints =
                 polys1.Select(x => PolygonHelper.PointsToSegments(x, true, 1)).ToList();
 
             var zigZagedLines =
-                sv.SplitIslandWithInnerInfills(initialPoints, verticalLines);
+                infillHelperUtil.SplitIslandWithInnerInfills(initialPoints, verticalLines);
             var (clippedLinesList, clippedAndZigZaggedLines) = zigZagedLines;
 
             // add gaps where needed
@@ -95,7 +95,7 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
                 for (var a = 0; a < clippedAndZigZaggedLines[i].Count; a++)
                 for (var b = 0; b < clippedAndZigZaggedLines[i + 1].Count; b++)
                 {
-                    var (needTransition, traversal1, isYFromA, traversal) = sv.GetTransitionBetweenSegments(
+                    var (needTransition, traversal1, isYFromA, traversal) = infillHelperUtil.GetTransitionBetweenSegments(
                         clippedAndZigZaggedLines[i][a], clippedAndZigZaggedLines[i + 1][b],
                         clippedLinesList, (int)lineSpacing * 3);
 
@@ -277,14 +277,14 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
             var lineSpacing = (int)(ewum * 100 / infillPercent) * 2;
 
             var firstLines = areaOutlines.Any()
-                ? sv.GetInfillPaths(areaOutlines, lineSpacing, angle, infillExtendIntoPerimeters, ewum)
+                ? infillHelperUtil.GetInfillPaths(areaOutlines, lineSpacing, angle, infillExtendIntoPerimeters, ewum)
                 : null;
 
             angle += 90;
             angle = InfillHelperUtil.RecalculateAngle(angle);
 
             var secondLines = areaOutlines.Any()
-                ? sv.GetInfillPaths(areaOutlines, lineSpacing, angle, infillExtendIntoPerimeters, ewum)
+                ? infillHelperUtil.GetInfillPaths(areaOutlines, lineSpacing, angle, infillExtendIntoPerimeters, ewum)
                 : null;
 
 
@@ -309,20 +309,20 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
             int lineSpacing = (int)(ewum * 100 / infillPercent) * 3;
 
             var firstLines = areaOutlines.Any()
-                ? sv.GetInfillPaths(areaOutlines, lineSpacing, angle, infillExtendIntoPerimeters, ewum)
+                ? infillHelperUtil.GetInfillPaths(areaOutlines, lineSpacing, angle, infillExtendIntoPerimeters, ewum)
                 : null;
 
             var secondaryAngle = angle + 60;
             secondaryAngle = InfillHelperUtil.RecalculateAngle(secondaryAngle);
             var secondLines = areaOutlines.Any()
-                ? sv.GetInfillPaths(areaOutlines, lineSpacing, secondaryAngle, infillExtendIntoPerimeters, ewum)
+                ? infillHelperUtil.GetInfillPaths(areaOutlines, lineSpacing, secondaryAngle, infillExtendIntoPerimeters, ewum)
                 : null;
 
 
             var thirdAngle = angle + 120;
             thirdAngle = InfillHelperUtil.RecalculateAngle(thirdAngle);
             var thirdLines = areaOutlines.Any()
-                ? sv.GetInfillPaths(areaOutlines, lineSpacing, thirdAngle, infillExtendIntoPerimeters, ewum)
+                ? infillHelperUtil.GetInfillPaths(areaOutlines, lineSpacing, thirdAngle, infillExtendIntoPerimeters, ewum)
                 : null;
 
 
@@ -437,14 +437,14 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
                 expolygonC.num_holes = Math.Max(polygons.Count - 1, 0);
                 if (expolygonC.num_holes > 0)
                 {
-                    var num = Marshal.SizeOf<NativeMethods.PolygonC>();
+                    var polygonSize = Marshal.SizeOf<NativeMethods.PolygonC>();
                     // Holes are packed into one unmanaged block of PolygonC structs; each struct
                     // owns its own points block, and FreeExPolygon releases both levels.
-                    expolygonC.holes = Marshal.AllocHGlobal(num * expolygonC.num_holes);
+                    expolygonC.holes = Marshal.AllocHGlobal(polygonSize * expolygonC.num_holes);
                     for (var i = 1; i < polygons.Count; i++)
                     {
                         var polygonC = ToPolygon(polygons[i]);
-                        var ptr = expolygonC.holes + ((i - 1) * num);
+                        var ptr = expolygonC.holes + ((i - 1) * polygonSize);
                         Marshal.StructureToPtr(polygonC, ptr, false);
                     }
                 }
@@ -468,18 +468,18 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
             polygonC.num_points = points.Count;
             if (polygonC.num_points > 0)
             {
-                var num = Marshal.SizeOf<NativeMethods.PointC>();
-                polygonC.points = Marshal.AllocHGlobal(num * polygonC.num_points);
-                var intPtr = polygonC.points;
+                var pointSize = Marshal.SizeOf<NativeMethods.PointC>();
+                polygonC.points = Marshal.AllocHGlobal(pointSize * polygonC.num_points);
+                var pointPtr = polygonC.points;
                 foreach (var intPoint in points)
                 {
-                    NativeMethods.PointC structure = default(NativeMethods.PointC);
+                    NativeMethods.PointC pointC = default(NativeMethods.PointC);
                     // Integer coordinates are divided by 1000 for the native side: 12345 becomes
                     // 12.345. ReadPolylines multiplies by 1000 to reverse this.
-                    structure.x = intPoint.X / 1000.0;
-                    structure.y = intPoint.Y / 1000.0;
-                    Marshal.StructureToPtr(structure, intPtr, false);
-                    intPtr += num;
+                    pointC.x = intPoint.X / 1000.0;
+                    pointC.y = intPoint.Y / 1000.0;
+                    Marshal.StructureToPtr(pointC, pointPtr, false);
+                    pointPtr += pointSize;
                 }
             }
 
@@ -496,10 +496,10 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
 
             if (exPolygon.holes != IntPtr.Zero)
             {
-                var num = Marshal.SizeOf<NativeMethods.PolygonC>();
+                var polygonSize = Marshal.SizeOf<NativeMethods.PolygonC>();
                 for (var i = 0; i < exPolygon.num_holes; i++)
                 {
-                    var polygonC = Marshal.PtrToStructure<NativeMethods.PolygonC>(exPolygon.holes + (i * num));
+                    var polygonC = Marshal.PtrToStructure<NativeMethods.PolygonC>(exPolygon.holes + (i * polygonSize));
                     if (polygonC.points != IntPtr.Zero) Marshal.FreeHGlobal(polygonC.points);
                 }
 
@@ -517,25 +517,25 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
             var result = new List<List<Segment>>();
             if (polylineArray == IntPtr.Zero) return result;
             var arrayC = Marshal.PtrToStructure<NativeMethods.PolylineArrayC>(polylineArray);
-            var num = Marshal.SizeOf<NativeMethods.PolylineC>();
+            var polylineSize = Marshal.SizeOf<NativeMethods.PolylineC>();
             for (var i = 0; i < arrayC.num_polylines; i++)
             {
-                var polylineC = Marshal.PtrToStructure<NativeMethods.PolylineC>(arrayC.polylines + (i * num));
-                var num2 = Marshal.SizeOf<NativeMethods.PointC>();
+                var polylineC = Marshal.PtrToStructure<NativeMethods.PolylineC>(arrayC.polylines + (i * polylineSize));
+                var pointSize = Marshal.SizeOf<NativeMethods.PointC>();
                 var segmentList = new List<Segment>();
                 // Each pair of consecutive points becomes one segment; polylines with fewer than
                 // two points produce an empty list.
                 for (var j = 0; j < polylineC.num_points - 1; j++)
                 {
-                    var pointC = Marshal.PtrToStructure<NativeMethods.PointC>(polylineC.points + (j * num2));
+                    var pointC = Marshal.PtrToStructure<NativeMethods.PointC>(polylineC.points + (j * pointSize));
                     var pointC2 =
-                        Marshal.PtrToStructure<NativeMethods.PointC>(polylineC.points + ((j + 1) * num2));
+                        Marshal.PtrToStructure<NativeMethods.PointC>(polylineC.points + ((j + 1) * pointSize));
                     // The cast truncates toward zero, so a value like 12.3449999 comes back as
                     // 12344, not 12345.
-                    var item = new Segment(new IntPoint((long)(pointC.x * 1000.0),
+                    var segment = new Segment(new IntPoint((long)(pointC.x * 1000.0),
                         (long)(pointC.y * 1000.0),
                         0L), new IntPoint((long)(pointC2.x * 1000.0), (long)(pointC2.y * 1000.0), 0L));
-                    segmentList.Add(item);
+                    segmentList.Add(segment);
                 }
 
                 result.Add(segmentList);
@@ -550,7 +550,7 @@ namespace Aura.Engine.Util.GeometryBasics.InfillHelper
             long ewum, int infillPercent, double angle,
             long infillExtendIntoPerimeters)
         {
-            return sv.GetLineInfill(areaIslands, ewum, infillPercent, angle, infillExtendIntoPerimeters);
+            return infillHelperUtil.GetLineInfill(areaIslands, ewum, infillPercent, angle, infillExtendIntoPerimeters);
         }
         #endregion
 
