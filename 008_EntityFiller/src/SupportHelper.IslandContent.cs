@@ -118,8 +118,8 @@ namespace EntityFiller
                 (innerInsets, innerInsetsSegment, outerInsetsSegment, outerInsets) = insetPlasticHelper.GenerateInsets(extrusionWidthUM, shellLoops, supportIsland, false, true);
                 // Outer insets are added before inner ones, so the loops keep that order in the
                 // perimeter list.
-                perimeters.AddRange(PolygonHelper.MakeAHugeMess(outerInsetsSegment));
-                perimeters.AddRange(PolygonHelper.MakeAHugeMess(innerInsetsSegment));
+                perimeters.AddRange(PolygonHelper.Flatten(outerInsetsSegment));
+                perimeters.AddRange(PolygonHelper.Flatten(innerInsetsSegment));
                 polygonsListForInfill.AddRange(innerInsets);
             }
             else
@@ -212,8 +212,8 @@ namespace EntityFiller
             if (shellLoops > 0)
             {
                 var (innerInsets, innerInsetsSegment, outerInsetsSegment, outerInsets) = insetPlasticHelper.GenerateInsets(extrusionWidthUM, shellLoops, supportIsland, false, true);
-                perimeters.AddRange(PolygonHelper.MakeAHugeMess(outerInsetsSegment));
-                perimeters.AddRange(PolygonHelper.MakeAHugeMess(innerInsetsSegment));
+                perimeters.AddRange(PolygonHelper.Flatten(outerInsetsSegment));
+                perimeters.AddRange(PolygonHelper.Flatten(innerInsetsSegment));
                 polygonsListForInfill = innerInsets;
             }
             else

@@ -180,7 +180,7 @@ namespace EntityFiller
         // Support is cut away wherever it would overlap this layer's model border.
         calculatedAreas[i].areas.WholeSupportArea = PolygonHelper.Difference(
           calculatedAreas[i].areas.WholeSupportArea,
-          PolygonHelper.MakeAHugeMess(calculatedAreas[i].Data.BorderInset0), false);
+          PolygonHelper.Flatten(calculatedAreas[i].Data.BorderInset0), false);
 
         // Offsetting out and back in by selfSupportDistanceUM fills narrow slits between support
         // pieces; a null area is left as null.

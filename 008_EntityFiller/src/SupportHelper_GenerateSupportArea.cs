@@ -302,7 +302,7 @@ namespace EntityFiller
         /// <summary>
         /// The layer's model borders as one list of polygons, outers and holes together.
         /// </summary>
-        public List<List<IntPoint>> Outline => BorderInset0.TrueAny() ? BorderInset0.MakeAHugeMess() : new List<List<IntPoint>>();
+        public List<List<IntPoint>> Outline => BorderInset0.TrueAny() ? BorderInset0.Flatten() : new List<List<IntPoint>>();
 
         #endregion
 

@@ -211,7 +211,7 @@ namespace SlicingEngine
             // Merges the Z levels of every model into one distinct, ascending list. The index of a
             // Z in this list is the shared layer index, so layers at the same height get the same
             // LayerIndex in every model.
-            var absoluteZUMs = layDatRef.Select(x => x.Value.Select(xx => xx.AbsoluteZUM).ToList()).ToList().MakeAHugeMess().Distinct().OrderBy(x => x).ToList();
+            var absoluteZUMs = layDatRef.Select(x => x.Value.Select(xx => xx.AbsoluteZUM).ToList()).ToList().Flatten().Distinct().OrderBy(x => x).ToList();
 
             var tasks = new List<Task<List<ISlicedModel>>>();
 

@@ -191,7 +191,7 @@ namespace Slicer {
                 if (holesExpansion != 0) {
                     // Grown holes are cut out of the outer outline rather than kept as separate
                     // paths.
-                    holder = PolygonHelper.MakeAHugeMess(PolygonHelper.Difference(holder, PolygonHelper.Offset(isle.Skip(1).ToList(), holesExpansion))); //Whenever expanding holes perimeters
+                    holder = PolygonHelper.Flatten(PolygonHelper.Difference(holder, PolygonHelper.Offset(isle.Skip(1).ToList(), holesExpansion))); //Whenever expanding holes perimeters
                 } else holder.AddRange(isle.Skip(1));
                 newIsles.AddRange(holder);
             }

@@ -11,7 +11,7 @@ namespace Aura.Engine.Util.GeometryBasics
         public static (List<List<Segment>> finalOne, List<List<Segment>> finalTwo) MergeOverlappingLines(List<Segment> polygonOne,
             List<List<Segment>> polygonsTwo, long maxProximityDistance, long minProximityDistance, long tryingEWUM)
         {
-            List<Segment> polygonTwo = MakeAHugeMess(polygonsTwo);
+            List<Segment> polygonTwo = Flatten(polygonsTwo);
             // Both polygons are trimmed against the full opposite polygon, and cloned first so the
             // caller's segments are not changed in place.
             List<Segment> untouchedOne = DestructWithPolygon(polygonOne.Clone(), polygonTwo, maxProximityDistance);
@@ -300,19 +300,19 @@ namespace Aura.Engine.Util.GeometryBasics
         /// Returns null only when the first portion is null. A null second portion is passed to the
         /// single-argument overload, which returns null, and AddRange then throws.
         /// </summary>
-        public static List<T> MakeAHugeMess<T>(IEnumerable<IEnumerable<T>> firstPortion, IEnumerable<IEnumerable<T>> secondPortion)
+        public static List<T> Flatten<T>(IEnumerable<IEnumerable<T>> firstPortion, IEnumerable<IEnumerable<T>> secondPortion)
         {
             if (firstPortion == null)
             {
                 return null;
             }
             var additionalPortion = new List<T>();
-            additionalPortion.AddRange(MakeAHugeMess(firstPortion));
-            additionalPortion.AddRange(MakeAHugeMess(secondPortion));
+            additionalPortion.AddRange(Flatten(firstPortion));
+            additionalPortion.AddRange(Flatten(secondPortion));
             return additionalPortion;
         }
 
-        public static List<T> MakeAHugeMess<T>(this IEnumerable<IEnumerable<T>> firstPortion)
+        public static List<T> Flatten<T>(this IEnumerable<IEnumerable<T>> firstPortion)
         {
             if (firstPortion == null)
             {

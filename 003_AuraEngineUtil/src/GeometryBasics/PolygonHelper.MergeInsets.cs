@@ -60,7 +60,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             // Each path set is split into islands and then flattened, so SelectIslandsContaining
             // can test single islands.
-            paths = MakeAHugeMess(paths.Select(a => ProcessIntoSeparateIsland(a)));
+            paths = Flatten(paths.Select(a => ProcessIntoSeparateIsland(a)));
             paths = paths.Select(a => a.Select(GetAnotherVertex).ToList()).ToList(); 
             // Only islands that hold the first point of a merged contour are cut from the original
             // contours, so regions without a merged path stay intact.

@@ -35,7 +35,7 @@ namespace Aura.Engine.Util.GeometryBasics
             // What is left lies between the two widths: too thin for normal walls but not thinner
             // than the minimum.
             var differences = Difference(shrinked, middleLines,10);
-            var polylines = MakeAHugeMess(differences.Select(part=>ProcessIntoSeparateIsland(part)));
+            var polylines = Flatten(differences.Select(part=>ProcessIntoSeparateIsland(part)));
 
             var points = new List<PolylineWithWidth>();
 

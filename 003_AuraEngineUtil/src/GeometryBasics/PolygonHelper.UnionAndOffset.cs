@@ -50,10 +50,10 @@ namespace Aura.Engine.Util.GeometryBasics
             }
 
             var result = new List<List<List<IntPoint>>>();
-            // Both island lists go through MakeAHugeMess so they can be passed to the path-list
+            // Both island lists go through Flatten so they can be passed to the path-list
             // union below.
-            var polyone = one.MakeAHugeMess();
-            var polytwo = other.MakeAHugeMess();
+            var polyone = one.Flatten();
+            var polytwo = other.Flatten();
 
             // The path-list union already splits its output into islands. Each of those is run
             // through ProcessIntoSeparateIsland again, and every island it yields is added to the
@@ -104,7 +104,7 @@ namespace Aura.Engine.Util.GeometryBasics
             }
 
             var result = new List<List<List<IntPoint>>>();
-            var polyone = one.MakeAHugeMess();
+            var polyone = one.Flatten();
             // Other is already a flat path list, so it goes into the union unchanged.
             var polytwo = other;
             foreach (var island in polyone.UnionPoly(polytwo, alwaysClonePolys))

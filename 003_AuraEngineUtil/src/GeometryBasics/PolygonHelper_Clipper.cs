@@ -22,8 +22,8 @@ namespace Aura.Engine.Util.GeometryBasics
                     return alwaysCloneSubject ? Clone(subject) : subject;
 
             var result = new List<List<List<IntPoint>>>();
-            var sub = subject.MakeAHugeMess();
-            var cli = clip.MakeAHugeMess();
+            var sub = subject.Flatten();
+            var cli = clip.Flatten();
             var diff = sub.Difference(cli, clearDistance, doNotDeleteSmallArea, alwaysCloneSubject);
             if (diff.Any()) result.AddRange(diff);
             return result;
@@ -39,7 +39,7 @@ namespace Aura.Engine.Util.GeometryBasics
                     return (alwaysCloneSubject ? Clone(subject) : subject).ProcessIntoSeparateIsland();
 
             var result = new List<List<List<IntPoint>>>();
-            var cli = clip.MakeAHugeMess();
+            var cli = clip.Flatten();
             var diff = subject.Difference(cli, clearDistance, true, alwaysCloneSubject);
             if (diff.Any()) result.AddRange(diff);
             return result;
@@ -56,7 +56,7 @@ namespace Aura.Engine.Util.GeometryBasics
                         return (alwaysCloneSubject ? Clone(subject) : subject).ProcessIntoSeparateIsland();
 
             var result = new List<List<List<IntPoint>>>();
-            var cli = clip.MakeAHugeMess();
+            var cli = clip.Flatten();
             var diff = subject.Difference(cli, clearDistance, true, alwaysCloneSubject);
             if (diff.Any()) result.AddRange(diff);
             return result;
@@ -120,7 +120,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             var result = new List<List<IntPoint>>();
             var clipper = new Clipper();
-            clipper.AddPaths(subject.MakeAHugeMess(), PolyType.ptSubject, true);
+            clipper.AddPaths(subject.Flatten(), PolyType.ptSubject, true);
             clipper.AddPath(clip, PolyType.ptClip, true);
             clipper.Execute(ClipType.ctDifference, result);
             return result.CleanPolygons().ProcessIntoSeparateIsland();
@@ -138,7 +138,7 @@ namespace Aura.Engine.Util.GeometryBasics
 
             var result = new List<List<IntPoint>>();
             var clipper = new Clipper();
-            clipper.AddPaths(subject.MakeAHugeMess(), PolyType.ptSubject, true);
+            clipper.AddPaths(subject.Flatten(), PolyType.ptSubject, true);
             clipper.AddPaths(clip, PolyType.ptClip, true);
             clipper.Execute(ClipType.ctDifference, result);
             return result.CleanPolygons().ProcessIntoSeparateIsland();
@@ -167,7 +167,7 @@ namespace Aura.Engine.Util.GeometryBasics
                     return new List<List<List<IntPoint>>>(alwaysClonePolys ? Clone(one) : one);
 
             var result = new List<List<List<IntPoint>>>();
-            var aHugeMess = one.MakeAHugeMess();
+            var aHugeMess = one.Flatten();
             // With an empty or null other polygon this union gets no clip paths.
             var thing2 = other == null || !other.Any() ? new List<List<IntPoint>>() : new List<List<IntPoint>> { other };
             // Each island set from the inner union is split again and appended, so the result is a

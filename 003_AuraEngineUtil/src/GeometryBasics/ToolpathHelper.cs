@@ -13,7 +13,7 @@ namespace Aura.Engine.Util.GeometryBasics
         {
             var toolpath = new List<IntPoint>();
 
-            island.Lines.ForEach(l => toolpath.AddRange(l.Outers.MakeAHugeMess()));
+            island.Lines.ForEach(l => toolpath.AddRange(l.Outers.Flatten()));
 
             return toolpath;
         }

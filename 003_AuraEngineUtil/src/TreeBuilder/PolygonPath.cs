@@ -219,7 +219,7 @@ namespace Aura.Engine.Util.TreeBuilder
             foreach (var node in Nodes)
             {
                 var gg = node.Data.GetArea();
-                result = PolygonHelper.MakeAHugeMess(PolygonHelper.UnionPoly(result, gg, false));
+                result = PolygonHelper.Flatten(PolygonHelper.UnionPoly(result, gg, false));
             }
 
             return result;

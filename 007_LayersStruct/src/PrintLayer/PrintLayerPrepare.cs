@@ -34,7 +34,7 @@ namespace LayersStruct.PrintLayer
             // Only models with at least one island contribute; their island lists are flattened
             // into one list.
             List<IPrintIsland> islands = Models.Where(p => p.Islands != null && p.Islands.Any())
-                .Select(p => p.Islands).ToList().MakeAHugeMess();
+                .Select(p => p.Islands).ToList().Flatten();
 
             if (_fiberPreparation != null)
                 totalTimeSlowdown +=

@@ -49,7 +49,7 @@ namespace LayersStruct.PrintLayerFirst
             CancellationToken cancellationToken = default)
         {
             // All loop groups are flattened into one set before ordering.
-            var merged = PolygonHelper.MakeAHugeMess(BrimLoops);
+            var merged = PolygonHelper.Flatten(BrimLoops);
 
             // Loops are ordered by closest point, starting from lastPointRef, which Optimize then
             // advances. Because of this, the next element starts from where the brim ends.
@@ -81,7 +81,7 @@ namespace LayersStruct.PrintLayerFirst
             if (!BrimLoops.TrueAny())
                 return lastPoint;
 
-            return new PolygonOptimizer().GetClosestPoint(PolygonHelper.MakeAHugeMess(BrimLoops),
+            return new PolygonOptimizer().GetClosestPoint(PolygonHelper.Flatten(BrimLoops),
                 PolygonOptimizer.GetPointByClosestPoint, lastPoint);
         }
     }

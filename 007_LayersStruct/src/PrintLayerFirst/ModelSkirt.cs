@@ -56,7 +56,7 @@ namespace LayersStruct.PrintLayerFirst
             // Because Optimize advances only this copy, lastPointRef is left unchanged and the
             // next element does not start from where the skirt ends.
             var lastPointTest = new IntPoint(collectionBuilder.LastPoint);
-            var merged = PolygonHelper.MakeAHugeMess(SkirtLoops);
+            var merged = PolygonHelper.Flatten(SkirtLoops);
 
             _builtLoops = collectionBuilder.PolygonOptimizer.Optimize(merged, PolygonOptimizer.GetPointByClosestPoint,
                 ref lastPointTest, (int)(_session.Profile.SkirtEWUM * 1.5));
@@ -86,7 +86,7 @@ namespace LayersStruct.PrintLayerFirst
             if (!SkirtLoops.TrueAny())
                 return lastPoint;
 
-            return new PolygonOptimizer().GetClosestPoint(PolygonHelper.MakeAHugeMess(SkirtLoops),
+            return new PolygonOptimizer().GetClosestPoint(PolygonHelper.Flatten(SkirtLoops),
                 PolygonOptimizer.GetPointByClosestPoint, lastPoint);
         }
     }

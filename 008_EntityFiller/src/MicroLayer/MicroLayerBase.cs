@@ -405,8 +405,8 @@ namespace EntityFiller.MicroLayer
                 // Micro-infill goes only into the part of the post-Inset0 area that lies outside
                 // the macro-layer area.
                 var temp1 = AreaAfterInsetP0
-                    .MakeAHugeMess()
-                    .Difference(_areaMacroLayer.MakeAHugeMess(), SPLIT_ISLAND_MIN_DISTANCE, false, true);
+                    .Flatten()
+                    .Difference(_areaMacroLayer.Flatten(), SPLIT_ISLAND_MIN_DISTANCE, false, true);
                 areaForMicroInfill = temp1;
             }
 

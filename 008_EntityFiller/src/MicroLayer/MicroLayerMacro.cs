@@ -347,7 +347,7 @@ namespace EntityFiller.MicroLayer
             }
 
             var insetXPCount = sessionSet.Profile.LoopsCountForInsetXP;
-            var result = PolygonHelper.Clone(PolygonHelper.MakeAHugeMess(areaRes.Select(i => GenerateInsetXP(sessionSet, insetXPCount, i))));
+            var result = PolygonHelper.Clone(PolygonHelper.Flatten(areaRes.Select(i => GenerateInsetXP(sessionSet, insetXPCount, i))));
 
             return result;
         }
@@ -367,7 +367,7 @@ namespace EntityFiller.MicroLayer
             }
 
             var count = sessionSet.Profile.InsetXPInnerWithFiberCount;
-            var result = PolygonHelper.Clone(PolygonHelper.MakeAHugeMess(areaRes.Select(i => GenerateInsetXP(sessionSet, count, i))));
+            var result = PolygonHelper.Clone(PolygonHelper.Flatten(areaRes.Select(i => GenerateInsetXP(sessionSet, count, i))));
 
             return result;
         }

@@ -140,7 +140,7 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
             return null;
          }
 
-         return PolygonHelper.GetConvexHull(PolygonHelper.MakeAHugeMess(Contour));
+         return PolygonHelper.GetConvexHull(PolygonHelper.Flatten(Contour));
       }
 
 
