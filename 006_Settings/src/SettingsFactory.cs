@@ -19,17 +19,17 @@ namespace Settings
 		/// Holds the single shared factory; set lazily on the first GetInstance call and never
 		/// reset.
 		/// </summary>
-		private static SettingsFactory dc;
+		private static SettingsFactory instance;
 		public static ISettingsFactory GetInstance()
 		{
 			// The null check and assignment are not locked, so two threads making the first call
 			// together can each create an instance and one of them is replaced; the factory keeps
 			// no other state.
-			if (dc == null)
+			if (instance == null)
 			{
-				dc = new SettingsFactory();
+				instance = new SettingsFactory();
 			}
-			return dc;
+			return instance;
 		}
 
 		/// <summary>
