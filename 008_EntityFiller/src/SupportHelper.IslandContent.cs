@@ -16,7 +16,7 @@ namespace EntityFiller
         /// <summary>
         /// Selector that returns a layer's support outline.
         /// </summary>
-        private static readonly Func<SupportLayerData, List<List<IntPoint>>> FsFl = i => i.Outline;
+        private static readonly Func<SupportLayerData, List<List<IntPoint>>> GetOutline = i => i.Outline;
         
         public class SupportMicroLayerAreas
         {

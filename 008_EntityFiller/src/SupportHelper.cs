@@ -68,7 +68,7 @@ namespace EntityFiller
 
         public static (SupportLayerData layer, SupportMicroLayerAreas areas) GenerateLayerOffsetsForSupports(SupportLayerData layer, int selfSupportDistance, int xyDistance)
         {
-            List<List<IntPoint>> currentArea = FsFl(layer);
+            List<List<IntPoint>> currentArea = GetOutline(layer);
             List<List<IntPoint>> selfSupportedArea = PolygonHelper.OffsetSquare(currentArea, selfSupportDistance);
             List<List<IntPoint>> xyDistance1 = PolygonHelper.OffsetSquare(currentArea, xyDistance);
             SupportMicroLayerAreas tuple = new SupportMicroLayerAreas() { SelfSupportedArea = selfSupportedArea, XyDistanceArea = xyDistance1 };
@@ -83,7 +83,7 @@ namespace EntityFiller
                 // area with its own outline, so the loop must run in list order; the first layer
                 // starts from null.
                 List<List<List<IntPoint>>> area = i == 0 ? null : microlayersData[i - 1].areas.AbovePartArea;
-                microlayersData[i].areas.AbovePartArea = PolygonHelper.UnionPoly(area, FsFl(microlayersData[i].layer), true);
+                microlayersData[i].areas.AbovePartArea = PolygonHelper.UnionPoly(area, GetOutline(microlayersData[i].layer), true);
             }
         }
 
