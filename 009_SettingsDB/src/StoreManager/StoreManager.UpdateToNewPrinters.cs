@@ -18,32 +18,32 @@ namespace SettingsDB.StoreManager
         protected virtual void UpdateToNewPrinters(string path)
         {
             ISettingsStore<PrinterSettings> settingStore = null;
-            IList<SlotSettings> list2 = null;
-            IList<SlotExtruderMaterialSetting> list3 = null;
-            IList<ExtruderPSettings> list4 = null;
-            IList<ExtruderCSettings> list5 = null;
+            IList<SlotSettings> importedSlots = null;
+            IList<SlotExtruderMaterialSetting> importedMaterials = null;
+            IList<ExtruderPSettings> importedExtrudersP = null;
+            IList<ExtruderCSettings> importedExtrudersC = null;
             List<SlotSettings> source = null;
-            List<SlotExtruderMaterialSetting> list7 = null;
+            List<SlotExtruderMaterialSetting> materialsToBeAdded = null;
             settingStore = this._factory.GetSettingStore<PrinterSettings>();
             // Materialised once, so the Printer references in the scope groups below are these
             // same instances. The per-printer lookups compare by reference and depend on that.
             List<PrinterSettings> toImport = this._factory.ExportImportHelper.Import<PrinterSettings>(path).ToList<PrinterSettings>();
             this.AssignAPToSettings<PrinterSettings>(settingStore, toImport);
-            list2 = this._factory.ExportImportHelper.Import<SlotSettings>(path);
-            list3 = this._factory.ExportImportHelper.Import<SlotExtruderMaterialSetting>(path);
-            list4 = this._factory.ExportImportHelper.Import<ExtruderPSettings>(path);
-            list5 = this._factory.ExportImportHelper.Import<ExtruderCSettings>(path);
+            importedSlots = this._factory.ExportImportHelper.Import<SlotSettings>(path);
+            importedMaterials = this._factory.ExportImportHelper.Import<SlotExtruderMaterialSetting>(path);
+            importedExtrudersP = this._factory.ExportImportHelper.Import<ExtruderPSettings>(path);
+            importedExtrudersC = this._factory.ExportImportHelper.Import<ExtruderCSettings>(path);
             // Groups imported slots by parent printer. A group whose parent is not among the
             // imported printers gets a null Printer and is never matched in the loop.
-            var listOfScopes = list2.GroupBy(x => x.ParentGUID,
+            var listOfScopes = importedSlots.GroupBy(x => x.ParentGUID,
                 (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Slots = g }).ToList();
-            var listOfScopesp = list4.GroupBy(x => x.ParentGUID,
+            var listOfScopesp = importedExtrudersP.GroupBy(x => x.ParentGUID,
                 (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Extruders = (IEnumerable<ExtruderPSettings>)g }).ToList();
-            var listOfScopesc = list5.GroupBy(x => x.ParentGUID,
+            var listOfScopesc = importedExtrudersC.GroupBy(x => x.ParentGUID,
                 (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Extruders = (IEnumerable<ExtruderCSettings>)g }).ToList();
             // Materials carry only their slot GUID. Joining with the imported slots gives each
             // material its printer. Materials whose slot is not in the import are dropped.
-            var listOfScopesM = list3.Join(list2, m => m.PrinterSlotGuid, s => s.GUID, (m, s) => (MatSetting: m, SlotSetting: s))
+            var listOfScopesM = importedMaterials.Join(importedSlots, m => m.PrinterSlotGuid, s => s.GUID, (m, s) => (MatSetting: m, SlotSetting: s))
                 .GroupBy(t => t.SlotSetting.ParentGUID,
                     (key, g) => new { Printer = toImport.FirstOrDefault(p => p.GUID == key), Materials = g.Select(t => t.MatSetting) }).ToList();
             List<PrinterSettings> listA = settingStore.ReadAll().Where<PrinterSettings>(delegate (PrinterSettings x) {
@@ -65,14 +65,14 @@ namespace SettingsDB.StoreManager
                 // import. The material query below joins against that earlier state.
                 source = this._factory.GetSettingStore<SlotSettings>().ReadByParent(p.GUID, false).ToList<SlotSettings>();
                 this.UpdateToNew<SlotSettings>(toBeAdded, source, true);
-                list7 = listOfScopesM.SingleOrDefault(g => g.Printer == p)?.Materials.ToList<SlotExtruderMaterialSetting>() ?? new List<SlotExtruderMaterialSetting>();
+                materialsToBeAdded = listOfScopesM.SingleOrDefault(g => g.Printer == p)?.Materials.ToList<SlotExtruderMaterialSetting>() ?? new List<SlotExtruderMaterialSetting>();
                 // Only materials belonging to this printer's stored slots take part in the
                 // material merge.
                 List<SlotExtruderMaterialSetting> leftSettings = (from m in this._factory.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll()
                                                                   join s in source on m.PrinterSlotGuid equals s.GUID
                                                                   where s.ParentGUID == p.GUID
                                                                   select m).ToList<SlotExtruderMaterialSetting>();
-                this.UpdateToNew<SlotExtruderMaterialSetting>(list7, leftSettings, true);
+                this.UpdateToNew<SlotExtruderMaterialSetting>(materialsToBeAdded, leftSettings, true);
 
                 var exPScope = listOfScopesp.SingleOrDefault(g => g.Printer == p);
                 List<ExtruderPSettings> exPImort = exPScope != null ? exPScope.Extruders.ToList<ExtruderPSettings>() : new List<ExtruderPSettings>();
