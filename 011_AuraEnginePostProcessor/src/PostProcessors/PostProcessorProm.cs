@@ -14,7 +14,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 	/// </summary>
 	public class PostProcessorProm : PostProcessor
 	{
-		private const int fs = 100000;
+		private const int ExtrusionWrap = 100000;
 
 		protected override string GetBlockCode(ChamberHeatupFast block)
 		{
@@ -167,7 +167,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 		{
 			var SlotData = this._printerState.GetSlotById(block.SlotIndex);
 
-			var ext = PlasticConsumptionInfo(SlotData, block.ExtrusionDeltaPlastic, block.ExtrusionDeltaFiber);
+			var ext = GetExtrusionResetCode(SlotData, block.ExtrusionDeltaPlastic, block.ExtrusionDeltaFiber);
 
 			this._printerState.UpdateSpeed(block.Speed);
 
@@ -261,7 +261,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 		{
 			var SlotData = this._printerState.GetSlotById(this._printerState.CurrentSlot);
 
-			var ext = PlasticConsumptionInfo(SlotData, block.ExtrusionDeltaPlastic, block.ExtrusionDeltaFiber);
+			var ext = GetExtrusionResetCode(SlotData, block.ExtrusionDeltaPlastic, block.ExtrusionDeltaFiber);
 
 			// Check if it is needed to update the speed
 			if (Math.Abs(this._printerState.Speed - block.RequiredSpeed) > 0.0001)
@@ -588,26 +588,26 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 		/// <param name="extrusionPlastic"></param>
 		/// <param name="extrusionFiber"></param>
 		/// <returns></returns>
-		private string PlasticConsumptionInfo(SlotData slot, double extrusionPlastic, double extrusionFiber)
+		private string GetExtrusionResetCode(SlotData slot, double extrusionPlastic, double extrusionFiber)
 		{
-			var byUpdate = "";
+			var resetCode = "";
 
 			// Both counts are checked before this block's delta is added by the caller, so the
 			// reset line comes first in the output and the counter restarts from zero before the
 			// new amount is added.
 			if (HasIntegerChanged(slot.Consumption.ExtrusionAmountPlastic, extrusionPlastic))
 			{
-				byUpdate += GenerateResetExtrusionCode(slot, FeederType.PLASTIC);
+				resetCode += GenerateResetExtrusionCode(slot, FeederType.PLASTIC);
 				slot.ResetPlasticExtrusion();
 			}
 
 			if (HasIntegerChanged(slot.Consumption.ExtrusionAmountFiber, extrusionFiber))
 			{
-				byUpdate += GenerateResetExtrusionCode(slot, FeederType.FIBER);
+				resetCode += GenerateResetExtrusionCode(slot, FeederType.FIBER);
 				slot.ResetFiberExtrusion();
 			}
 
-			return byUpdate;
+			return resetCode;
 		}
 
 		/// <summary>
@@ -619,12 +619,12 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 		/// <returns></returns>
 		private static bool HasIntegerChanged(double extrusionAmount, double extrusionDelta)
 		{
-			// Worked numbers with fs = 100000: amount 99999.5 plus delta 1 gives (int)100000.5 %
-			// fs = 0, below 99999, so a reset is due. Amount 5.2 plus delta 3 gives 8, above 5, so
+			// Worked numbers with ExtrusionWrap = 100000: amount 99999.5 plus delta 1 gives (int)100000.5 %
+			// ExtrusionWrap = 0, below 99999, so a reset is due. Amount 5.2 plus delta 3 gives 8, above 5, so
 			// no reset. A negative delta that crosses a whole number downward (5.2 minus 0.5 gives
 			// 4) also reports a change.
-			var extrusionInt = (int)extrusionAmount % fs;
-			var resetInt = (int)(extrusionAmount + extrusionDelta) % fs;
+			var extrusionInt = (int)extrusionAmount % ExtrusionWrap;
+			var resetInt = (int)(extrusionAmount + extrusionDelta) % ExtrusionWrap;
 			// The result is true only when the wrapped integer part drops after adding the delta.
 			// Equal or higher values never trigger a reset.
 			return resetInt < extrusionInt;
