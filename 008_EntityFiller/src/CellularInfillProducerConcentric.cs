@@ -21,8 +21,7 @@ namespace EntityFiller {
         /// without copying or checking it.
         /// </summary>
         public List<List<Segment>> GetInfills(List<List<List<IntPoint>>> area, int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter) {
-            List<List<Segment>> resultList = this.infillHelper.GetConcentricInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
-            return resultList;
+            return this.infillHelper.GetConcentricInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
         }
     }
 }

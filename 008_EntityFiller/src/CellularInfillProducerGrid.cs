@@ -21,8 +21,7 @@ namespace EntityFiller {
         /// are validated.
         /// </summary>
         public List<List<Segment>> GetInfills(List<List<List<IntPoint>>> area, int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter) {
-            List<List<Segment>> resultList = this.infillHelper.GetGridInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
-            return resultList;
+            return this.infillHelper.GetGridInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
         }
     }
 }

@@ -21,8 +21,7 @@ namespace EntityFiller {
         /// is whatever GetLineInfill does.
         /// </summary>
         public List<List<Segment>> GetInfills(List<List<List<IntPoint>>> area, int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter) {
-            List<List<Segment>> resultList = this.infillHelper.GetLineInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
-            return resultList;
+            return this.infillHelper.GetLineInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
         }
     }
 }

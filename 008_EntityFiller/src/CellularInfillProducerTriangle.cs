@@ -21,8 +21,7 @@ namespace EntityFiller {
         /// of the segments.
         /// </summary>
         public List<List<Segment>> GetInfills(List<List<List<IntPoint>>> area, int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter) {
-            List<List<Segment>> resultList = this.infillHelper.GetTriangleInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
-            return resultList;
+            return this.infillHelper.GetTriangleInfill(area, ewUM, infillPercent, startingAngle, extendIntoPerimeter);
         }
     }
 }
