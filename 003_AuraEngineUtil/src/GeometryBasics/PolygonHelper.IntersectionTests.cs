@@ -22,7 +22,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <param name="clearDistance"></param>
         /// <returns></returns>
         public static List<List<List<IntPoint>>> OffsetOpenSegments(this List<Segment> polygon, long distance,
-            int clearDistance = 10)
+            int clearDistance = CLEAR_DISTANCE)
         {
             // The first argument caps how far a mitred corner may reach, measured in multiples of
             // the offset distance. The second is the arc tolerance used when rounding the open

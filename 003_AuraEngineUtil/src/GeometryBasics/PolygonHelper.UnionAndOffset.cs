@@ -206,7 +206,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// </param>
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
-        public static List<List<IntPoint>> Offset(this List<IntPoint> polygon, long distance, int clearDistance = 10,
+        public static List<List<IntPoint>> Offset(this List<IntPoint> polygon, long distance, int clearDistance = CLEAR_DISTANCE,
             bool doNotDeleteSmallArea = false)
         {
             // Offset, the default join, uses mitred corners. The 2.0 passed to ClipperOffset is
@@ -242,7 +242,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// </param>
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
-        public static List<List<IntPoint>> Offset(this List<List<IntPoint>> polygons, long distance, int clearDistance = 10,
+        public static List<List<IntPoint>> Offset(this List<List<IntPoint>> polygons, long distance, int clearDistance = CLEAR_DISTANCE,
             bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("polygons", polygons);
@@ -273,7 +273,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// </param>
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
-        public static List<List<List<IntPoint>>> Offset(this List<List<List<IntPoint>>> islands, long distance, int clearDistance = 10,
+        public static List<List<List<IntPoint>>> Offset(this List<List<List<IntPoint>>> islands, long distance, int clearDistance = CLEAR_DISTANCE,
             bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("islands", islands);
@@ -310,7 +310,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// </param>
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
-        public static List<List<List<IntPoint>>> Offset(this IReadOnlyList<List<List<IntPoint>>> islands, long distance, int clearDistance = 10,
+        public static List<List<List<IntPoint>>> Offset(this IReadOnlyList<List<List<IntPoint>>> islands, long distance, int clearDistance = CLEAR_DISTANCE,
             bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("islands", islands);
@@ -346,7 +346,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
         public static List<List<IntPoint>> Offset(this List<List<IntPoint>> polygons, long distance,
-            double mitterLimit, int clearDistance = 10,
+            double mitterLimit, int clearDistance = CLEAR_DISTANCE,
             bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("polygons", polygons);
@@ -381,7 +381,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
         public static List<List<List<IntPoint>>> OffsetSquare(this IReadOnlyList<List<List<IntPoint>>> islands, long distance,
-            int clearDistance = 10,
+            int clearDistance = CLEAR_DISTANCE,
             bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("islands", islands);
@@ -417,7 +417,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
         public static List<List<IntPoint>> OffsetSquare(this List<List<IntPoint>> polygons, long distance,
-            int clearDistance = 10, bool doNotDeleteSmallArea = false)
+            int clearDistance = CLEAR_DISTANCE, bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("polygons", polygons);
 
@@ -444,7 +444,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
         public static List<List<IntPoint>> OffsetRound(this List<IntPoint> polygon, long distance,
-           int clearDistance = 10, bool doNotDeleteSmallArea = false)
+           int clearDistance = CLEAR_DISTANCE, bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("polygon", polygon);
 
@@ -473,7 +473,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
         public static List<List<IntPoint>> OffsetRound(this List<List<IntPoint>> polygons, long distance,
-           int clearDistance = 10, bool doNotDeleteSmallArea = false)
+           int clearDistance = CLEAR_DISTANCE, bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("polygons", polygons);
 
@@ -502,7 +502,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// <returns>Resulted polygon offset</returns>
         [ExcludeFromCodeCoverage]
         public static List<List<IntPoint>> OffsetRound(this List<List<List<IntPoint>>> polygons, long distance,
-           int clearDistance = 10, bool doNotDeleteSmallArea = false)
+           int clearDistance = CLEAR_DISTANCE, bool doNotDeleteSmallArea = false)
         {
             NullValidationHelper.CheckReturnNullIfNull("polygons", polygons);
 

@@ -10,7 +10,7 @@ namespace Aura.Engine.Util.GeometryBasics
         /// Subtracts the clip islands from the subject islands and returns the remainder as
         /// islands, each an outline followed by its holes.
         /// </summary>
-        public static List<List<List<IntPoint>>> Difference(this List<List<List<IntPoint>>> subject, List<List<List<IntPoint>>> clip, int clearDistance = 10, bool alwaysCloneSubject = true, bool doNotDeleteSmallArea = false)
+        public static List<List<List<IntPoint>>> Difference(this List<List<List<IntPoint>>> subject, List<List<List<IntPoint>>> clip, int clearDistance = CLEAR_DISTANCE, bool alwaysCloneSubject = true, bool doNotDeleteSmallArea = false)
         {
             // A null or empty subject always gives a new empty list, whatever the clip holds.
             if (subject == null || !subject.Any()) return new List<List<List<IntPoint>>>();
@@ -30,7 +30,7 @@ namespace Aura.Engine.Util.GeometryBasics
         }
 
 
-        public static List<List<List<IntPoint>>> Difference(this List<List<IntPoint>> subject, List<List<List<IntPoint>>> clip, int clearDistance = 10, bool alwaysCloneSubject = true)
+        public static List<List<List<IntPoint>>> Difference(this List<List<IntPoint>> subject, List<List<List<IntPoint>>> clip, int clearDistance = CLEAR_DISTANCE, bool alwaysCloneSubject = true)
         {
             if (subject == null || !subject.Any()) return new List<List<List<IntPoint>>>();
 
@@ -46,7 +46,7 @@ namespace Aura.Engine.Util.GeometryBasics
         }
 
 
-        public static List<List<List<IntPoint>>> Difference(this List<List<IntPoint>> subject, IReadOnlyList<List<List<IntPoint>>> clip, int clearDistance = 10, bool alwaysCloneSubject = true)
+        public static List<List<List<IntPoint>>> Difference(this List<List<IntPoint>> subject, IReadOnlyList<List<List<IntPoint>>> clip, int clearDistance = CLEAR_DISTANCE, bool alwaysCloneSubject = true)
         {
             if (subject == null || !subject.Any()) return new List<List<List<IntPoint>>>();
 
@@ -86,7 +86,7 @@ namespace Aura.Engine.Util.GeometryBasics
         }
 
 
-        public static List<List<List<IntPoint>>> Difference(this List<List<IntPoint>> subject, List<List<IntPoint>> clip, int clearDistance = 10, bool doNotDeleteSmallArea = false, bool alwaysCloneSubject = true)
+        public static List<List<List<IntPoint>>> Difference(this List<List<IntPoint>> subject, List<List<IntPoint>> clip, int clearDistance = CLEAR_DISTANCE, bool doNotDeleteSmallArea = false, bool alwaysCloneSubject = true)
         {
             if (subject == null || !subject.Any()) return new List<List<List<IntPoint>>>();
 
