@@ -46,22 +46,5 @@ namespace SettingsDB.Helpers
             return base64;
         }
 
-        public static Bitmap InvertBitmapColors(Image bmp)
-        {
-            Bitmap invertedBitmap = new Bitmap(bmp);
-
-            for (int y = 0; y <= invertedBitmap.Height - 1; y++)
-            {
-                for (int x = 0; x <= invertedBitmap.Width - 1; x++)
-                {
-                    System.Drawing.Color inv = invertedBitmap.GetPixel(x, y);
-                    // Alpha is forced to 255, so transparent pixels come out opaque; for example
-                    // (R 10, G 200, B 0) becomes (245, 55, 255).
-                    inv = System.Drawing.Color.FromArgb(255, 255 - inv.R, 255 - inv.G, 255 - inv.B);
-                    invertedBitmap.SetPixel(x, y, inv);
-                }
-            }
-            return invertedBitmap;
-        }
     }
 }
