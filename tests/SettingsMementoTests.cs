@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using Aura.Engine.Util;
 using Settings;
+using Settings.Entities.Infill;
 using Settings.Memento;
 using Settings.Stores;
 using Xunit;
@@ -47,6 +49,22 @@ namespace Aura.Tests
             Assert.Equal(1.75, read.TrueFilamentDiameter);
             Assert.Equal(1.0, read.TrueExtrusionMultiplierP);
             File.Delete(path);
+        }
+
+        [Fact]
+        public void FiberSolidInfillFirstLayerFeedUsesTheFirstLayerThickness()
+        {
+            var profile = SettingsConverterTests.Default(new ProfileMemento());
+            var plastic = SettingsConverterTests.Default(new MaterialPMemento());
+            var fiber = SettingsConverterTests.Default(new MaterialFMemento());
+            var session = new SessionMemento { Profile = profile, InfillFiberExtruder = Constants.FiberExtruder };
+            session.ExtrudersPFMaterials.Add(new ExtruderPFMaterial { Index = Constants.FiberExtruder, MaterialP = plastic, MaterialF = fiber });
+            var calculator = new ExtrusionCalculator();
+
+            var settings = new InfillFiberSolidSettings(session, calculator);
+
+            Assert.Equal(1.35 * calculator.GetExtrusionPlasticPerMMCompositeExtruder(profile.GlobalSettingsMemento.TrueFLThickness.ToUM(), settings.EWUM,
+                fiber.TrueFiberDiameter.ToUM(), plastic.TrueFilamentDiameter.ToUM(), profile.FiberPrintingSettingsMemento.TrueExtrusionMultiplierP), settings.ExtrusionFilamentPerMMFL);
         }
     }
 }
