@@ -118,9 +118,10 @@ namespace Settings.Entities.Infill
                 return;
             }
 
-            // This must be set before EWUM, because the EWUM setter runs ReCalculate, which reads
-            // this layer height.
+            // These must be set before EWUM, because the EWUM setter runs ReCalculate, which reads
+            // this layer height and the first-layer thickness.
             _layerHeightUM = _session.Profile.GlobalSettingsMemento.TrueMacroLayerHeight.ToUM();
+            _flThicknessUM = _session.Profile.GlobalSettingsMemento.TrueFLThickness.ToUM();
 
             // Converts the width from millimetres to micrometres and truncates. For example, 0.9
             // mm gives 900. Assigning it also triggers the extrusion recalculation.
@@ -130,8 +131,6 @@ namespace Settings.Entities.Infill
             ExtrusionFiberRegularPercent = _session.Profile.InfillXFiberSolidSettingsMemento.TrueExtrusionFiberRegularPercent;
 
             SpeedCoefficient = _session.Profile.InfillXFiberSolidSettingsMemento.TrueSpeedCoefficient;
-
-            _flThicknessUM = _session.Profile.GlobalSettingsMemento.TrueFLThickness.ToUM();
 
             MinSegmentLength = _session.Profile.InfillXFiberSolidSettingsMemento.TrueMinSegmentLength;
             _extendIntoPerimeters = _session.Profile.InfillXFiberSolidSettingsMemento.TrueExtendIntoPerimeters;
