@@ -3,7 +3,9 @@ using System.IO;
 using Aura.Engine.Util;
 using Settings;
 using Settings.Entities.Infill;
+using Settings.Material;
 using Settings.Memento;
+using Settings.Printer;
 using Settings.Stores;
 using Xunit;
 
@@ -65,6 +67,23 @@ namespace Aura.Tests
 
             Assert.Equal(1.35 * calculator.GetExtrusionPlasticPerMMCompositeExtruder(profile.GlobalSettingsMemento.TrueFLThickness.ToUM(), settings.EWUM,
                 fiber.TrueFiberDiameter.ToUM(), plastic.TrueFilamentDiameter.ToUM(), profile.FiberPrintingSettingsMemento.TrueExtrusionMultiplierP), settings.ExtrusionFilamentPerMMFL);
+        }
+
+        [Fact]
+        public void PlasticCellularInfillFirstLayerFeedUsesTheFirstLayerThickness()
+        {
+            var profile = SettingsConverterTests.Default(new ProfileMemento());
+            var plastic = SettingsConverterTests.Default(new MaterialPMemento());
+            var printer = SettingsConverterTests.Default(new PrinterMemento());
+            printer.ExtrudersP.Add(SettingsConverterTests.Default(new ExtruderPMemento()));
+            var session = new SessionMemento { Printer = printer, Profile = profile };
+            session.ExtrudersPMaterials.Add(new ExtruderPMaterial { Index = Constants.PlasticExtruder, Material = plastic });
+            var calculator = new ExtrusionCalculator();
+
+            var settings = new InfillPlasticCellularSettings(session, new ExtruderP(new MaterialP(plastic), printer.ExtrudersP[0]), calculator, new InfillSettings(session));
+
+            Assert.Equal(calculator.GetExtrusionPlasticPerMMPlasticExtruder(settings.EWUM, plastic.TrueExtrusionMultiplierP * profile.GlobalSettingsMemento.TrueFLExtrusionMultiplierP,
+                plastic.TrueFilamentDiameter.ToUM(), profile.GlobalSettingsMemento.TrueFLThickness.ToUM()), settings.ExtrusionFilamentPerMMFL);
         }
     }
 }
