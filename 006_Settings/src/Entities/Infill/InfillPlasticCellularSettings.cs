@@ -139,14 +139,14 @@ namespace Settings.Entities.Infill
 
             Percent = _session.Profile.LayupRule.TrueInfillCPercent;
             AngleStep = _session.Profile.InfillPlasticCellularSettingsMemento.TrueAngleStep;
+            _flThicknessUM = _session.Profile.GlobalSettingsMemento.TrueFLThickness.ToUM();
             // Assigning the coefficient starts the chain: EWCoeff, then EWUM, then
             // ExtrusionFilamentPerMM and ExtrusionFilamentPerMMFL. All of them are computed with
-            // whatever state has been set by this point.
+            // whatever state has been set by this point, so the first-layer thickness comes first.
             EWCoeff = _session.Profile.InfillPlasticCellularSettingsMemento.TrueEWCoeff;
             CellularType = _session.Profile.InfillPlasticCellularSettingsMemento.TrueInfillCType;
             StartingAngle = _session.Profile.InfillPlasticCellularSettingsMemento.TrueStartingAngle;
             Speed = _session.Profile.InfillPlasticCellularSettingsMemento.TrueSpeed;
-            _flThicknessUM = _session.Profile.GlobalSettingsMemento.TrueFLThickness.ToUM();
             SpeedFL = _session.Profile.GlobalSettingsMemento.TrueFLSpeed;
         }
 
