@@ -127,6 +127,24 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void SessionFromSavedSettingsRestoresTheSavedSlot()
+        {
+            var printer = new PrinterSettings(false);
+            ISEMModel Sem()
+            {
+                var slot = new SlotSettings(printer.GUID, false);
+                return new SEMModel(new SlotExtruderMaterialSetting(slot.GUID, false), slot, new ExtruderPSettings(printer.GUID, false), new PlasticSettings(false));
+            }
+            var first = Sem();
+            var second = Sem();
+            var saved = new SessionSettings(false) { Inset0SlotGuid = second.GUID };
+
+            var session = new SessionModel(saved, printer, new SettingsDB.Settings.Profile.ProfileSettings(false), new List<ISEMModel> { first, second });
+
+            Assert.Same(second, session.Inset0Slot);
+        }
+
+        [Fact]
         public void EditionOfTheLicenceEnablesOrDisablesValues()
         {
             // The licence stand-in refuses, so the manager sets the NEAT edition.
