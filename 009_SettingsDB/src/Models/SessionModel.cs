@@ -425,9 +425,9 @@ namespace SettingsDB.Models
             }
         }
         /// <summary>
-        /// Loads a session from saved settings. Handlers are attached before the entries are added,
-        /// so the good lists, and through them the empty slots, fill up during the adds. The
-        /// assignments after that then replace those fill-ins with the saved selections.
+        /// Loads a session from saved settings. The good lists fill up during the adds, and their
+        /// handlers are attached only after them, so no fill-in of an empty slot writes over a
+        /// saved GUID before it is read. The assignments after that restore the saved selections.
         /// </summary>
         public SessionModel(SessionSettings sessionSettings, PrinterSettings printer, ProfileSettings profile, List<ISEMModel> currentSessionSems)
         {
@@ -439,9 +439,6 @@ namespace SettingsDB.Models
             // An empty property name tells listeners that every property may have changed.
             OnPropertyChanged(string.Empty);
 
-            GoodPlasticSEMs.CollectionChanged += GoodSEMsOnCollectionChanged;
-            GoodCompositeSEMs.CollectionChanged += GoodSEMsOnCollectionChanged;
-
             CurrentSessionSEMs.CollectionChanged += CurrentSessionSEMsCollectionChanged;
 
             // CurrentSessionSEMsCollectionChanged subscribes each added entry to OnSEMUpdated.
@@ -449,6 +446,9 @@ namespace SettingsDB.Models
             {
                 CurrentSessionSEMs.Add(e);
             });
+
+            GoodPlasticSEMs.CollectionChanged += GoodSEMsOnCollectionChanged;
+            GoodCompositeSEMs.CollectionChanged += GoodSEMsOnCollectionChanged;
 
             // Looks in the list passed in rather than in CurrentSessionSEMs. Both hold the same
             // entries at this point.
