@@ -143,6 +143,27 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void FactorySettingsWithoutASessionMergeIn()
+        {
+            var (store, _) = OpenStore();
+            AddSession(store);
+            var factoryFile = Path.Combine(UseFolder("b"), Global.DefaultDatabaseBelmeto);
+            Directory.CreateDirectory(Path.GetDirectoryName(factoryFile));
+            File.Copy(Path.Combine(_root, "a", Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser), factoryFile);
+            using (var sql = new SQLiteConnection($"Data Source={factoryFile};Foreign Keys=False"))
+            {
+                sql.Open();
+                using var command = sql.CreateCommand();
+                command.CommandText = "DELETE FROM Session";
+                command.ExecuteNonQuery();
+            }
+
+            var (_, factory) = OpenStore();
+
+            Assert.Single(factory.GetSettingStore<PrinterSettings>().GetAllFromDb());
+        }
+
+        [Fact]
         public void PrinterWithExtrudersAndSlotsIsAddedClonedDeletedAndReadBack()
         {
             var (store, _) = OpenStore();
