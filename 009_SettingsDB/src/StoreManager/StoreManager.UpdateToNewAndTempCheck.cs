@@ -121,7 +121,7 @@ namespace SettingsDB.StoreManager
         {
             ISessionStore store = _factory.SessionStore;
 
-            var session = _factory.ExportImportHelper.Import<SessionSettings>(path).First();
+            var session = _factory.ExportImportHelper.Import<SessionSettings>(path).FirstOrDefault();
 
             if (session == null)
             {
