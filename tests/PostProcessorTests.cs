@@ -136,6 +136,16 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void PromWritesAnExtrudeAsOneMoveLine()
+        {
+            var blocks = new List<PPBlock> { new SetExtruderMode(CoordinateMode.Relative), new Extrude(0, 25, 0.5, 0) };
+
+            var code = new PostProcessorProm().GetCode(blocks, State(), 0).Item1;
+
+            Assert.Contains("\nG1 F1500 E0.50000\r\n", code);
+        }
+
+        [Fact]
         public void NovaTakesPlasticAndCompositeSlotsAndRefusesAFifthSlot()
         {
             // Nova's axis letters are hidden strings, so only the move itself is checked.
