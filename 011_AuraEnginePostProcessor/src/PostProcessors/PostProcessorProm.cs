@@ -177,8 +177,8 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 			var sb = new StringBuilder();
 			sb.Append(ext);
 			// Speed is multiplied by 60 to turn a per-second value into per-minute, so 25 becomes
-			// F1500. This F value sits on its own line before the extruder words.
-			sb.Append(string.Format("F{0}\r\n", block.Speed * 60));
+			// F1500. The extruder words follow on the same G1 line.
+			sb.Append(string.Format(CultureInfo.InvariantCulture, "G1 F{0}", block.Speed * 60));
 
 			// The 0.0001 threshold keeps rounding noise from emitting an extruder axis. The
 			// counters above are still updated with the tiny amount.
