@@ -195,6 +195,25 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void PreheatStartsInTheBlockWhereTheHeatingTimeIsReached()
+        {
+            var planner = new TimePlanner(1000, KinematicsType.Cartesian,
+                new double[] { 1000, 1000, 100, 1000, 1000 }, new double[] { 10, 10, 1, 5, 5 }, 16);
+            // A travel still in the planner's buffer, a move too short to plan, then a 10 s pause.
+            var blocks = new List<PPBlock>
+            {
+                new Travel(new IntPoint(0, 0, 0), new IntPoint(10000, 0, 0), 100),
+                new Travel(new IntPoint(10000, 0, 0), new IntPoint(10010, 0, 0), 100),
+                new Delay(10)
+            };
+
+            var (index, ratio) = planner.GetPreheatIndexAndSplitRatio(blocks, 5);
+
+            Assert.Equal(2, index);
+            Assert.Equal(0.5, ratio, 3);
+        }
+
+        [Fact]
         public void MarlinRoundsANegativeValueJustAboveAWholeNumber()
         {
             var blocks = new List<PPBlock> { new SetExtruderMode(CoordinateMode.Relative), new Retract(0, 0.9999999, 30) };
