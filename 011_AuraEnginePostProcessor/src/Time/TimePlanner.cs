@@ -63,8 +63,10 @@ namespace Aura.Engine.PostProcessor.Time
 		double _moveSpeedSet;
 		//Buffer with blocks
 		BufferQueue<PlannerBlock> _plannerBlockQueue;
-		//Buffer with blocks to the heating time
-		Queue<double> _prevBlockTimes;
+		//Buffer with blocks to the heating time, one entry per block in list order
+		List<double> _prevBlockTimes;
+		//Entries of _prevBlockTimes whose blocks are still in the planner buffer
+		Queue<int> _prevBlockTimeIndexes;
 		//Instant speeds in each channel on the previous block
 		double[] _moveRealSpeedPrevAxisProj;
 		//Mm of movement by each channel on the current block
@@ -223,7 +225,8 @@ namespace Aura.Engine.PostProcessor.Time
 			_plannerBlockQueue = new BufferQueue<PlannerBlock>(_blocksBufferSize);
 			_moveRealSpeedPrevAxisProj = new double[_axisCountForAdjustment];
 			_moveMillimetersProj = new double[_axisCountForAdjustment];
-			_prevBlockTimes = new Queue<double>();
+			_prevBlockTimes = new List<double>();
+			_prevBlockTimeIndexes = new Queue<int>();
 
 			_currentEntityType = default;
 		}
@@ -292,6 +295,7 @@ namespace Aura.Engine.PostProcessor.Time
 				if (block is IPlannerBlock plannerBlock)
 				{
 					_prepareBlockPlannerSettings(plannerBlock);
+					_prevBlockTimes.Add(0);
 					_addBlockToPlanner(isFastBufferCalculation: true);
 					continue;
 				}
@@ -306,15 +310,14 @@ namespace Aura.Engine.PostProcessor.Time
 				double prevBlockTime = block.GetSeconds();
 
 				_times.AddTimeConsumption(prevBlockTime, _currentEntityType);
-				// Times are queued in the order the blocks are completed. Buffered motion blocks
-				// enter only when they leave the buffer, so the queue does not line up one to one
-				// with the list.
-				_prevBlockTimes.Enqueue(prevBlockTime);
+				// Each block has one entry at its own position. A buffered motion block's entry is
+				// filled in when it leaves the buffer, and a move too short to plan keeps zero.
+				_prevBlockTimes.Add(prevBlockTime);
 			}
 
 			_calculateBufferTimeConsumptionAndTimes(isFastBufferCalculation: true);
 
-			return (_times.TotalAmountTime, _prevBlockTimes);
+			return (_times.TotalAmountTime, new Queue<double>(_prevBlockTimes));
 		}
 
 		/// <summary>
@@ -328,7 +331,7 @@ namespace Aura.Engine.PostProcessor.Time
 				_times.AddTimeConsumption(blockTime, _currentEntityType);
 
 				if (isFastBufferCalculation)
-					_prevBlockTimes.Enqueue(blockTime);
+					_prevBlockTimes[_prevBlockTimeIndexes.Dequeue()] = blockTime;
 			}
 
 			// The movement is stopped
@@ -386,6 +389,8 @@ namespace Aura.Engine.PostProcessor.Time
 				_plannerBlockQueue.Tail.IsBusy = true;
 
 			_plannerBlockQueue.Enqueue(planner);
+			if (isFastBufferCalculation)
+				_prevBlockTimeIndexes.Enqueue(_prevBlockTimes.Count - 1);
 
 			// The buffer is full: the oldest block is executed
 			if (_plannerBlockQueue.IsFull)
@@ -394,7 +399,7 @@ namespace Aura.Engine.PostProcessor.Time
 				_times.AddTimeConsumption(blockTime, _currentEntityType);
 
 				if (isFastBufferCalculation)
-					_prevBlockTimes.Enqueue(blockTime);
+					_prevBlockTimes[_prevBlockTimeIndexes.Dequeue()] = blockTime;
 			}
 
 			double[] axisMillimeters = _calculateAxisInstantSpeedsProjection(_moveMillimetersProj);
