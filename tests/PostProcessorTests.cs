@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Aura.Engine.PostProcessor;
 using Aura.Engine.PostProcessor.Blocks;
@@ -143,6 +144,19 @@ namespace Aura.Tests
             var code = new PostProcessorProm().GetCode(blocks, State(), 0).Item1;
 
             Assert.Contains("\nG1 F1500 E0.50000\r\n", code);
+        }
+
+        [Fact]
+        public void PromWritesAFractionalDelayWithADecimalPointInAnyCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var code = new PostProcessorProm().GetCode(new List<PPBlock> { new Delay(0.5) }, State(), 0).Item1;
+                Assert.Equal("D:0.5\r\n", code);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
