@@ -160,7 +160,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 
 		protected override string GetBlockCode(Delay block)
 		{
-			return string.Format(CultureInfo.InvariantCulture, $"D:{block.TimeAmount}\r\n");
+			return string.Format(CultureInfo.InvariantCulture, "D:{0}\r\n", block.TimeAmount);
 		}
 
 		protected override string GetBlockCode(Extrude block)
