@@ -6,6 +6,7 @@ using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura.Engine.Util.PolygonOptimizer;
 using Aura.Engine.Util.Services;
+using Aura.Engine.Util.TreeBuilder;
 using Aura.Models.Entities;
 using g3;
 using MSClipperLib;
@@ -223,6 +224,22 @@ namespace Aura.Tests
                 .GetSolidInfill(new List<List<IntPoint>> { outline }, in data, 0);
 
             Assert.NotEmpty(fibers);
+        }
+
+        [Fact]
+        public void RingsNestedInARingMetOnlyAtTheSecondLevelStayInItsTree()
+        {
+            InsetFArea Ring(long x, long y, long side) => new InsetFArea { Middle = Square(x, y, side).PointsToSegments(true) };
+            // The second square, met first at the second level, holds a ring at the third.
+            var trees = new TreeCollection(new List<List<InsetFArea>>
+            {
+                new List<InsetFArea> { Ring(0, 0, 10000) },
+                new List<InsetFArea> { Ring(1000, 1000, 8000), Ring(20000, 0, 10000) },
+                new List<InsetFArea> { Ring(2000, 2000, 6000), Ring(21000, 1000, 8000) }
+            }).Trees;
+
+            Assert.Equal(2, trees.Count);
+            Assert.Equal(2, trees[1].DepthNodes.Count);
         }
 
         #endregion
