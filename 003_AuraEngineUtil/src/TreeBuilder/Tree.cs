@@ -23,6 +23,11 @@ namespace Aura.Engine.Util.TreeBuilder
         public Dictionary<int, List<ITreeNode>> DepthNodes => _depthNodes;
 
         /// <summary>
+        /// The input level the root ring came from; depths in DepthNodes count from it.
+        /// </summary>
+        public int RootLevel { get; init; }
+
+        /// <summary>
         /// The node's own Depth is not set here; the caller must keep it consistent with depth.
         /// </summary>
         public void AddNodeToDepth(TreeNode node, int depth)

@@ -36,7 +36,7 @@ namespace Aura.Engine.Util.TreeBuilder
         {
             int depth = 1;
             // Each pass drops the level just placed, so level k (counting from zero) is attached
-            // at depth k. Three levels give depths 1 and 2.
+            // at depth k of a tree rooted at level 0. Three levels give depths 1 and 2.
             while (polygonInsets.Count != 1)
             {
                 var subGrid = polygonInsets.Skip(1).ToList();
@@ -57,10 +57,10 @@ namespace Aura.Engine.Util.TreeBuilder
 
             foreach (var tree in trees)
             {
-                // A tree too shallow to hold a node at depth - 1 cannot contain this ring and is
-                // skipped.
-                if (tree.DepthNodes.Count < depth) continue;
-                foreach (var node in tree.DepthNodes[depth - 1])
+                // A tree with no node at the level above this ring cannot contain it and is
+                // skipped; a tree counts its depths from the level of its root.
+                if (!tree.DepthNodes.ContainsKey(depth - tree.RootLevel - 1)) continue;
+                foreach (var node in tree.DepthNodes[depth - tree.RootLevel - 1])
                 {
                     if (PolygonHelper.IsInside(inset.Middle, node.Data.Middle))
                     {
@@ -75,7 +75,7 @@ namespace Aura.Engine.Util.TreeBuilder
             // as its root.
             if (potential.Count == 0)
             {
-                var tree = new Tree(inset);
+                var tree = new Tree(inset) { RootLevel = depth };
                 trees.Add(tree);
                 return;
             }
@@ -84,10 +84,10 @@ namespace Aura.Engine.Util.TreeBuilder
                 var node = new TreeNode(inset);
                 var selectedPair = potential.First();
                 node.Parent = selectedPair.Value;
-                node.Depth = depth; 
+                node.Depth = selectedPair.Value.Depth + 1; 
 
                 selectedPair.Value.Children.Add(node);
-                selectedPair.Key.AddNodeToDepth(node, depth);
+                selectedPair.Key.AddNodeToDepth(node, node.Depth);
                 return;
             }
             // When several trees contain the ring, a candidate whose middle lies inside the
@@ -100,10 +100,10 @@ namespace Aura.Engine.Util.TreeBuilder
             var newNode = new TreeNode(inset)
             {
                 Parent = parent.Value,
-                Depth = depth
+                Depth = parent.Value.Depth + 1
             };
             parent.Value.Children.Add(newNode);
-            parent.Key.AddNodeToDepth(newNode, depth);
+            parent.Key.AddNodeToDepth(newNode, newNode.Depth);
         }
     }
 
