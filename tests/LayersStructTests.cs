@@ -216,5 +216,25 @@ namespace Aura.Tests
             }
             Assert.Empty(layers[1].WTPrintPolygonsBrim);
         }
+
+        [Fact]
+        public void OverhangTemperatureChangeFeedsTheRetractBackOnlyAfterHeating()
+        {
+            var profile = new ProfileSettings(true);
+            profile.OverhangInfillTemperatureShift.Total = 10;
+            var set = Session(profile);
+            IPPBlocksCollectionBuilder builder = Builder(set, Square(10000, 10000, 20000));
+            builder.AddStartPreparation();
+            var infill = new OverhangMicroInfill(set, new PolygonOptimizer(), 200, 0);
+            infill.SegmentPolygons.Add(new List<Segment> { new Segment(new IntPoint(12000, 12000), new IntPoint(28000, 12000)) });
+            var lastPoint = builder.LastPoint;
+            infill.Prepare(builder, ref lastPoint);
+            var start = builder.GetBlocks().Count;
+
+            infill.GenerateBlocksToCollection(ref builder);
+
+            var blocks = builder.GetBlocks().Skip(start).ToList();
+            Assert.True(blocks.FindIndex(b => b is Extrude) > blocks.FindIndex(b => b is ExtruderHeatupSlow));
+        }
     }
 }
