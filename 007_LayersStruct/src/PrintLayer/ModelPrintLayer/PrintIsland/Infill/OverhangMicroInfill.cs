@@ -90,18 +90,18 @@ namespace LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill
         }
 
         /// <summary>
-        /// Retracts, then feeds the same length back, then heats slowly to slot temperature plus
-        /// raise, then parks and unparks. A negative raise lowers the temperature.
+        /// Retracts, then heats slowly to slot temperature plus raise, then parks and unparks, then
+        /// feeds the same length back. A negative raise lowers the temperature.
         /// </summary>
         private void RaiseTemperature(ref IPPBlocksCollectionBuilder layer, int raise)
         {
             // Retract length is the travel retraction plus the printer's additional retract; the
-            // next line pushes back exactly this length.
+            // last line pushes back exactly this length.
             layer.AddRetract(_slotP, _slotP.Plastic.RetractionLengthOnTravel.Total + _sessionSet.Printer.AdditionalRetract.Total, _slotP.Plastic.RetractionSpeed.Total);
-            layer.AddExtrusionP(_slotP, _slotP.Plastic.ExtrusionSpeedP.Total, _slotP.Plastic.RetractionLengthOnTravel.Total + _sessionSet.Printer.AdditionalRetract.Total);
             layer.AddExtruderHeatupSlow(_slotP, _slotP.Temperature + raise);
             layer.AddParking();
             layer.AddUnparking();
+            layer.AddExtrusionP(_slotP, _slotP.Plastic.ExtrusionSpeedP.Total, _slotP.Plastic.RetractionLengthOnTravel.Total + _sessionSet.Printer.AdditionalRetract.Total);
         }
 
         /// <summary>
