@@ -416,5 +416,19 @@ namespace Aura.Tests
             var expected = -(brimWidth * 2 + 1000 + 5000 + set.Profile.SkirtEWUM / 2);
             Assert.InRange(skirtLeft, expected - 10, expected + 10);
         }
+
+        [Fact]
+        public void NoBottomLayersLeaveTheFirstMacroLayerItsArea()
+        {
+            var engine = new Engine();
+            var set = Session();
+            var square = Islands(Rect(0, 0, 20000, 20000));
+            var macro = (MicroLayerMacro)engine.Layer(set, 2, 1, 500, AllEntities | LayerEntity.MACRO, square);
+            macro.ChangeAreaRes(square);
+
+            EntityFillerHelper.CreateSIA(0, new List<MicroLayerMacro> { macro }, 1, 0);
+
+            Assert.NotEmpty(macro.AreaRes);
+        }
     }
 }
