@@ -771,9 +771,8 @@ namespace EntityFiller
         }
 
         /// <summary>
-        /// The first layer counts entirely as bottom, and the last layer entirely as top. A zero
-        /// top or bottom count clears that list in place, which also clears the layer's AreaRes
-        /// when it is the same list.
+        /// The first layer counts entirely as bottom, and the last layer entirely as top, each as a
+        /// copy of its AreaRes. A zero top or bottom count clears that list.
         /// </summary>
         public static SIAAreasByMacroLayersFP CreateSIA(int i, List<MicroLayerMacro> microLayersGroups, int topLayerCount, int bottomLayerCount)
         {
@@ -782,10 +781,10 @@ namespace EntityFiller
             int bottomIndex = i - 1;
             int topIndex = i + 1;
 
-            List<List<List<IntPoint>>> bordBefor20Siab = i < 1 ? microLayersGroups[i].AreaRes : GetBottoms(microLayersGroups[i], microLayersGroups[bottomIndex]);
+            List<List<List<IntPoint>>> bordBefor20Siab = i < 1 ? microLayersGroups[i].AreaRes.ToList() : GetBottoms(microLayersGroups[i], microLayersGroups[bottomIndex]);
 
 
-            List<List<List<IntPoint>>> bordBefore20 = i >= microLayersGroups.Count - 1 ? microLayersGroups[i].AreaRes : GetTops(microLayersGroups[i], microLayersGroups[topIndex]);
+            List<List<List<IntPoint>>> bordBefore20 = i >= microLayersGroups.Count - 1 ? microLayersGroups[i].AreaRes.ToList() : GetTops(microLayersGroups[i], microLayersGroups[topIndex]);
 
             if (topLayerCount == 0)
             {
