@@ -430,5 +430,32 @@ namespace Aura.Tests
 
             Assert.NotEmpty(macro.AreaRes);
         }
+
+        private sealed class IsogridSpy : InfillHelperFiber
+        {
+            public int MinSegmentLengthUM;
+
+            public IsogridSpy() : base(new InfillHelperUtil()) { }
+
+            public override (List<PolygonFiber> polygonFibers, List<Segment> segmentFibers) GetIsogridInfill(
+                List<List<List<IntPoint>>> islands, in IsogridFiberInfillData data)
+            {
+                MinSegmentLengthUM = data.FiberInfillData.MinSegmentLengthUM;
+                return (null, null);
+            }
+        }
+
+        [Fact]
+        public void IsogridFiberInfillTakesTheCellularMinimumSegmentLength()
+        {
+            var set = Session(p => p.InfillFCellularMinSegmentLength.Total = 7);
+            var spy = new IsogridSpy();
+            var helpers = new UtilHelpers(null, null, null, null, spy, null);
+
+            new FiberInfillProducerCellularIsogrid(set, new LayerStructFactory(), helpers, 200, 0, FiberInfillType.CELLULAR_ISOGRID)
+                .GetInfills(Islands(Rect(0, 0, 20000, 20000)), set, 0);
+
+            Assert.Equal(7000, spy.MinSegmentLengthUM);
+        }
     }
 }
