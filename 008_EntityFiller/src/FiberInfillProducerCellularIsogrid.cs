@@ -38,7 +38,7 @@ namespace EntityFiller
             // The X step is the fiber extruder's cut distance plus 5000 um, e.g. a 40000 um cut
             // distance gives 45000 um.
             int stepXUM = ((ExtruderCSettings)sessionSet.InfillFiberSlot.Extruder).CutDistanceUM + 5000;
-            InfillHelper.FiberInfillData fiberParams = new InfillHelper.FiberInfillData(infillFE, infillFP, sessionSet.Profile.InfillFSolidMinSegmentLengthUM, stepXUM, infillFI);
+            InfillHelper.FiberInfillData fiberParams = new InfillHelper.FiberInfillData(infillFE, infillFP, sessionSet.Profile.InfillFCellularMinSegmentLengthUM, stepXUM, infillFI);
             InfillHelper.IsogridFiberInfillData isogridData = new InfillHelper.IsogridFiberInfillData(fiberParams, density, sessionSet.Profile.InfillFIsogridFillAngle);
             return _helpers.FiberInfillHelper.GetIsogridInfill(area, isogridData);
         }
