@@ -95,9 +95,9 @@ namespace Aura.Controls.Primitive
 	    set { SetValue(StartValueProperty, value); }
 	}
 
-	public int IsStartEnabled
+	public bool IsStartEnabled
 	{
-	    get { return (int)GetValue(IsStartEnabledProperty); }
+	    get { return (bool)GetValue(IsStartEnabledProperty); }
 	    set { SetValue(IsStartEnabledProperty, value); }
 	}
 
