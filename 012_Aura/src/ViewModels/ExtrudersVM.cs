@@ -3,6 +3,7 @@ using SettingsDB.StoreManager;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using Prism.Commands;
 
@@ -36,6 +37,7 @@ namespace Aura.ViewModels
         {
             _storeManager.UnsubscribeOnCollectionChanged<ExtruderPSettings>(_onExtruderCollectionChanged);
             _storeManager.UnsubscribeOnCollectionChanged<ExtruderCSettings>(_onExtruderCollectionChanged);
+            _printerSettings.PropertyChanged -= PrinterOnPropertyChanged;
         }
 
         public void Initialize(PrinterSettings printer, StoreManager storeManager)
@@ -52,6 +54,7 @@ namespace Aura.ViewModels
             _onExtruderCollectionChanged = OnExtruderCollectionChanged;
             _storeManager.SubscribeOnCollectionChanged<ExtruderPSettings>(_onExtruderCollectionChanged);
             _storeManager.SubscribeOnCollectionChanged<ExtruderCSettings>(_onExtruderCollectionChanged);
+            _printerSettings.PropertyChanged += PrinterOnPropertyChanged;
 
             foreach (var extruder in _storeManager.GetExtrudersPByPrinter(_printerSettings))
             {
@@ -60,6 +63,24 @@ namespace Aura.ViewModels
             foreach (var extruder in _storeManager.GetExtrudersCByPrinter(_printerSettings))
             {
                 ExtrudersVMs.Add(new ExtruderCompositeVM(extruder, _storeManager, _printerSettings));
+            }
+        }
+
+        /// <summary>
+        /// The add, remove, duplicate and save commands read the printer's approval, so they are
+        /// re-queried when it changes.
+        /// </summary>
+        private void PrinterOnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(PrinterSettings.IsBelmetoApproved))
+                return;
+            AddExtruderPCommand.RaiseCanExecuteChanged();
+            AddExtruderCCommand.RaiseCanExecuteChanged();
+            foreach (var extruderVM in ExtrudersVMs)
+            {
+                extruderVM.RemoveExtruderCommand.RaiseCanExecuteChanged();
+                extruderVM.DuplicateExtruderCommand.RaiseCanExecuteChanged();
+                extruderVM.SaveItemCommand.RaiseCanExecuteChanged();
             }
         }
 

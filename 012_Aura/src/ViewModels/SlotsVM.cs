@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using Aura.Extensions;
 using Prism.Commands;
@@ -39,6 +40,7 @@ namespace Aura.ViewModels
         public void Undiscribe()
         {
             _storeManager.UnsubscribeOnCollectionChanged<SlotSettings>(_onSlotCollectionChanged);
+            _printerSettings.PropertyChanged -= PrinterOnPropertyChanged;
         }
 
         public void Initialize(PrinterSettings printer, StoreManager storeManager)
@@ -65,8 +67,22 @@ namespace Aura.ViewModels
 
             _onSlotCollectionChanged = OnSlotCollectionChanged;
             _storeManager.SubscribeOnCollectionChanged<SlotSettings>(_onSlotCollectionChanged);
+            _printerSettings.PropertyChanged += PrinterOnPropertyChanged;
 
             FillSlotVMs();
+        }
+
+        /// <summary>
+        /// Add, save and remove read the printer's approval, so they are re-queried when it changes.
+        /// </summary>
+        private void PrinterOnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(PrinterSettings.IsBelmetoApproved))
+                return;
+            AddSlotCommand.RaiseCanExecuteChanged();
+            SaveItemCommand.RaiseCanExecuteChanged();
+            foreach (var slotVM in SlotVMs)
+                slotVM.RemoveSlotCommand.RaiseCanExecuteChanged();
         }
 
         private void FillSlotVMs()
