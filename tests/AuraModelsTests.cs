@@ -69,5 +69,27 @@ namespace Aura.Tests
             Assert.Single(total.GetPlasticSEMs());
             Assert.Equal(2, total.GetCompositeSEMs().Count);
         }
+
+        [Fact]
+        public void BuilderLeavesAnUnsetCompositeRoleEmptyAndKeepsTheOther()
+        {
+            var printer = Printer.Create();
+            var slotP = Slot.Create(printer.Id, 0);
+            var slotC = Slot.Create(printer.Id, 1);
+            var extruderP = ExtruderP.Create(printer.Id);
+            var extruderC = ExtruderC.Create(printer.Id);
+            var plastic = Plastic.Create();
+            var composite = Composite.Create();
+            var semP = new SlotExtruderMaterial(Guid.NewGuid(), slotP.Id, null, extruderP.Id, plastic.Id, null);
+            var semC = new SlotExtruderMaterial(Guid.NewGuid(), slotC.Id, extruderC.Id, null, null, composite.Id);
+            var p = semP.Id;
+            var settingsSet = new SettingsSet(Guid.NewGuid(), printer.Id, null, p, p, p, p, p, p, p, p, null, semC.Id);
+
+            var total = TotalBuilder.BuildSessionSetTotal(printer, Profile.Create(), settingsSet, new[] { slotP, slotC },
+                new[] { semP, semC }, new[] { plastic }, new[] { composite }, new[] { extruderP }, new[] { extruderC });
+
+            Assert.Null(total.InsetXFSEM);
+            Assert.Same(slotC, total.InfillFSEM.Slot);
+        }
     }
 }
