@@ -75,15 +75,15 @@ namespace Aura.Models.Entities.Total
             var sem_Reserve = TrySingle(sems, e => e.Id == settingsSet.SkirtSemId);
             var slot_Reserve = TrySingle(slots, a => a.Id == sem_Reserve.SlotId);
 
-            // TrySingle never returns a missing element as null, because it throws instead. These
-            // null checks only take effect when the matched element itself is null.
-            var sem_CompositeInfill = TrySingle(sems, e => e.Id == settingsSet.InsetXfSemId);
+            // A composite role whose id the set leaves null has no record and no slot; a set id
+            // that matches no record still throws from TrySingle.
+            var sem_CompositeInfill = settingsSet.InsetXfSemId == null ? null : TrySingle(sems, e => e.Id == settingsSet.InsetXfSemId);
             var slot_CompositeInfill =
                 sem_CompositeInfill == null ? null :
                     TrySingle(slots, a => a.Id == sem_CompositeInfill.SlotId);
-            var sem_CompositeSupport = TrySingle(sems, e => e.Id == settingsSet.InfillFSemId);
+            var sem_CompositeSupport = settingsSet.InfillFSemId == null ? null : TrySingle(sems, e => e.Id == settingsSet.InfillFSemId);
             var slot_CompositeSupport =
-                sem_CompositeInfill == null ? null :
+                sem_CompositeSupport == null ? null :
                     TrySingle(slots, a => a.Id == sem_CompositeSupport.SlotId);
 
             // SingleOrDefault yields null when no extruder or plastic has the referenced id, so
