@@ -75,9 +75,10 @@ namespace Aura.ViewModels {
 		/// </summary>
 		protected virtual void ModelOnPropertyChanged(object sender, PropertyChangedEventArgs e) {
 			switch (e.PropertyName) {
-				case "Total":
+				case nameof(IBelmetoApproved.IsBelmetoApproved):
 					RemoveItemCommand?.RaiseCanExecuteChanged();
 					SaveItemCommand?.RaiseCanExecuteChanged();
+					SaveValueCommand?.RaiseCanExecuteChanged();
 					return;
 
 				case "IsOverriden":
