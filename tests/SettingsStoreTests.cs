@@ -223,8 +223,8 @@ namespace Aura.Tests
             var plastic = second.GetItemSettings<PlasticSettings>().Single();
             Assert.Same(second.GetPMSettings(imported, plastic), Assert.Single(second.GetItemSettings<PMSettings>()));
 
-            // The same profile again is a conflict.
-            Assert.Single(second.ImportSettingsFromDb<ProfileSettings>(profileFile).conflictList);
+            // The same profile again is no conflict.
+            Assert.Empty(second.ImportSettingsFromDb<ProfileSettings>(profileFile).conflictList);
         }
 
         [Fact]
