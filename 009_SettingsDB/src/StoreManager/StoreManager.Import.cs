@@ -23,7 +23,7 @@ namespace SettingsDB.StoreManager
         /// </summary>
         protected virtual bool CheckChildItemsForConflict(IEnumerable<PMSettings> items, ProfileSettings profile)
         {
-            var profilePms = _factory.GetSettingStore<PMSettings>().Settings.Where(p => p.ProfileGuid == profile.GUID).ToList();
+            var profilePms = _factory.GetSettingStore<PMSettings>().Settings.Where(p => p.ProfileGuid == profile.GUID && p.IsTemp == profile.IsTemp).ToList();
             var itemsList = items.ToList();
 
             if (itemsList.Count != profilePms.Count)
@@ -39,9 +39,9 @@ namespace SettingsDB.StoreManager
 
                 if (guid.HasValue)
                 {
-                    // An incoming entry with the same Guid tied to the same plastic counts as a
-                    // conflict, so re-importing an identical set returns true.
-                    if (itemsList.Where(p => p.PlasticGuid == pmSettings.PlasticGuid).FirstOrDefault(c => c.GUID == pmSettings.GUID) != null)
+                    // A stored entry with no incoming entry of the same Guid tied to the same
+                    // plastic counts as a conflict, so re-importing an identical set returns false.
+                    if (itemsList.Where(p => p.PlasticGuid == pmSettings.PlasticGuid).FirstOrDefault(c => c.GUID == pmSettings.GUID) == null)
                     {
                         return true;
                     }
@@ -53,15 +53,15 @@ namespace SettingsDB.StoreManager
 
                 if (guid.HasValue)
                 {
-                    if (itemsList.Where(p => p.CompositeGuid == pmSettings.CompositeGuid).FirstOrDefault(c => c.GUID == pmSettings.GUID) != null)
+                    if (itemsList.Where(p => p.CompositeGuid == pmSettings.CompositeGuid).FirstOrDefault(c => c.GUID == pmSettings.GUID) == null)
                     {
                         return true;
                     }
                 }
             }
 
-            // Reached only when the counts match and no stored entry reappears among the incoming
-            // ones by Guid and material.
+            // Reached only when the counts match and every stored entry reappears among the
+            // incoming ones by Guid and material.
             return false;
         }
 
