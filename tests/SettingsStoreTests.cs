@@ -59,6 +59,20 @@ namespace Aura.Tests
         }
 
         /// <summary>
+        /// Copies a store of folder "a" holding AddSession's items as the factory settings file of
+        /// folder "b", which becomes the current folder.
+        /// </summary>
+        private string CopySessionStoreAsFactoryFile()
+        {
+            var (store, _) = OpenStore();
+            AddSession(store);
+            var factoryFile = Path.Combine(UseFolder("b"), Global.DefaultDatabaseBelmeto);
+            Directory.CreateDirectory(Path.GetDirectoryName(factoryFile));
+            File.Copy(Path.Combine(_root, "a", Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser), factoryFile);
+            return factoryFile;
+        }
+
+        /// <summary>
         /// A printer in the session with a plastic extruder on slot 0 and a composite extruder on
         /// slot 1, each with a material, and a profile with a row for each material.
         /// </summary>
@@ -128,11 +142,7 @@ namespace Aura.Tests
         [Fact]
         public void FactorySettingsMergeInWhenTheirFileIsPresent()
         {
-            var (store, _) = OpenStore();
-            AddSession(store);
-            var factoryFile = Path.Combine(UseFolder("b"), Global.DefaultDatabaseBelmeto);
-            Directory.CreateDirectory(Path.GetDirectoryName(factoryFile));
-            File.Copy(Path.Combine(_root, "a", Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser), factoryFile);
+            var factoryFile = CopySessionStoreAsFactoryFile();
 
             var (_, factory) = OpenStore();
 
@@ -145,11 +155,7 @@ namespace Aura.Tests
         [Fact]
         public void FactorySettingsWithoutASessionMergeIn()
         {
-            var (store, _) = OpenStore();
-            AddSession(store);
-            var factoryFile = Path.Combine(UseFolder("b"), Global.DefaultDatabaseBelmeto);
-            Directory.CreateDirectory(Path.GetDirectoryName(factoryFile));
-            File.Copy(Path.Combine(_root, "a", Global.BelmetoFolder, Global.AuraFolder, Global.DatabaseUser), factoryFile);
+            var factoryFile = CopySessionStoreAsFactoryFile();
             using (var sql = new SQLiteConnection($"Data Source={factoryFile};Foreign Keys=False"))
             {
                 sql.Open();
