@@ -70,6 +70,17 @@ namespace Aura.Tests
         }
 
         [Fact]
+        public void FiberSolidInfillWithoutAnInfillFiberExtruderStaysUnset()
+        {
+            var session = new SessionMemento { Profile = SettingsConverterTests.Default(new ProfileMemento()) };
+            session.ExtrudersPFMaterials.Add(new ExtruderPFMaterial { Index = Constants.FiberExtruder, MaterialP = SettingsConverterTests.Default(new MaterialPMemento()), MaterialF = SettingsConverterTests.Default(new MaterialFMemento()) });
+
+            var settings = new InfillFiberSolidSettings(session, new ExtrusionCalculator());
+
+            Assert.Equal(0, settings.EWUM);
+        }
+
+        [Fact]
         public void PlasticCellularInfillFirstLayerFeedUsesTheFirstLayerThickness()
         {
             var profile = SettingsConverterTests.Default(new ProfileMemento());
