@@ -108,7 +108,7 @@ namespace Settings.Entities.Infill
             var em = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Index == Constants.FiberExtruder);
             _materialP = em?.MaterialP;
 
-            var ef = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Index == (int)_session.InfillFiberExtruder);
+            var ef = _session.ExtrudersPFMaterials.FirstOrDefault(exm => exm.Index == _session.InfillFiberExtruder);
             _materialF = ef?.MaterialF;
 
             // If either material or the infill fiber extruder is missing, the constructor stops
