@@ -457,5 +457,17 @@ namespace Aura.Tests
 
             Assert.Equal(7000, spy.MinSegmentLengthUM);
         }
+
+        [Fact]
+        public void OverhangMarkingPassesOverAPerimeterThatIsOnlyOnePoint()
+        {
+            var point = new Segment(new IntPoint(100, 100), new IntPoint(100, 100));
+            var perimeters = new List<List<List<Segment>>> { new List<List<Segment>> { new List<Segment> { point } } };
+
+            EntityFillerHelper.MarkSegmentsAsOverhang(perimeters, new List<List<List<IntPoint>>>(), 20, 1.0);
+
+            // The run is skipped, and the zero-length segment is then cleared with the other small ones.
+            Assert.Empty(perimeters.SelectMany(inset => inset).SelectMany(polygon => polygon));
+        }
     }
 }
