@@ -455,8 +455,7 @@ namespace EntityFiller
         /// <summary>
         /// Changes the run in place. Adjacent duplicate points are removed, and then one end point
         /// is dropped from each end if its edge is shorter than _minLineScaledLength. A run left
-        /// with fewer than 2 points after deduplication would make the index -1 on the first length
-        /// check.
+        /// with fewer than 2 points is returned as it is, and the caller skips it.
         /// </summary>
         private static void RemoveParasiteOnSegment(List<IntPoint> interPart)
         {
@@ -470,6 +469,11 @@ namespace EntityFiller
                 }
 
                 i--;
+            }
+
+            if (interPart.Count < 2)
+            {
+                return;
             }
 
             if (new Segment(interPart[interPart.Count - 1], interPart[interPart.Count - 2]).LengthUM < _minLineScaledLength)
