@@ -44,12 +44,12 @@ namespace Aura.Themes.Primitives
             {
                 Minimum = newValue.MinValue;
                 Maximum = newValue.MaxValue;
-
-                // Reset's CanExecute compares DefaultValue with Minimum and Maximum, so it must be
-                // requeried after the range is set.
-                ResetItemCommand.RaiseCanExecuteChanged();
-                SaveItemCommand.RaiseCanExecuteChanged();
             }
+
+            // Reset's CanExecute compares DefaultValue with Minimum and Maximum, so it must be
+            // requeried after the range is set, and both must be requeried when Model turns null.
+            ResetItemCommand.RaiseCanExecuteChanged();
+            SaveItemCommand.RaiseCanExecuteChanged();
 
             if (e.OldValue is INotifyPropertyChanged oldValue)
             {
