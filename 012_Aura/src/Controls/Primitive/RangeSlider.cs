@@ -55,7 +55,7 @@ namespace Aura.Controls.Primitive
 	    DependencyProperty.Register("Maximum",
 					typeof(int),
 					typeof(RangeSlider),
-					new PropertyMetadata(10));
+					new PropertyMetadata(10, EndValueChangedCallback));
 
 	public static readonly DependencyProperty OrientationProperty
 	    = DependencyProperty.Register("Orientation",
@@ -116,11 +116,7 @@ namespace Aura.Controls.Primitive
 	public int Maximum
 	{
 	    get { return (int)GetValue(MaximumProperty); }
-	    set {
-		SetValue(MaximumProperty, value);
-		// Runs only through this wrapper, because WPF bindings and styles call SetValue directly.
-		UpdateSelectionTrackBorderForEndValue();
-	    }
+	    set { SetValue(MaximumProperty, value); }
 	}
 
 	public Orientation Orientation
