@@ -74,8 +74,7 @@ namespace Aura.Engine.PostProcessor.PostProcessors
 		{
 			var sb = new StringBuilder();
 			sb.AppendLine(";--CUT--");
-			// No final line break is added after the cut code, so the next block's text continues
-			// on the same line unless the code supplies one.
+			// No final line break is added here: GetCode ends every block's text with one.
 			sb.Append(block.Code.TrimEnd("\r\n".ToCharArray()));
 			return sb.ToString();
 		}
