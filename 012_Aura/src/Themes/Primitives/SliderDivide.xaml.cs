@@ -68,6 +68,9 @@ namespace Aura.Themes.Primitives
             // A non-null value that is not a ModelClass throws on this cast. Null is stored as
             // null.
             currentValueProprtyChanged = (ModelClass)e.NewValue;
+
+            // Both commands read Model, so they are requeried for the new one, null included.
+            OnValuePropertyChanged(this, EventArgs.Empty);
         }
 
         private void OnValuePropertyChanged(object sender, EventArgs args)
